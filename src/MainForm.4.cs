@@ -1,0 +1,1255 @@
+using System;
+using System.Windows.Forms;
+
+namespace SmartReg
+{
+	public partial class MainForm : System.Windows.Forms.Form
+	{
+    /// <summary>
+    /// Trial check. Any remaining count outside 1 to 14 ends the application, whether the trial has
+    /// run out or the count is out of range.
+    /// </summary>
+    private void RestoreView()
+    {
+      int remaining = AppHelper.GetRemainingCount();
+      if ( remaining <= 0 || remaining > 14 )
+      {
+        ShowTrialMessage();
+        ExitApplication();
+        return;
+      }
+      UpdateTrialLabels( remaining );
+    }
+
+    /// <summary>
+    /// Splits KeysPanel vertically between the key tree, the value list and the optional type
+    /// label. With both panes shown, a 300-pixel panel and a 20-pixel label give 140 pixels each to
+    /// the tree and the list, and the label sits at 280.
+    /// </summary>
+    private void LayoutPanes()
+    {
+
+      // When ShowBothPanes is off, the tree and the list take the same full-height area. The list
+      // is placed at the tree's top rather than below it.
+      bool bothTree = Logger.ShowBothPanes;
+      
+      FolderTree.Width = this.KeysPanel.Width;
+      this.KeyListView.Width = this.KeysPanel.Width;
+        
+      if ( Logger.ShowNavInfo )
+      {
+        if ( bothTree )
+        {
+          // The label height is taken out before halving so the label fits below the list.
+          FolderTree.Height = ( this.KeysPanel.Height - this.TypeLabel.Height ) / 2;          
+          KeyListView.Top = FolderTree.Top + FolderTree.Height;          
+        }
+        else
+        {
+          FolderTree.Height = this.KeysPanel.Height - this.TypeLabel.Height;          
+          KeyListView.Top = FolderTree.Top;          
+        }
+
+        // The list always takes the tree's height, in both layouts.
+        KeyListView.Height = FolderTree.Height;
+        TypeLabel.Top = KeyListView.Top + KeyListView.Height;      
+        TypeLabel.Visible = true;
+      } else {
+        
+        if ( bothTree )
+        {
+          FolderTree.Height = this.KeysPanel.Height / 2;          
+          KeyListView.Top = FolderTree.Top + FolderTree.Height;          
+        }
+        else
+        {
+          FolderTree.Height = this.KeysPanel.Height;          
+          KeyListView.Top = FolderTree.Top;          
+        }
+
+        KeyListView.Height = FolderTree.Height;
+
+        TypeLabel.Visible = false;         
+      }
+
+      // Column headings are always shown in single-pane mode. In two-pane mode they follow the
+      // ShowValueHeadings option.
+      if ( Logger.ShowValueHeadings || !bothTree )
+        this.KeyListView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+      else
+        this.KeyListView.HeaderStyle = ColumnHeaderStyle.None;
+
+    }
+
+    /// <summary>
+    /// Rebuilds one level of child nodes from the key stored in the node's Tag. A node whose Tag is
+    /// not a RegistryKey is left untouched.
+    /// </summary>
+    private void PopulateTreeNode( TreeNode rootNode )
+    {
+      RegistryKey currentKey = (RegistryKey) rootNode.Tag;
+      if (currentKey != null)
+      {
+        // Clearing first removes the "dummy" placeholder and any stale children, so repeated calls
+        // do not duplicate nodes.
+        rootNode.Nodes.Clear();
+
+        foreach (RegistryKey subKey in currentKey.SubKeys)
+        {          
+          TreeNode newNode = new TreeNode(subKey.Name);
+          newNode.Tag = subKey;
+
+          rootNode.Nodes.Add(newNode);
+          // A placeholder child makes the tree draw an expand marker for keys with subkeys,
+          // without loading the whole subtree up front.
+          if (subKey.SubKeyCount > 0)
+          {
+            newNode.Nodes.Add("dummy");
+          }
+        }
+      }
+    }
+
+    private void ShowValues( RegistryValueCollection values )
+    {
+      ShowValues( values, "" );
+    }
+
+    /// <summary>
+    /// On the results screen, Back first cancels a search still running. Only when no search is
+    /// loading does it return to the main screen.
+    /// </summary>
+    private void OnBackClicked(object sender, System.EventArgs e)
+    {
+      ViewMode temp = this.ActiveMode;
+      if ( temp == ViewMode.SearchResults )
+      {
+        if ( this.IsLoading )
+          CurrentEntry.StopSearch();
+        else
+          ShowScreen( ViewMode.Main );
+      }
+      else
+        ShowScreen( ViewMode.Main );
+    }
+
+    /// <summary>
+    /// Find and Find All open the same screen. IsConnected records which one was chosen: false for
+    /// a single match, true for all matches.
+    /// </summary>
+    private void OnFindClicked(object sender, System.EventArgs e)
+    {
+      IsConnected = false;
+      ShowScreen( ViewMode.Find );
+    }
+
+    private void OnFindNextClicked(object sender, System.EventArgs e)
+    {
+      // Find Next does nothing until a search has left a pending session to continue from.
+      if ( PendingSession != null )
+      {
+        IsConnected = false;
+        ContinueSearch( PendingSession );
+      }
+    }
+
+    private void OnFindAllClicked(object sender, System.EventArgs e)
+    {
+      IsConnected = true;
+      ShowScreen( ViewMode.Find );
+    }
+
+    private void OnPreviousResultsClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.SearchResults );
+    }
+
+    private void OnRenameValueClicked(object sender, System.EventArgs e)
+    {
+      if ( ActiveNode != null )
+        ShowScreen( ViewMode.RenameValue );
+    }
+
+    private void OnModifyBinaryClicked(object sender, System.EventArgs e)
+    {
+      if ( ActiveNode != null )
+        ShowScreen( ViewMode.EditBinary );
+    }
+
+    private void OnRefreshClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Refresh );
+    }
+
+    private void OnDeleteKeyClicked(object sender, System.EventArgs e)
+    {
+      ConfirmDeleteKey();
+    }
+
+    /// <summary>
+    /// Deletes the selected key and its whole subtree, then records a history entry so the delete
+    /// can be undone.
+    /// </summary>
+    private void ConfirmDeleteKey()
+    {
+      string message = string.Format( "Are you sure you want to delete the key {0} ?", CurrentEntry.Name );
+      DialogResult result = AppHelper.ShowMessage( message, "SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
+      if ( result == DialogResult.Yes )
+      {
+        RegistryKey parentKey = CurrentEntry.Parent;
+        // A key with no parent is a root key, so it cannot be deleted through a parent. The method
+        // returns silently.
+        if ( parentKey == null )
+          return;
+        try
+        {
+          // The name, values and subkey snapshot are captured before the delete, because the
+          // registry data is gone afterwards and the history entry needs it to restore the key.
+          string keyName = CurrentEntry.NameIncludingRoot;
+          ChangeList values = BuildValueList( CurrentEntry );
+          ChangeList subKeys = BuildKeySnapshot( CurrentEntry );
+          parentKey.Open();
+          parentKey.DeleteSubKey( CurrentEntry.Name );
+          parentKey.Flush();
+          parentKey.Close();
+          // The cached SubKeys list and the parent's info are updated by hand so the in-memory
+          // model matches the registry without reloading it.
+          parentKey.SubKeys.Remove( CurrentEntry );
+          parentKey.QueryInfo();
+          TreeNode deletedNode = FolderTree.SelectedNode;
+          // Selection moves to the parent before the deleted node is removed, so the tree never
+          // selects a detached node.
+          FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
+          deletedNode.Remove();
+          FolderTree.Refresh();
+          AddHistoryEntry( new DeleteKeyEntry( DateTime.Now, keyName, values, subKeys ) );
+        }
+        catch ( LicenseException )
+        {
+          AppHelper.ShowMessage( "Delete key failed" );
+        }
+        catch ( Exception ex )
+        {
+          AppHelper.ShowMessage( ex.ToString() );
+        }
+      }
+    }
+
+    /// <summary>
+    /// Recursively captures every subkey below key, each with its values and its own subtree, as
+    /// KeyPaste entries. It yields an empty list for a key without subkeys.
+    /// </summary>
+    private ChangeList BuildKeySnapshot( RegistryKey key )
+    {
+      ChangeList list = new ChangeList( Reader );
+      // A cached subkey list shorter or longer than the key's reported count is reloaded, so the
+      // snapshot is complete.
+      if ( key.SubKeyCount != key.SubKeys.Count )
+        key.LoadSubKeys();
+
+      foreach ( RegistryKey subKey in key.SubKeys )
+      {
+        list.Add( new KeyPaste( DateTime.Now, subKey.NameIncludingRoot, BuildValueList( subKey ), BuildKeySnapshot( subKey ) ) );
+      }
+      return list;
+    }
+
+    /// <summary>
+    /// Same walk as BuildKeySnapshot, but it builds ValueSnapshotNode entries from
+    /// BuildValueNodeList.
+    /// </summary>
+    private ChangeList BuildKeyValueSnapshot( RegistryKey key )
+    {
+      ChangeList list = new ChangeList( Reader );
+      if ( key.SubKeyCount != key.SubKeys.Count )
+        key.LoadSubKeys();
+
+      foreach ( RegistryKey subKey in key.SubKeys )
+      {
+        list.Add( new ValueSnapshotNode( DateTime.Now, subKey.NameIncludingRoot, BuildValueNodeList( subKey ), BuildKeyValueSnapshot( subKey ) ) );
+      }
+      return list;
+    }
+
+    private void OnNewStringClicked(object sender, System.EventArgs e)
+    {
+      NewRegistryValue = new RegistryValue( ValueType.String );
+      ShowScreen( ViewMode.NewValue );
+    }
+
+    private void OnNewBinaryClicked(object sender, System.EventArgs e)
+    {
+      NewRegistryValue = new RegistryValue( ValueType.Binary );
+      ShowScreen( ViewMode.NewBinary );
+    }
+
+    private void OnNewDWordClicked(object sender, System.EventArgs e)
+    {
+      NewRegistryValue = new RegistryValue( ValueType.DWord );
+      ShowScreen( ViewMode.NewValue );
+    }
+
+    private void OnNewMultiStringClicked(object sender, System.EventArgs e)
+    {
+      BeginMultiStringEdit();
+      ShowScreen( ViewMode.NewMultiString );
+    }
+
+    private void OnNewExpandStringClicked(object sender, System.EventArgs e)
+    {
+      NewRegistryValue = new RegistryValue( ValueType.ExpandString );
+      ShowScreen( ViewMode.NewValue );
+    }
+
+    private void OnNewKeyClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.NewKey );
+    }
+
+    private void OnCancelClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Main );
+    }
+
+    private void OnAddStringClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.AddString );
+    }
+
+    private void OnEditStringClicked(object sender, System.EventArgs e)
+    {
+      if ( ImportListView.SelectedIndices.Count > 0 )
+        ShowScreen( ViewMode.EditString );
+    }
+
+    private void OnDeleteStringClicked(object sender, System.EventArgs e)
+    {
+      if ( ImportListView.SelectedIndices.Count > 0 )
+      {
+        // Button2 makes "No" the default, so an accidental confirm keeps the string.
+        DialogResult result = AppHelper.ShowMessage( "Are you sure you want to delete the selected string?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question,  MessageBoxDefaultButton.Button2 );
+        if ( result == DialogResult.Yes )
+        {
+          int index = ImportListView.SelectedIndices[0];
+          ListViewItem item = ImportListView.Items[index];
+          this.ImportListView.Items.Remove( item );
+          // After a removal the first remaining string is selected. An emptied list keeps no
+          // selection.
+          if ( ImportListView.Items.Count > 0 )
+          {
+            ImportListView.Items[0].Selected = true;
+            ImportListView.Items[0].Focused = true;
+            ImportListView.EnsureVisible( 0 );
+          }
+          // The edited value is rewritten from the list after every change, so the list order is
+          // the value's order.
+          SaveStringValues( CurrentRegistryValue );
+        }
+      }
+    }
+
+    private void OnCancelEditClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Main );
+    }
+
+    /// <summary>
+    /// The value's type picks the editor: binary and multi-string values have their own screens,
+    /// and all other types share the plain value editor.
+    /// </summary>
+    private void OnEditListValueClicked(object sender, System.EventArgs e)
+    {
+      if ( KeyListView.SelectedIndices.Count > 0 )
+      {
+        ValueType vType = this.ActiveNode.Type;
+        if ( vType == ValueType.Binary )
+        {
+          this.ShowScreen( ViewMode.EditBinary );
+        } else if ( vType == ValueType.MultiString )
+        {
+          this.ShowScreen( ViewMode.EditMultiString );
+        } else
+        {
+          this.ShowScreen( ViewMode.EditValue );
+        }
+      }
+    }
+
+    private void OnListAllClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Favourites );
+    }
+
+    /// <summary>
+    /// The item is removed and reinserted one place higher. Moving the top item is ignored.
+    /// </summary>
+    private void OnMoveStringUpClicked(object sender, System.EventArgs e)
+    {
+      if ( ImportListView.SelectedIndices.Count > 0 )
+      {
+        int currentIndex = ImportListView.SelectedIndices[0];
+        if ( currentIndex > 0 )
+        {
+          ListViewItem movingItem = ImportListView.Items[currentIndex];
+          ImportListView.Items.Remove( movingItem );
+          // Its index after removal is still currentIndex, so inserting at currentIndex - 1 swaps
+          // it with the string above.
+          ImportListView.Items.Insert( currentIndex - 1, movingItem );
+          movingItem.Selected = true;
+          movingItem.Focused = true;
+          ImportListView.EnsureVisible( movingItem.Index );
+          SaveStringValues( CurrentRegistryValue );
+        }
+      }
+    }
+
+    /// <summary>
+    /// The mirror of the move up. The last item cannot move down.
+    /// </summary>
+    private void OnMoveStringDownClicked(object sender, System.EventArgs e)
+    {
+      if ( ImportListView.SelectedIndices.Count > 0 )
+      {
+        int currentIndex = ImportListView.SelectedIndices[0];
+        if ( currentIndex < ImportListView.Items.Count-1 )
+        {
+          ListViewItem movingItem = ImportListView.Items[currentIndex];
+          ImportListView.Items.Remove( movingItem );
+          ImportListView.Items.Insert( currentIndex+1, movingItem );
+          movingItem.Selected = true;
+          movingItem.Focused = true;
+          ImportListView.EnsureVisible( movingItem.Index );
+          SaveStringValues( CurrentRegistryValue );
+        }
+      }
+    }
+
+    private void OnParentKeyClicked(object sender, System.EventArgs e)
+    {
+      if ( CurrentEntry.Parent != null )
+      {
+        SelectKey( CurrentEntry.Parent );
+        if ( this.ActiveMode != ViewMode.Keys )
+          ShowScreen( ViewMode.Keys );
+      }
+    }
+
+    /// <summary>
+    /// The parent has at least the current key among its SubKeys, so index 0 always exists here.
+    /// </summary>
+    private void OnFirstSiblingClicked(object sender, System.EventArgs e)
+    {
+      if ( CurrentEntry.Parent != null )
+      {
+        SelectKey( CurrentEntry.Parent.SubKeys[0] );
+        if ( this.ActiveMode != ViewMode.Keys )
+          ShowScreen( ViewMode.Keys );
+      }
+    }
+
+    private void OnLastSiblingClicked(object sender, System.EventArgs e)
+    {
+      if ( CurrentEntry.Parent != null )
+      {
+        SelectKey( CurrentEntry.Parent.SubKeys[CurrentEntry.Parent.SubKeys.Count - 1] );
+        if ( this.ActiveMode != ViewMode.Keys )
+          ShowScreen( ViewMode.Keys );
+      }
+    }
+
+    /// <summary>
+    /// Walks up Parent links to the top-level key of the current branch.
+    /// </summary>
+    private void OnRootKeyClicked(object sender, System.EventArgs e)
+    {
+      RegistryKey root = CurrentEntry;
+      while ( root.Parent != null )
+      {
+        root = root.Parent;
+      }
+      SelectKey( root );
+      if ( this.ActiveMode != ViewMode.Keys )
+        ShowScreen( ViewMode.Keys );
+    }
+
+    /// <summary>
+    /// The favourites are sorted and saved before the menu is rebuilt, so the menu order matches
+    /// the stored order.
+    /// </summary>
+    private void OnAddFavouriteClicked(object sender, System.EventArgs e)
+    {
+      Logger.Favourites.Add( new FavouriteKey( CurrentEntry ) );
+      Logger.Favourites.Sort();
+      Logger.Save();
+      LoadFavourites();
+      AppHelper.ShowMessage( string.Format( "{0} added to favourites", CurrentEntry.NameIncludingRoot ) );
+    }
+
+    /// <summary>
+    /// The list rows and Logger.Favourites are kept index-aligned, so the same index is removed
+    /// from both.
+    /// </summary>
+    private void OnRemoveFavouriteClicked(object sender, System.EventArgs e)
+    {
+      if ( HistoryListView.SelectedIndices.Count > 0 )
+      {
+        int index = HistoryListView.SelectedIndices[0];
+        this.Logger.Favourites.RemoveAt( index );
+        this.HistoryListView.Items.RemoveAt( index );
+
+        if ( this.HistoryListView.Items.Count > 0 )
+        {
+          // The selection stays on the same position. When the last row was removed it moves to
+          // the new last row. For example, removing row 4 of 5 leaves rows 0 to 3, and row 3 is
+          // selected.
+          if ( index < HistoryListView.Items.Count ) 
+          {
+            HistoryListView.Items[index].Selected = true;
+            HistoryListView.Items[index].Focused = true;
+            HistoryListView.EnsureVisible( index );
+          }else
+          {
+            HistoryListView.Items[HistoryListView.Items.Count-1].Selected = true;
+            HistoryListView.Items[HistoryListView.Items.Count-1].Focused = true;
+            HistoryListView.EnsureVisible( HistoryListView.Items.Count-1 );
+          }
+        }
+
+        Logger.Save();
+      }
+    }
+
+    private void OnAboutClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.About );
+    }
+
+    private void OnPurchaseClicked(object sender, System.EventArgs e)
+    {
+      AppHelper.ShowMessage( "To purchase this software please visit www.vendor.example", "Purchase" );
+    }
+
+    private void OnExitClicked(object sender, System.EventArgs e)
+    {
+      Application.Exit();
+    }
+
+    /// <summary>
+    /// Copying a value clears any copied key (SelectedEntry), so a later Paste handles the value.
+    /// </summary>
+    private void OnCopyValueClicked(object sender, System.EventArgs e)
+    {
+      if ( ActiveNode != null )
+      {
+        // A clone is stored, so later edits to the shown value do not change what gets pasted.
+        NextNode = (RegistryValue) ActiveNode.Clone();
+        SelectedEntry = null;
+        NewMenuItem.Enabled = true;
+        OpenMenuItem.Enabled = true;
+        if ( UndoMenuItem != null )
+          UndoMenuItem.Enabled = true;
+        if ( RedoMenuItem != null )
+          RedoMenuItem.Enabled = true;
+      }
+    }
+
+    /// <summary>
+    /// A copied value takes precedence over a copied key. A key is pasted only while the key view
+    /// is active.
+    /// </summary>
+    private void OnPasteClicked(object sender, System.EventArgs e)
+    {
+      if ( NextNode != null )
+      {
+        ShowScreen( ViewMode.PasteValue );
+        return;
+      }
+      if ( SelectedEntry != null && ActiveMode == ViewMode.Keys )
+        ShowScreen( ViewMode.PasteKey );
+    }
+
+    private void OnCutClicked(object sender, System.EventArgs e)
+    {
+      CutValue();
+    }
+
+    /// <summary>
+    /// The whole subtree is loaded before cloning so the clipboard copy holds every subkey and
+    /// value, not only what was loaded so far. A copied value is cleared, so Paste handles the key.
+    /// </summary>
+    private void CutValue()
+    {
+      Cursor.Current = Cursors.WaitCursor;
+      CurrentEntry.LoadAll();
+      SelectedEntry = (RegistryKey) CurrentEntry.Clone();
+      NextNode = null;
+      NewMenuItem.Enabled = true;
+      if ( UndoMenuItem != null )
+        UndoMenuItem.Enabled = true;
+      Cursor.Current = Cursors.Default;
+    }
+
+    private void OnDeleteSubkeyClicked(object sender, System.EventArgs e)
+    {
+      ConfirmDeleteSubkey();
+    }
+
+    private void OnOptionsClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Options );
+    }
+
+    /// <summary>
+    /// Cut of a key: the snapshot and clipboard clone are taken first, then the key is deleted from
+    /// the registry, so it can be pasted elsewhere or undone from history.
+    /// </summary>
+    private void ConfirmDeleteSubkey()
+    {
+      string message = string.Format( "This will cause the subkey {0} to be deleted. Are you sure you want to continue?", CurrentEntry.Name );
+      DialogResult result = AppHelper.ShowMessage( message, "SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
+      if ( result == DialogResult.Yes )
+      {
+        Cursor.Current = Cursors.WaitCursor;
+        string keyName = CurrentEntry.NameIncludingRoot;
+        ChangeList values = BuildValueList( CurrentEntry );
+        ChangeList subKeys = BuildKeySnapshot( CurrentEntry );
+        CurrentEntry.LoadAll();
+        // The clone must be taken before DeleteSubKey, while the data still exists.
+        SelectedEntry = (RegistryKey) CurrentEntry.Clone();
+        NextNode = null;
+        CurrentEntry.Parent.Open();
+        CurrentEntry.Parent.DeleteSubKey( CurrentEntry.Name );
+        CurrentEntry.Parent.Flush();
+        CurrentEntry.Parent.Close();
+        CurrentEntry.Parent.SubKeys.Remove( CurrentEntry );
+        CurrentEntry.QueryInfo();
+        TreeNode deletedNode = FolderTree.SelectedNode;
+        FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
+        deletedNode.Remove();
+        FolderTree.Refresh();
+        NewMenuItem.Enabled = true;
+        if ( UndoMenuItem != null )
+          UndoMenuItem.Enabled = true;
+        AddHistoryEntry( new KeyCut( DateTime.Now, keyName, values, subKeys ) );
+        Cursor.Current = Cursors.Default;
+      }
+    }
+
+    private void OnUndoClicked(object sender, System.EventArgs e)
+    {
+      CurrentView.Editor.Undo();
+    }
+
+    private void OnRedoClicked(object sender, System.EventArgs e)
+    {
+      CurrentView.Editor.Redo();
+    }
+
+    private void OnUndoValueClicked(object sender, System.EventArgs e)
+    {
+      if ( EntryList.SelectedIndex > -1 )
+      {
+        // The history entry is built before Undo runs so it captures the item in its current
+        // state. It is written only if the undo succeeds.
+        UndoOfUndo entry = new UndoOfUndo( DateTime.Now, EntryList.SelectedItem.KeyName, EntryList.SelectedItem );
+        if ( EntryList.SelectedItem.Undo( Reader, true, true ) )
+        {
+          Cursor.Current = Cursors.WaitCursor;
+          entry.WriteBinary();
+          Cursor.Current = Cursors.Default;
+          // From the details screen, the details view is popped off the stack before returning to
+          // the main screen.
+          if ( ActiveMode == ViewMode.ChangeDetails )
+            UndoStack.Pop();
+          ShowScreen( ViewMode.Main );
+        }
+      }
+    }
+
+    private void OnRedoValueClicked(object sender, System.EventArgs e)
+    {
+      if ( EntryList.SelectedIndex > -1 )
+      {
+        // Mirrors the undo path: the entry is captured first and persisted only when Redo
+        // succeeds.
+        UndoOfRedo entry = new UndoOfRedo( DateTime.Now, EntryList.SelectedItem.KeyName, EntryList.SelectedItem );
+        if ( EntryList.SelectedItem.Redo( Reader, true, true ) )
+        {
+          Cursor.Current = Cursors.WaitCursor;
+          entry.WriteBinary();
+          Cursor.Current = Cursors.Default;
+          if ( ActiveMode == ViewMode.ChangeDetails )
+            UndoStack.Pop();
+          ShowScreen( ViewMode.Main );
+        }
+      }
+    }
+
+    private void OnChangeHistoryClicked(object sender, System.EventArgs e)
+    {
+      RefreshScreen();
+      ShowScreen( ViewMode.ChangeHistory );
+    }
+
+    private void OnToggleViewClicked(object sender, System.EventArgs e)
+    {
+      // Toggles the check state, then reloads the list so the entries follow the new setting.
+      CloseAllMenuItem.Checked = !CloseAllMenuItem.Checked;
+      ReloadEntries( false );
+      EntryList.Invalidate();
+    }
+
+    private void OnSelectFirstClicked(object sender, System.EventArgs e)
+    {
+      if ( EntryList.Items.Count > 0 )
+      {
+        EntryList.SelectedIndex = 0;
+        EntryList.EnsureVisible( 0 );
+      }
+    }
+
+    private void OnSelectLastClicked(object sender, System.EventArgs e)
+    {
+      if ( EntryList.Items.Count > 0 )
+      {
+        EntryList.SelectedIndex = EntryList.Items.Count - 1;
+        EntryList.EnsureVisible( EntryList.SelectedIndex );
+      }
+    }
+
+    private void OnImportClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Import );
+    }
+
+    private void OnExportClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.Export );
+    }
+
+    private void OnExportAllClicked(object sender, System.EventArgs e)
+    {
+      ShowScreen( ViewMode.ExportAll );
+    }
+
+    /// <summary>
+    /// Advances one page of hex boxes, but only if a full page start still lies within Data. With 8
+    /// boxes and 20 bytes the offset goes 0, 8, 16, then stays at 16 because 24 is greater than 20.
+    /// </summary>
+    private void PageForward()
+    {
+      int previousOffset = ScrollOffset;
+      if ( ScrollOffset + HexByteBoxes.Count <= Data.Length )
+        ScrollOffset += HexByteBoxes.Count;
+
+      // The view is redrawn only when the offset actually moved.
+      if ( ScrollOffset != previousOffset )
+      {
+        SelectActivePane();
+        RefreshValueView();
+      }
+    }
+
+    /// <summary>
+    /// Steps back one page and clamps to 0. With 8 boxes, offsets 8 and 5 both go to 0, and 16 goes
+    /// to 8.
+    /// </summary>
+    private void PageBack()
+    {
+      int previousOffset = ScrollOffset;
+      if ( ScrollOffset > HexByteBoxes.Count )
+        ScrollOffset -= HexByteBoxes.Count;
+      else
+        ScrollOffset = 0;
+
+      if ( ScrollOffset != previousOffset )
+      {
+        SelectActivePane();
+        RefreshValueView();
+      }
+    }
+
+    /// <summary>
+    /// Each favourite shortcut reads a fixed index, so it relies on the list holding at least that
+    /// many favourites.
+    /// </summary>
+    private void OnFavouriteOneClicked(object sender, System.EventArgs e)
+    {
+      GoToFavourite( Logger.Favourites[0] );
+    }
+
+    private void OnFavouriteTwoClicked(object sender, System.EventArgs e)
+    {
+      GoToFavourite( Logger.Favourites[1] );
+    }
+
+    private void OnFavouriteThreeClicked(object sender, System.EventArgs e)
+    {
+      GoToFavourite( Logger.Favourites[2] );
+    }
+
+    private void OnFavouriteFourClicked(object sender, System.EventArgs e)
+    {
+      GoToFavourite( Logger.Favourites[3] );
+    }
+
+    private void OnFavouriteFiveClicked(object sender, System.EventArgs e)
+    {
+      GoToFavourite( Logger.Favourites[4] );
+    }
+
+    /// <summary>
+    /// While the editor has focus, its position is recorded as an absolute byte index, box index
+    /// plus ScrollOffset. The index is recorded again after SelectAll, so it always matches the
+    /// current page.
+    /// </summary>
+    private void RefreshValueView()
+    {
+      if ( IsFiltered )
+        inputPanel.Enabled = true;
+
+      if ( ActiveEditor.Focused )
+      {
+        CursorIndex = ActiveEditor.Index + ScrollOffset;
+        selectedText = ActiveEditor.Text;
+        OriginalOffset = ScrollOffset;
+      }
+      else
+        ActiveEditor.Focus();
+
+      ActiveEditor.SelectAll();
+      CursorIndex = ActiveEditor.Index + ScrollOffset;
+      FillHexRows( Data, ScrollOffset );
+    }
+
+    private void SelectActivePane()
+    {
+      if ( SelectedBytesItem.Checked )
+        ActiveEditor = (ITextEditor) HexByteBoxes[0];
+      else
+        ActiveEditor = (ITextEditor) CharByteBoxes[0];
+    }
+
+    /// <summary>
+    /// Switches editing to the hex column. The box at CursorIndex - ScrollOffset is chosen, so the
+    /// cursor must lie on the current page.
+    /// </summary>
+    private void ShowLeftPane()
+    {
+      foreach ( ITextEditor editor in HexByteBoxes )
+        editor.Enabled = true;
+
+      ActiveEditor = (ITextEditor) HexByteBoxes[CursorIndex - ScrollOffset];
+      ActiveEditor.Focus();
+
+      foreach ( ITextEditor editor in CharByteBoxes )
+        editor.Enabled = false;
+
+      SelectedBytesItem.Checked = true;
+      SelectedCharsItem.Checked = false;
+    }
+
+    /// <summary>
+    /// Same as ShowLeftPane, for the character column.
+    /// </summary>
+    private void ShowRightPane()
+    {
+      foreach ( ITextEditor editor in CharByteBoxes )
+        editor.Enabled = true;
+
+      ActiveEditor = (ITextEditor) CharByteBoxes[CursorIndex - ScrollOffset];
+      ActiveEditor.Focus();
+
+      foreach ( ITextEditor editor in HexByteBoxes )
+        editor.Enabled = false;
+
+      SelectedBytesItem.Checked = false;
+      SelectedCharsItem.Checked = true;
+    }
+
+    /// <summary>
+    /// When IsFiltered is set, the base comes from the check boxes rather than the combo box.
+    /// "Binary" is the fallback when neither box is checked. SelectedListBaseString and
+    /// SelectedTextSize follow the same pattern.
+    /// </summary>
+    private string SelectedBaseString
+    {
+      get
+      {
+
+        if ( IsFiltered )
+        {
+          if ( HexValueCheck.Checked )
+            return "Decimal";
+          else if ( LockCheckBox.Checked )
+            return "Hexadecimal";
+          else
+            return "Binary";
+
+        }
+        else
+          return EncodingComboBox.Text;
+      }
+    }
+
+    private string SelectedListBaseString
+    {
+      get
+      {
+
+        if ( IsFiltered )
+        {
+          if ( AlertCheckBox.Checked )
+            return "Decimal";
+          else if ( HexadecimalCheck.Checked )
+            return "Hexadecimal";
+          else
+            return "Binary";
+
+        }
+        else
+          return listBaseCombo.Text;
+      }
+    }
+
+    private string SelectedTextSize
+    {
+      get
+      {
+
+        if ( IsFiltered )
+        {
+          if ( MinimizeCheckBox.Checked )
+            return "Small";
+          else if ( MediumTextCheck.Checked )
+            return "Medium";
+          else
+            return "Large";
+
+        }
+        else
+          return textSizeCombo.Text;
+      }
+    }
+
+    /// <summary>
+    /// Creates a subkey named by the trimmed text. Empty names and names already present are
+    /// rejected before the registry is touched.
+    /// </summary>
+    private void CreateNewKey()
+    {
+
+      string newKeyName = SearchTextBox.Text.Trim();
+      RegistryKey existingKey = CurrentEntry.SubKeys[newKeyName];
+      if ( SearchTextBox.Text.Trim().Length == 0 )
+      {
+        AppHelper.ShowMessage( "Please enter a name" );
+        SearchTextBox.Focus();
+        return;
+      }
+      if ( existingKey != null )
+      {
+        AppHelper.ShowMessage( "Subkey already exists" );
+        return;
+      }
+      try
+      {
+        CurrentEntry.Open();
+        CurrentEntry.CreateKey( newKeyName );
+        CurrentEntry.Flush();
+        CurrentEntry.Close();
+        CurrentEntry.LoadSubKeys();
+        FolderTree.Focus();
+        // A key that just got its first subkey has no placeholder child, so one is added to let
+        // Expand show the new child.
+        if ( FolderTree.SelectedNode.Nodes.Count == 0 && CurrentEntry.SubKeyCount > 0 )
+          FolderTree.SelectedNode.Nodes.Add( "dummy" );
+
+        // Collapsing and expanding again rebuilds the children so the new key appears and can be
+        // selected below.
+        FolderTree.SelectedNode.Collapse();
+        FolderTree.SelectedNode.Expand();
+        // Select key
+        foreach ( TreeNode n in FolderTree.SelectedNode.Nodes )
+        {
+          if ( n.Text == newKeyName )
+          {
+            FolderTree.SelectedNode = n;
+            break;
+          }
+        }
+        // The entry records CurrentEntry's path at this point, after the new node was selected.
+        AddHistoryEntry( new CreateKeyEntry( DateTime.Now, CurrentEntry.NameIncludingRoot ) );
+        ShowScreen( ViewMode.Keys );
+      }
+      catch ( RegistryException )
+      {
+        AppHelper.ShowMessage( "Error creating new key." );
+      }
+      
+
+    }
+
+    /// <summary>
+    /// Compares two byte arrays. Different lengths are never equal, and two empty arrays are equal.
+    /// </summary>
+    private bool SameBytes( byte[] oldValue, byte[] newValue )
+    {
+      if ( oldValue.Length != newValue.Length )
+        return false;
+
+      for ( int i = 0; i < oldValue.Length; i++ )
+      {
+        if ( oldValue[i] != newValue[i] )
+          return false;
+      }
+      return true;
+    }
+
+    private void StartSearch()
+    {
+      // A blank or all-whitespace search text starts nothing and keeps the current screen.
+      if ( FilterTextBox.Text.Trim().Length > 0 )
+      {
+        ResultsListView.Items.Clear();
+        ShowScreen( ViewMode.SearchResults );
+        Find();        
+      }
+    }
+
+    private void CancelSearch()
+    {
+      try
+      {
+        // The pending session is cleared before ContinueSearch(null), so Find Next cannot resume
+        // the cancelled search.
+        PendingSession = null;
+        ContinueSearch( null );
+      }
+      catch ( Exception ex )
+      {
+        AppHelper.ShowMessage( "Problem finding text: " + ex.Message, "SmartReg" );
+      }
+    }
+
+    private void OnEditValueClicked(object sender, System.EventArgs e)
+    {
+      ValueType vType = this.ActiveNode.Type;
+      if ( vType == ValueType.Binary )
+      {
+        this.ShowScreen( ViewMode.EditBinary );
+      } else if ( vType == ValueType.MultiString )
+      {
+        this.ShowScreen( ViewMode.EditMultiString );
+      }else
+      {
+        this.ShowScreen( ViewMode.EditValue );
+      }
+    }
+
+    private void SaveStringValues( RegistryValue valueToUpdate )
+    {
+      // Each string is stored at its item's Index, so the array matches the on-screen order
+      // whatever order the loop visits.
+      string[] strings = new string[ImportListView.Items.Count];
+      foreach ( ListViewItem item in ImportListView.Items )
+      {
+        strings[item.Index] = item.Text;
+      }
+      valueToUpdate.StringValueArray = strings;
+    }
+
+    /// <summary>
+    /// New File and Edit items are created on every call, so those fields always refer to the most
+    /// recently built menu.
+    /// </summary>
+    private MainMenu BuildBaseMenu()
+    {
+      MainMenu menu = new MainMenu();
+      EditMenuItem = new MenuItem();
+      EditMenuItem.Click += new EventHandler( OnBackClicked );
+      FileMenuItem = new MenuItem();
+      FileMenuItem.Click += new EventHandler( OnDoneClicked );
+      menu.MenuItems.Add( FileMenuItem );
+      menu.MenuItems.Add( EditMenuItem );
+      return menu;
+    }
+
+    private MainMenu BuildFullMenu( ref MenuItem favouritesMenu )
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Keys";
+      EditMenuItem.Text = "Menu";
+
+      MenuItem newItem = AddMenuItem( EditMenuItem, "New", null );
+      AddMenuItem( newItem, "Key", new EventHandler( OnNewKeyClicked ) );
+      AddMenuItem( newItem, "-", null );
+      AddMenuItem( newItem, "String", new EventHandler( OnNewStringClicked ) );
+      AddMenuItem( newItem, "Binary", new EventHandler( OnNewBinaryClicked ) );
+      AddMenuItem( newItem, "DWord", new EventHandler( OnNewDWordClicked ) );
+      AddMenuItem( newItem, "Multi-String", new EventHandler( OnNewMultiStringClicked ) );
+      AddMenuItem( newItem, "Expandable String", new EventHandler( OnNewExpandStringClicked ) );
+
+      MenuItem editItem = AddMenuItem( EditMenuItem, "Edit", null );
+      ReplaceMenuItem = AddMenuItem( editItem, "Undo", new EventHandler( OnUndoClicked ) );
+      SettingsMenuItem = AddMenuItem( editItem, "Redo", new EventHandler( OnRedoClicked ) );
+      // Undo and Redo start enabled according to IsSearching and IsEditing.
+      ReplaceMenuItem.Enabled = IsSearching;
+      SettingsMenuItem.Enabled = IsEditing;
+      AddMenuItem( editItem, "-", null );
+      AddMenuItem( editItem, "Delete Value", new EventHandler( OnDeleteValueClicked ) );
+      AddMenuItem( editItem, "Rename Value", new EventHandler( OnRenameValueClicked ) );
+      AddMenuItem( editItem, "-", null );
+      AddMenuItem( editItem, "Cut Value", new EventHandler( OnCutValueClicked ) );
+      AddMenuItem( editItem, "Copy Value", new EventHandler( OnCopyValueClicked ) );
+      OpenMenuItem = AddMenuItem( editItem, "Paste", new EventHandler( OnPasteClicked ) );
+      // Paste starts disabled until a value has been copied. The tree context menu applies the
+      // same rule to its Paste item.
+      if ( NextNode == null )
+        OpenMenuItem.Enabled = false;
+      AddMenuItem( editItem, "-", null );
+      AddMenuItem( editItem, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );
+      AddMenuItem( EditMenuItem, "-", null );
+
+      MenuItem searchItem = AddMenuItem( EditMenuItem, "Search", null );
+      AddMenuItem( searchItem, "Find", new EventHandler( OnFindClicked ) );
+      AddMenuItem( searchItem, "Find Next", new EventHandler( OnFindNextClicked ) );
+      AddMenuItem( searchItem, "-", null );
+      AddMenuItem( searchItem, "Find All", new EventHandler( OnFindAllClicked ) );
+      TemplateMenuItem = AddMenuItem( searchItem, "Previous results", new EventHandler( OnPreviousResultsClicked ) );
+
+      favouritesMenu = AddMenuItem( EditMenuItem, "Favourites", null );
+      AddMenuItem( favouritesMenu, "Add Selected Value", new EventHandler( OnAddFavouriteClicked ) );
+      AddMenuItem( favouritesMenu, "List All", new EventHandler( OnListAllClicked ) );
+
+      MenuItem goToItem = AddMenuItem( EditMenuItem, "Go To", null );
+      AddMenuItem( goToItem, "Parent Key", new EventHandler( OnParentKeyClicked ) );
+      AddMenuItem( goToItem, "First Sibling", new EventHandler( OnFirstSiblingClicked ) );
+      AddMenuItem( goToItem, "Last Sibling", new EventHandler( OnLastSiblingClicked ) );
+      AddMenuItem( goToItem, "Root Key", new EventHandler( OnRootKeyClicked ) );
+      AddMenuItem( EditMenuItem, "-", null );
+
+      MenuItem toolsItem = AddMenuItem( EditMenuItem, "Tools", null );
+      AddMenuItem( toolsItem, "Change History", new EventHandler( OnChangeHistoryClicked ) );
+      AddMenuItem( toolsItem, "-", null );
+      AddMenuItem( toolsItem, "Import", new EventHandler( OnImportClicked ) );
+      AddMenuItem( toolsItem, "Export", new EventHandler( OnExportClicked ) );
+      AddMenuItem( toolsItem, "Export All", new EventHandler( OnExportAllClicked ) );
+
+      AddMenuItem( EditMenuItem, "Options", new EventHandler( OnOptionsClicked ) );
+      AddMenuItem( EditMenuItem, "About", new EventHandler( OnAboutClicked ) );
+      AddMenuItem( EditMenuItem, "Purchase", new EventHandler( OnPurchaseClicked ) );
+      AddMenuItem( EditMenuItem, "Exit", new EventHandler( OnExitClicked ) );
+      return menu;
+    }
+
+    private void BuildContextMenu()
+    {
+      MenuItem newItem = AddMenuItem( TreeContextMenu, "New", null );
+      AddMenuItem( newItem, "Key", new EventHandler( OnNewKeyClicked ) );
+      AddMenuItem( newItem, "-", null );
+      AddMenuItem( newItem, "String", new EventHandler( OnNewStringClicked ) );
+      AddMenuItem( newItem, "Binary", new EventHandler( OnNewBinaryClicked ) );
+      AddMenuItem( newItem, "DWord", new EventHandler( OnNewDWordClicked ) );
+      AddMenuItem( newItem, "Multi-String", new EventHandler( OnNewMultiStringClicked ) );
+      AddMenuItem( newItem, "Expandable String", new EventHandler( OnNewExpandStringClicked ) );
+      AddMenuItem( TreeContextMenu, "-", null );
+      RefreshMenuItem = AddMenuItem( TreeContextMenu, "Undo", new EventHandler( OnUndoClicked ) );
+      ExportMenuItem = AddMenuItem( TreeContextMenu, "Redo", new EventHandler( OnRedoClicked ) );
+      RefreshMenuItem.Enabled = IsSearching;
+      ExportMenuItem.Enabled = IsEditing;
+      AddMenuItem( TreeContextMenu, "-", null );
+      AddMenuItem( TreeContextMenu, "Edit Value", new EventHandler( OnEditListValueClicked ) );
+      AddMenuItem( TreeContextMenu, "Delete Value", new EventHandler( OnDeleteValueClicked ) );
+      AddMenuItem( TreeContextMenu, "Rename Value", new EventHandler( OnRenameValueClicked ) );
+      AddMenuItem( TreeContextMenu, "-", null );
+      AddMenuItem( TreeContextMenu, "Cut Value", new EventHandler( OnCutValueClicked ) );
+      AddMenuItem( TreeContextMenu, "Copy Value", new EventHandler( OnCopyValueClicked ) );
+      RedoMenuItem = AddMenuItem( TreeContextMenu, "Paste", new EventHandler( OnPasteClicked ) );
+      if ( NextNode == null )
+        RedoMenuItem.Enabled = false;
+      AddMenuItem( TreeContextMenu, "-", null );
+      AddMenuItem( TreeContextMenu, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );
+    }
+
+    private MainMenu BuildDoneCancelMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Done";
+      EditMenuItem.Text = "Cancel";
+      return menu;
+    }
+
+    private MainMenu BuildEditDoneMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Done";
+      EditMenuItem.Text = "Cancel";
+      return menu;
+    }
+
+    private MainMenu BuildValueDoneMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Done";
+      EditMenuItem.Text = "Cancel";
+      return menu;
+    }
+
+    private MainMenu BuildNameDoneMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Done";
+      EditMenuItem.Text = "Cancel";
+      return menu;
+    }
+
+    private MainMenu BuildFindMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Find";
+      EditMenuItem.Text = "Cancel";
+      return menu;
+    }
+
+    private MainMenu BuildEditMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Edit";
+      EditMenuItem.Text = "Cancel";
+      return menu;
+    }
+
+    private MainMenu BuildStringListMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Done";
+      EditMenuItem.Text = "Menu";
+      AddMenuItem( EditMenuItem, "Add String", new EventHandler( OnAddStringClicked ) );
+      AddMenuItem( EditMenuItem, "Edit String", new EventHandler( OnEditStringClicked ) );
+      AddMenuItem( EditMenuItem, "Delete String", new EventHandler( OnDeleteStringClicked ) );
+      AddMenuItem( EditMenuItem, "Move string up", new EventHandler( OnMoveStringUpClicked ) );
+      AddMenuItem( EditMenuItem, "Move string down", new EventHandler( OnMoveStringDownClicked ) );
+      AddMenuItem( EditMenuItem, "-", null );
+      AddMenuItem( EditMenuItem, "Cancel", new EventHandler( OnCancelEditClicked ) );
+      return menu;
+    }
+
+    private MainMenu BuildStringListGoToMenu()
+    {
+      MainMenu menu = BuildBaseMenu();
+      FileMenuItem.Text = "Done";
+      EditMenuItem.Text = "Menu";
+      AddMenuItem( EditMenuItem, "Add String", new EventHandler( OnAddStringClicked ) );
+      AddMenuItem( EditMenuItem, "Edit String", new EventHandler( OnEditStringClicked ) );
+      AddMenuItem( EditMenuItem, "Delete String", new EventHandler( OnDeleteStringClicked ) );
+      AddMenuItem( EditMenuItem, "Move string up", new EventHandler( OnMoveStringUpClicked ) );
+      AddMenuItem( EditMenuItem, "Move string down", new EventHandler( OnMoveStringDownClicked ) );
+      AddMenuItem( EditMenuItem, "-", null );
+      AddMenuItem( EditMenuItem, "Go to name", new EventHandler( ( sender, e ) => ExportPathTextBox.Focus() ) );
+      AddMenuItem( EditMenuItem, "-", null );
+      AddMenuItem( EditMenuItem, "Cancel", new EventHandler( OnCancelEditClicked ) );
+      return menu;
+    }
+  }
+}

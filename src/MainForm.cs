@@ -1,0 +1,361 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using Microsoft.WindowsCE.Forms;
+using System.Threading;
+
+namespace SmartReg
+{
+    /// <summary>
+    /// 主窗口
+    /// </summary>
+    public partial class MainForm : System.Windows.Forms.Form
+	{
+        /// <summary>
+        /// The three font sizes rise in steps of one point, from 8 to 10. They line up with the
+        /// small, medium and large text choices.
+        /// </summary>
+        private const float SmallFontSize = 8f;
+        private const float MediumFontSize = 9f;
+        private const float LargeFontSize = 10f;
+        /// <summary>
+        /// The row height is in pixels. Changing it alters how many rows fit in a panel of fixed
+        /// height.
+        /// </summary>
+        private const int ItemHeight = 14;
+        /// <summary>
+        /// Equal to the GW_CHILD command that SetInputMode passes to GetWindow as a literal.
+        /// </summary>
+        private const int ChildWindowCommand = 5;
+        /// <summary>
+        /// Numerically equal to the message code that SetInputMode passes to SendMessage as a
+        /// literal. If one changes, the other has to change with it.
+        /// </summary>
+        private const uint InputModeMessage = 222u;
+
+        private MainMenu MainMenuBar;
+        private InputPanel inputPanel;
+        private RegistryReader Reader;
+        private TextBox SearchTextBox;
+        private TextBox NameTextBox;
+        private Panel EditPanel;
+        private MenuItem FileMenuItem;
+        private MenuItem EditMenuItem;
+        private Panel KeysPanel;
+        private Panel DetailPanel;
+        private TextBox FilterTextBox;
+        private CheckBox ShowHiddenCheckBox;
+        private CheckBox ShowSystemCheckBox;
+        private CheckBox ReadOnlyCheckBox;
+        private Panel ButtonPanel;
+        private ListView ResultsListView;
+        private ColumnHeader ResultsNameColumn;
+        private TreeView FolderTree;
+        private ListView KeyListView;
+        private ColumnHeader KeyNameColumn;
+        private ColumnHeader KeyValueColumn;
+        private CheckBox AutoRefreshCheckBox;
+        private CheckBox ConfirmDeleteCheckBox;
+        private ComboBox SortComboBox;
+        private CheckBox ExpandAllCheckBox;
+        private Label StatusLabel;
+        private DateTime LastSavedTime;
+        private Panel GotoPanel;
+        private ListView ImportListView;
+        private ColumnHeader ImportNameColumn;
+        private TextBox ImportPathTextBox;
+        private Panel ExportPanel;
+        private TextBox ExportPathTextBox;
+        private ListView HistoryListView;
+        private Panel DeletePanel;
+        private Panel HeaderPanel;
+        private ColumnHeader HistoryDateColumn;
+        private ColumnHeader HistoryEventColumn;
+        private Label TitleLabel;
+        private Label SubtitleLabel;
+        private Label VersionLabel;
+        private Label AuthorLabel;
+        private Label PathLabel;
+        private Label SizeLabel;
+        private Label CountLabel;
+        private Label TypeLabel;
+        private Label DateLabel;
+        private Label MultiStringLabel;
+        private Panel DetailsPanel;
+        private Panel ValuePanel;
+        private Label ValueLabel;
+        private Label KeyLabel;
+        private Label NoteLabel;
+        private Label HintLabel;
+        private Panel FooterPanel;
+        private Label FooterLabel;
+        private Label FooterCountLabel;
+        private Label FooterSizeLabel;
+        private Label FooterTimeLabel;
+        private Label FooterStateLabel;
+        private TextBox StatusTextBox;
+        private ComboBox TypeComboBox;
+        private Label TypeHintLabel;
+        private Label RootLabel;
+        private ComboBox RootComboBox;
+        private Label RootHintLabel;
+        private Panel ImportPanel;
+        private Panel ExportPanel2;
+        private ListView RegFileList;
+        private ColumnHeader ResultKeyColumn;
+        private ColumnHeader ResultValueColumn;
+        private Label ResultCountLabel;
+        private Panel LogPanel;
+        private Label DataTypeLabel;
+        private Panel EditorPanel;
+        private Label ToolbarLabel;
+        private Panel GridPanel;
+        private Panel GridContainer;
+        private Label AddressLabel;
+        private TextBox AddressTextBox;
+        private Panel OptionsPanel;
+        private Label OptionLabel;
+        private Label OptionHintLabel;
+        private Label OptionNoteLabel;
+        private ImageList IconList;
+        private Panel GridPanel2;
+        private CheckBox GridLinesCheckBox;
+        private CheckBox BothPanesCheck;
+        private CheckBox GridFilterCheckBox;
+        private PictureBox LogoPictureBox;
+        private PictureBox IconPictureBox;
+        private PictureBox PreviewPictureBox;
+        private Label PreviewLabel;
+        private Label PreviewCaptionLabel;
+        private Label PreviewNoteLabel;
+        private Label PreviewSizeLabel;
+        private Label PreviewTimeLabel;
+        private Label PreviewStateLabel;
+        private Label ProgressLabel;
+        private Label ErrorLabel;
+        private CheckBox BackupCheckBox;
+        private CheckBox CompressCheckBox;
+        private CheckBox EncryptCheckBox;
+        private CheckBox HexValueCheck;
+        private CheckBox LockCheckBox;
+        private CheckBox BinaryValueCheck;
+        private CheckBox AlertCheckBox;
+        private CheckBox HexadecimalCheck;
+        private CheckBox BinaryCheck;
+        private CheckBox MinimizeCheckBox;
+        private CheckBox MediumTextCheck;
+        private CheckBox LargeTextCheck;
+        private Panel ConfigPanel;
+        private Label ConfigLabel;
+        private Label ConfigHintLabel;
+        private Label ConfigNoteLabel;
+        private Label ConfigValueLabel;
+        private Label ConfigUnitLabel;
+        private Label ConfigStatusLabel;
+        private Navigator EntryList;
+        private ComboBox textSizeCombo;
+        private ComboBox listBaseCombo;
+        private ComboBox EncodingComboBox;
+        private ComboBox ZoomComboBox;
+
+        /// <summary>
+        /// Returns the handle of the window that currently has stylus or mouse capture, or zero if
+        /// no window does.
+        /// </summary>
+        [DllImport("coredll.dll")]
+        private static extern IntPtr GetCapture();
+
+        [DllImport("coredll.dll")]
+        private static extern IntPtr GetWindow(IntPtr hWnd, int uCmd);
+
+        /// <summary>
+        /// All three message arguments are declared uint. The input mode is therefore cast from its
+        /// enum to uint before the call.
+        /// </summary>
+        [DllImport("coredll.dll")]
+        private static extern uint SendMessage(IntPtr hWnd, uint p1, uint wParam, uint lParam);
+
+        /// <summary>
+        /// Sets the on-screen keyboard's input mode for the given control. The control must already
+        /// have a window handle, because setting capture needs one. The mode is sent as the
+        /// message's lParam, so its numeric enum value is what the input panel receives.
+        /// </summary>
+        public void SetInputMode(Control ctrl, InputMode mode)
+        {
+            // Set the capture focus in order to get the handle
+            // of the input method editor window (SIPWND)
+            // Note: MSDN recommends NOT using SetCapture (API)
+
+            IntPtr hCapture;
+            IntPtr hParent;
+
+            // Capture must be taken before calling GetCapture, and GetCapture must run while
+            // capture is still held. Otherwise it returns the handle of whatever window holds
+            // capture then, or zero.
+            ctrl.Capture = true;
+            hCapture = GetCapture();    // Active window handle
+            // Capture is released at once, so the control does not go on taking all stylus input
+            // after this method returns.
+            ctrl.Capture = false;
+            // Command 5 is GW_CHILD in the Win32 GetWindow API, so this asks for the first child
+            // of the captured window. The message below goes to that child, not to the captured
+            // window itself.
+            hParent = GetWindow(hCapture, 5);    // Child window
+
+            // Set the text input mode - Direct UI communication
+            SendMessage(hParent, 222 /* VK_DBE_IMEMODE */, (uint)0, (uint)mode);
+
+        }
+
+        /// <summary>
+        /// Every selection and session field starts as null. Code that reads them before a key or
+        /// entry has been chosen has to allow for that.
+        /// </summary>
+        private RegistryEntry CurrentEntry = null;
+        private RegistryKey ActiveNode = null;
+        private RegistryKey NewRegistryValue = null;
+        private RegistryKey CurrentRegistryValue = null;
+        private RegistrySession CurrentSession = null;
+        private string LastQuery = "";
+        private bool IsLoading = false;
+        private RegistryKey DraftRegistryValue = null;
+        private RegistryKey NextNode = null;
+        private RegistryEntry SelectedEntry = null;
+        private MenuItem NewMenuItem = null;
+        private MenuItem OpenMenuItem = null;
+        private MenuItem SaveMenuItem = null;
+        private MenuItem SaveAsMenuItem = null;
+        private MenuItem CloseMenuItem = null;
+        private MenuItem ExitMenuItem = null;
+        private MenuItem UndoMenuItem = null;
+        private MenuItem RedoMenuItem = null;
+        private MenuItem CutMenuItem = null;
+        private MenuItem CopyMenuItem = null;
+        private MenuItem PasteMenuItem = null;
+        private MenuItem DeleteMenuItem = null;
+        private MenuItem SelectAllMenuItem = null;
+        private MenuItem FindMenuItem = null;
+        private MenuItem ReplaceMenuItem = null;
+        private MenuItem SettingsMenuItem = null;
+        private MenuItem HelpMenuItem = null;
+        private MenuItem AboutMenuItem = null;
+        private MenuItem RefreshMenuItem = null;
+        private MenuItem ExportMenuItem = null;
+        /// <summary>
+        /// Tracks whether there are changes that have not been saved. It starts false, so a freshly
+        /// opened form has nothing to save.
+        /// </summary>
+        private bool IsDirty = false;
+        private RegistrySession PendingSession = null;
+        private bool IsConnected = false;
+        private RegistryEntry DefaultEntry = null;
+        private MenuItem ImportMenuItem = null;
+        private MenuItem PageDownItem = null;
+        private MenuItem DeleteItem = null;
+        private MenuItem SelectedBytesItem = null;
+        private MenuItem SelectedCharsItem = null;
+        private MenuItem ByteEditItem = null;
+        private MenuItem CharEditItem = null;
+        private MenuItem ByteEditMenuItem = null;
+        private MenuItem CharEditMenuItem = null;
+        private MenuItem StatusMenuItem = null;
+        private MenuItem HistoryMenuItem = null;
+        private MenuItem BackupMenuItem = null;
+        private ViewState CurrentView = null;
+        private bool IsSearching = false;
+        private bool IsEditing = false;
+        private bool GridBuilt = false;
+        private bool IsFiltered = false;
+        private MenuItem CloseAllMenuItem = null;
+        private LogWriter Logger = new LogWriter();
+        private RegistryEntry[] Entries = null;
+        private Hashtable ItemCache = new Hashtable();
+        private int SelectedIndex = 0;
+        private MenuItem RecentMenuItem = null;
+        private MenuItem TemplateMenuItem = null;
+        private Hashtable KeyMap = new Hashtable();
+        private Hashtable NameMap = new Hashtable();
+        private Hashtable ValueMap = new Hashtable();
+        private Hashtable TypeMap = new Hashtable();
+        private ContextMenu ListContextMenu = new ContextMenu();
+        private ContextMenu TreeContextMenu = new ContextMenu();
+        private ViewMode ActiveMode;
+        /// <summary>
+        /// Stack is last-in, first-out, so undo restores the most recent change first.
+        /// </summary>
+        private Stack UndoStack = new Stack();
+        /// <summary>
+        /// These counts are kept separately from the stack. They have to be updated together with
+        /// UndoStack so that they keep matching it.
+        /// </summary>
+        private int UndoCount = 0;
+        private int RedoCount = 0;
+        private ArrayList AddressBoxes = new ArrayList();
+        /// <summary>
+        /// The address, hex and character box lists run parallel to one another in the byte editor.
+        /// An index into one list should refer to the same byte position in the others.
+        /// </summary>
+        private ArrayList HexByteBoxes = new ArrayList();
+        private ArrayList CharByteBoxes = new ArrayList();
+        /// <summary>
+        /// This is the row offset of the first visible grid row. With 4 columns, an offset of 2
+        /// starts the view at byte 8.
+        /// </summary>
+        private int ScrollOffset = 0;
+        /// <summary>
+        /// Stays null until a value is loaded into the byte editor. Any code that indexes it needs
+        /// to check for null first.
+        /// </summary>
+        private byte[] Data = null;
+        /// <summary>
+        /// CursorIndex is a byte position within Data. It should stay between zero and Data.Length
+        /// minus one while Data is not empty.
+        /// </summary>
+        private int CursorIndex = 0;
+        private VScrollBar ResultScrollBar = null;
+        private string selectedText = "";
+        private string CurrentValue = "";
+        private int OriginalOffset = 0;
+        /// <summary>
+        /// The number of bytes shown on each row of the byte grid. With 4 columns, a 10-byte value
+        /// takes 3 rows, and the last row holds 2 bytes.
+        /// </summary>
+        private int ColumnCount = 4;
+        private FileWatcher ActiveEditor = null;
+        /// <summary>
+        /// System.Threading.Timer callbacks run on a thread-pool thread, not the UI thread. Any
+        /// control access from them has to be marshalled back with Invoke.
+        /// </summary>
+        private System.Threading.Timer AutoSaveTimer = null;
+        private System.Threading.Timer RefreshTimer = null;
+        private string StatusText = "";
+        private bool IsBusy = false;
+        private bool AutoSaveEnabled = true;
+
+        /// <summary>
+        /// InitializeComponent has to run before any control is used, including SetInputMode. It
+        /// creates the controls and their window handles.
+        /// </summary>
+        public MainForm()
+		{
+			//
+			// Windows Form 设计器支持所必需的
+			//
+			InitializeComponent();
+		}
+
+		/// <summary> 
+		/// 清理所有正在使用的资源。
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			// The base class disposes the form and the controls it contains. The timers are not
+			// controls, so they are not covered by this call.
+			base.Dispose( disposing );
+		}
+
+	}
+}

@@ -1,0 +1,53 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+namespace SmartReg
+{
+	/// <summary>
+	/// Summary description for KeyRenameChange.
+	/// </summary>
+	public partial class ValueNamesChange : RegistryChange
+	{
+		protected string OldValueName;
+		protected string NewValueName;
+
+		public override string XML
+		{
+			get
+			{
+				return string.Empty;
+			}
+		}
+
+		public override byte[] BinaryData
+		{
+			get
+			{
+				return null;
+			}
+		}
+
+		public override byte[] BinaryIndex
+		{
+			get
+			{
+				return null;
+			}
+		}
+
+		public override string Description
+		{
+			get
+			{
+				return "Key renamed";
+			}
+		}
+
+		public override string Detail
+		{
+			get
+			{
+				return "Key renamed";
+			}
+		}
+	}
+}
