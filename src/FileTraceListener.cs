@@ -14,6 +14,18 @@ namespace SmartReg
 		/// Tracks whether the writer has been opened.
 		/// </summary>
 		private bool opened;
+
+		public override void Write(string message)
+		{
+			if (writer != null)
+				writer.Write(message);
+		}
+
+		public override void WriteLine(string message)
+		{
+			if (writer != null)
+				writer.WriteLine(message);
+		}
 	   
 	}
 }

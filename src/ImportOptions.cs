@@ -132,5 +132,173 @@ namespace SmartReg
 		}
 
 		public static RegistryHelper Database;
+
+		/// <summary>
+		/// Changes undone through Undo, newest last, that Redo can apply again.
+		/// </summary>
+		private readonly System.Collections.ArrayList undone = new System.Collections.ArrayList();
+
+		/// <summary>
+		/// The tracker's own undo and redo of the newest change.
+		/// </summary>
+		public ImportOptions Editor
+		{
+			get
+			{
+				return this;
+			}
+		}
+
+		/// <summary>
+		/// The newest change that is not undone; undo/redo records are not changes of their own.
+		/// </summary>
+		public RegistryChange NewestChange
+		{
+			get
+			{
+				for (int i = Entries.Count - 1; i >= 0; i--)
+				{
+					RegistryChange change = (RegistryChange) Entries[i];
+					if (!(change is UndoOfUndo) && !undone.Contains(change))
+						return change;
+				}
+				return null;
+			}
+		}
+
+		public bool CanRedo
+		{
+			get
+			{
+				return undone.Count > 0;
+			}
+		}
+
+		/// <summary>
+		/// Records a new change; what was undone before it can no longer be redone.
+		/// </summary>
+		public void Add(RegistryChange change)
+		{
+			Hook(change);
+			undone.Clear();
+			Record(change);
+		}
+
+		private RegistryChange Hook(RegistryChange change)
+		{
+			change.KeyChanged += new RegistryChange.KeyChangeEventHandler(RaiseKeyChange);
+			return change;
+		}
+
+		/// <summary>
+		/// Keeps the change in the list and writes it to the log files.
+		/// </summary>
+		private void Record(RegistryChange change)
+		{
+			Reload();
+			Entries.Add(change);
+			if (change.XML.Length > 0)
+				change.WriteXML();
+			change.WriteBinary();
+			knownLength = IndexLength;
+			RaiseChange(change);
+		}
+
+		private void RaiseChange(RegistryChange change)
+		{
+			if (ChangeOccurred != null)
+				ChangeOccurred(change, null);
+		}
+
+		public bool Undo()
+		{
+			RegistryChange change = NewestChange;
+			if (change == null || !change.Undo(Database, true, true))
+				return false;
+			undone.Add(change);
+			Record(Hook(new UndoOfUndo(DateTime.Now, change.KeyName, change)));
+			return true;
+		}
+
+		public bool Redo()
+		{
+			if (undone.Count == 0)
+				return false;
+			RegistryChange change = (RegistryChange) undone[undone.Count - 1];
+			if (!change.Redo(Database, true, true))
+				return false;
+			undone.Remove(change);
+			Record(Hook(new UndoOfRedo(DateTime.Now, change.KeyName, change)));
+			return true;
+		}
+
+		/// <summary>
+		/// How much of the binary index file Entries already holds.
+		/// </summary>
+		private long knownLength = 0;
+
+		private static string IndexFile
+		{
+			get
+			{
+				string basepath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+				return Path.Combine(basepath, MessageTable.Messages[MessageTable.ChangeLogIndexFileIndex]);
+			}
+		}
+
+		private static long IndexLength
+		{
+			get
+			{
+				return File.Exists(IndexFile) ? new FileInfo(IndexFile).Length : 0;
+			}
+		}
+
+		/// <summary>
+		/// Adds the index records written since the last look, by earlier runs or by a change
+		/// written straight to the log.
+		/// </summary>
+		public void Reload()
+		{
+			long length = IndexLength;
+			if (length <= knownLength)
+				return;
+			byte[] buffer = ReadFileBlock(IndexFile, (int) knownLength, (int) (length - knownLength));
+			knownLength = length;
+			int pos = 0;
+			while (pos < buffer.Length)
+			{
+				byte type = buffer[pos++];
+				int offset = BitConverter.ToInt32(buffer, pos);
+				int size = BitConverter.ToInt32(buffer, pos + 4);
+				pos += 8;
+				DateTime timestamp = GetTimestamp(buffer, ref pos);
+				string keyName = GetStringFromBuffer(buffer, ref pos);
+				RegistryChange change;
+				switch (type)
+				{
+					case 0x00:
+						change = new KeyDeletedChange(offset, size, timestamp, keyName);
+						break;
+					case 0x04:
+						change = new KeyPastedChange(offset, size, timestamp, keyName, null, null);
+						break;
+					case 0x05:
+						change = new UndoOfUndo(offset, size, timestamp, keyName);
+						break;
+					case 0x06:
+						change = new UndoOfRedo(offset, size, timestamp, keyName);
+						break;
+					default:
+						change = new KeyCreatedChange(offset, size, timestamp, keyName);
+						break;
+				}
+				// Every record but a created key's ends with a trailer byte.
+				if (type != 0x03)
+					pos++;
+				change.KeyChanged += new RegistryChange.KeyChangeEventHandler(RaiseKeyChange);
+				Entries.Add(change);
+			}
+		}
 	}
 }

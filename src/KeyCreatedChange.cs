@@ -69,7 +69,7 @@ namespace SmartReg
 			if (!promptUser || result == System.Windows.Forms.DialogResult.Yes)
 			{
 				RegistryKey keyToDelete = rootKey.GetKey(this.KeyName);
-				RegistryKey subkey = keyToDelete.Name;
+				string subkey = keyToDelete.Name;
 
 				// If the subkey exists, go back up in the hierarchy
 				// to find the parent key.
@@ -96,7 +96,7 @@ namespace SmartReg
 							currentKey.Flush();
 
 						currentKey.Close();
-						currentKey.SubKeys.Remove(subkey);
+						currentKey.SubKeys.Remove(currentKey.SubKeys[subkey]);
 					
 						// Raise OnKeyChange event (UI refreshing)
 						RaiseOnKeyChangeEvent(currentKey);

@@ -73,7 +73,7 @@ namespace SmartReg
 			if (!promptUser || result == DialogResult.Yes)
 			{
 				RegistryKey keyCreated = rootKey.GetKey(this.KeyName);
-				RegistryKey subkey = keyCreated.Name;
+				string subkey = keyCreated.Name;
 
 				// If the subkey exists, go back up in the hierarchy
 				// to find the parent key.
@@ -96,7 +96,7 @@ namespace SmartReg
 							currentKey.Flush();
 
 						currentKey.Close();
-						currentKey.SubKeys.Remove(subkey);
+						currentKey.SubKeys.Remove(currentKey.SubKeys[subkey]);
 					
 						// Raise OnKeyChange event (UI refreshing)
 						RaiseOnKeyChangeEvent(currentKey);

@@ -14,10 +14,14 @@ namespace SmartReg
 
 		public KeyPastedChange(System.DateTime timeStamp, string fullKeyName, ChangeList newValues, ChangeList newKeys) : base (timeStamp, fullKeyName)
 		{
+			PastedValues = newValues;
+			PastedKeys = newKeys;
 		}
 
 		public KeyPastedChange (int dataOffset, int dataSize, System.DateTime timeStamp, string fullKeyName, ChangeList newValues, ChangeList newKeys) : base (dataOffset, dataSize, timeStamp, fullKeyName)
 		{
+			PastedValues = newValues;
+			PastedKeys = newKeys;
 		}
 		
 		/// <summary>

@@ -342,15 +342,15 @@ namespace SmartReg
 
         if (valueType == ValueType.Binary)
         {
-          this.ShowScreen(MainForm.ViewMode.EditBinary);
+          this.ShowScreen(MainForm.ViewMode.Binary);
         }
         else if (valueType != ValueType.MultiString)
         {
-          this.ShowScreen(MainForm.ViewMode.EditString);
+          this.ShowScreen(MainForm.ViewMode.StringValue);
         }
         else
         {
-          this.ShowScreen(MainForm.ViewMode.EditMultiString);
+          this.ShowScreen(MainForm.ViewMode.MultiString);
         }
       });
       this.KeyListView.SelectedIndexChanged += (EventHandler) ((sender, e) =>
@@ -360,7 +360,7 @@ namespace SmartReg
 
         int index = this.KeyListView.SelectedIndices[0];
         ListViewItem listViewItem = this.KeyListView.Items[index];
-        this.ActiveNode = this.CurrentEntry.qu[listViewItem.Text];
+        this.ActiveNode = this.CurrentEntry.Values[listViewItem.Text];
       });
       this.KeyNameColumn.Text = "Name";
       this.KeyNameColumn.Width = 81;
@@ -553,7 +553,7 @@ namespace SmartReg
       this.ImportListView.Location = new Point(8, 80);
       this.ImportListView.Size = new Size(160, 96);
       this.ImportListView.View = View.Details;
-      this.ImportListView.ItemActivate += (EventHandler) ((sender, e) => this.ShowScreen(MainForm.ViewMode.EditMultiStringItem));
+      this.ImportListView.ItemActivate += (EventHandler) ((sender, e) => this.ShowScreen(MainForm.ViewMode.EditFavourite));
       this.ImportNameColumn.Text = "Value";
       this.ImportNameColumn.Width = 140;
       this.SizeLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
@@ -761,7 +761,7 @@ namespace SmartReg
       this.RegFileList.ItemActivate += (EventHandler) ((sender, e) =>
       {
         this.ImportSelectedFile();
-        this.ShowScreen(MainForm.ViewMode.Browse);
+        this.ShowScreen(MainForm.ViewMode.Keys);
       });
       this.RegFileList.SelectedIndexChanged += (EventHandler) ((sender, e) =>
       {

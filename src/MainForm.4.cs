@@ -122,15 +122,15 @@ namespace SmartReg
     private void OnBackClicked(object sender, System.EventArgs e)
     {
       ViewMode temp = this.ActiveMode;
-      if ( temp == ViewMode.SearchResults )
+      if ( temp == ViewMode.EditValue )
       {
         if ( this.IsLoading )
           CurrentEntry.StopSearch();
         else
-          ShowScreen( ViewMode.Main );
+          ShowScreen( ViewMode.Keys );
       }
       else
-        ShowScreen( ViewMode.Main );
+        ShowScreen( ViewMode.Keys );
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ namespace SmartReg
     private void OnFindClicked(object sender, System.EventArgs e)
     {
       IsConnected = false;
-      ShowScreen( ViewMode.Find );
+      ShowScreen( ViewMode.Search );
     }
 
     private void OnFindNextClicked(object sender, System.EventArgs e)
@@ -156,12 +156,12 @@ namespace SmartReg
     private void OnFindAllClicked(object sender, System.EventArgs e)
     {
       IsConnected = true;
-      ShowScreen( ViewMode.Find );
+      ShowScreen( ViewMode.Search );
     }
 
     private void OnPreviousResultsClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.SearchResults );
+      ShowScreen( ViewMode.EditValue );
     }
 
     private void OnRenameValueClicked(object sender, System.EventArgs e)
@@ -173,12 +173,12 @@ namespace SmartReg
     private void OnModifyBinaryClicked(object sender, System.EventArgs e)
     {
       if ( ActiveNode != null )
-        ShowScreen( ViewMode.EditBinary );
+        ShowScreen( ViewMode.Binary );
     }
 
     private void OnRefreshClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.Refresh );
+      ShowScreen( ViewMode.Keys );
     }
 
     private void OnDeleteKeyClicked(object sender, System.EventArgs e)
@@ -222,7 +222,7 @@ namespace SmartReg
           FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
           deletedNode.Remove();
           FolderTree.Refresh();
-          AddHistoryEntry( new DeleteKeyEntry( DateTime.Now, keyName, values, subKeys ) );
+          AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
         }
         catch ( LicenseException )
         {
@@ -249,7 +249,7 @@ namespace SmartReg
 
       foreach ( RegistryKey subKey in key.SubKeys )
       {
-        list.Add( new KeyPaste( DateTime.Now, subKey.NameIncludingRoot, BuildValueList( subKey ), BuildKeySnapshot( subKey ) ) );
+        list.Add( new KeyPastedChange( DateTime.Now, subKey.NameIncludingRoot, BuildValueList( subKey ), BuildKeySnapshot( subKey ) ) );
       }
       return list;
     }
@@ -266,7 +266,7 @@ namespace SmartReg
 
       foreach ( RegistryKey subKey in key.SubKeys )
       {
-        list.Add( new ValueSnapshotNode( DateTime.Now, subKey.NameIncludingRoot, BuildValueNodeList( subKey ), BuildKeyValueSnapshot( subKey ) ) );
+        list.Add( new KeyTreePasteChange( DateTime.Now, subKey.NameIncludingRoot, BuildValueNodeList( subKey ), BuildKeyValueSnapshot( subKey ) ) );
       }
       return list;
     }
@@ -274,7 +274,7 @@ namespace SmartReg
     private void OnNewStringClicked(object sender, System.EventArgs e)
     {
       NewRegistryValue = new RegistryValue( ValueType.String );
-      ShowScreen( ViewMode.NewValue );
+      ShowScreen( ViewMode.ValueName );
     }
 
     private void OnNewBinaryClicked(object sender, System.EventArgs e)
@@ -286,19 +286,19 @@ namespace SmartReg
     private void OnNewDWordClicked(object sender, System.EventArgs e)
     {
       NewRegistryValue = new RegistryValue( ValueType.DWord );
-      ShowScreen( ViewMode.NewValue );
+      ShowScreen( ViewMode.ValueName );
     }
 
     private void OnNewMultiStringClicked(object sender, System.EventArgs e)
     {
       BeginMultiStringEdit();
-      ShowScreen( ViewMode.NewMultiString );
+      ShowScreen( ViewMode.MultiStringGoTo );
     }
 
     private void OnNewExpandStringClicked(object sender, System.EventArgs e)
     {
       NewRegistryValue = new RegistryValue( ValueType.ExpandString );
-      ShowScreen( ViewMode.NewValue );
+      ShowScreen( ViewMode.ValueName );
     }
 
     private void OnNewKeyClicked(object sender, System.EventArgs e)
@@ -308,18 +308,18 @@ namespace SmartReg
 
     private void OnCancelClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.Main );
+      ShowScreen( ViewMode.Keys );
     }
 
     private void OnAddStringClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.AddString );
+      ShowScreen( ViewMode.AddFavourite );
     }
 
     private void OnEditStringClicked(object sender, System.EventArgs e)
     {
       if ( ImportListView.SelectedIndices.Count > 0 )
-        ShowScreen( ViewMode.EditString );
+        ShowScreen( ViewMode.EditFavourite );
     }
 
     private void OnDeleteStringClicked(object sender, System.EventArgs e)
@@ -350,7 +350,7 @@ namespace SmartReg
 
     private void OnCancelEditClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.Main );
+      ShowScreen( ViewMode.Keys );
     }
 
     /// <summary>
@@ -364,13 +364,13 @@ namespace SmartReg
         ValueType vType = this.ActiveNode.Type;
         if ( vType == ValueType.Binary )
         {
-          this.ShowScreen( ViewMode.EditBinary );
+          this.ShowScreen( ViewMode.Binary );
         } else if ( vType == ValueType.MultiString )
         {
-          this.ShowScreen( ViewMode.EditMultiString );
+          this.ShowScreen( ViewMode.MultiString );
         } else
         {
-          this.ShowScreen( ViewMode.EditValue );
+          this.ShowScreen( ViewMode.StringValue );
         }
       }
     }
@@ -478,7 +478,7 @@ namespace SmartReg
     /// </summary>
     private void OnAddFavouriteClicked(object sender, System.EventArgs e)
     {
-      Logger.Favourites.Add( new FavouriteKey( CurrentEntry ) );
+      Logger.Favourites.Add( new RegistryEntry( CurrentEntry ) );
       Logger.Favourites.Sort();
       Logger.Save();
       LoadFavourites();
@@ -521,7 +521,7 @@ namespace SmartReg
 
     private void OnAboutClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.About );
+      ShowScreen( ViewMode.Log );
     }
 
     private void OnPurchaseClicked(object sender, System.EventArgs e)
@@ -596,7 +596,7 @@ namespace SmartReg
 
     private void OnOptionsClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.Options );
+      ShowScreen( ViewMode.DWordBits );
     }
 
     /// <summary>
@@ -630,7 +630,7 @@ namespace SmartReg
         NewMenuItem.Enabled = true;
         if ( UndoMenuItem != null )
           UndoMenuItem.Enabled = true;
-        AddHistoryEntry( new KeyCut( DateTime.Now, keyName, values, subKeys ) );
+        AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
         Cursor.Current = Cursors.Default;
       }
     }
@@ -659,9 +659,9 @@ namespace SmartReg
           Cursor.Current = Cursors.Default;
           // From the details screen, the details view is popped off the stack before returning to
           // the main screen.
-          if ( ActiveMode == ViewMode.ChangeDetails )
+          if ( ActiveMode == ViewMode.Options )
             UndoStack.Pop();
-          ShowScreen( ViewMode.Main );
+          ShowScreen( ViewMode.Keys );
         }
       }
     }
@@ -678,9 +678,9 @@ namespace SmartReg
           Cursor.Current = Cursors.WaitCursor;
           entry.WriteBinary();
           Cursor.Current = Cursors.Default;
-          if ( ActiveMode == ViewMode.ChangeDetails )
+          if ( ActiveMode == ViewMode.Options )
             UndoStack.Pop();
-          ShowScreen( ViewMode.Main );
+          ShowScreen( ViewMode.Keys );
         }
       }
     }
@@ -688,7 +688,7 @@ namespace SmartReg
     private void OnChangeHistoryClicked(object sender, System.EventArgs e)
     {
       RefreshScreen();
-      ShowScreen( ViewMode.ChangeHistory );
+      ShowScreen( ViewMode.History );
     }
 
     private void OnToggleViewClicked(object sender, System.EventArgs e)
@@ -724,12 +724,12 @@ namespace SmartReg
 
     private void OnExportClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.Export );
+      ShowScreen( ViewMode.ExportKey );
     }
 
     private void OnExportAllClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.ExportAll );
+      ShowScreen( ViewMode.ExportValue );
     }
 
     /// <summary>
@@ -979,7 +979,7 @@ namespace SmartReg
           }
         }
         // The entry records CurrentEntry's path at this point, after the new node was selected.
-        AddHistoryEntry( new CreateKeyEntry( DateTime.Now, CurrentEntry.NameIncludingRoot ) );
+        AddHistoryEntry( new KeyCreatedChange( DateTime.Now, CurrentEntry.NameIncludingRoot ) );
         ShowScreen( ViewMode.Keys );
       }
       catch ( RegistryException )
@@ -1012,7 +1012,7 @@ namespace SmartReg
       if ( FilterTextBox.Text.Trim().Length > 0 )
       {
         ResultsListView.Items.Clear();
-        ShowScreen( ViewMode.SearchResults );
+        ShowScreen( ViewMode.EditValue );
         Find();        
       }
     }
@@ -1037,13 +1037,13 @@ namespace SmartReg
       ValueType vType = this.ActiveNode.Type;
       if ( vType == ValueType.Binary )
       {
-        this.ShowScreen( ViewMode.EditBinary );
+        this.ShowScreen( ViewMode.Binary );
       } else if ( vType == ValueType.MultiString )
       {
-        this.ShowScreen( ViewMode.EditMultiString );
+        this.ShowScreen( ViewMode.MultiString );
       }else
       {
-        this.ShowScreen( ViewMode.EditValue );
+        this.ShowScreen( ViewMode.StringValue );
       }
     }
 

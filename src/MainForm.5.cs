@@ -386,14 +386,14 @@ namespace SmartReg
 
 		#region UI Updating methods
 		private void UpdateDetailView() {
-			HistoryEntry selectedData = EntryList.SelectedItem;
+			RegistryChange selectedData = EntryList.SelectedItem;
 			ConfigValueLabel.Width = ConfigPanel.Width - ConfigValueLabel.Left;;
 			ConfigLabel.Width = ConfigPanel.Width - ConfigLabel.Left;
 			ConfigUnitLabel.Width = ConfigPanel.Width - ConfigUnitLabel.Left;
-			ConfigValueLabel.Text = selectedData.Type.ToString();
+			ConfigValueLabel.Text = selectedData.Timestamp.ToString();
 			// A space after each backslash gives long registry paths break points so they can wrap
 			// across lines.
-			ConfigLabel.Text = selectedData.Data.Replace("\\","\\ ");
+			ConfigLabel.Text = selectedData.KeyName.Replace("\\","\\ ");
 			Graphics graphics = CreateGraphics();
 			SizeF rSize = graphics.MeasureString(ConfigLabel.Text, ConfigLabel.Font);
 			// The label height is the line height plus 20%, times the number of wrapped lines,

@@ -207,7 +207,7 @@ namespace SmartReg
 						{
 							switch(e.KeyCode)
 							{
-								case Keys.Left:
+								case System.Windows.Forms.Keys.Left:
 									if (CursorIndex > 0)
 									{
 										ActiveEditor = (ITextEditor)HexByteBoxes[ComputeNavigationIndex(-1)];
@@ -216,7 +216,7 @@ namespace SmartReg
 									}
 									break;
 
-								case Keys.Right:
+								case System.Windows.Forms.Keys.Right:
 									if (CursorIndex < Data.Length)
 									{
 										ActiveEditor = (ITextEditor)HexByteBoxes[ComputeNavigationIndex(1)];
@@ -224,7 +224,7 @@ namespace SmartReg
 									}
 									break;
 
-								case Keys.Up:
+								case System.Windows.Forms.Keys.Up:
 									// SmallChange equals ColumnCount, so Up and Down move exactly
 									// one row. The check stops Up from going before byte 0.
 									if (CursorIndex >= ResultScrollBar.SmallChange)
@@ -234,7 +234,7 @@ namespace SmartReg
 									}
 									break;
 
-								case Keys.Down:
+								case System.Windows.Forms.Keys.Down:
 									// Using <= lets the cursor reach the position just past the
 									// last byte, where a new byte can be appended.
 									if (CursorIndex + ResultScrollBar.SmallChange <= Data.Length)
@@ -337,7 +337,7 @@ namespace SmartReg
 						{
 							switch(e.KeyCode)
 							{
-								case Keys.Left:
+								case System.Windows.Forms.Keys.Left:
 									if (CursorIndex > 0)
 									{
 										ActiveEditor = (ITextEditor)CharByteBoxes[ComputeNavigationIndex(-1)];
@@ -346,7 +346,7 @@ namespace SmartReg
 									}
 									break;
 
-								case Keys.Right:
+								case System.Windows.Forms.Keys.Right:
 									if (CursorIndex < Data.Length)
 									{
 										ActiveEditor = (ITextEditor)CharByteBoxes[ComputeNavigationIndex(1)];
@@ -354,7 +354,7 @@ namespace SmartReg
 									}
 									break;
 
-								case Keys.Up:
+								case System.Windows.Forms.Keys.Up:
 									if (CursorIndex >= ResultScrollBar.SmallChange)
 									{
 										ActiveEditor = (ITextEditor)CharByteBoxes[ComputeNavigationIndex(ResultScrollBar.SmallChange * -1)];
@@ -362,7 +362,7 @@ namespace SmartReg
 									}
 									break;
 
-								case Keys.Down:
+								case System.Windows.Forms.Keys.Down:
 									if (CursorIndex + ResultScrollBar.SmallChange <= Data.Length)
 									{
 										ActiveEditor = (ITextEditor)CharByteBoxes[ComputeNavigationIndex(ResultScrollBar.SmallChange)];
@@ -584,13 +584,13 @@ namespace SmartReg
 			{
 				if (BackupCheckBox.Checked)
 				{
-					return(SmartReg.RegistryKey.SearchMode.Binary);
+					return(SmartReg.RegistryKey.SearchMode.Substring);
 				}
 				else if (CompressCheckBox.Checked)
 				{
-					return(SmartReg.RegistryKey.SearchMode.DWord);
+					return(SmartReg.RegistryKey.SearchMode.Exact);
 				}
-				return(SmartReg.RegistryKey.SearchMode.String);
+				return(SmartReg.RegistryKey.SearchMode.Regex);
 			}
 			else
 			{
@@ -739,7 +739,7 @@ namespace SmartReg
 			{
 				// The selected row index is used directly as an index into Favorites, so the list
 				// must stay in the same order as Favorites.
-				ShowChildKey(Logger.Favorites[HistoryListView.SelectedIndices[0]]);
+				ShowChildKey(Logger.Favourites[HistoryListView.SelectedIndices[0]]);
 			}
 		}
 
@@ -767,7 +767,7 @@ namespace SmartReg
 
 			SaveStringValues(CurrentRegistryValue);
 
-			ShowScreen(ViewMode.Blank, false);
+			ShowScreen(ViewMode.Unset, false);
 		}
 
 		private void OnSearchBoxEntered(object sender, System.EventArgs e)
@@ -1053,7 +1053,7 @@ namespace SmartReg
 		private void OnImportClick(object sender, System.EventArgs e)
 		{
 			ImportSelectedFile();
-			ShowScreen(ViewMode.Blank);
+			ShowScreen(ViewMode.Unset);
 		}
 
 		private void OnImportSelectionChanged(object sender, System.EventArgs e)
@@ -1112,7 +1112,7 @@ namespace SmartReg
 						}
 						else
 						{
-							SetInputMode(NameTextBox, InputMode.Normal);
+							SetInputMode(NameTextBox, InputMode.Numeric);
 						}
 					}
 					else if (EncodingComboBox.Text == "Hexadecimal")
@@ -1121,7 +1121,7 @@ namespace SmartReg
 					}
 					else
 					{
-						SetInputMode(NameTextBox, InputMode.Normal);
+						SetInputMode(NameTextBox, InputMode.Numeric);
 					}
 				}
 			}

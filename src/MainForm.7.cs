@@ -43,30 +43,30 @@ namespace SmartReg
 		{
 			Unset = 0,
 			Keys = 1,
-			Step2 = 2,
-			Step3 = 3,
-			Step4 = 4,
-			Step5 = 5,
-			Step6 = 6,
-			Step7 = 7,
-			Step8 = 8,
-			Step9 = 9,
-			Step10 = 10,
-			Step11 = 11,
-			Step12 = 12,
-			Step13 = 13,
-			Step14 = 14,
-			Step15 = 15,
-			Step16 = 16,
-			Step17 = 17,
-			Step18 = 18,
-			Step19 = 19,
-			Step20 = 20,
-			Step21 = 21,
-			Step22 = 22,
-			Step23 = 23,
-			Step24 = 24,
-			Step25 = 25
+			Values = 2,
+			NewKey = 3,
+			StringValue = 4,
+			ValueName = 5,
+			Search = 6,
+			EditValue = 7,
+			MultiString = 8,
+			MultiStringGoTo = 9,
+			Binary = 10,
+			NewBinary = 11,
+			AddFavourite = 12,
+			Favourites = 13,
+			History = 14,
+			Log = 15,
+			PasteKey = 16,
+			PasteValue = 17,
+			RenameKey = 18,
+			RenameValue = 19,
+			Import = 20,
+			ExportKey = 21,
+			ExportValue = 22,
+			DWordBits = 23,
+			EditFavourite = 24,
+			Options = 25
 		}
 
 		/// <summary>
@@ -76,6 +76,20 @@ namespace SmartReg
 		{
 			public string Name;
 			public string Data;
+
+			public RegistryValuePair(string name, string data)
+			{
+				Name = name;
+				Data = data;
+			}
+
+			/// <summary>
+			/// The folder combo box shows the name.
+			/// </summary>
+			public override string ToString()
+			{
+				return Name;
+			}
 		}
 
 		#region Trial
@@ -332,7 +346,7 @@ namespace SmartReg
 		}
 		private void OnModeChangeClick(object sender, System.EventArgs e)
 		{
-			ShowScreen(ViewMode.Step13);
+			ShowScreen(ViewMode.Favourites);
 		}
 		private void OnKeysModeClick(object sender, System.EventArgs e)
 		{
@@ -341,8 +355,8 @@ namespace SmartReg
 		}
 		private void OnSecondModeClick(object sender, System.EventArgs e)
 		{
-			if (ActiveMode != ViewMode.Step2)
-				ShowScreen(ViewMode.Step2);
+			if (ActiveMode != ViewMode.Values)
+				ShowScreen(ViewMode.Values);
 		}
 		private void OnPrimaryPanelClick(object sender, System.EventArgs e)
 		{
@@ -754,7 +768,7 @@ namespace SmartReg
 				e.Handled = true;
 				if (EntryList.SelectedIndex > -1)
 				{
-					ShowScreen(ViewMode.Step25);
+					ShowScreen(ViewMode.Options);
 				}
 			}
 		}

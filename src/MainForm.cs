@@ -38,7 +38,7 @@ namespace SmartReg
 
         private MainMenu MainMenuBar;
         private InputPanel inputPanel;
-        private RegistryReader Reader;
+        private RegistryHelper Reader;
         private TextBox SearchTextBox;
         private TextBox NameTextBox;
         private Panel EditPanel;
@@ -155,7 +155,7 @@ namespace SmartReg
         private Label ConfigValueLabel;
         private Label ConfigUnitLabel;
         private Label ConfigStatusLabel;
-        private Navigator EntryList;
+        private KeyListHost EntryList;
         private ComboBox textSizeCombo;
         private ComboBox listBaseCombo;
         private ComboBox EncodingComboBox;
@@ -214,16 +214,16 @@ namespace SmartReg
         /// Every selection and session field starts as null. Code that reads them before a key or
         /// entry has been chosen has to allow for that.
         /// </summary>
-        private RegistryEntry CurrentEntry = null;
-        private RegistryKey ActiveNode = null;
-        private RegistryKey NewRegistryValue = null;
-        private RegistryKey CurrentRegistryValue = null;
-        private RegistrySession CurrentSession = null;
+        private RegistryKey CurrentEntry = null;
+        private RegistryValue ActiveNode = null;
+        private RegistryValue NewRegistryValue = null;
+        private RegistryValue CurrentRegistryValue = null;
+        private LogEntry CurrentSession = null;
         private string LastQuery = "";
         private bool IsLoading = false;
-        private RegistryKey DraftRegistryValue = null;
-        private RegistryKey NextNode = null;
-        private RegistryEntry SelectedEntry = null;
+        private RegistryValue DraftRegistryValue = null;
+        private RegistryValue NextNode = null;
+        private RegistryKey SelectedEntry = null;
         private MenuItem NewMenuItem = null;
         private MenuItem OpenMenuItem = null;
         private MenuItem SaveMenuItem = null;
@@ -249,9 +249,9 @@ namespace SmartReg
         /// opened form has nothing to save.
         /// </summary>
         private bool IsDirty = false;
-        private RegistrySession PendingSession = null;
+        private LogEntry PendingSession = null;
         private bool IsConnected = false;
-        private RegistryEntry DefaultEntry = null;
+        private RegistryKey DefaultEntry = null;
         private MenuItem ImportMenuItem = null;
         private MenuItem PageDownItem = null;
         private MenuItem DeleteItem = null;
@@ -264,14 +264,14 @@ namespace SmartReg
         private MenuItem StatusMenuItem = null;
         private MenuItem HistoryMenuItem = null;
         private MenuItem BackupMenuItem = null;
-        private ViewState CurrentView = null;
+        private ImportOptions CurrentView = null;
         private bool IsSearching = false;
         private bool IsEditing = false;
         private bool GridBuilt = false;
         private bool IsFiltered = false;
         private MenuItem CloseAllMenuItem = null;
-        private LogWriter Logger = new LogWriter();
-        private RegistryEntry[] Entries = null;
+        private AppSettings Logger = new AppSettings();
+        private RegistryKey[] Entries = null;
         private Hashtable ItemCache = new Hashtable();
         private int SelectedIndex = 0;
         private MenuItem RecentMenuItem = null;
@@ -324,7 +324,7 @@ namespace SmartReg
         /// takes 3 rows, and the last row holds 2 bytes.
         /// </summary>
         private int ColumnCount = 4;
-        private FileWatcher ActiveEditor = null;
+        private ITextEditor ActiveEditor = null;
         /// <summary>
         /// System.Threading.Timer callbacks run on a thread-pool thread, not the UI thread. Any
         /// control access from them has to be marshalled back with Invoke.

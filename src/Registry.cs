@@ -34,6 +34,11 @@ namespace SmartReg
 	public class MessageEventArgs : EventArgs
 	{
 		public String Message;
+
+		public MessageEventArgs(String message)
+		{
+			Message = message;
+		}
 	}   
 	
 	/// <summary>

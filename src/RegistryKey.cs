@@ -28,10 +28,10 @@ namespace SmartReg
         public ResultEventHandler ResultFound;
         public SearchStatusHandler SearchStatusChanged;
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegOpenKeyEx(uint hKey, string lpSubKey, int ulOptions, int samDesired, ref uint phkResult);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegCreateKeyEx(
            uint hKey,
             string lpSubKey,
@@ -43,7 +43,7 @@ namespace SmartReg
             ref uint phkResult,
             ref uint lpdwDisposition);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegEnumKeyEx(
             uint hKey,
             int iIndex,        // subKey[0--?] absolute index
@@ -54,7 +54,7 @@ namespace SmartReg
             int iClassNameLenZero,// pre-set this to zero
             int iFiletimeZero);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegEnumValue(
             uint hKey,
             int iIndex,
@@ -65,7 +65,7 @@ namespace SmartReg
             byte[] byData,
             ref int iDataLen);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegQueryInfoKey(
              uint hKey,
             char[] lpClass,
@@ -80,7 +80,7 @@ namespace SmartReg
             int securityDescriptorZero,
             int lastWriteTimeZero);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegQueryValueEx(
             uint hKey,
             string lpValueName,
@@ -89,19 +89,19 @@ namespace SmartReg
             byte[] lpData,
             ref int lpcbData);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegCloseKey(uint hKey);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegDeleteKey(uint hKey, string lpSubKey);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegDeleteValue(uint hKey, string valueName);
 
-        [DllImport("coredll.dll", SetLastError = true)]
+        [DllImport("coredll.dll", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegFlushKey(uint hKey);
 
-        [DllImport("coredll.dll", EntryPoint = "RegSetValueExW", SetLastError = true)]
+        [DllImport("coredll.dll", EntryPoint = "RegSetValueExW", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegSetValueEx(uint hKey, string lpValueName, int lpReserved,
             ValueType lpType, byte[] lpData, int lpcbData);
 
@@ -162,19 +162,19 @@ namespace SmartReg
 
                 switch (Hive)
                 {
-                    case RegistryHive.HKEY_CLASSES_ROOT:
+                    case RegistryHive.HKCR:
                         roofKey = "HKEY_CLASSES_ROOT";
                         break;
 
-                    case RegistryHive.HKEY_CURRENT_USER:
+                    case RegistryHive.HKCU:
                         roofKey = "HKEY_CURRENT_USER";
                         break;
 
-                    case RegistryHive.HKEY_LOCAL_MACHINE:
+                    case RegistryHive.HKLM:
                         roofKey = "HKEY_LOCAL_MACHINE";
                         break;
 
-                    case RegistryHive.HKEY_USERS:
+                    case RegistryHive.HKU:
                         roofKey = "HKEY_USERS";
                         break;
 

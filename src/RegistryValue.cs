@@ -7,7 +7,7 @@ namespace SmartReg
 {
     public partial class RegistryValue : IComparable, ICloneable
     {
-        [DllImport("coredll.dll", EntryPoint = "RegSetValueExW", SetLastError = true)]
+        [DllImport("coredll.dll", EntryPoint = "RegSetValueExW", SetLastError = true, CharSet = CharSet.Unicode)]
         private static extern int RegSetValueEx(uint hKey, string lpValueName, int lpReserved,
             ValueType lpType, byte[] lpdata, int lpcbdata);
 

@@ -20,5 +20,12 @@ namespace SmartReg
 		public readonly LogLevel Level;
 		public readonly RegistryKey Target;
 		public readonly RegistryValue Source;
+
+		public LogEntry(LogLevel level, RegistryKey target, RegistryValue source)
+		{
+			Level = level;
+			Target = target;
+			Source = source;
+		}
 	}	
 }

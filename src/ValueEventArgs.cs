@@ -12,5 +12,10 @@ namespace SmartReg
 	public class ValueEventArgs : EventArgs
 	{
 		public RegistryKey Item;
+
+		public ValueEventArgs(RegistryKey item)
+		{
+			Item = item;
+		}
 	}  
 }

@@ -1,0 +1,967 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace SmartReg
+{
+	// The rest of MainForm: start-up, screens, the left soft key, the tree and value list, search,
+	// favourites and the change history.
+	public partial class MainForm : System.Windows.Forms.Form
+	{
+		#region Start-up
+		private void OnMainFormLoad(object sender, System.EventArgs e)
+		{
+			CheckTrialStatus();
+			// CheckTrialStatus sets the trial labels only while the trial runs.
+			if (ValueLabel.Text.Length == 0)
+				return;
+			// A device shows the form over its whole screen.
+			Bounds = Screen.PrimaryScreen.WorkingArea;
+			Splash splash = new Splash();
+			splash.Show(ValueLabel.Text);
+			Application.DoEvents();
+
+			Logger.Load();
+			Reader = new RegistryHelper(
+				new RegistryKey(RegistryHive.HKCR, "HKEY_CLASSES_ROOT", ""),
+				new RegistryKey(RegistryHive.HKCU, "HKEY_CURRENT_USER", ""),
+				new RegistryKey(RegistryHive.HKLM, "HKEY_LOCAL_MACHINE", ""),
+				new RegistryKey(RegistryHive.HKU, "HKEY_USERS", ""));
+			CurrentView = new ImportOptions(Reader);
+			CurrentView.ChangeOccurred += new ImportOptions.ChangeHandler(OnChangeOccurred);
+			CurrentView.KeyChangeOccurred += new ImportOptions.KeyChangeHandler(OnKeyChangeOccurred);
+
+			EntryList = new KeyListHost();
+			HeaderPanel.Controls.Add(EntryList);
+			EntryList.KeyPress += new KeyPressEventHandler(OnKeyPressEnterSelect);
+			FolderTree.BeforeExpand += new TreeViewCancelEventHandler(OnFolderTreeBeforeExpand);
+			FolderTree.ContextMenu = TreeContextMenu;
+			KeyListView.ContextMenu = TreeContextMenu;
+			TypeComboBox.Items.Add("Main Memory");
+			TypeComboBox.Items.Add("Storage");
+			TypeComboBox.Items.Add("Storage Card");
+			foreach (RegistryKey root in Reader.defaultKey)
+				FolderTree.Nodes.Add(NewTreeNode(root));
+
+			SaveLayoutState();
+			RegisterScreenMenus();
+			BuildContextMenu();
+			LoadFavourites();
+			ApplyFontSize(Logger.TextSize);
+			ApplyScreenLayout();
+			ShowScreen(ViewMode.Keys);
+			if (Logger.LastKeyViewed.IndexOf('\\') > 0)
+				OpenRegistryKeyPath(Logger.LastKeyViewed);
+			else
+				FolderTree.SelectedNode = FolderTree.Nodes[0];
+			splash.Close();
+		}
+
+		private TreeNode NewTreeNode(RegistryKey key)
+		{
+			TreeNode node = new TreeNode(key.Name);
+			node.Tag = key;
+			key.QueryInfo();
+			if (key.SubKeyCount > 0)
+				node.Nodes.Add("dummy");
+			return node;
+		}
+		#endregion
+
+		#region Screens
+		/// <summary>
+		/// Shows a screen. Unset goes back to the screen before; remember false leaves the screen
+		/// being left off that list. The main screen starts the list afresh.
+		/// </summary>
+		private void ShowScreen(ViewMode screenToShow, bool remember)
+		{
+			if (screenToShow == ViewMode.Unset)
+			{
+				screenToShow = UndoStack.Count > 0 ? (ViewMode)UndoStack.Pop() : ViewMode.Keys;
+				remember = false;
+			}
+			if (screenToShow == ViewMode.Keys || screenToShow == ViewMode.Values)
+				UndoStack.Clear();
+			else if (remember && ActiveMode != ViewMode.Unset && ActiveMode != screenToShow)
+				UndoStack.Push(ActiveMode);
+			if (currentPanel != null)
+				currentPanel.Visible = false;
+			ViewMode previous = ActiveMode;
+			ActiveMode = screenToShow;
+			ApplyScreenMenu();
+			currentPanel.Visible = true;
+			currentPanel.BringToFront();
+			PrepareScreen(previous);
+		}
+
+		/// <summary>
+		/// Fills the controls of the screen just shown.
+		/// </summary>
+		private void PrepareScreen(ViewMode previous)
+		{
+			switch (ActiveMode)
+			{
+				case ViewMode.Keys:
+					FolderTree.BringToFront();
+					FolderTree.Focus();
+					break;
+				case ViewMode.Values:
+					KeyListView.BringToFront();
+					KeyListView.Focus();
+					if (KeyListView.Items.Count > 0 && KeyListView.SelectedIndices.Count == 0)
+						KeyListView.Items[0].Selected = KeyListView.Items[0].Focused = true;
+					break;
+				case ViewMode.NewKey:
+					ShowValueName("");
+					break;
+				case ViewMode.RenameKey:
+					ShowValueName(CurrentEntry.Name);
+					break;
+				case ViewMode.PasteKey:
+					ShowValueName(SelectedEntry.Name);
+					break;
+				case ViewMode.RenameValue:
+					ShowValueName(ActiveNode.ValueName);
+					break;
+				case ViewMode.PasteValue:
+					ShowValueName(NextNode.ValueName);
+					break;
+				case ViewMode.ValueName:
+					ShowValueEditor(NewRegistryValue, "");
+					break;
+				case ViewMode.StringValue:
+					CurrentRegistryValue = ActiveNode;
+					ShowValueEditor(ActiveNode, ActiveNode.ValueName);
+					break;
+				case ViewMode.Search:
+					if (ZoomComboBox.SelectedIndex < 0)
+						ZoomComboBox.SelectedIndex = 0;
+					FilterTextBox.Focus();
+					break;
+				case ViewMode.MultiString:
+					if (previous != ViewMode.AddFavourite && previous != ViewMode.EditFavourite)
+					{
+						MultiStringLabel.Text = ActiveNode.ValueName;
+						MultiStringLabel.Visible = true;
+						ExportPathTextBox.Visible = false;
+						CurrentRegistryValue = (RegistryValue)ActiveNode.Clone();
+						LoadMultiStringItems();
+					}
+					break;
+				case ViewMode.AddFavourite:
+					ProgressLabel.Text = "New String Value:";
+					ImportPathTextBox.Text = "";
+					ImportPathTextBox.Focus();
+					break;
+				case ViewMode.EditFavourite:
+					ProgressLabel.Text = "Edit String Value:";
+					ImportPathTextBox.Text = ImportListView.Items[ImportListView.SelectedIndices[0]].Text;
+					ImportPathTextBox.Focus();
+					break;
+				case ViewMode.Binary:
+				case ViewMode.NewBinary:
+					if (!GridBuilt)
+						BuildHexGrid();
+					if (ActiveMode == ViewMode.NewBinary)
+					{
+						BeginHexEdit();
+						break;
+					}
+					ScrollOffset = CursorIndex = 0;
+					Data = (byte[])ActiveNode.Data.Clone();
+					AddressLabel.Text = ActiveNode.ValueName;
+					AddressLabel.Visible = true;
+					AddressTextBox.Visible = false;
+					DraftRegistryValue = ActiveNode;
+					SelectedBytesItem = ByteEditItem;
+					SelectedCharsItem = CharEditItem;
+					ShowLeftPane();
+					FillHexRows(Data, ScrollOffset);
+					break;
+				case ViewMode.Favourites:
+					LoadFavourites();
+					break;
+				case ViewMode.History:
+					EntryList.Focus();
+					break;
+				case ViewMode.Import:
+					LoadRegFiles();
+					break;
+				case ViewMode.ExportKey:
+				case ViewMode.ExportValue:
+					StatusTextBox.Text = "";
+					if (TypeComboBox.SelectedIndex != 0)
+						TypeComboBox.SelectedIndex = 0;
+					else
+						OnRootLocationChanged(this, EventArgs.Empty);
+					StatusTextBox.Focus();
+					break;
+				case ViewMode.DWordBits:
+					RefreshOptionChecks();
+					break;
+				case ViewMode.Options:
+					UpdateDetailView();
+					break;
+			}
+		}
+
+		/// <summary>
+		/// The name and data of a String, Expandable String or DWord value; a DWord also gets its
+		/// numeric base. An empty name means a new value, whose name is typed.
+		/// </summary>
+		private void ShowValueEditor(RegistryValue value, string name)
+		{
+			ShowValueName("");
+			bool isNew = name.Length == 0;
+			SearchTextBox.Visible = isNew;
+			DateLabel.Visible = !isNew;
+			DateLabel.Text = name;
+			TitleLabel.Visible = true;
+			TitleLabel.Text = value.Type == ValueType.DWord ? "DWord" : value.Type == ValueType.String ? "String" : "Expandable String";
+			NameTextBox.Visible = true;
+			bool isDWord = value.Type == ValueType.DWord;
+			DataTypeLabel.Visible = isDWord;
+			EncodingComboBox.Visible = isDWord;
+			if (isDWord)
+			{
+				value.NumericBase = Logger.DWordBase;
+				NameTextBox.Text = "";
+				EncodingComboBox.SelectedItem = Logger.DWordBase;
+			}
+			NameTextBox.Text = isNew ? "" : value.StringValue;
+			if (isNew)
+				SearchTextBox.Focus();
+			else
+				NameTextBox.Focus();
+		}
+
+		private void RefreshScreen(bool reloadLog)
+		{
+			ReloadEntries(reloadLog);
+		}
+
+		private void HideValueLabels()
+		{
+			DateLabel.Visible = false;
+			MultiStringLabel.Visible = false;
+			AddressLabel.Visible = false;
+		}
+
+		private void OnLeftMenuClick(object sender, System.EventArgs e)
+		{
+			OnDoneClicked(sender, e);
+		}
+
+		/// <summary>
+		/// The left soft key: what each screen's "Done", "Find", "Paste", "Rename", "Export",
+		/// "Import", "Add", "Goto" or "Details" names.
+		/// </summary>
+		private void OnDoneClicked(object sender, System.EventArgs e)
+		{
+			switch (ActiveMode)
+			{
+				case ViewMode.Keys:
+					ShowScreen(ViewMode.Values);
+					break;
+				case ViewMode.Values:
+					ShowScreen(ViewMode.Keys);
+					break;
+				case ViewMode.NewKey:
+					CreateNewKey();
+					break;
+				case ViewMode.RenameKey:
+					RenameSelectedKey();
+					break;
+				case ViewMode.PasteKey:
+					PasteKey();
+					break;
+				case ViewMode.ValueName:
+				case ViewMode.StringValue:
+					SaveTextValue();
+					break;
+				case ViewMode.MultiString:
+				case ViewMode.MultiStringGoTo:
+					SaveStringValues(CurrentRegistryValue);
+					SaveEditedValue(CurrentRegistryValue, ActiveMode == ViewMode.MultiStringGoTo ? ExportPathTextBox.Text : null);
+					break;
+				case ViewMode.Binary:
+				case ViewMode.NewBinary:
+					if (ActiveEditor != null && HexByteBoxes.Contains(ActiveEditor) && ActiveEditor.TextLength > 0)
+						ApplyHexEdit(ActiveEditor);
+					RegistryValue draft = (RegistryValue)DraftRegistryValue.Clone();
+					draft.Data = Data;
+					SaveEditedValue(draft, ActiveMode == ViewMode.NewBinary ? AddressTextBox.Text : null);
+					break;
+				case ViewMode.AddFavourite:
+					AddNewListEntry();
+					break;
+				case ViewMode.EditFavourite:
+					ImportListView.Items[ImportListView.SelectedIndices[0]].Text = ImportPathTextBox.Text;
+					SaveStringValues(CurrentRegistryValue);
+					ShowScreen(ViewMode.Unset, false);
+					break;
+				case ViewMode.RenameValue:
+				case ViewMode.PasteValue:
+					RenameOrPasteValue();
+					break;
+				case ViewMode.Search:
+					if (GetSearchMode() != RegistryKey.SearchMode.Regex || IsValidRegexPattern(FilterTextBox.Text))
+						StartSearch();
+					break;
+				case ViewMode.EditValue:
+					OpenSelectedSearchResult();
+					break;
+				case ViewMode.Favourites:
+					OpenSelectedFavorite();
+					break;
+				case ViewMode.History:
+					if (EntryList.SelectedIndex > -1)
+						ShowScreen(ViewMode.Options);
+					break;
+				case ViewMode.Import:
+					OnImportClick(sender, e);
+					break;
+				case ViewMode.ExportKey:
+					if (ExportSelectedToFile())
+						ShowScreen(ViewMode.Unset);
+					break;
+				case ViewMode.ExportValue:
+					if (ExportAllToFile())
+						ShowScreen(ViewMode.Unset);
+					break;
+				case ViewMode.DWordBits:
+					Logger.ShowBothPanes = BothPanesCheck.Checked;
+					Logger.ShowNavInfo = GridLinesCheckBox.Checked;
+					Logger.ShowValueHeadings = GridFilterCheckBox.Checked;
+					Logger.TextSize = SelectedTextSize;
+					Logger.DWordListBase = SelectedListBaseString;
+					Logger.Save();
+					ApplyFontSize(Logger.TextSize);
+					LayoutPanes();
+					if (CurrentEntry != null)
+						ShowValues(CurrentEntry.Values);
+					ShowScreen(ViewMode.Unset);
+					break;
+				default:
+					ShowScreen(ViewMode.Unset);
+					break;
+			}
+		}
+
+		private MainMenu BuildKeysMenu(ref MenuItem favouritesMenu)
+		{
+			MainMenu menu = BuildBaseMenu();
+			FileMenuItem.Text = "Values";
+			EditMenuItem.Text = "Menu";
+
+			MenuItem newItem = AddMenuItem(EditMenuItem, "New", null);
+			AddMenuItem(newItem, "Key", new EventHandler(OnNewKeyClicked));
+			AddMenuItem(newItem, "-", null);
+			AddMenuItem(newItem, "String", new EventHandler(OnNewStringClicked));
+			AddMenuItem(newItem, "Binary", new EventHandler(OnNewBinaryClicked));
+			AddMenuItem(newItem, "DWord", new EventHandler(OnNewDWordClicked));
+			AddMenuItem(newItem, "Multi-String", new EventHandler(OnNewMultiStringClicked));
+			AddMenuItem(newItem, "Expandable String", new EventHandler(OnNewExpandStringClicked));
+
+			MenuItem editItem = AddMenuItem(EditMenuItem, "Edit", null);
+			SelectAllMenuItem = AddMenuItem(editItem, "Undo", new EventHandler(OnUndoClicked));
+			FindMenuItem = AddMenuItem(editItem, "Redo", new EventHandler(OnRedoClicked));
+			SelectAllMenuItem.Enabled = IsSearching;
+			FindMenuItem.Enabled = IsEditing;
+			AddMenuItem(editItem, "-", null);
+			AddMenuItem(editItem, "Delete Key", new EventHandler(OnDeleteKeyClicked));
+			AddMenuItem(editItem, "Rename Key", new EventHandler(OnRenameKeyClicked));
+			AddMenuItem(editItem, "-", null);
+			AddMenuItem(editItem, "Cut Key", new EventHandler(OnDeleteSubkeyClicked));
+			AddMenuItem(editItem, "Copy Key", new EventHandler(OnCutClicked));
+			NewMenuItem = AddMenuItem(editItem, "Paste", new EventHandler(OnPasteClicked));
+			NewMenuItem.Enabled = false;
+			AddMenuItem(EditMenuItem, "-", null);
+
+			MenuItem searchItem = AddMenuItem(EditMenuItem, "Search", null);
+			AddMenuItem(searchItem, "Find", new EventHandler(OnFindClicked));
+			AddMenuItem(searchItem, "Find Next", new EventHandler(OnFindNextClicked));
+			AddMenuItem(searchItem, "-", null);
+			AddMenuItem(searchItem, "Find All", new EventHandler(OnFindAllClicked));
+			AddMenuItem(searchItem, "Previous results", new EventHandler(OnPreviousResultsClicked));
+
+			favouritesMenu = AddMenuItem(EditMenuItem, "Favourites", null);
+			AddMenuItem(favouritesMenu, "Add Selected Value", new EventHandler(OnAddFavouriteClicked));
+			AddMenuItem(favouritesMenu, "List All", new EventHandler(OnListAllClicked));
+
+			MenuItem goToItem = AddMenuItem(EditMenuItem, "Go To", null);
+			AddMenuItem(goToItem, "Parent Key", new EventHandler(OnParentKeyClicked));
+			AddMenuItem(goToItem, "First Sibling", new EventHandler(OnFirstSiblingClicked));
+			AddMenuItem(goToItem, "Last Sibling", new EventHandler(OnLastSiblingClicked));
+			AddMenuItem(goToItem, "Root Key", new EventHandler(OnRootKeyClicked));
+			AddMenuItem(EditMenuItem, "-", null);
+
+			MenuItem toolsItem = AddMenuItem(EditMenuItem, "Tools", null);
+			AddMenuItem(toolsItem, "Change History", new EventHandler(OnChangeHistoryClicked));
+			AddMenuItem(toolsItem, "-", null);
+			AddMenuItem(toolsItem, "Import", new EventHandler(OnImportClicked));
+			AddMenuItem(toolsItem, "Export", new EventHandler(OnExportClicked));
+			AddMenuItem(toolsItem, "Export All", new EventHandler(OnExportAllClicked));
+
+			AddMenuItem(EditMenuItem, "Options", new EventHandler(OnOptionsClicked));
+			AddMenuItem(EditMenuItem, "About", new EventHandler(OnAboutClicked));
+			AddMenuItem(EditMenuItem, "Purchase", new EventHandler(OnPurchaseClicked));
+			AddMenuItem(EditMenuItem, "Exit", new EventHandler(OnExitClicked));
+			return menu;
+		}
+
+		private void OnRenameKeyClicked(object sender, System.EventArgs e)
+		{
+			if (CurrentEntry != null && CurrentEntry.Parent != null)
+				ShowScreen(ViewMode.RenameKey);
+		}
+		#endregion
+
+		#region Tree and value list
+		private void OnFolderTreeBeforeExpand(object sender, TreeViewCancelEventArgs e)
+		{
+			RegistryKey key = (RegistryKey)e.Node.Tag;
+			key.LoadSubKeys();
+			PopulateTreeNode(e.Node);
+		}
+
+		private void OnFolderTreeAfterSelect(object sender, TreeViewEventArgs e)
+		{
+			CurrentEntry = (RegistryKey)e.Node.Tag;
+			ActiveNode = null;
+			CurrentEntry.LoadValues();
+			ShowValues(CurrentEntry.Values);
+			SaveLastKeyViewed(null);
+			Logger.Save();
+		}
+
+		/// <summary>
+		/// Lists the values of the selected key, DWords in the list numeric base, and selects the
+		/// value named selectName.
+		/// </summary>
+		private void ShowValues(RegistryValueCollection values, string selectName)
+		{
+			KeyListView.BeginUpdate();
+			KeyListView.Items.Clear();
+			foreach (RegistryValue value in values)
+			{
+				value.NumericBase = Logger.DWordListBase;
+				ListViewItem item = new ListViewItem(value.ValueName);
+				item.SubItems.Add(value.StringValue.Replace("\0", " "));
+				item.ImageIndex = value.Type == ValueType.String || value.Type == ValueType.ExpandString || value.Type == ValueType.MultiString ? 2 : 3;
+				KeyListView.Items.Add(item);
+				if (string.Compare(value.ValueName, selectName, true) == 0)
+				{
+					item.Selected = item.Focused = true;
+					ActiveNode = value;
+				}
+			}
+			KeyListView.EndUpdate();
+			if (CurrentEntry != null)
+				TypeLabel.Text = ShortenPathMiddle(CurrentEntry.NameIncludingRoot);
+		}
+
+		private void SelectKey(RegistryKey key)
+		{
+			OpenKeySearch(key);
+		}
+
+		/// <summary>
+		/// Selects the key with the same path in the tree, expanding the way to it. Where a part
+		/// no longer exists, the deepest key that does is selected.
+		/// </summary>
+		private bool OpenKeySearch(RegistryKey key)
+		{
+			TreeNode node = FolderTree.Nodes[(int)(key.Hive - RegistryHive.HKCR)];
+			bool found = true;
+			foreach (string part in key.SubPath.Split('\\'))
+			{
+				if (part.Length == 0)
+					continue;
+				node.Expand();
+				TreeNode child = FindTreeNodeByText(node.Nodes, part);
+				if (child == null)
+				{
+					found = false;
+					break;
+				}
+				node = child;
+			}
+			FolderTree.SelectedNode = node;
+			node.EnsureVisible();
+			return found;
+		}
+
+		private void ShowChildKey(RegistryEntry favourite)
+		{
+			if (!OpenKeySearch(new RegistryKey(favourite.Hive, "", favourite.Path)))
+				AppHelper.ShowMessage(string.Format("The key {0} no longer exists.", favourite));
+			ShowScreen(ViewMode.Keys);
+		}
+
+		/// <summary>
+		/// Reloads the tree after a change made elsewhere and selects the same key again.
+		/// </summary>
+		private void RefreshTree()
+		{
+			RegistryKey current = CurrentEntry;
+			foreach (TreeNode root in FolderTree.Nodes)
+			{
+				root.Collapse();
+				root.Nodes.Clear();
+				((RegistryKey)root.Tag).QueryInfo();
+				if (((RegistryKey)root.Tag).SubKeyCount > 0)
+					root.Nodes.Add("dummy");
+			}
+			if (current != null)
+				OpenKeySearch(current);
+			if (CurrentEntry != null)
+			{
+				CurrentEntry.LoadValues();
+				ShowValues(CurrentEntry.Values);
+			}
+		}
+
+		/// <summary>
+		/// Rebuilds the selected node's children and selects the child named name.
+		/// </summary>
+		private void RefreshSelectedNode(string name)
+		{
+			TreeNode parent = FolderTree.SelectedNode;
+			if (parent.Nodes.Count == 0)
+				parent.Nodes.Add("dummy");
+			parent.Collapse();
+			parent.Expand();
+			TreeNode child = FindTreeNodeByText(parent.Nodes, name);
+			if (child != null)
+				FolderTree.SelectedNode = child;
+		}
+
+		private void RenameSelectedKey()
+		{
+			string newName = SearchTextBox.Text.Trim();
+			if (!IsNewName(newName, CurrentEntry.Parent.SubKeys.Contains(newName), "Subkey already exists"))
+				return;
+			string oldName = CurrentEntry.Name;
+			RegistryKey renamed = RegistryChange.RenameKey(CurrentEntry, newName);
+			FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
+			RefreshSelectedNode(newName);
+			AddHistoryEntry(new KeyRenamedChange(DateTime.Now, renamed.NameIncludingRoot, oldName));
+			ShowScreen(ViewMode.Keys);
+		}
+
+		private void PasteKey()
+		{
+			string newName = SearchTextBox.Text.Trim();
+			CurrentEntry.LoadSubKeys();
+			if (!IsNewName(newName, CurrentEntry.SubKeys.Contains(newName), "Subkey already exists"))
+				return;
+			Cursor.Current = Cursors.WaitCursor;
+			RegistryKey copy = (RegistryKey)SelectedEntry.Clone();
+			copy.Name = newName;
+			copy.Parent = CurrentEntry;
+			CurrentEntry.Open();
+			copy.SaveTree();
+			CurrentEntry.Flush();
+			CurrentEntry.Close();
+			RefreshSelectedNode(newName);
+			AddHistoryEntry(new KeyPastedChange(DateTime.Now, CurrentEntry.NameIncludingRoot, BuildValueList(CurrentEntry), BuildKeySnapshot(CurrentEntry)));
+			Cursor.Current = Cursors.Default;
+			ShowScreen(ViewMode.Keys);
+		}
+
+		/// <summary>
+		/// Refuses an empty name and one that already exists, with the code's messages.
+		/// </summary>
+		private bool IsNewName(string name, bool exists, string existsMessage)
+		{
+			if (name.Length == 0)
+			{
+				AppHelper.ShowMessage("Please enter a name");
+				return false;
+			}
+			if (exists)
+			{
+				AppHelper.ShowMessage(existsMessage);
+				return false;
+			}
+			return true;
+		}
+		#endregion
+
+		#region Values
+		private static string RawName(RegistryValue value)
+		{
+			return value.IsDefault ? "" : value.ValueName;
+		}
+
+		/// <summary>
+		/// The record of a created value: ValueDataChange for a number, ValueDataAddedChange for an
+		/// array, ValueDataReplacedChange for text.
+		/// </summary>
+		private RegistryChange CreationChange(RegistryValue value)
+		{
+			string key = CurrentEntry.NameIncludingRoot;
+			switch (value.Type)
+			{
+				case ValueType.DWord:
+					return new ValueDataChange(DateTime.Now, key, RawName(value), value.Type, value.Data);
+				case ValueType.Binary:
+				case ValueType.MultiString:
+					return new ValueDataAddedChange(DateTime.Now, key, RawName(value), value.Type, value.Data);
+				default:
+					return new ValueDataReplacedChange(DateTime.Now, key, RawName(value), value.Type, value.Data);
+			}
+		}
+
+		/// <summary>
+		/// The record of changed data: ValueCreatedChange for a number, ValueDeletedChange for
+		/// text, ValueRenamedChange for bytes (each keeps the data before), ValueUpdatedChange and
+		/// ValueRewriteChange for expandable and multi-strings (data before and after).
+		/// </summary>
+		private RegistryChange UpdateChange(RegistryValue value, byte[] oldData)
+		{
+			string key = CurrentEntry.NameIncludingRoot;
+			switch (value.Type)
+			{
+				case ValueType.DWord:
+					return new ValueCreatedChange(DateTime.Now, key, RawName(value), value.Type, oldData);
+				case ValueType.String:
+					return new ValueDeletedChange(DateTime.Now, key, RawName(value), value.Type, oldData);
+				case ValueType.ExpandString:
+					return new ValueUpdatedChange(DateTime.Now, key, RawName(value), value.Type, oldData, value.Data);
+				case ValueType.MultiString:
+					return new ValueRewriteChange(DateTime.Now, key, RawName(value), value.Type, oldData, value.Data);
+				default:
+					return new ValueRenamedChange(DateTime.Now, key, RawName(value), value.Type, oldData);
+			}
+		}
+
+		private void SaveTextValue()
+		{
+			RegistryValue value = ActiveMode == ViewMode.ValueName ? (RegistryValue)NewRegistryValue.Clone() : (RegistryValue)ActiveNode.Clone();
+			try
+			{
+				if (value.Type == ValueType.DWord)
+					value.NumericBase = SelectedBaseString;
+				value.StringValue = NameTextBox.Text;
+			}
+			catch (Exception)
+			{
+				AppHelper.ShowMessage("Invalid value");
+				return;
+			}
+			SaveEditedValue(value, ActiveMode == ViewMode.ValueName ? SearchTextBox.Text : null);
+		}
+
+		/// <summary>
+		/// Writes a new value under newName, or the edited data of the selected value when newName
+		/// is null, and records the change.
+		/// </summary>
+		private void SaveEditedValue(RegistryValue value, string newName)
+		{
+			RegistryChange change;
+			if (newName != null)
+			{
+				newName = newName.Trim();
+				if (!IsNewName(newName, CurrentEntry.Values.Contains(newName), "Value already exists"))
+					return;
+				value.ValueName = newName;
+				change = CreationChange(value);
+			}
+			else if (SameBytes(ActiveNode.Data, value.Data))
+			{
+				ShowScreen(ViewMode.Values);
+				return;
+			}
+			else
+				change = UpdateChange(value, ActiveNode.Data);
+			WriteValue(value);
+			AddHistoryEntry(change);
+			ShowValues(CurrentEntry.Values, value.ValueName);
+			ShowScreen(ViewMode.Values);
+		}
+
+		private void WriteValue(RegistryValue value)
+		{
+			CurrentEntry.Open();
+			CurrentEntry.SaveValue(value);
+			CurrentEntry.Flush();
+			CurrentEntry.Close();
+			CurrentEntry.LoadValues();
+		}
+
+		private void DeleteValue(RegistryValue value)
+		{
+			CurrentEntry.Open();
+			CurrentEntry.DeleteValue(RawName(value));
+			CurrentEntry.Flush();
+			CurrentEntry.Close();
+			CurrentEntry.LoadValues();
+		}
+
+		private void RenameOrPasteValue()
+		{
+			string newName = SearchTextBox.Text.Trim();
+			if (!IsNewName(newName, CurrentEntry.Values.Contains(newName), "Value already exists"))
+				return;
+			RegistryValue value = (RegistryValue)(ActiveMode == ViewMode.PasteValue ? NextNode : ActiveNode).Clone();
+			value.ValueName = newName;
+			value.IsDefault = false;
+			if (ActiveMode == ViewMode.PasteValue)
+				AddHistoryEntry(CreationChange(value));
+			else
+			{
+				DeleteValue(ActiveNode);
+				AddHistoryEntry(new ValueNamesChange(DateTime.Now, CurrentEntry.NameIncludingRoot, RawName(ActiveNode), newName));
+			}
+			WriteValue(value);
+			ShowValues(CurrentEntry.Values, newName);
+			ShowScreen(ViewMode.Values);
+		}
+
+		/// <summary>
+		/// Deletes the selected value; the record keeps its data for undo.
+		/// </summary>
+		private void DeleteActiveValue()
+		{
+			AddHistoryEntry(new ValueChange(DateTime.Now, CurrentEntry.NameIncludingRoot, RawName(ActiveNode), ActiveNode.Type, ActiveNode.Data));
+			DeleteValue(ActiveNode);
+			ActiveNode = null;
+			ShowValues(CurrentEntry.Values);
+		}
+
+		private void OnDeleteValueClicked(object sender, System.EventArgs e)
+		{
+			if (ActiveNode != null && AppHelper.ShowMessage(string.Format("Are you sure you want to delete the value {0} ?", ActiveNode.ValueName),
+				"SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
+				DeleteActiveValue();
+		}
+
+		private void OnCutValueClicked(object sender, System.EventArgs e)
+		{
+			if (ActiveNode != null)
+			{
+				OnCopyValueClicked(sender, e);
+				DeleteActiveValue();
+			}
+		}
+
+		private ChangeList BuildValueList(RegistryKey key)
+		{
+			ChangeList list = new ChangeList(Reader);
+			key.LoadValues();
+			foreach (RegistryValue value in key.Values)
+				list.Add(new ValueChange(DateTime.Now, key.NameIncludingRoot, RawName(value), value.Type, value.Data));
+			return list;
+		}
+
+		private ChangeList BuildValueNodeList(RegistryKey key)
+		{
+			ChangeList list = new ChangeList(Reader);
+			key.LoadValues();
+			foreach (RegistryValue value in key.Values)
+				list.Add(new ValueDataChange(DateTime.Now, key.NameIncludingRoot, RawName(value), value.Type, value.Data));
+			return list;
+		}
+
+		/// <summary>
+		/// Typing a hex digit into a byte cell of the touch layout; two digits make the byte.
+		/// </summary>
+		private void byte_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if ("0123456789abcdefABCDEF".IndexOf(e.KeyChar) == -1)
+				return;
+			ITextEditor box = (ITextEditor)sender;
+			box.Text = (box.TextLength == 1 ? box.Text : "") + e.KeyChar;
+			if (box.TextLength == 2)
+				ApplyHexEdit(box);
+			e.Handled = true;
+		}
+		#endregion
+
+		#region Search
+		/// <summary>
+		/// Starts the search on the background thread, in the selected key or the whole registry.
+		/// </summary>
+		private void Find()
+		{
+			RegistryKey.Roots.Clear();
+			PendingSession = null;
+			bool wholeRegistry = IsFiltered ? ConfirmDeleteCheckBox.Checked : SortComboBox.SelectedIndex == 1;
+			Entries = wholeRegistry || CurrentEntry == null
+				? new RegistryKey[] { Reader.ClassesRootKey, Reader.CurrentUserKey, Reader.LocalMachineKey, Reader.UsersKey }
+				: new RegistryKey[] { CurrentEntry };
+			foreach (RegistryKey root in Entries)
+			{
+				root.ResultFound = new RegistryKey.ResultEventHandler(OnResultFound);
+				root.SearchStatusChanged = new RegistryKey.SearchStatusHandler(OnSearchStatusChanged);
+			}
+			LastQuery = "Searching...";
+			UpdateSearchMenuText(this, EventArgs.Empty);
+			IsLoading = true;
+			backgroundThread = new Thread(new ThreadStart(SearchThread));
+			backgroundThread.IsBackground = true;
+			backgroundThread.Start();
+		}
+
+		private void OnResultFound(object sender, LogEntryEventArgs e)
+		{
+			BeginInvoke(new EventHandler(delegate { ResultsListView.Items.Add(new ListViewItem(ResultText(e.Entry))); }));
+		}
+
+		private void OnSearchStatusChanged(object sender, MessageEventArgs e)
+		{
+			LastQuery = e.Message;
+		}
+
+		private static string ResultText(LogEntry entry)
+		{
+			return entry.Source == null ? entry.Target.NameIncludingRoot : entry.Target.NameIncludingRoot + " : " + entry.Source.ValueName;
+		}
+
+		/// <summary>
+		/// Called on the search thread when it ends; reports on the UI thread. A single Find then
+		/// opens its first match.
+		/// </summary>
+		private void EndSearchDelegate(object sender, MessageEventArgs e)
+		{
+			BeginInvoke(new EventHandler(delegate
+			{
+				LastQuery = string.Format("{0} {1} found.", e.Message, RegistryKey.Roots.Count);
+				UpdateSearchMenuText(this, EventArgs.Empty);
+				if (!IsConnected && !RegistryKey.IsSearchStopped)
+				{
+					if (RegistryKey.Roots.Count > 0)
+						OpenSearchResult(PendingSession = RegistryKey.Roots[0]);
+					else
+						AppHelper.ShowMessage("No matches found.");
+				}
+			}));
+		}
+
+		/// <summary>
+		/// Goes to the match after session; null stops a search that is running.
+		/// </summary>
+		private void ContinueSearch(LogEntry session)
+		{
+			if (session == null)
+			{
+				RegistryKey.IsSearchStopped = true;
+				return;
+			}
+			int next = ((System.Collections.IList)RegistryKey.Roots).IndexOf(session) + 1;
+			if (next > 0 && next < RegistryKey.Roots.Count)
+				OpenSearchResult(PendingSession = RegistryKey.Roots[next]);
+			else
+				AppHelper.ShowMessage("No more matches.");
+		}
+
+		private void DoEntireSearch()
+		{
+			IsConnected = true;
+			StartSearch();
+		}
+
+		private void OpenSelectedSearchResult()
+		{
+			if (ResultsListView.SelectedIndices.Count > 0 && ResultsListView.SelectedIndices[0] < RegistryKey.Roots.Count)
+				OpenSearchResult(RegistryKey.Roots[ResultsListView.SelectedIndices[0]]);
+		}
+
+		private void OpenSearchResult(LogEntry entry)
+		{
+			OpenKeySearch(entry.Target);
+			if (entry.Source == null)
+				ShowScreen(ViewMode.Keys);
+			else
+			{
+				ShowValues(CurrentEntry.Values, entry.Source.ValueName);
+				ShowScreen(ViewMode.Values);
+			}
+		}
+		#endregion
+
+		#region Favourites
+		private void GoToFavourite(RegistryEntry favourite)
+		{
+			ShowChildKey(favourite);
+		}
+
+		/// <summary>
+		/// Fills the favourites list and puts a shortcut for each of the first five favourites in
+		/// the Favourites menus.
+		/// </summary>
+		private void LoadFavourites()
+		{
+			HistoryListView.Items.Clear();
+			foreach (RegistryEntry favourite in Logger.Favourites)
+				HistoryListView.Items.Add(new ListViewItem(favourite.ToString()));
+			EventHandler[] shortcuts = { OnFavouriteOneClicked, OnFavouriteTwoClicked, OnFavouriteThreeClicked, OnFavouriteFourClicked, OnFavouriteFiveClicked };
+			foreach (MenuItem menu in new MenuItem[] { HistoryMenuItem, BackupMenuItem })
+			{
+				while (menu.MenuItems.Count > 2)
+					menu.MenuItems.RemoveAt(2);
+				if (Logger.Favourites.Count > 0)
+					AddMenuItem(menu, "-", null);
+				for (int i = 0; i < Logger.Favourites.Count && i < shortcuts.Length; i++)
+					AddMenuItem(menu, (i + 1) + " " + ShortenPathMiddle(Logger.Favourites[i].ToString()), shortcuts[i]);
+			}
+		}
+		#endregion
+
+		#region Change history
+		/// <summary>
+		/// Records a change in the tracker, which writes it to the log.
+		/// </summary>
+		private void AddHistoryEntry(RegistryChange change)
+		{
+			CurrentView.Add(change);
+		}
+
+		private void AddImportFileToCache(ChangeSet importedFile)
+		{
+			AddHistoryEntry(importedFile);
+		}
+
+		/// <summary>
+		/// Lists the tracker's changes, newest first; "Hide undo/redo's" leaves out the undo and
+		/// redo records.
+		/// </summary>
+		private void ReloadEntries(bool reloadLog)
+		{
+			if (reloadLog)
+				CurrentView.Reload();
+			EntryList.Items.Clear();
+			foreach (RegistryChange change in CurrentView.Entries)
+			{
+				if (!(CloseAllMenuItem.Checked && change is UndoOfUndo))
+					EntryList.Items.Add(change);
+			}
+			EntryList.SelectedIndex = EntryList.Items.Count > 0 ? 0 : -1;
+			EntryList.EnsureVisible(0);
+		}
+
+		/// <summary>
+		/// Enables the Undo and Redo menu items when there is a change to undo or redo.
+		/// </summary>
+		private void OnChangeOccurred(object change, ValueEventArgs changedKey)
+		{
+			if (CurrentView.NewestChange != null)
+				EnableSearchControls(this, EventArgs.Empty);
+			else
+				DisableSearchControls(this, EventArgs.Empty);
+			if (CurrentView.CanRedo)
+				EnableExportControls(this, EventArgs.Empty);
+			else
+				DisableExportControls(this, EventArgs.Empty);
+		}
+
+		private void OnKeyChangeOccurred(object change, ValueEventArgs changedKey)
+		{
+			RefreshTree();
+		}
+		#endregion
+	}
+}
