@@ -622,7 +622,7 @@ namespace SmartReg
         CurrentEntry.Parent.Flush();
         CurrentEntry.Parent.Close();
         CurrentEntry.Parent.SubKeys.Remove( CurrentEntry );
-        CurrentEntry.QueryInfo();
+        CurrentEntry.Parent.QueryInfo();
         TreeNode deletedNode = FolderTree.SelectedNode;
         FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
         deletedNode.Remove();

@@ -286,9 +286,9 @@ namespace SmartReg
 		{
 			// When Data holds one byte or none, nothing is changed, so the last byte is never
 			// removed here.
-			byte[] newArray = new byte[Data.Length - 1];
 			if (Data.Length > 1)
 			{
+				byte[] newArray = new byte[Data.Length - 1];
 				if (Index == 0 )
 				{
 					Array.Copy(Data, 1, newArray, 0, newArray.Length);

@@ -13,9 +13,13 @@ namespace SmartReg
 		private void OnMainFormLoad(object sender, System.EventArgs e)
 		{
 			CheckTrialStatus();
-			// CheckTrialStatus sets the trial labels only while the trial runs.
+			// CheckTrialStatus sets the trial labels only while the trial runs; otherwise the
+			// program is ending, and the closed form keeps no menu.
 			if (ValueLabel.Text.Length == 0)
+			{
+				Menu = null;
 				return;
+			}
 			// A device shows the form over its whole screen.
 			Bounds = Screen.PrimaryScreen.WorkingArea;
 			Splash splash = new Splash();

@@ -77,7 +77,7 @@ namespace SmartReg
         }
 
         /// <summary>
-        /// Example: 5 yields "101". For 0 the loop never runs, so the result is empty.
+        /// Example: 5 yields "101", and 0 yields "0".
         /// </summary>
         public string BinaryValue
         {
@@ -98,7 +98,7 @@ namespace SmartReg
                     }
                 }
 
-                return sb.ToString();
+                return sb.Length == 0 ? "0" : sb.ToString();
             }
             set
             {
