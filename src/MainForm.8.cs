@@ -27,6 +27,7 @@ namespace SmartReg
 			Application.DoEvents();
 
 			Logger.Load();
+			string lastKeyViewed = Logger.LastKeyViewed;
 			Reader = new RegistryHelper(
 				new RegistryKey(RegistryHive.HKCR, "HKEY_CLASSES_ROOT", ""),
 				new RegistryKey(RegistryHive.HKCU, "HKEY_CURRENT_USER", ""),
@@ -55,11 +56,15 @@ namespace SmartReg
 			ApplyFontSize(Logger.TextSize);
 			ApplyScreenLayout();
 			ShowScreen(ViewMode.Keys);
-			if (Logger.LastKeyViewed.IndexOf('\\') > 0)
-				OpenRegistryKeyPath(Logger.LastKeyViewed);
-			else
-				FolderTree.SelectedNode = FolderTree.Nodes[0];
 			splash.Close();
+			// The tree takes a selection once it is on screen.
+			BeginInvoke(new MethodInvoker(delegate
+			{
+				if (lastKeyViewed.IndexOf('\\') > 0)
+					OpenRegistryKeyPath(lastKeyViewed);
+				else
+					FolderTree.SelectedNode = FolderTree.Nodes[0];
+			}));
 		}
 
 		private TreeNode NewTreeNode(RegistryKey key)
