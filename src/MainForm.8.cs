@@ -439,7 +439,7 @@ namespace SmartReg
 		{
 			CurrentEntry = (RegistryKey)e.Node.Tag;
 			ActiveNode = null;
-			CurrentEntry.LoadValues();
+			CurrentEntry.Load();
 			ShowValues(CurrentEntry.Values);
 			SaveLastKeyViewed(null);
 			Logger.Save();

@@ -372,13 +372,14 @@ namespace SmartReg
 
         /// <summary>
         /// Recreates this key under Parent, then writes its values and its children. Parent must be
-        /// set. The key is opened only after it has been created, so the handle exists before
-        /// SaveValue runs.
+        /// set and open. The key takes its path from Parent, so a copy lands where it is pasted, and
+        /// it is opened only after it has been created, so the handle exists before SaveValue runs.
         /// </summary>
         public void SaveTree()
         {
             Parent.CreateKey(Name);
             Hive = Parent.Hive;
+            subPath = CombineRegistryPath(Parent.SubPath, Name);
             Open();
 
             foreach (RegistryValue regValue in Values)
