@@ -1,0 +1,228 @@
+using System;
+using System.Windows.Forms;
+using SmartReg;
+using Xunit;
+
+namespace SmartReg.Tests
+{
+	public class ValueTests : Device
+	{
+		public ValueTests()
+		{
+			MakeKey(RegistryHive.HKCU, "Other");
+			MakeKey(RegistryHive.HKCU, "K", "s", "hello", "d", 26u, "b", new byte[] { 1, 2, 3 });
+			Start();
+			SelectKey(RegistryHive.HKCU, "K");
+		}
+
+		private static RegistryValue Stored(string name)
+		{
+			return Key(RegistryHive.HKCU, "K").Values[name];
+		}
+
+		[Fact]
+		public void NewStringAndExpandableString()
+		{
+			Click("OnNewStringClicked");
+			Assert.Equal("ValueName", ActiveMode);
+			Box("SearchTextBox").Text = "greeting";
+			Box("NameTextBox").Text = "hi there";
+			Done();
+			Assert.Equal("hi there", Stored("greeting").StringValue);
+			Assert.Equal("Values", ActiveMode);
+			Assert.IsType<ValueDataReplacedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+
+			Click("OnNewExpandStringClicked");
+			Box("SearchTextBox").Text = "path";
+			Box("NameTextBox").Text = "%windir%";
+			Done();
+			Assert.Equal(ValueType.ExpandString, Stored("path").Type);
+		}
+
+		[Fact]
+		public void NewDWordIsTypedInTheChosenBaseAndConvertedWhenTheBaseChanges()
+		{
+			Click("OnNewDWordClicked");
+			ComboBox bases = Get<ComboBox>("EncodingComboBox");
+			Assert.Equal("Hexadecimal", bases.Text);
+			Box("SearchTextBox").Text = "number";
+			Box("NameTextBox").Text = "1A";
+			bases.SelectedItem = "Decimal";
+			Assert.Equal("26", Box("NameTextBox").Text);
+			bases.SelectedItem = "Binary";
+			Assert.Equal("11010", Box("NameTextBox").Text);
+			Done();
+			Assert.Equal(26u, BitConverter.ToUInt32(Stored("number").Data, 0));
+			Assert.IsType<ValueDataChange>(Get<ImportOptions>("CurrentView").NewestChange);
+		}
+
+		[Fact]
+		public void EmptyOrExistingValueNamesAreRefused()
+		{
+			Click("OnNewStringClicked");
+			Done();
+			Box("SearchTextBox").Text = "S";
+			Done();
+			Assert.Equal(new[] { "Please enter a name", "Value already exists" }, Messages.ToArray());
+			Assert.Equal("hello", Stored("s").StringValue);
+		}
+
+		private void SelectString(int index)
+		{
+			foreach (ListViewItem item in List("ImportListView").Items)
+				item.Selected = item.Index == index;
+		}
+
+		private void MenuClick(string text)
+		{
+			foreach (MenuItem item in Form.Menu.MenuItems[1].MenuItems)
+			{
+				if (item.Text == text)
+					item.PerformClick();
+			}
+		}
+
+		[Fact]
+		public void NewMultiStringWithTheListEditor()
+		{
+			Click("OnNewMultiStringClicked");
+			Assert.Equal("MultiStringGoTo", ActiveMode);
+			Box("ExportPathTextBox").Text = "list";
+			foreach (string text in new[] { "one", "two", "three" })
+			{
+				Click("OnAddStringClicked");
+				Box("ImportPathTextBox").Text = text;
+				Done();
+			}
+			Assert.Equal("MultiStringGoTo", ActiveMode);
+			SelectString(2);
+			Click("OnMoveStringUpClicked");
+			SelectString(0);
+			Click("OnEditStringClicked");
+			Assert.Equal("one", Box("ImportPathTextBox").Text);
+			Box("ImportPathTextBox").Text = "first";
+			Done();
+			SelectString(2);
+			Click("OnDeleteStringClicked");
+			Done();
+			Assert.Equal(new[] { "first", "three" }, Stored("list").StringValueArray);
+		}
+
+		[Fact]
+		public void EditMultiStringWritesOnDone()
+		{
+			Click("OnNewMultiStringClicked");
+			Box("ExportPathTextBox").Text = "list";
+			Click("OnAddStringClicked");
+			Box("ImportPathTextBox").Text = "a";
+			Done();
+			Done();
+			SelectValue("list");
+			Click("OnEditValueClicked");
+			Assert.Equal("MultiString", ActiveMode);
+			SelectString(0);
+			Click("OnMoveStringDownClicked");
+			Click("OnAddStringClicked");
+			Box("ImportPathTextBox").Text = "b";
+			Done();
+			Done();
+			Assert.Equal(new[] { "a", "b" }, Stored("list").StringValueArray);
+			Assert.IsType<ValueRewriteChange>(Get<ImportOptions>("CurrentView").NewestChange);
+		}
+
+		[Fact]
+		public void ByteEditorWritesNewAndEditedBinaryValues()
+		{
+			Click("OnNewBinaryClicked");
+			Assert.Equal("NewBinary", ActiveMode);
+			Box("AddressTextBox").Text = "bytes";
+			Set("Data", new byte[] { 0xAB, 0xCD });
+			Done();
+			Assert.Equal(new byte[] { 0xAB, 0xCD }, Stored("bytes").Data);
+
+			SelectValue("b");
+			Click("OnModifyBinaryClicked");
+			Assert.Equal("Binary", ActiveMode);
+			Assert.Equal("01", ((TextBox)Get<System.Collections.ArrayList>("HexByteBoxes")[0]).Text);
+			MenuClick("Insert");
+			Set("CursorIndex", 3);
+			MenuClick("Delete");
+			Done();
+			Assert.Equal(new byte[] { 0, 1, 2 }, Stored("b").Data);
+			Assert.IsType<ValueRenamedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+		}
+
+		[Fact]
+		public void RemovingFromAnEmptyByteEditorLeavesItEmpty()
+		{
+			Click("OnNewBinaryClicked");
+			Call("RemoveByteAt", 0);
+			Assert.Empty(Get<byte[]>("Data"));
+		}
+
+		[Fact]
+		public void EditStringAndDWordInPlace()
+		{
+			SelectValue("s");
+			Click("OnEditValueClicked");
+			Assert.Equal("StringValue", ActiveMode);
+			Assert.Equal("s", Get<Label>("DateLabel").Text);
+			Assert.Equal("hello", Box("NameTextBox").Text);
+			Box("NameTextBox").Text = "changed";
+			Done();
+			Assert.Equal("changed", Stored("s").StringValue);
+			Assert.IsType<ValueDeletedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Click("OnUndoClicked");
+			Assert.Equal("hello", Stored("s").StringValue);
+
+			SelectValue("d");
+			Click("OnEditValueClicked");
+			Assert.Equal("1A", Box("NameTextBox").Text);
+			Box("NameTextBox").Text = "FF";
+			Done();
+			Assert.Equal(255u, BitConverter.ToUInt32(Stored("d").Data, 0));
+			Assert.IsType<ValueCreatedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+		}
+
+		[Fact]
+		public void RenameAndDeleteValue()
+		{
+			SelectValue("s");
+			Click("OnRenameValueClicked");
+			Assert.Equal("s", Box("SearchTextBox").Text);
+			Box("SearchTextBox").Text = "t";
+			Done();
+			Assert.Null(Stored("s"));
+			Assert.Equal("hello", Stored("t").StringValue);
+			Assert.IsType<ValueNamesChange>(Get<ImportOptions>("CurrentView").NewestChange);
+
+			SelectValue("t");
+			Click("OnDeleteValueClicked");
+			Assert.Null(Stored("t"));
+			Click("OnUndoClicked");
+			Assert.Equal("hello", Stored("t").StringValue);
+		}
+
+		[Fact]
+		public void CutCopyAndPasteValue()
+		{
+			SelectValue("d");
+			Click("OnCopyValueClicked");
+			Click("OnPasteClicked");
+			Assert.Equal("PasteValue", ActiveMode);
+			Done();
+			Assert.Equal("Value already exists", Messages[0]);
+			Box("SearchTextBox").Text = "copy";
+			Done();
+			Assert.Equal(26u, BitConverter.ToUInt32(Stored("copy").Data, 0));
+
+			SelectValue("s");
+			Click("OnCutValueClicked");
+			Assert.Null(Stored("s"));
+			SelectKey(RegistryHive.HKCU, "Other");
+			Click("OnPasteClicked");
+			Done();
+			Assert.Equal("hello", Key(RegistryHive.HKCU, "Other").Values["s"].StringValue);
+		}
+	}
+}
