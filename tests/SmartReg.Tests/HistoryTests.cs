@@ -1,0 +1,116 @@
+using System;
+using System.Windows.Forms;
+using SmartReg;
+using Xunit;
+
+namespace SmartReg.Tests
+{
+	public class HistoryTests : Device
+	{
+		public HistoryTests()
+		{
+			MakeKey(RegistryHive.HKLM, "Software");
+			Start();
+			SelectKey(RegistryHive.HKLM, "Software");
+		}
+
+		private void NewKey(string name)
+		{
+			SelectKey(RegistryHive.HKLM, "Software");
+			Click("OnNewKeyClicked");
+			Box("SearchTextBox").Text = name;
+			Done();
+		}
+
+		private KeyListHost EntryList
+		{
+			get
+			{
+				return Get<KeyListHost>("EntryList");
+			}
+		}
+
+		[Fact]
+		public void ChangesAreListedNewestFirstWithDetails()
+		{
+			Click("OnChangeHistoryClicked");
+			Assert.Equal("History", ActiveMode);
+			Assert.Empty(EntryList.Items);
+			NewKey("First");
+			NewKey("Second");
+			Click("OnChangeHistoryClicked");
+			Assert.Equal("HKLM\\Software\\Second", EntryList.SelectedItem.KeyName);
+			EntryList.SelectedIndex = 1;
+			Done();
+			Assert.Equal("Options", ActiveMode);
+			Assert.Equal("HKLM\\ Software\\ First", Get<Label>("ConfigLabel").Text);
+			Assert.Equal("New key created", Get<Label>("ConfigUnitLabel").Text);
+			Done();
+			Assert.Equal("History", ActiveMode);
+		}
+
+		[Fact]
+		public void SelectedChangeIsUndoneAndRedoneAndHiddenOnRequest()
+		{
+			NewKey("First");
+			NewKey("Second");
+			Click("OnChangeHistoryClicked");
+			EntryList.SelectedIndex = 1;
+			Click("OnUndoValueClicked");
+			Assert.StartsWith("This will undo the following operation: New key created.", Messages[0]);
+			Assert.False(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
+			Assert.Equal("Keys", ActiveMode);
+
+			Click("OnChangeHistoryClicked");
+			Assert.IsType<UndoOfUndo>(EntryList.SelectedItem);
+			EntryList.SelectedIndex = 2;
+			Click("OnRedoValueClicked");
+			Assert.True(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
+
+			Click("OnChangeHistoryClicked");
+			Assert.Equal(4, EntryList.Items.Count);
+			Click("OnToggleViewClicked");
+			Assert.Equal(2, EntryList.Items.Count);
+		}
+
+		[Fact]
+		public void EditUndoAndRedoFollowTheNewestChangeAndEnableTheirItems()
+		{
+			MenuItem undo = Get<MenuItem>("SelectAllMenuItem"), redo = Get<MenuItem>("FindMenuItem");
+			Assert.False(undo.Enabled);
+			NewKey("First");
+			NewKey("Second");
+			Assert.True(undo.Enabled);
+			Assert.False(redo.Enabled);
+			Click("OnUndoClicked");
+			Click("OnUndoClicked");
+			Assert.False(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
+			Assert.False(undo.Enabled);
+			Assert.True(redo.Enabled);
+			Click("OnRedoClicked");
+			Assert.True(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
+			Assert.False(new RegistryKey(RegistryHive.HKLM, "Second", "Software\\Second").Exists);
+			TreeNode software = Get<TreeView>("FolderTree").SelectedNode;
+			software.Expand();
+			Assert.Equal("HKLM\\Software\\First", ((RegistryKey)software.Nodes[0].Tag).NameIncludingRoot);
+			Assert.Equal(1, software.Nodes.Count);
+		}
+
+		[Fact]
+		public void BinaryLogIsReadBackInTheNextRun()
+		{
+			NewKey("Kept");
+			SelectKey(RegistryHive.HKLM, "Software\\Kept");
+			Click("OnDeleteKeyClicked");
+			DateTime now = DateTime.Now;
+			Form.Dispose();
+			Start();
+			Click("OnChangeHistoryClicked");
+			Assert.Equal(2, EntryList.Items.Count);
+			Assert.IsType<KeyDeletedChange>(EntryList.SelectedItem);
+			Assert.Equal("HKLM\\Software\\Kept", EntryList.SelectedItem.KeyName);
+			Assert.True((now - EntryList.SelectedItem.Timestamp).TotalSeconds < 5);
+			Assert.IsType<KeyCreatedChange>(EntryList.Items[0]);
+		}
+	}
+}
