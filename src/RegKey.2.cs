@@ -97,6 +97,7 @@ namespace SmartReg
 		{
 			using (StreamWriter writer = new StreamWriter(fileName, false, Encoding.Unicode))
 			{
+				writer.NewLine = "\r\n";
 				writer.WriteLine(ExportHeader);
 				foreach (RegistryKey hive in defaultKey)
 					hive.WriteTo(writer);

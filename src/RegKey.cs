@@ -126,8 +126,11 @@ namespace SmartReg
 						// Existing values are loaded so that AddValueToKey can compare against
 						// them.
 						currentKey.LoadValues ();
-					} else if (line.StartsWith ("\"") && line.Length > 1)
+					} else if ((line.StartsWith ("\"") || line.StartsWith ("@=")) && line.Length > 1)
 					{
+						// The default value is written @=, without quotes around its name.
+						if (line.StartsWith ("@="))
+							line = "\"@\"" + line.Substring (1);
 						int pos = line.IndexOf ("\"", 1);
 						if (pos > -1)
 						{

@@ -188,6 +188,7 @@ namespace SmartReg
         {
             using (StreamWriter writer = new StreamWriter(fileName, false, Encoding.Unicode))
             {
+                writer.NewLine = "\r\n";
                 writer.WriteLine(RegistryHelper.ExportHeader);
                 WriteTo(writer);
             }
