@@ -12,4 +12,10 @@ if [ -z "${DISPLAY:-}" ]; then
   sleep 1
 fi
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
-mono "$runner" tests/SmartReg.Tests/bin/Debug/net48/SmartReg.Tests.dll -noappdomain -parallel none
+results=tests/SmartReg.Tests/bin/results.xml
+status=0
+mono "$runner" tests/SmartReg.Tests/bin/Debug/net48/SmartReg.Tests.dll -noappdomain -parallel none -xml "$results" || status=$?
+passed=$(grep -o 'passed="[0-9]*"' "$results" | head -1 | tr -dc 0-9)
+failed=$(grep -o 'failed="[0-9]*"' "$results" | head -1 | tr -dc 0-9)
+echo "${passed:-0} passed, ${failed:-0} failed"
+exit $status
