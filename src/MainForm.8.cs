@@ -235,6 +235,7 @@ namespace SmartReg
 			if (isDWord)
 			{
 				value.NumericBase = Logger.DWordBase;
+				// Emptied first, so that choosing the base converts no old text.
 				NameTextBox.Text = "";
 				EncodingComboBox.SelectedItem = Logger.DWordBase;
 			}
