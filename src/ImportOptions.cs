@@ -296,8 +296,7 @@ namespace SmartReg
 				// Every record but a created key's ends with a trailer byte.
 				if (type != 0x03)
 					pos++;
-				change.KeyChanged += new RegistryChange.KeyChangeEventHandler(RaiseKeyChange);
-				Entries.Add(change);
+				Entries.Add(Hook(change));
 			}
 		}
 	}
