@@ -496,6 +496,7 @@ namespace SmartReg
         int index = HistoryListView.SelectedIndices[0];
         this.Logger.Favourites.RemoveAt( index );
         this.HistoryListView.Items.RemoveAt( index );
+        LoadFavourites();
 
         if ( this.HistoryListView.Items.Count > 0 )
         {

@@ -57,6 +57,21 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void ShortcutsFollowADelete()
+		{
+			Add("Software\\Zed");
+			Add("Software\\Alpha\\Inner");
+			Click("OnListAllClicked");
+			List("HistoryListView").Items[0].Selected = true;
+			Click("OnRemoveFavouriteClicked");
+			MenuItem favourites = Get<MenuItem>("HistoryMenuItem");
+			Assert.Equal(4, favourites.MenuItems.Count);
+			Assert.Equal("1 HKLM\\Software\\Zed", favourites.MenuItems[3].Text);
+			favourites.MenuItems[3].PerformClick();
+			Assert.Equal("HKLM\\Software\\Zed", CurrentEntry.NameIncludingRoot);
+		}
+
+		[Fact]
 		public void ShortcutsGoToTheirFavourite()
 		{
 			Add("Software\\Zed");
