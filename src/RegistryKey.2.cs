@@ -182,7 +182,8 @@ namespace SmartReg
         }
 
         /// <summary>
-        /// Writes this key and its subtree to a .reg file.
+        /// Writes this key and its subtree to a .reg file. A copy does the writing, since WriteTo
+        /// clears what it has written, so this key keeps its loaded values and subkeys.
         /// </summary>
         public void Export(string fileName)
         {
@@ -190,7 +191,7 @@ namespace SmartReg
             {
                 writer.NewLine = "\r\n";
                 writer.WriteLine(RegistryHelper.ExportHeader);
-                WriteTo(writer);
+                ((RegistryKey)Clone()).WriteTo(writer);
             }
         }
 

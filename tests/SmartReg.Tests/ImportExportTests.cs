@@ -86,6 +86,18 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void ExportedKeyKeepsItsValuesListedAndOpen()
+		{
+			Export("OnExportClicked", "tree");
+			Click("OnSecondModeClick");
+			foreach (ListViewItem item in List("KeyListView").Items)
+				item.Selected = item.Text == "quote";
+			Click("OnEditValueClicked");
+			Assert.Equal("StringValue", ActiveMode);
+			Assert.Equal("say \"hi\" \\ there", Box("NameTextBox").Text);
+		}
+
+		[Fact]
 		public void ExportAllWritesEveryHive()
 		{
 			string before = Dump("Software\\Tree");
