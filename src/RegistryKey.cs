@@ -213,8 +213,8 @@ namespace SmartReg
         /// </summary>
         private bool IsMatch(string searchText, string targetText, SearchMode searchMode, bool isCaseSensitive)
         {
-            //If it is not case sensitive then convert to lowercase
-            if (!isCaseSensitive)
+            //If it is not case sensitive then convert to lowercase, in the plain modes only
+            if (!isCaseSensitive && searchMode != SearchMode.Regex)
             {
                 searchText = searchText.ToLower();
                 targetText = targetText.ToLower();
@@ -244,8 +244,8 @@ namespace SmartReg
 
                         if (!isCaseSensitive)
                         {
-                            // Lowering alone would not make a regex case-insensitive, so
-                            // IgnoreCase is added as well.
+                            // Lowering would change a regex's escapes (\D, \p{Lu}), so
+                            // IgnoreCase is added instead.
                             options |= RegexOptions.IgnoreCase;
                         }
 

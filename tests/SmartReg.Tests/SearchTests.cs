@@ -93,18 +93,28 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
-		public void CancelStopsTheSearch()
+		public void RegexEscapesKeepTheirMeaningWhenNotCaseSensitive()
 		{
+			Assert.Equal(new[] { "HKLM\\Software\\Needle\\Deep : deep" }, Search("OnFindAllClicked", "^\\D+ needle HERE$", 2, false, false, true, false, true));
+		}
+
+		[Fact]
+		public void BackCancelsARunningSearchThenReturns()
+		{
+			Show("EditValue");
 			RegistryKey.IsSearchStopped = false;
-			Set("PendingSession", RegistryKey.Roots.Count > 0 ? RegistryKey.Roots[0] : null);
-			Call("CancelSearch");
+			Set("IsLoading", true);
+			Click("OnBackClicked");
 			Assert.True(RegistryKey.IsSearchStopped);
-			Assert.Null(Get<LogEntry>("PendingSession"));
+			Assert.Equal("EditValue", ActiveMode);
 			RegistryKey software = Key(RegistryHive.HKLM, "Software");
 			int found = 0;
 			software.ResultFound = (sender, e) => found++;
 			software.Search("needle", true, true, true, RegistryKey.SearchMode.Substring, false);
 			Assert.Equal(0, found);
+			Set("IsLoading", false);
+			Click("OnBackClicked");
+			Assert.Equal("Keys", ActiveMode);
 		}
 	}
 }
