@@ -299,6 +299,8 @@ namespace SmartReg
 				case ViewMode.NewBinary:
 					if (ActiveEditor != null && HexByteBoxes.Contains(ActiveEditor) && ActiveEditor.TextLength > 0)
 						ApplyHexEdit(ActiveEditor);
+					else if (ActiveEditor != null && CharByteBoxes.Contains(ActiveEditor) && ActiveEditor.TextLength > 0)
+						ApplyAsciiEdit(ActiveEditor);
 					RegistryValue draft = (RegistryValue)DraftRegistryValue.Clone();
 					draft.Data = Data;
 					SaveEditedValue(draft, ActiveMode == ViewMode.NewBinary ? AddressTextBox.Text : null);

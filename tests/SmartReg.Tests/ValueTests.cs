@@ -153,6 +153,20 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void CharacterTypedInTheCharacterPaneIsKeptOnDone()
+		{
+			SelectValue("b");
+			Click("OnModifyBinaryClicked");
+			MenuClick("Edit Characters");
+			TextBox box = (TextBox)Get<System.Collections.ArrayList>("CharByteBoxes")[3];
+			box.Focus();
+			Application.DoEvents();
+			box.Text = "B";
+			Done();
+			Assert.Equal(new byte[] { 1, 2, 3, 0x42 }, Stored("b").Data);
+		}
+
+		[Fact]
 		public void RemovingFromAnEmptyByteEditorLeavesItEmpty()
 		{
 			Click("OnNewBinaryClicked");
