@@ -134,9 +134,14 @@ namespace SmartReg
 		public static RegistryHelper Database;
 
 		/// <summary>
-		/// Changes undone through Undo, newest last, that Redo can apply again.
+		/// Changes undone, through Undo or the history list, and not redone since.
 		/// </summary>
 		private readonly System.Collections.ArrayList undone = new System.Collections.ArrayList();
+
+		/// <summary>
+		/// The undone changes that Redo can apply again, newest last; a new change empties it.
+		/// </summary>
+		private readonly System.Collections.ArrayList redoable = new System.Collections.ArrayList();
 
 		/// <summary>
 		/// The tracker's own undo and redo of the newest change.
@@ -170,7 +175,7 @@ namespace SmartReg
 		{
 			get
 			{
-				return undone.Count > 0;
+				return redoable.Count > 0;
 			}
 		}
 
@@ -180,7 +185,7 @@ namespace SmartReg
 		public void Add(RegistryChange change)
 		{
 			Hook(change);
-			undone.Clear();
+			redoable.Clear();
 			Record(change);
 		}
 
@@ -215,21 +220,56 @@ namespace SmartReg
 			RegistryChange change = NewestChange;
 			if (change == null || !change.Undo(Database, true, true))
 				return false;
-			undone.Add(change);
-			Record(Hook(new UndoOfUndo(DateTime.Now, change.KeyName, change)));
+			Log(new UndoOfUndo(DateTime.Now, change.KeyName, change));
 			return true;
 		}
 
 		public bool Redo()
 		{
-			if (undone.Count == 0)
+			if (redoable.Count == 0)
 				return false;
-			RegistryChange change = (RegistryChange) undone[undone.Count - 1];
+			RegistryChange change = (RegistryChange) redoable[redoable.Count - 1];
 			if (!change.Redo(Database, true, true))
 				return false;
-			undone.Remove(change);
-			Record(Hook(new UndoOfRedo(DateTime.Now, change.KeyName, change)));
+			Log(new UndoOfRedo(DateTime.Now, change.KeyName, change));
 			return true;
+		}
+
+		/// <summary>
+		/// Records an undo or redo, made here or in the history list, so that Undo and Redo
+		/// follow it.
+		/// </summary>
+		public void Log(UndoOfUndo entry)
+		{
+			Mark(entry, entry.Change);
+			Record(Hook(entry));
+		}
+
+		private void Mark(UndoOfUndo entry, RegistryChange change)
+		{
+			undone.Remove(change);
+			redoable.Remove(change);
+			if (!(entry is UndoOfRedo) && change != null)
+			{
+				undone.Add(change);
+				redoable.Add(change);
+			}
+		}
+
+		/// <summary>
+		/// The change that an undo or redo record read back from the log was made to: the newest
+		/// change of its key not yet undone, or its newest undone one for a redo. The log does not
+		/// name it, and value changes are not in it.
+		/// </summary>
+		private RegistryChange Target(UndoOfUndo entry)
+		{
+			for (int i = Entries.Count - 1; i >= 0; i--)
+			{
+				RegistryChange change = (RegistryChange) Entries[i];
+				if (!(change is UndoOfUndo) && change.KeyName == entry.KeyName && undone.Contains(change) == (entry is UndoOfRedo))
+					return change;
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -255,8 +295,8 @@ namespace SmartReg
 		}
 
 		/// <summary>
-		/// Adds the index records written since the last look, by earlier runs or by a change
-		/// written straight to the log.
+		/// Adds the index records written since the last look, by earlier runs, and marks what
+		/// their undo and redo records undid and redid.
 		/// </summary>
 		public void Reload()
 		{
@@ -296,6 +336,10 @@ namespace SmartReg
 				// Every record but a created key's ends with a trailer byte.
 				if (type != 0x03)
 					pos++;
+				if (change is UndoOfUndo)
+					Mark((UndoOfUndo) change, Target((UndoOfUndo) change));
+				else
+					redoable.Clear();
 				Entries.Add(Hook(change));
 			}
 		}

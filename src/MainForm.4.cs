@@ -656,7 +656,7 @@ namespace SmartReg
         if ( EntryList.SelectedItem.Undo( Reader, true, true ) )
         {
           Cursor.Current = Cursors.WaitCursor;
-          entry.WriteBinary();
+          CurrentView.Log( entry );
           Cursor.Current = Cursors.Default;
           // From the details screen, the details view is popped off the stack before returning to
           // the main screen.
@@ -677,7 +677,7 @@ namespace SmartReg
         if ( EntryList.SelectedItem.Redo( Reader, true, true ) )
         {
           Cursor.Current = Cursors.WaitCursor;
-          entry.WriteBinary();
+          CurrentView.Log( entry );
           Cursor.Current = Cursors.Default;
           if ( ActiveMode == ViewMode.Options )
             UndoStack.Pop();

@@ -52,6 +52,9 @@ namespace SmartReg
 			SaveLayoutState();
 			RegisterScreenMenus();
 			BuildContextMenu();
+			// The log of earlier runs is read now, so Edit > Undo/Redo are set from the start.
+			CurrentView.Reload();
+			OnChangeOccurred(null, null);
 			LoadFavourites();
 			ApplyFontSize(Logger.TextSize);
 			ApplyScreenLayout();

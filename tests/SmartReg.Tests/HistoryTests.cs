@@ -97,6 +97,29 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void EditUndoAndRedoFollowAnUndoInTheListInThisRunAndTheNext()
+		{
+			NewKey("First");
+			NewKey("Second");
+			Click("OnChangeHistoryClicked");
+			EntryList.SelectedIndex = 0;
+			Click("OnUndoValueClicked");
+			Click("OnUndoClicked");
+			Assert.StartsWith("This will undo the following operation: New key created.", Messages[1]);
+			Assert.False(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
+
+			Form.Dispose();
+			Start();
+			MenuItem undo = Get<MenuItem>("SelectAllMenuItem"), redo = Get<MenuItem>("FindMenuItem");
+			Assert.False(undo.Enabled);
+			Assert.True(redo.Enabled);
+			Click("OnRedoClicked");
+			Assert.True(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
+			Assert.False(new RegistryKey(RegistryHive.HKLM, "Second", "Software\\Second").Exists);
+			Assert.True(undo.Enabled);
+		}
+
+		[Fact]
 		public void BinaryLogIsReadBackInTheNextRun()
 		{
 			NewKey("Kept");
