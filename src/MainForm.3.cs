@@ -27,7 +27,10 @@ namespace SmartReg
             // so the user does not see the intermediate layout.
             if (this.currentPanel != null) currentPanel.Visible = false;
 
-            int screenHeight = Screen.PrimaryScreen.WorkingArea.Height;
+            // The panels fill the client area down to the working area's bottom. On a device the
+            // client area starts at the working area's top; where the menu bar is drawn inside the
+            // form, it starts below the bar.
+            int screenHeight = Screen.PrimaryScreen.WorkingArea.Bottom - PointToScreen(Point.Empty).Y;
             // With IsFiltered set, every full-height panel is 26 pixels shorter, and list columns
             // are trimmed by 5 pixels below.
             if (IsFiltered) screenHeight -= 26;

@@ -352,11 +352,13 @@ namespace SmartReg
 					Logger.TextSize = SelectedTextSize;
 					Logger.DWordListBase = SelectedListBaseString;
 					Logger.Save();
+					// The list is refilled once its panel shows again; a hidden ListView given a
+					// new font draws no heading row under Mono.
+					ShowScreen(ViewMode.Unset);
 					ApplyFontSize(Logger.TextSize);
 					LayoutPanes();
 					if (CurrentEntry != null)
 						ShowValues(CurrentEntry.Values);
-					ShowScreen(ViewMode.Unset);
 					break;
 				default:
 					ShowScreen(ViewMode.Unset);

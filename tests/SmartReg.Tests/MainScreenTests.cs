@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using SmartReg;
 using Xunit;
@@ -30,6 +31,18 @@ namespace SmartReg.Tests
 			Assert.Equal("1A", list.Items[0].SubItems[1].Text);
 			Assert.Equal("text", list.Items[1].SubItems[1].Text);
 			Assert.Equal("HKLM\\Software\\A", Get<Label>("TypeLabel").Text);
+		}
+
+		[Fact]
+		public void KeyPathAndSearchStatusLieInsideTheClientAreaOnScreen()
+		{
+			Rectangle client = Rectangle.Intersect(Form.RectangleToScreen(Form.ClientRectangle), Screen.PrimaryScreen.WorkingArea);
+			foreach (string name in new[] { "TypeLabel", "StatusLabel" })
+			{
+				Label label = Get<Label>(name);
+				Rectangle shown = label.Parent.RectangleToScreen(label.Bounds);
+				Assert.True(shown.Top >= client.Top && shown.Bottom <= client.Bottom, name + " at " + shown + ", client area " + client);
+			}
 		}
 
 		[Fact]
