@@ -182,8 +182,9 @@ namespace SmartReg
         }
 
         /// <summary>
-        /// Writes this key and its subtree to a .reg file. A copy does the writing, since WriteTo
-        /// clears what it has written, so this key keeps its loaded values and subkeys.
+        /// Writes this key and its subtree to a .reg file. A new key of the same path does the
+        /// writing, since WriteTo loads and clears what it writes, so this key keeps its loaded
+        /// values and subkeys.
         /// </summary>
         public void Export(string fileName)
         {
@@ -191,7 +192,7 @@ namespace SmartReg
             {
                 writer.NewLine = "\r\n";
                 writer.WriteLine(RegistryHelper.ExportHeader);
-                ((RegistryKey)Clone()).WriteTo(writer);
+                new RegistryKey(Hive, Name, SubPath).WriteTo(writer);
             }
         }
 
