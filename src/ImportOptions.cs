@@ -128,7 +128,7 @@ namespace SmartReg
 		private void RaiseKeyChange(object change, ValueEventArgs changedKey)
 		{
 			if (keyChangeCallback != null)
-				keyChangeCallback (this, changedKey);
+				keyChangeCallback (change, changedKey);
 		}
 
 		public static RegistryHelper Database;

@@ -22,7 +22,7 @@ namespace SmartReg
 			get
 			{
 				return string.Format("<NK ts=\"{0}\" k=\"{1}\"/>",
-					Timestamp.ToString(MessageTable.Messages[5]), KeyName);
+					Timestamp.ToString(MessageTable.Messages[5]), System.Security.SecurityElement.Escape(KeyName));
 			}
 		}
 

@@ -47,9 +47,8 @@ namespace SmartReg
 		/// <returns>Whether or not the undo was successful.</returns>
 		public override bool Undo(RegistryHelper rootKey, bool promptUser, bool flushKey)
 		{
-			// Forwards to the four-argument overload, passing true and then promptUser for both
-			// remaining arguments.
-			return this.Undo(rootKey, true, promptUser, promptUser);
+			// Forwards to the four-argument overload, restoring the subkeys too.
+			return this.Undo(rootKey, true, promptUser, flushKey);
 		}
 		
 		/// <summary>

@@ -24,7 +24,7 @@ namespace SmartReg
 		{
 			get
 			{
-				return (string) Items[SelectedIndex];
+				return ((RegistryChange) Items[SelectedIndex]).Description;
 			}
 		}
 
@@ -57,7 +57,8 @@ namespace SmartReg
 			measure.Dispose();
 			// Grows the row height until the leftover pixels are fewer than the number of rows.
 			// For example, a height of 100 with rows of 30 becomes rows of 33, leaving 1 pixel.
-			while(ClientRectangle.Height % itemHeight >= ClientRectangle.Height / itemHeight)
+			// A list lower than one row keeps the measured height.
+			while(ClientRectangle.Height / itemHeight > 0 && ClientRectangle.Height % itemHeight >= ClientRectangle.Height / itemHeight)
 				itemHeight++;
 			ItemHeight = itemHeight;
 			Graphics g = Graphics.FromImage(OffScreen);
@@ -80,13 +81,15 @@ namespace SmartReg
 				{
 					if (index == SelectedIndex) 
 					{
+						SolidBrush highlightBrush = new SolidBrush( System.Drawing.SystemColors.Highlight );
 						g.FillRectangle
 							(
-								new SolidBrush( System.Drawing.SystemColors.Highlight ), 
+								highlightBrush, 
 								1, top + 1, 
 								ClientSize.Width - (VScrollBar.Visible ? VScrollBar.Width : 2), 
 								ItemHeight
 							);
+						highlightBrush.Dispose();
 						fColor = bgColor = GetContrastColor(SystemColors.Highlight);
 					}
 					else
@@ -95,10 +98,13 @@ namespace SmartReg
 						bgColor = this.TimestampColor;
 					}
 					RegistryChange item = (RegistryChange) Items[Items.Count - (index + 1)];
+					SolidBrush timestampBrush = new SolidBrush(bgColor), textBrush = new SolidBrush(fColor);
 					g.DrawString(item.Timestamp.ToString(), Font, 
-						new SolidBrush(bgColor), 5, top);
+						timestampBrush, 5, top);
 					g.DrawString(item.Description, Font, 
-						new SolidBrush(fColor), 5, top + ItemHeight / 2);
+						textBrush, 5, top + ItemHeight / 2);
+					timestampBrush.Dispose();
+					textBrush.Dispose();
 					top += ItemHeight;
 				}
 			}

@@ -226,6 +226,7 @@ namespace SmartReg
         }
         catch ( LicenseException )
         {
+          parentKey.Close();
           AppHelper.ShowMessage( "Delete key failed" );
         }
         catch ( Exception ex )
@@ -608,30 +609,39 @@ namespace SmartReg
     {
       string message = string.Format( "This will cause the subkey {0} to be deleted. Are you sure you want to continue?", CurrentEntry.Name );
       DialogResult result = AppHelper.ShowMessage( message, "SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
-      if ( result == DialogResult.Yes )
+      // A root key has no parent to delete it through, so it is left as it is.
+      if ( result == DialogResult.Yes && CurrentEntry.Parent != null )
       {
         Cursor.Current = Cursors.WaitCursor;
-        string keyName = CurrentEntry.NameIncludingRoot;
-        ChangeList values = BuildValueList( CurrentEntry );
-        ChangeList subKeys = BuildKeySnapshot( CurrentEntry );
-        CurrentEntry.LoadAll();
-        // The clone must be taken before DeleteSubKey, while the data still exists.
-        SelectedEntry = (RegistryKey) CurrentEntry.Clone();
-        NextNode = null;
-        CurrentEntry.Parent.Open();
-        CurrentEntry.Parent.DeleteSubKey( CurrentEntry.Name );
-        CurrentEntry.Parent.Flush();
-        CurrentEntry.Parent.Close();
-        CurrentEntry.Parent.SubKeys.Remove( CurrentEntry );
-        CurrentEntry.Parent.QueryInfo();
-        TreeNode deletedNode = FolderTree.SelectedNode;
-        FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
-        deletedNode.Remove();
-        FolderTree.Refresh();
-        NewMenuItem.Enabled = true;
-        if ( UndoMenuItem != null )
-          UndoMenuItem.Enabled = true;
-        AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
+        try
+        {
+          string keyName = CurrentEntry.NameIncludingRoot;
+          ChangeList values = BuildValueList( CurrentEntry );
+          ChangeList subKeys = BuildKeySnapshot( CurrentEntry );
+          CurrentEntry.LoadAll();
+          // The clone must be taken before DeleteSubKey, while the data still exists.
+          SelectedEntry = (RegistryKey) CurrentEntry.Clone();
+          NextNode = null;
+          CurrentEntry.Parent.Open();
+          CurrentEntry.Parent.DeleteSubKey( CurrentEntry.Name );
+          CurrentEntry.Parent.Flush();
+          CurrentEntry.Parent.Close();
+          CurrentEntry.Parent.SubKeys.Remove( CurrentEntry );
+          CurrentEntry.Parent.QueryInfo();
+          TreeNode deletedNode = FolderTree.SelectedNode;
+          FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
+          deletedNode.Remove();
+          FolderTree.Refresh();
+          NewMenuItem.Enabled = true;
+          if ( UndoMenuItem != null )
+            UndoMenuItem.Enabled = true;
+          AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
+        }
+        catch ( LicenseException )
+        {
+          CurrentEntry.Parent.Close();
+          AppHelper.ShowMessage( "Delete key failed" );
+        }
         Cursor.Current = Cursors.Default;
       }
     }
@@ -985,6 +995,7 @@ namespace SmartReg
       }
       catch ( RegistryException )
       {
+        CurrentEntry.Close();
         AppHelper.ShowMessage( "Error creating new key." );
       }
       

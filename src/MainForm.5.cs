@@ -396,6 +396,7 @@ namespace SmartReg
 			ConfigLabel.Text = selectedData.KeyName.Replace("\\","\\ ");
 			Graphics graphics = CreateGraphics();
 			SizeF rSize = graphics.MeasureString(ConfigLabel.Text, ConfigLabel.Font);
+			graphics.Dispose();
 			// The label height is the line height plus 20%, times the number of wrapped lines,
 			// estimated as the measured width over the label width plus one. A text 300 wide in a
 			// 200-wide label with 14-pixel lines gives 16 * 2 = 32.

@@ -796,7 +796,7 @@ namespace SmartReg
 		{
 			if (IsFiltered)
 			{
-				inputPanel.Enabled = true;
+				inputPanel.Enabled = false;
 				LastSavedTime = DateTime.Now;
 			}
 		}
@@ -1013,6 +1013,7 @@ namespace SmartReg
 
 				AppHelper.ShowMessage("Import failed: " + x.ToString());
 			}
+			Cursor.Current = Cursors.Default;
 		}
 
 		private void OnRootLocationChanged(object sender, System.EventArgs e)
@@ -1044,7 +1045,8 @@ namespace SmartReg
 			RootComboBox.Items.Add(new RegistryValuePair("None", baseDirectoryName));
 			RootComboBox.SelectedIndex = 0;
 
-			foreach (DirectoryInfo folder in myDirectory.GetDirectories("*"))
+			// A missing folder, such as a storage card that is not inserted, has no subfolders.
+			foreach (DirectoryInfo folder in myDirectory.Exists ? myDirectory.GetDirectories("*") : new DirectoryInfo[0])
 			{
 				RootComboBox.Items.Add(new RegistryValuePair(folder.Name, folder.FullName));
 			}

@@ -336,7 +336,7 @@
                     PathLabel.Size = new Size(32, 24);
 
                     FilterTextBox.Location = new Point(32, 30);
-                    SortComboBox.Size = new Size(DetailPanel.Width - SortComboBox.Left - 5, 26);
+                    FilterTextBox.Size = new Size(138, 24);
 
                     VersionLabel.Location = new Point(0, 60);
                     VersionLabel.Size = new Size(24, 22);

@@ -28,7 +28,8 @@ namespace SmartReg
 
 		protected void RaiseOnKeyChangeEvent(RegistryKey modifiedKey)
 		{
-			RaiseOnValueChangeEvent(modifiedKey);
+			if (keyChangeCallback != null)
+				keyChangeCallback(this, new ValueEventArgs(modifiedKey));
 		}
 
 		/// <summary>

@@ -122,8 +122,8 @@ namespace SmartReg
 
 		protected void RaiseOnValueChangeEvent (RegistryKey modifiedKey)
 		{
-			if (keyChangeCallback != null)
-				keyChangeCallback (this, new ValueEventArgs(modifiedKey));
+			if (ValueChanged != null)
+				ValueChanged (this, new ValueEventArgs(modifiedKey));
 		}
 
 		/// <summary>

@@ -102,7 +102,7 @@ namespace SmartReg
             }
             set
             {
-                StringValue = RegistryHelper.ParseBinaryValue(value).ToString();
+                data = BitConverter.GetBytes(RegistryHelper.ParseBinaryValue(value));
             }
         }
 
@@ -114,7 +114,7 @@ namespace SmartReg
             }
             set
             {
-                StringValue = RegistryHelper.ParseHexValue(value).ToString();
+                data = BitConverter.GetBytes(RegistryHelper.ParseHexValue(value));
             }
         }
 
@@ -212,9 +212,9 @@ namespace SmartReg
                     case ValueType.Binary:
                         {
                             // Expects space-separated hex pairs, the same form FormatBinaryData
-                            // produces; the outer spaces are trimmed first. A doubled space gives
-                            // an empty entry, which byte.Parse rejects.
-                            string[] sBytes = value.Trim().Split(new char[] { ' ' });
+                            // produces; the outer spaces are trimmed first. Empty text gives empty
+                            // data; a doubled space gives an empty entry, which byte.Parse rejects.
+                            string[] sBytes = value.Trim().Length == 0 ? new string[0] : value.Trim().Split(new char[] { ' ' });
                             byte[] bytes = new byte[sBytes.Length];
 
                             for (int i = 0; i < sBytes.Length; i++)

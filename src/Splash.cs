@@ -285,7 +285,7 @@ namespace SmartReg
 			this.label175_5.Size = new System.Drawing.Size(176, 28);			
 			this.label175_5.Text = "SmartReg 2.x";
 			this.label175_5.TextAlign = System.Drawing.ContentAlignment.TopCenter;
-			this.panel175.Controls.Add(this.textBox1);
+			this.panel310.Controls.Add(this.textBox1);
 			// 
 			// panel310
 			// 

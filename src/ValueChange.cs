@@ -72,10 +72,9 @@ namespace SmartReg
 		/// </summary>
 		protected void LoadExtraData()
 		{
-			// The prefix is read as a signed 16-bit value, so lengths must stay below 32768 to
-			// read back.
+			// The prefix is read as an unsigned 16-bit value, as BinaryData writes it.
 			byte[] buffer = ReadDataBlock(dataOffset, dataSize);
-			extraData = new byte[BitConverter.ToInt16(buffer, 0)];
+			extraData = new byte[BitConverter.ToUInt16(buffer, 0)];
 			Array.Copy(buffer, 2, extraData, 0, extraData.Length);
 			ExtraDataLoaded = true;
 		}

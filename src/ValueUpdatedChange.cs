@@ -91,12 +91,12 @@ namespace SmartReg
 		protected void LoadExtraData()
 		{
 			byte[] buffer = ReadDataBlock(dataOffset, dataSize);
-			// Each length is read signed, so each block must stay below 32768 bytes.
-			OldData = new byte[BitConverter.ToInt16(buffer, 0)];
+			// Each length is read unsigned, as BinaryData writes it.
+			OldData = new byte[BitConverter.ToUInt16(buffer, 0)];
 			Array.Copy(buffer, 2, OldData, 0, OldData.Length);
 			// The second prefix starts right after the old block, which is why 2 and 4 are added
 			// to the old length.
-			NewData = new byte[BitConverter.ToInt16(buffer, 2 + OldData.Length)];
+			NewData = new byte[BitConverter.ToUInt16(buffer, 2 + OldData.Length)];
 			Array.Copy(buffer, 4 + OldData.Length, NewData, 0, NewData.Length);
 			ExtraDataLoaded = true;
 		}

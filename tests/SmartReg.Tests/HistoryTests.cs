@@ -50,6 +50,18 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void ListLowerThanOneRowStillPaints()
+		{
+			NewKey("First");
+			Click("OnChangeHistoryClicked");
+			EntryList.Height = 10;
+			System.Threading.Thread paint = new System.Threading.Thread(() => EntryList.DrawToBitmap(new System.Drawing.Bitmap(240, 10), new System.Drawing.Rectangle(0, 0, 240, 10)));
+			paint.IsBackground = true;
+			paint.Start();
+			Assert.True(paint.Join(5000));
+		}
+
+		[Fact]
 		public void SelectedChangeIsUndoneAndRedoneAndHiddenOnRequest()
 		{
 			NewKey("First");

@@ -120,6 +120,18 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void StorageCardThatIsNotInsertedOffersOnlyItsOwnFolder()
+		{
+			Directory.Delete(Path.Combine(Folder, "\\Storage Card"));
+			SelectKey(RegistryHive.HKLM, "Software\\Tree");
+			Click("OnExportClicked");
+			Get<ComboBox>("TypeComboBox").SelectedIndex = 2;
+			Assert.Equal("Storage Card", Get<ComboBox>("TypeComboBox").Text);
+			Assert.Single(Get<ComboBox>("RootComboBox").Items);
+			Assert.Equal("None", Get<ComboBox>("RootComboBox").Text);
+		}
+
+		[Fact]
 		public void ImportReadsContinuationLinesDefaultValuesExistingKeysAndUnknownRoots()
 		{
 			File.WriteAllText(Path.Combine(Folder, "\\My Documents", "hand.reg"),

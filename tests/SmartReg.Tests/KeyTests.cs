@@ -108,6 +108,26 @@ namespace SmartReg.Tests
 		}
 
 		[Fact]
+		public void CutOfARootKeyOrOfAKeyGoneFromTheRegistryDeletesNothing()
+		{
+			SelectKey(RegistryHive.HKLM, "Software\\A");
+			Click("OnRootKeyClicked");
+			Assert.Equal("HKLM\\", CurrentEntry.NameIncludingRoot);
+			Click("OnDeleteSubkeyClicked");
+			AssertTreeA("Software\\A");
+			Assert.Null(Get<ImportOptions>("CurrentView").NewestChange);
+
+			SelectKey(RegistryHive.HKLM, "Software\\Target");
+			RegistryKey software = new RegistryKey(RegistryHive.HKLM, "Software", "Software");
+			software.Open();
+			software.DeleteSubKey("Target");
+			software.Close();
+			Click("OnDeleteSubkeyClicked");
+			Assert.Equal("Delete key failed", Messages[Messages.Count - 1]);
+			Assert.Null(Get<ImportOptions>("CurrentView").NewestChange);
+		}
+
+		[Fact]
 		public void PasteRefusesAnExistingName()
 		{
 			SelectKey(RegistryHive.HKLM, "Software\\Target");
