@@ -22,7 +22,7 @@ namespace SmartReg
 			get
 			{
 				return string.Format("<NK ts=\"{0}\" k=\"{1}\"/>",
-					Timestamp.ToString(MessageTable.Messages[5]), System.Security.SecurityElement.Escape(KeyName));
+					Timestamp.ToString(MessageTable.Messages[MessageTable.TimestampFormatIndex]), System.Security.SecurityElement.Escape(KeyName));
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace SmartReg
 			if (promptUser)
 			{
 				result = AppHelper.ShowMessage(
-					string.Format(MessageTable.Messages[6], this.Description),
+					string.Format(MessageTable.Messages[MessageTable.UndoPromptIndex], this.Description),
 					"Undo",
 					System.Windows.Forms.MessageBoxButtons.YesNo,
 					System.Windows.Forms.MessageBoxIcon.Question,

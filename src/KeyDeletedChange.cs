@@ -52,7 +52,7 @@ namespace SmartReg
 		}
 		
 		/// <summary>
-		/// Redoing a deletion removes the key again, using message 7 as the prompt. Returns true
+		/// Redoing a deletion removes the key again, using the redo prompt. Returns true
 		/// only when the subkey was found under its parent and deleted.
 		/// </summary>
 		public override bool Redo(RegistryHelper rootKey, bool promptUser, bool flushKey)
@@ -61,7 +61,7 @@ namespace SmartReg
 			if (promptUser)
 			{
 				result = AppHelper.ShowMessage(
-					string.Format(MessageTable.Messages[7], this.Description),
+					string.Format(MessageTable.Messages[MessageTable.RedoPromptIndex], this.Description),
 					"Redo",
 					MessageBoxButtons.YesNo,
 					MessageBoxIcon.Question,

@@ -224,7 +224,7 @@ namespace SmartReg
           FolderTree.Refresh();
           AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
         }
-        catch ( LicenseException )
+        catch ( KeyDeleteException )
         {
           parentKey.Close();
           AppHelper.ShowMessage( "Delete key failed" );
@@ -637,7 +637,7 @@ namespace SmartReg
             UndoMenuItem.Enabled = true;
           AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
         }
-        catch ( LicenseException )
+        catch ( KeyDeleteException )
         {
           CurrentEntry.Parent.Close();
           AppHelper.ShowMessage( "Delete key failed" );

@@ -46,7 +46,7 @@ namespace SmartReg
 			TypeComboBox.Items.Add("Main Memory");
 			TypeComboBox.Items.Add("Storage");
 			TypeComboBox.Items.Add("Storage Card");
-			foreach (RegistryKey root in Reader.defaultKey)
+			foreach (RegistryKey root in Reader.HiveKeys)
 				FolderTree.Nodes.Add(NewTreeNode(root));
 
 			SaveLayoutState();
@@ -804,7 +804,7 @@ namespace SmartReg
 		/// </summary>
 		private void Find()
 		{
-			RegistryKey.Roots.Clear();
+			RegistryKey.SearchResults.Clear();
 			PendingSession = null;
 			bool wholeRegistry = IsFiltered ? ConfirmDeleteCheckBox.Checked : SortComboBox.SelectedIndex == 1;
 			Entries = wholeRegistry || CurrentEntry == null
@@ -823,7 +823,7 @@ namespace SmartReg
 			backgroundThread.Start();
 		}
 
-		private void OnResultFound(object sender, LogEntryEventArgs e)
+		private void OnResultFound(object sender, SearchResultEventArgs e)
 		{
 			BeginInvoke(new EventHandler(delegate { ResultsListView.Items.Add(new ListViewItem(ResultText(e.Entry))); }));
 		}
@@ -833,9 +833,9 @@ namespace SmartReg
 			LastQuery = e.Message;
 		}
 
-		private static string ResultText(LogEntry entry)
+		private static string ResultText(SearchResult entry)
 		{
-			return entry.Source == null ? entry.Target.NameIncludingRoot : entry.Target.NameIncludingRoot + " : " + entry.Source.ValueName;
+			return entry.Value == null ? entry.Key.NameIncludingRoot : entry.Key.NameIncludingRoot + " : " + entry.Value.ValueName;
 		}
 
 		/// <summary>
@@ -846,12 +846,12 @@ namespace SmartReg
 		{
 			BeginInvoke(new EventHandler(delegate
 			{
-				LastQuery = string.Format("{0} {1} found.", e.Message, RegistryKey.Roots.Count);
+				LastQuery = string.Format("{0} {1} found.", e.Message, RegistryKey.SearchResults.Count);
 				UpdateSearchMenuText(this, EventArgs.Empty);
 				if (!IsConnected && !RegistryKey.IsSearchStopped)
 				{
-					if (RegistryKey.Roots.Count > 0)
-						OpenSearchResult(PendingSession = RegistryKey.Roots[0]);
+					if (RegistryKey.SearchResults.Count > 0)
+						OpenSearchResult(PendingSession = RegistryKey.SearchResults[0]);
 					else
 						AppHelper.ShowMessage("No matches found.");
 				}
@@ -861,16 +861,16 @@ namespace SmartReg
 		/// <summary>
 		/// Goes to the match after session; null stops a search that is running.
 		/// </summary>
-		private void ContinueSearch(LogEntry session)
+		private void ContinueSearch(SearchResult session)
 		{
 			if (session == null)
 			{
 				RegistryKey.IsSearchStopped = true;
 				return;
 			}
-			int next = ((System.Collections.IList)RegistryKey.Roots).IndexOf(session) + 1;
-			if (next > 0 && next < RegistryKey.Roots.Count)
-				OpenSearchResult(PendingSession = RegistryKey.Roots[next]);
+			int next = ((System.Collections.IList)RegistryKey.SearchResults).IndexOf(session) + 1;
+			if (next > 0 && next < RegistryKey.SearchResults.Count)
+				OpenSearchResult(PendingSession = RegistryKey.SearchResults[next]);
 			else
 				AppHelper.ShowMessage("No more matches.");
 		}
@@ -883,18 +883,18 @@ namespace SmartReg
 
 		private void OpenSelectedSearchResult()
 		{
-			if (ResultsListView.SelectedIndices.Count > 0 && ResultsListView.SelectedIndices[0] < RegistryKey.Roots.Count)
-				OpenSearchResult(RegistryKey.Roots[ResultsListView.SelectedIndices[0]]);
+			if (ResultsListView.SelectedIndices.Count > 0 && ResultsListView.SelectedIndices[0] < RegistryKey.SearchResults.Count)
+				OpenSearchResult(RegistryKey.SearchResults[ResultsListView.SelectedIndices[0]]);
 		}
 
-		private void OpenSearchResult(LogEntry entry)
+		private void OpenSearchResult(SearchResult entry)
 		{
-			OpenKeySearch(entry.Target);
-			if (entry.Source == null)
+			OpenKeySearch(entry.Key);
+			if (entry.Value == null)
 				ShowScreen(ViewMode.Keys);
 			else
 			{
-				ShowValues(CurrentEntry.Values, entry.Source.ValueName);
+				ShowValues(CurrentEntry.Values, entry.Value.ValueName);
 				ShowScreen(ViewMode.Values);
 			}
 		}

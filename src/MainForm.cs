@@ -218,7 +218,7 @@ namespace SmartReg
         private RegistryValue ActiveNode = null;
         private RegistryValue NewRegistryValue = null;
         private RegistryValue CurrentRegistryValue = null;
-        private LogEntry CurrentSession = null;
+        private SearchResult CurrentSession = null;
         private string LastQuery = "";
         private bool IsLoading = false;
         private RegistryValue DraftRegistryValue = null;
@@ -249,7 +249,7 @@ namespace SmartReg
         /// opened form has nothing to save.
         /// </summary>
         private bool IsDirty = false;
-        private LogEntry PendingSession = null;
+        private SearchResult PendingSession = null;
         private bool IsConnected = false;
         private RegistryKey DefaultEntry = null;
         private MenuItem ImportMenuItem = null;

@@ -2,7 +2,7 @@ using System;
 namespace SmartReg
 {
 	/// <summary>
-	/// Summary description for SubtractKeyChange.
+	/// A key created by an import of a .reg file.
 	/// </summary>
 	public class NewKeyRecord : KeyCreatedChange
 	{

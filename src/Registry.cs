@@ -26,9 +26,9 @@ namespace SmartReg
 		public string Path;
 	}	
  
-	public class LogEntryEventArgs : EventArgs
+	public class SearchResultEventArgs : EventArgs
 	{
-		public LogEntry Entry;		
+		public SearchResult Entry;		
 	}
 
 	public class MessageEventArgs : EventArgs

@@ -38,9 +38,9 @@ namespace SmartReg
 		/// </summary>
 		public void WriteBinary()
 		{
-			Id = GetFileSize(BinaryDataFile);
+			DataFileOffset = GetFileSize(BinaryDataFile);
 			byte[] data = BinaryData;
-			Reserved = data == null ? 0 : data.Length;
+			DataLength = data == null ? 0 : data.Length;
 			byte[] index = BinaryIndex;
 			if (index == null)
 				return;

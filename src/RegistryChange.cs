@@ -39,8 +39,8 @@ namespace SmartReg
 		protected readonly int dataOffset;
 		protected readonly int dataSize;
 
-		protected int Reserved;
-		protected long Id;
+		protected int DataLength;
+		protected long DataFileOffset;
 		
 		/// <summary>
 		/// Specifies whether the ExtraData field in this change is a part
@@ -106,7 +106,7 @@ namespace SmartReg
 			{
 				string codebase = Assembly.GetExecutingAssembly().GetName().CodeBase;
 				string basepath = Path.GetDirectoryName(codebase);
-				return Path.Combine(basepath, MessageTable.Messages[3]);
+				return Path.Combine(basepath, MessageTable.Messages[MessageTable.ChangeLogIndexFileIndex]);
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace SmartReg
 			{
 				string codebase = Assembly.GetExecutingAssembly().GetName().CodeBase;
 				string basepath = Path.GetDirectoryName(codebase);
-				return Path.Combine(basepath, MessageTable.Messages[4]);
+				return Path.Combine(basepath, MessageTable.Messages[MessageTable.ChangeLogDataFileIndex]);
 			}
 		}
 
@@ -147,15 +147,15 @@ namespace SmartReg
 		protected void WriteCommonValues(byte[] buffer, ref int pos)
 		{
 			// Put in IDX position for later reference
-			byte[] temp = BitConverter.GetBytes(Id);
+			byte[] temp = BitConverter.GetBytes(DataFileOffset);
 
 			// IDX file offset
 			temp.CopyTo(buffer, pos);
 			pos += 4;
 
 			// IDX file length
-			if (Reserved > 0)
-				BitConverter.GetBytes(Reserved).CopyTo(buffer, pos);
+			if (DataLength > 0)
+				BitConverter.GetBytes(DataLength).CopyTo(buffer, pos);
 			pos += 4;
 
 			// Timestamp
@@ -231,7 +231,7 @@ namespace SmartReg
 		{
 			string codebase = Assembly.GetExecutingAssembly().GetName().CodeBase;
 			string basepath = Path.GetDirectoryName(codebase);
-			string dataFile = Path.Combine(basepath, MessageTable.Messages[4]);
+			string dataFile = Path.Combine(basepath, MessageTable.Messages[MessageTable.ChangeLogDataFileIndex]);
 			FileStream fs = new FileStream(dataFile, FileMode.Open);
 			byte[] buffer = new byte[size];
 			fs.Seek(pos, SeekOrigin.Begin);

@@ -18,11 +18,11 @@ namespace SmartReg
 			CurrentUserKey = currentUser;
 			LocalMachineKey = localMachine;
 			UsersKey = users;
-			defaultKey = new Keys();
-			defaultKey.Add(classesRoot);
-			defaultKey.Add(currentUser);
-			defaultKey.Add(localMachine);
-			defaultKey.Add(users);
+			HiveKeys = new Keys();
+			HiveKeys.Add(classesRoot);
+			HiveKeys.Add(currentUser);
+			HiveKeys.Add(localMachine);
+			HiveKeys.Add(users);
 		}
 
 		public RegistryKey GetSpecialKey(RegistryHive hive)
@@ -96,7 +96,7 @@ namespace SmartReg
 			{
 				writer.NewLine = "\r\n";
 				writer.WriteLine(ExportHeader);
-				foreach (RegistryKey hive in defaultKey)
+				foreach (RegistryKey hive in HiveKeys)
 					hive.WriteTo(writer);
 			}
 		}

@@ -8,7 +8,7 @@ namespace SmartReg
 	/// </summary>
 	public partial class RegistryHelper
 	{
-		public Keys defaultKey;
+		public Keys HiveKeys;
 		public RegistryKey ClassesRootKey;
 		public RegistryKey CurrentUserKey;
 		public RegistryKey LocalMachineKey;
@@ -69,7 +69,7 @@ namespace SmartReg
 			{
 				string line ;
 				RegistryKey currentKey = null, parentKey = null;
-				string lastSubKey = "", partValue = "";
+				string lastValueName = "", partValue = "";
 				bool manyLines = false;
 
 				while ((line = theFile.ReadLine()) != null)
@@ -89,7 +89,7 @@ namespace SmartReg
 							manyLines = false;
 
 							currentKey.Open ();
-							AddValueToKey (lastSubKey, partValue, currentKey, valueChanges);
+							AddValueToKey (lastValueName, partValue, currentKey, valueChanges);
 							currentKey.Flush ();
 							currentKey.Close ();
 						}
@@ -134,11 +134,11 @@ namespace SmartReg
 						int pos = line.IndexOf ("\"", 1);
 						if (pos > -1)
 						{
-							lastSubKey = line.Substring (1, pos - 1);
+							lastValueName = line.Substring (1, pos - 1);
 							// The name @ stands for the default value, which is stored under an
 							// empty name.
-							if (lastSubKey == "@")
-								lastSubKey = "";
+							if (lastValueName == "@")
+								lastValueName = "";
 							int eqPos = line.IndexOf ("=", pos);
 							// When there is no '=', eqPos is -1, and the whole line is kept as the
 							// value.
@@ -150,7 +150,7 @@ namespace SmartReg
 							} else
 							{
 								currentKey.Open ();
-								AddValueToKey (lastSubKey, partValue, currentKey, valueChanges);
+								AddValueToKey (lastValueName, partValue, currentKey, valueChanges);
 								currentKey.Flush ();
 								currentKey.Close ();
 							}

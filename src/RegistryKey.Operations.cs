@@ -148,7 +148,7 @@ namespace SmartReg
                 return;
             OnSearchStatusChanged(this, new MessageEventArgs("Searching " + NameIncludingRoot));
             if (searchKeys && Parent != null && IsMatch(searchText, Name, searchMode, isCaseSensitive))
-                ReportResult(new LogEntry(LogLevel.First, this, null));
+                ReportResult(new SearchResult(SearchMatch.KeyName, this, null));
             if (searchValues || searchData)
             {
                 RegistryValueCollection values = new RegistryValueCollection();
@@ -156,9 +156,9 @@ namespace SmartReg
                 foreach (RegistryValue value in values)
                 {
                     if (searchValues && IsMatch(searchText, value.ValueName, searchMode, isCaseSensitive))
-                        ReportResult(new LogEntry(LogLevel.Second, this, value));
+                        ReportResult(new SearchResult(SearchMatch.ValueName, this, value));
                     else if (searchData && IsMatch(searchText, value.StringValue, searchMode, isCaseSensitive))
-                        ReportResult(new LogEntry(LogLevel.Third, this, value));
+                        ReportResult(new SearchResult(SearchMatch.ValueData, this, value));
                 }
             }
             Keys subKeys = new Keys();
@@ -173,10 +173,10 @@ namespace SmartReg
             }
         }
 
-        private void ReportResult(LogEntry entry)
+        private void ReportResult(SearchResult entry)
         {
-            Roots.Add(entry);
-            LogEntryEventArgs args = new LogEntryEventArgs();
+            SearchResults.Add(entry);
+            SearchResultEventArgs args = new SearchResultEventArgs();
             args.Entry = entry;
             OnResultFound(this, args);
         }

@@ -12,7 +12,7 @@ namespace SmartReg
     //through the main Registry API.
     public partial class RegistryKey : IComparable, System.ICloneable
     {
-        public delegate void ResultEventHandler(object sender, LogEntryEventArgs resultInformation);
+        public delegate void ResultEventHandler(object sender, SearchResultEventArgs resultInformation);
         public delegate void SearchStatusHandler(object sender, MessageEventArgs searchStatusInfo);
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace SmartReg
         /// <summary>
         /// Static and shared by every key instance.
         /// </summary>
-        public static RegistryRootCollection Roots = new RegistryRootCollection();
+        public static SearchResultCollection SearchResults = new SearchResultCollection();
 
         public string SubPath
         {
@@ -158,34 +158,34 @@ namespace SmartReg
         {
             get
             {
-                string roofKey;
+                string rootKey;
 
                 switch (Hive)
                 {
                     case RegistryHive.HKCR:
-                        roofKey = "HKEY_CLASSES_ROOT";
+                        rootKey = "HKEY_CLASSES_ROOT";
                         break;
 
                     case RegistryHive.HKCU:
-                        roofKey = "HKEY_CURRENT_USER";
+                        rootKey = "HKEY_CURRENT_USER";
                         break;
 
                     case RegistryHive.HKLM:
-                        roofKey = "HKEY_LOCAL_MACHINE";
+                        rootKey = "HKEY_LOCAL_MACHINE";
                         break;
 
                     case RegistryHive.HKU:
-                        roofKey = "HKEY_USERS";
+                        rootKey = "HKEY_USERS";
                         break;
 
                     default:
-                        roofKey = "";
+                        rootKey = "";
                         break;
                 }
 
                 // With an unknown hive the root name is empty and the path starts with a
                 // backslash.
-                string path = string.Format(@"{0}\{1}", roofKey, subPath);
+                string path = string.Format(@"{0}\{1}", rootKey, subPath);
 
                 // Trims the trailing separator, so a hive-root key exports as "HKEY_LOCAL_MACHINE"
                 // and not "HKEY_LOCAL_MACHINE\".
@@ -258,7 +258,7 @@ namespace SmartReg
         }
 
         //Event Dispatch from resultnotification:
-        private void OnResultFound(object e, LogEntryEventArgs args)
+        private void OnResultFound(object e, SearchResultEventArgs args)
         {
             if (ResultFound != null)
             {
@@ -346,7 +346,7 @@ namespace SmartReg
             rc = RegDeleteKey(keyHandle, subKeyName);
             if (rc != 0)
             {
-                throw new LicenseException();
+                throw new KeyDeleteException();
             }
         }
 

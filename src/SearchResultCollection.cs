@@ -4,15 +4,15 @@ using System.Collections;
 namespace SmartReg
 {
     /// <summary>
-    /// Holds LogEntry items, despite the collection's name.
+    /// Holds the results of the last search.
     /// </summary>
-    public class RegistryRootCollection : CollectionBase
+    public class SearchResultCollection : CollectionBase
     {
-        public LogEntry this[int index]
+        public SearchResult this[int index]
         {
             get
             {
-                return (LogEntry)List[index];
+                return (SearchResult)List[index];
             }
             set
             {
@@ -25,7 +25,7 @@ namespace SmartReg
         /// <summary>
         /// Null is ignored. Other items are matched through List.Remove.
         /// </summary>
-        public void Remove(LogEntry itemToRemove)
+        public void Remove(SearchResult itemToRemove)
         {
             if (itemToRemove != null)
             {
@@ -33,7 +33,7 @@ namespace SmartReg
             }
         }
 
-        public void Add(LogEntry value)
+        public void Add(SearchResult value)
         {
             List.Add(value);
         }
@@ -41,28 +41,28 @@ namespace SmartReg
 
         public void Sort()
         {
-            // InnerList.Sort requires every LogEntry to be comparable, or it throws.
+            // InnerList.Sort requires every SearchResult to be comparable, or it throws.
             InnerList.Sort();
         }
 
         #region IEnumerator interface.
         public new IEnumerator GetEnumerator()
         {
-            return new RootEnumerator(this);
+            return new SearchResultEnumerator(this);
         }
 
         /// <summary>
         /// Reads the live list with no version check. Changing the collection during enumeration
         /// shifts the positions instead of throwing.
         /// </summary>
-        private class RootEnumerator : IEnumerator
+        private class SearchResultEnumerator : IEnumerator
         {
-            private RegistryRootCollection owner;
+            private SearchResultCollection owner;
             private int index = -1;
 
-            public RootEnumerator(RegistryRootCollection pSearchResults)
+            public SearchResultEnumerator(SearchResultCollection searchResults)
             {
-                owner = pSearchResults;
+                owner = searchResults;
             }
 
             #region IEnumerator interface
@@ -89,7 +89,7 @@ namespace SmartReg
             {
                 get
                 {
-                    LogEntry sResult = owner[index];
+                    SearchResult sResult = owner[index];
 
                     return sResult;
                 }

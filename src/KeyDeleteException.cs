@@ -6,10 +6,10 @@ namespace SmartReg
 	using Microsoft.WindowsCE.Forms;
 
 	/// <summary>
-	/// Exception with no message or data of its own.
+	/// Thrown when the registry refuses to delete a key; no message or data of its own.
 	/// </summary>
-	public class LicenseException : Exception
+	public class KeyDeleteException : Exception
 	{
-		public LicenseException() {}
+		public KeyDeleteException() {}
 	}
 }
