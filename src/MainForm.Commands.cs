@@ -122,7 +122,7 @@ namespace SmartReg
     private void OnBackClicked(object sender, System.EventArgs e)
     {
       ViewMode temp = this.ActiveMode;
-      if ( temp == ViewMode.EditValue )
+      if ( temp == ViewMode.SearchResults )
       {
         if ( this.IsLoading )
           CurrentEntry.StopSearch();
@@ -161,7 +161,7 @@ namespace SmartReg
 
     private void OnPreviousResultsClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.EditValue );
+      ShowScreen( ViewMode.SearchResults );
     }
 
     private void OnRenameValueClicked(object sender, System.EventArgs e)
@@ -173,7 +173,7 @@ namespace SmartReg
     private void OnModifyBinaryClicked(object sender, System.EventArgs e)
     {
       if ( ActiveNode != null )
-        ShowScreen( ViewMode.Binary );
+        ShowScreen( ViewMode.EditBinary );
     }
 
     private void OnRefreshClicked(object sender, System.EventArgs e)
@@ -275,7 +275,7 @@ namespace SmartReg
     private void OnNewStringClicked(object sender, System.EventArgs e)
     {
       NewRegistryValue = new RegistryValue( ValueType.String );
-      ShowScreen( ViewMode.ValueName );
+      ShowScreen( ViewMode.NewValue );
     }
 
     private void OnNewBinaryClicked(object sender, System.EventArgs e)
@@ -287,19 +287,19 @@ namespace SmartReg
     private void OnNewDWordClicked(object sender, System.EventArgs e)
     {
       NewRegistryValue = new RegistryValue( ValueType.DWord );
-      ShowScreen( ViewMode.ValueName );
+      ShowScreen( ViewMode.NewValue );
     }
 
     private void OnNewMultiStringClicked(object sender, System.EventArgs e)
     {
       BeginMultiStringEdit();
-      ShowScreen( ViewMode.MultiStringGoTo );
+      ShowScreen( ViewMode.NewMultiString );
     }
 
     private void OnNewExpandStringClicked(object sender, System.EventArgs e)
     {
       NewRegistryValue = new RegistryValue( ValueType.ExpandString );
-      ShowScreen( ViewMode.ValueName );
+      ShowScreen( ViewMode.NewValue );
     }
 
     private void OnNewKeyClicked(object sender, System.EventArgs e)
@@ -314,13 +314,13 @@ namespace SmartReg
 
     private void OnAddStringClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.AddFavourite );
+      ShowScreen( ViewMode.AddMultiStringItem );
     }
 
     private void OnEditStringClicked(object sender, System.EventArgs e)
     {
       if ( ImportListView.SelectedIndices.Count > 0 )
-        ShowScreen( ViewMode.EditFavourite );
+        ShowScreen( ViewMode.EditMultiStringItem );
     }
 
     private void OnDeleteStringClicked(object sender, System.EventArgs e)
@@ -365,13 +365,13 @@ namespace SmartReg
         ValueType vType = this.ActiveNode.Type;
         if ( vType == ValueType.Binary )
         {
-          this.ShowScreen( ViewMode.Binary );
+          this.ShowScreen( ViewMode.EditBinary );
         } else if ( vType == ValueType.MultiString )
         {
-          this.ShowScreen( ViewMode.MultiString );
+          this.ShowScreen( ViewMode.EditMultiString );
         } else
         {
-          this.ShowScreen( ViewMode.StringValue );
+          this.ShowScreen( ViewMode.EditValue );
         }
       }
     }
@@ -523,7 +523,7 @@ namespace SmartReg
 
     private void OnAboutClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.Log );
+      ShowScreen( ViewMode.About );
     }
 
     private void OnPurchaseClicked(object sender, System.EventArgs e)
@@ -598,7 +598,7 @@ namespace SmartReg
 
     private void OnOptionsClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.DWordBits );
+      ShowScreen( ViewMode.Options );
     }
 
     /// <summary>
@@ -670,7 +670,7 @@ namespace SmartReg
           Cursor.Current = Cursors.Default;
           // From the details screen, the details view is popped off the stack before returning to
           // the main screen.
-          if ( ActiveMode == ViewMode.Options )
+          if ( ActiveMode == ViewMode.ChangeDetails )
             UndoStack.Pop();
           ShowScreen( ViewMode.Keys );
         }
@@ -689,7 +689,7 @@ namespace SmartReg
           Cursor.Current = Cursors.WaitCursor;
           CurrentView.Log( entry );
           Cursor.Current = Cursors.Default;
-          if ( ActiveMode == ViewMode.Options )
+          if ( ActiveMode == ViewMode.ChangeDetails )
             UndoStack.Pop();
           ShowScreen( ViewMode.Keys );
         }
@@ -740,7 +740,7 @@ namespace SmartReg
 
     private void OnExportAllClicked(object sender, System.EventArgs e)
     {
-      ShowScreen( ViewMode.ExportValue );
+      ShowScreen( ViewMode.ExportAll );
     }
 
     /// <summary>
@@ -1024,7 +1024,7 @@ namespace SmartReg
       if ( FilterTextBox.Text.Trim().Length > 0 )
       {
         ResultsListView.Items.Clear();
-        ShowScreen( ViewMode.EditValue );
+        ShowScreen( ViewMode.SearchResults );
         Find();        
       }
     }
@@ -1049,13 +1049,13 @@ namespace SmartReg
       ValueType vType = this.ActiveNode.Type;
       if ( vType == ValueType.Binary )
       {
-        this.ShowScreen( ViewMode.Binary );
+        this.ShowScreen( ViewMode.EditBinary );
       } else if ( vType == ValueType.MultiString )
       {
-        this.ShowScreen( ViewMode.MultiString );
+        this.ShowScreen( ViewMode.EditMultiString );
       }else
       {
-        this.ShowScreen( ViewMode.StringValue );
+        this.ShowScreen( ViewMode.EditValue );
       }
     }
 

@@ -342,15 +342,15 @@ namespace SmartReg
 
         if (valueType == ValueType.Binary)
         {
-          this.ShowScreen(MainForm.ViewMode.Binary);
+          this.ShowScreen(MainForm.ViewMode.EditBinary);
         }
         else if (valueType != ValueType.MultiString)
         {
-          this.ShowScreen(MainForm.ViewMode.StringValue);
+          this.ShowScreen(MainForm.ViewMode.EditValue);
         }
         else
         {
-          this.ShowScreen(MainForm.ViewMode.MultiString);
+          this.ShowScreen(MainForm.ViewMode.EditMultiString);
         }
       });
       this.KeyListView.SelectedIndexChanged += (EventHandler) ((sender, e) =>
@@ -553,7 +553,7 @@ namespace SmartReg
       this.ImportListView.Location = new Point(8, 80);
       this.ImportListView.Size = new Size(160, 96);
       this.ImportListView.View = View.Details;
-      this.ImportListView.ItemActivate += (EventHandler) ((sender, e) => this.ShowScreen(MainForm.ViewMode.EditFavourite));
+      this.ImportListView.ItemActivate += (EventHandler) ((sender, e) => this.ShowScreen(MainForm.ViewMode.EditMultiStringItem));
       this.ImportNameColumn.Text = "Value";
       this.ImportNameColumn.Width = 140;
       this.SizeLabel.Font = new Font("Nina", 10f, FontStyle.Bold);

@@ -37,7 +37,7 @@ namespace SmartReg
 
             // LogPanel is about to be repointed at a different panel, so the old one must be
             // hidden before the reference changes or it would stay on screen.
-            if (ActiveMode == ViewMode.Log) LogPanel.Hide();
+            if (ActiveMode == ViewMode.About) LogPanel.Hide();
             // Exactly 240 and 320 pixel widths pick dedicated panels; any other width falls
             // through to ValuePanel. The version text goes into the label that belongs to the
             // chosen panel.
@@ -59,7 +59,7 @@ namespace SmartReg
 
             // This width is overwritten by the working-area width set further down.
             LogPanel.Width = Screen.PrimaryScreen.Bounds.Width;
-            if (ActiveMode == ViewMode.Log)
+            if (ActiveMode == ViewMode.About)
             {
                 LogPanel.Visible = true;
                 LogPanel.BringToFront();
@@ -503,7 +503,7 @@ namespace SmartReg
             // relative to the visible window, so CursorIndex must be at least ScrollOffset and
             // within range of the box arrays.
             int iCurr = CursorIndex;
-            if (ActiveMode == ViewMode.Binary || ActiveMode == ViewMode.NewBinary)
+            if (ActiveMode == ViewMode.EditBinary || ActiveMode == ViewMode.NewBinary)
             {
                 if (SelectedBytesItem.Checked)
                     // Checked
@@ -515,7 +515,7 @@ namespace SmartReg
             // The grid is rebuilt for the new size and the cursor is moved back to the first
             // visible byte. In any other mode, GridBuilt is cleared so the grid gets rebuilt later
             // when it is needed.
-            if (ActiveMode == ViewMode.Binary || ActiveMode == ViewMode.NewBinary)
+            if (ActiveMode == ViewMode.EditBinary || ActiveMode == ViewMode.NewBinary)
             {
                 Cursor.Current = Cursors.WaitCursor;
                 BuildHexGrid();

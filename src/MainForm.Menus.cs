@@ -19,7 +19,7 @@ namespace SmartReg
 			this.EditMenuItem.Text = "Menu";
 
 			// The two ref items let each caller keep its own byte-pane and character-pane menu
-			// items, because the Binary and NewBinary screens each build a separate menu.
+			// items, because the EditBinary and NewBinary screens each build a separate menu.
 			newMenuitem = this.AddMenuItem(EditMenuItem, "Edit Bytes",
 									   new System.EventHandler((object sender, System.EventArgs e) => {
 				ShowLeftPane();
@@ -240,29 +240,29 @@ namespace SmartReg
 							 this.BuildFullMenu(ref BackupMenuItem));
 			this.ItemCache.Add	(ViewMode.NewKey,
 							 this.BuildDoneCancelMenu());
-			this.ItemCache.Add	(ViewMode.StringValue,
+			this.ItemCache.Add	(ViewMode.EditValue,
 							 this.BuildValueDoneMenu());
-			this.ItemCache.Add	(ViewMode.ValueName,
+			this.ItemCache.Add	(ViewMode.NewValue,
 							 this.BuildNameDoneMenu());
 			this.ItemCache.Add	(ViewMode.Search,
 							 this.BuildFindMenu());
-			this.ItemCache.Add	(ViewMode.EditValue,
+			this.ItemCache.Add	(ViewMode.SearchResults,
 							 this.BuildEditMenu());
-			this.ItemCache.Add	(ViewMode.MultiString,
+			this.ItemCache.Add	(ViewMode.EditMultiString,
 							 this.BuildStringListMenu());
-			this.ItemCache.Add	(ViewMode.MultiStringGoTo,
+			this.ItemCache.Add	(ViewMode.NewMultiString,
 							 this.BuildStringListGoToMenu());
-			this.ItemCache.Add	(ViewMode.Binary,
+			this.ItemCache.Add	(ViewMode.EditBinary,
 							 this.BuildEditMenu(ref ByteEditItem, ref CharEditItem));
 			this.ItemCache.Add	(ViewMode.NewBinary,
 							 this.BuildEditMenuFromItems(ref ByteEditMenuItem, ref CharEditMenuItem));
-			this.ItemCache.Add	(ViewMode.AddFavourite,
+			this.ItemCache.Add	(ViewMode.AddMultiStringItem,
 							 this.BuildAddMenu());
 			this.ItemCache.Add	(ViewMode.Favourites,
 							 this.BuildGotoMenu());
 			this.ItemCache.Add	(ViewMode.History,
 							 this.BuildDetailsMenu());
-			this.ItemCache.Add	(ViewMode.Log,
+			this.ItemCache.Add	(ViewMode.About,
 							 this.BuildDoneMenu());
 			this.ItemCache.Add	(ViewMode.PasteKey,
 							 this.BuildPasteMenu());
@@ -276,13 +276,13 @@ namespace SmartReg
 							 this.BuildImportMenu());
 			this.ItemCache.Add	(ViewMode.ExportKey,
 							 this.BuildExportMenu());
-			this.ItemCache.Add	(ViewMode.ExportValue,
+			this.ItemCache.Add	(ViewMode.ExportAll,
 							 this.BuildExportMenuCopy());
-			this.ItemCache.Add	(ViewMode.DWordBits,
-							 this.BuildDoneCancelMenu2());
-			this.ItemCache.Add	(ViewMode.EditFavourite,
-							 this.BuildEditDoneMenu());
 			this.ItemCache.Add	(ViewMode.Options,
+							 this.BuildDoneCancelMenu2());
+			this.ItemCache.Add	(ViewMode.EditMultiStringItem,
+							 this.BuildEditDoneMenu());
+			this.ItemCache.Add	(ViewMode.ChangeDetails,
 							 this.BuildUndoRedoMenu());
 		}
 
@@ -338,40 +338,40 @@ namespace SmartReg
 					case ViewMode.Values:
 						return KeysPanel;
 					case ViewMode.NewKey:
-					case ViewMode.StringValue:
-					case ViewMode.ValueName:
+					case ViewMode.EditValue:
+					case ViewMode.NewValue:
 					case ViewMode.PasteKey:
 					case ViewMode.PasteValue:
 					case ViewMode.RenameValue:
 					case ViewMode.RenameKey:
 						return EditPanel;
-					case ViewMode.EditValue:
+					case ViewMode.SearchResults:
 						return ButtonPanel;
 					case ViewMode.Search:
 						return DetailPanel;
-					case ViewMode.MultiStringGoTo:
-					case ViewMode.MultiString:
+					case ViewMode.NewMultiString:
+					case ViewMode.EditMultiString:
 						return GotoPanel;
-					case ViewMode.AddFavourite:
-					case ViewMode.EditFavourite:
+					case ViewMode.AddMultiStringItem:
+					case ViewMode.EditMultiStringItem:
 						return ExportPanel;
 					case ViewMode.NewBinary:
-					case ViewMode.Binary:
+					case ViewMode.EditBinary:
 						return EditorPanel;
 					case ViewMode.Favourites:
 						return DeletePanel;
 					case ViewMode.History:
 						return HeaderPanel;
-					case ViewMode.Log:
+					case ViewMode.About:
 						return LogPanel;
 					case ViewMode.Import:
 						return ExportPanel2;
 					case ViewMode.ExportKey:
-					case ViewMode.ExportValue:
+					case ViewMode.ExportAll:
 						return ImportPanel;
-					case ViewMode.DWordBits:
-						return GridPanel2;
 					case ViewMode.Options:
+						return GridPanel2;
+					case ViewMode.ChangeDetails:
 						return ConfigPanel;
 				}
 				return null;

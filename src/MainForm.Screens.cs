@@ -139,10 +139,10 @@ namespace SmartReg
 				case ViewMode.PasteValue:
 					ShowValueName(NextNode.ValueName);
 					break;
-				case ViewMode.ValueName:
+				case ViewMode.NewValue:
 					ShowValueEditor(NewRegistryValue, "");
 					break;
-				case ViewMode.StringValue:
+				case ViewMode.EditValue:
 					CurrentRegistryValue = ActiveNode;
 					ShowValueEditor(ActiveNode, ActiveNode.ValueName);
 					break;
@@ -151,8 +151,8 @@ namespace SmartReg
 						ZoomComboBox.SelectedIndex = 0;
 					FilterTextBox.Focus();
 					break;
-				case ViewMode.MultiString:
-					if (previous != ViewMode.AddFavourite && previous != ViewMode.EditFavourite)
+				case ViewMode.EditMultiString:
+					if (previous != ViewMode.AddMultiStringItem && previous != ViewMode.EditMultiStringItem)
 					{
 						MultiStringLabel.Text = ActiveNode.ValueName;
 						MultiStringLabel.Visible = true;
@@ -161,17 +161,17 @@ namespace SmartReg
 						LoadMultiStringItems();
 					}
 					break;
-				case ViewMode.AddFavourite:
+				case ViewMode.AddMultiStringItem:
 					ProgressLabel.Text = "New String Value:";
 					ImportPathTextBox.Text = "";
 					ImportPathTextBox.Focus();
 					break;
-				case ViewMode.EditFavourite:
+				case ViewMode.EditMultiStringItem:
 					ProgressLabel.Text = "Edit String Value:";
 					ImportPathTextBox.Text = ImportListView.Items[ImportListView.SelectedIndices[0]].Text;
 					ImportPathTextBox.Focus();
 					break;
-				case ViewMode.Binary:
+				case ViewMode.EditBinary:
 				case ViewMode.NewBinary:
 					if (!GridBuilt)
 						BuildHexGrid();
@@ -201,7 +201,7 @@ namespace SmartReg
 					LoadRegFiles();
 					break;
 				case ViewMode.ExportKey:
-				case ViewMode.ExportValue:
+				case ViewMode.ExportAll:
 					StatusTextBox.Text = "";
 					if (TypeComboBox.SelectedIndex != 0)
 						TypeComboBox.SelectedIndex = 0;
@@ -209,10 +209,10 @@ namespace SmartReg
 						OnRootLocationChanged(this, EventArgs.Empty);
 					StatusTextBox.Focus();
 					break;
-				case ViewMode.DWordBits:
+				case ViewMode.Options:
 					RefreshOptionChecks();
 					break;
-				case ViewMode.Options:
+				case ViewMode.ChangeDetails:
 					UpdateDetailView();
 					break;
 			}
@@ -289,16 +289,16 @@ namespace SmartReg
 				case ViewMode.PasteKey:
 					PasteKey();
 					break;
-				case ViewMode.ValueName:
-				case ViewMode.StringValue:
+				case ViewMode.NewValue:
+				case ViewMode.EditValue:
 					SaveTextValue();
 					break;
-				case ViewMode.MultiString:
-				case ViewMode.MultiStringGoTo:
+				case ViewMode.EditMultiString:
+				case ViewMode.NewMultiString:
 					SaveStringValues(CurrentRegistryValue);
-					SaveEditedValue(CurrentRegistryValue, ActiveMode == ViewMode.MultiStringGoTo ? ExportPathTextBox.Text : null);
+					SaveEditedValue(CurrentRegistryValue, ActiveMode == ViewMode.NewMultiString ? ExportPathTextBox.Text : null);
 					break;
-				case ViewMode.Binary:
+				case ViewMode.EditBinary:
 				case ViewMode.NewBinary:
 					if (ActiveEditor != null && HexByteBoxes.Contains(ActiveEditor) && ActiveEditor.TextLength > 0)
 						ApplyHexEdit(ActiveEditor);
@@ -308,10 +308,10 @@ namespace SmartReg
 					draft.Data = Data;
 					SaveEditedValue(draft, ActiveMode == ViewMode.NewBinary ? AddressTextBox.Text : null);
 					break;
-				case ViewMode.AddFavourite:
+				case ViewMode.AddMultiStringItem:
 					AddNewListEntry();
 					break;
-				case ViewMode.EditFavourite:
+				case ViewMode.EditMultiStringItem:
 					ImportListView.Items[ImportListView.SelectedIndices[0]].Text = ImportPathTextBox.Text;
 					SaveStringValues(CurrentRegistryValue);
 					ShowScreen(ViewMode.Unset, false);
@@ -324,7 +324,7 @@ namespace SmartReg
 					if (GetSearchMode() != RegistryKey.SearchMode.Regex || IsValidRegexPattern(FilterTextBox.Text))
 						StartSearch();
 					break;
-				case ViewMode.EditValue:
+				case ViewMode.SearchResults:
 					OpenSelectedSearchResult();
 					break;
 				case ViewMode.Favourites:
@@ -332,7 +332,7 @@ namespace SmartReg
 					break;
 				case ViewMode.History:
 					if (EntryList.SelectedIndex > -1)
-						ShowScreen(ViewMode.Options);
+						ShowScreen(ViewMode.ChangeDetails);
 					break;
 				case ViewMode.Import:
 					OnImportClick(sender, e);
@@ -341,11 +341,11 @@ namespace SmartReg
 					if (ExportSelectedToFile())
 						ShowScreen(ViewMode.Unset);
 					break;
-				case ViewMode.ExportValue:
+				case ViewMode.ExportAll:
 					if (ExportAllToFile())
 						ShowScreen(ViewMode.Unset);
 					break;
-				case ViewMode.DWordBits:
+				case ViewMode.Options:
 					Logger.ShowBothPanes = BothPanesCheck.Checked;
 					Logger.ShowNavInfo = GridLinesCheckBox.Checked;
 					Logger.ShowValueHeadings = GridFilterCheckBox.Checked;
@@ -657,7 +657,7 @@ namespace SmartReg
 
 		private void SaveTextValue()
 		{
-			RegistryValue value = ActiveMode == ViewMode.ValueName ? (RegistryValue)NewRegistryValue.Clone() : (RegistryValue)ActiveNode.Clone();
+			RegistryValue value = ActiveMode == ViewMode.NewValue ? (RegistryValue)NewRegistryValue.Clone() : (RegistryValue)ActiveNode.Clone();
 			try
 			{
 				if (value.Type == ValueType.DWord)
@@ -669,7 +669,7 @@ namespace SmartReg
 				AppHelper.ShowMessage("Invalid value");
 				return;
 			}
-			SaveEditedValue(value, ActiveMode == ViewMode.ValueName ? SearchTextBox.Text : null);
+			SaveEditedValue(value, ActiveMode == ViewMode.NewValue ? SearchTextBox.Text : null);
 		}
 
 		/// <summary>

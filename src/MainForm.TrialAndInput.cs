@@ -45,28 +45,28 @@ namespace SmartReg
 			Keys = 1,
 			Values = 2,
 			NewKey = 3,
-			StringValue = 4,
-			ValueName = 5,
+			EditValue = 4,
+			NewValue = 5,
 			Search = 6,
-			EditValue = 7,
-			MultiString = 8,
-			MultiStringGoTo = 9,
-			Binary = 10,
+			SearchResults = 7,
+			EditMultiString = 8,
+			NewMultiString = 9,
+			EditBinary = 10,
 			NewBinary = 11,
-			AddFavourite = 12,
+			AddMultiStringItem = 12,
 			Favourites = 13,
 			History = 14,
-			Log = 15,
+			About = 15,
 			PasteKey = 16,
 			PasteValue = 17,
 			RenameKey = 18,
 			RenameValue = 19,
 			Import = 20,
 			ExportKey = 21,
-			ExportValue = 22,
-			DWordBits = 23,
-			EditFavourite = 24,
-			Options = 25
+			ExportAll = 22,
+			Options = 23,
+			EditMultiStringItem = 24,
+			ChangeDetails = 25
 		}
 
 		/// <summary>
@@ -768,7 +768,7 @@ namespace SmartReg
 				e.Handled = true;
 				if (EntryList.SelectedIndex > -1)
 				{
-					ShowScreen(ViewMode.Options);
+					ShowScreen(ViewMode.ChangeDetails);
 				}
 			}
 		}

@@ -42,7 +42,7 @@ namespace SmartReg.Tests
 			Assert.Equal("HKLM\\Software\\Second", EntryList.SelectedItem.KeyName);
 			EntryList.SelectedIndex = 1;
 			Done();
-			Assert.Equal("Options", ActiveMode);
+			Assert.Equal("ChangeDetails", ActiveMode);
 			Assert.Equal("HKLM\\ Software\\ First", Get<Label>("ConfigLabel").Text);
 			Assert.Equal("New key created", Get<Label>("ConfigUnitLabel").Text);
 			Done();

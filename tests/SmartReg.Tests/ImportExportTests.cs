@@ -93,7 +93,7 @@ namespace SmartReg.Tests
 			foreach (ListViewItem item in List("KeyListView").Items)
 				item.Selected = item.Text == "quote";
 			Click("OnEditValueClicked");
-			Assert.Equal("StringValue", ActiveMode);
+			Assert.Equal("EditValue", ActiveMode);
 			Assert.Equal("say \"hi\" \\ there", Box("NameTextBox").Text);
 		}
 

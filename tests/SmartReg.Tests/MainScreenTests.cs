@@ -75,7 +75,7 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software\\A");
 			Click("OnOptionsClicked");
-			Assert.Equal("DWordBits", ActiveMode);
+			Assert.Equal("Options", ActiveMode);
 			Assert.True(Get<CheckBox>("BothPanesCheck").Checked);
 			Get<ComboBox>("listBaseCombo").SelectedIndex = 0;
 			Get<ComboBox>("textSizeCombo").SelectedIndex = 2;
@@ -113,7 +113,7 @@ namespace SmartReg.Tests
 		public void AboutShowsVersionAndTrialThenGoesBack()
 		{
 			Click("OnAboutClicked");
-			Assert.Equal("Log", ActiveMode);
+			Assert.Equal("About", ActiveMode);
 			Assert.True(Get<Panel>("FooterPanel").Visible);
 			Assert.Equal("SmartReg " + AppHelper.GetVersionText(), Get<Label>("PreviewNoteLabel").Text);
 			Assert.Equal("Trial Version (14 days remaining)", Get<Label>("FooterSizeLabel").Text);

@@ -47,7 +47,7 @@ namespace SmartReg.Tests
 		{
 			string[] found = Search("OnFindAllClicked", "needle", 0, true, true, true, false, false);
 			Assert.Equal(new[] { "HKLM\\Software\\Needle", "HKLM\\Software\\Needle\\Deep : deep", "HKLM\\Software\\Other : needle", "HKLM\\Software\\Other : path" }, found);
-			Assert.Equal("EditValue", ActiveMode);
+			Assert.Equal("SearchResults", ActiveMode);
 			Assert.StartsWith("Search complete.", Get<Label>("StatusLabel").Text);
 			List("ResultsListView").Items[2].Selected = true;
 			Done();
@@ -101,12 +101,12 @@ namespace SmartReg.Tests
 		[Fact]
 		public void BackCancelsARunningSearchThenReturns()
 		{
-			Show("EditValue");
+			Show("SearchResults");
 			RegistryKey.IsSearchStopped = false;
 			Set("IsLoading", true);
 			Click("OnBackClicked");
 			Assert.True(RegistryKey.IsSearchStopped);
-			Assert.Equal("EditValue", ActiveMode);
+			Assert.Equal("SearchResults", ActiveMode);
 			RegistryKey software = Key(RegistryHive.HKLM, "Software");
 			int found = 0;
 			software.ResultFound = (sender, e) => found++;

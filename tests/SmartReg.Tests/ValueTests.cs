@@ -24,7 +24,7 @@ namespace SmartReg.Tests
 		public void NewStringAndExpandableString()
 		{
 			Click("OnNewStringClicked");
-			Assert.Equal("ValueName", ActiveMode);
+			Assert.Equal("NewValue", ActiveMode);
 			Box("SearchTextBox").Text = "greeting";
 			Box("NameTextBox").Text = "hi there";
 			Done();
@@ -86,7 +86,7 @@ namespace SmartReg.Tests
 		public void NewMultiStringWithTheListEditor()
 		{
 			Click("OnNewMultiStringClicked");
-			Assert.Equal("MultiStringGoTo", ActiveMode);
+			Assert.Equal("NewMultiString", ActiveMode);
 			Box("ExportPathTextBox").Text = "list";
 			foreach (string text in new[] { "one", "two", "three" })
 			{
@@ -94,7 +94,7 @@ namespace SmartReg.Tests
 				Box("ImportPathTextBox").Text = text;
 				Done();
 			}
-			Assert.Equal("MultiStringGoTo", ActiveMode);
+			Assert.Equal("NewMultiString", ActiveMode);
 			SelectString(2);
 			Click("OnMoveStringUpClicked");
 			SelectString(0);
@@ -119,7 +119,7 @@ namespace SmartReg.Tests
 			Done();
 			SelectValue("list");
 			Click("OnEditValueClicked");
-			Assert.Equal("MultiString", ActiveMode);
+			Assert.Equal("EditMultiString", ActiveMode);
 			SelectString(0);
 			Click("OnMoveStringDownClicked");
 			Click("OnAddStringClicked");
@@ -142,7 +142,7 @@ namespace SmartReg.Tests
 
 			SelectValue("b");
 			Click("OnModifyBinaryClicked");
-			Assert.Equal("Binary", ActiveMode);
+			Assert.Equal("EditBinary", ActiveMode);
 			Assert.Equal("01", ((TextBox)Get<System.Collections.ArrayList>("HexByteBoxes")[0]).Text);
 			MenuClick("Insert");
 			Set("CursorIndex", 3);
@@ -179,7 +179,7 @@ namespace SmartReg.Tests
 		{
 			SelectValue("s");
 			Click("OnEditValueClicked");
-			Assert.Equal("StringValue", ActiveMode);
+			Assert.Equal("EditValue", ActiveMode);
 			Assert.Equal("s", Get<Label>("DateLabel").Text);
 			Assert.Equal("hello", Box("NameTextBox").Text);
 			Box("NameTextBox").Text = "changed";
