@@ -41,19 +41,19 @@ namespace SmartReg
         if ( bothTree )
         {
           // The label height is taken out before halving so the label fits below the list.
-          FolderTree.Height = ( this.KeysPanel.Height - this.TypeLabel.Height ) / 2;          
+          FolderTree.Height = ( this.KeysPanel.Height - this.KeyPathLabel.Height ) / 2;          
           KeyListView.Top = FolderTree.Top + FolderTree.Height;          
         }
         else
         {
-          FolderTree.Height = this.KeysPanel.Height - this.TypeLabel.Height;          
+          FolderTree.Height = this.KeysPanel.Height - this.KeyPathLabel.Height;          
           KeyListView.Top = FolderTree.Top;          
         }
 
         // The list always takes the tree's height, in both layouts.
         KeyListView.Height = FolderTree.Height;
-        TypeLabel.Top = KeyListView.Top + KeyListView.Height;      
-        TypeLabel.Visible = true;
+        KeyPathLabel.Top = KeyListView.Top + KeyListView.Height;      
+        KeyPathLabel.Visible = true;
       } else {
         
         if ( bothTree )
@@ -69,7 +69,7 @@ namespace SmartReg
 
         KeyListView.Height = FolderTree.Height;
 
-        TypeLabel.Visible = false;         
+        KeyPathLabel.Visible = false;         
       }
 
       // Column headings are always shown in single-pane mode. In two-pane mode they follow the
@@ -319,28 +319,28 @@ namespace SmartReg
 
     private void OnEditStringClicked(object sender, System.EventArgs e)
     {
-      if ( ImportListView.SelectedIndices.Count > 0 )
+      if ( StringListView.SelectedIndices.Count > 0 )
         ShowScreen( ViewMode.EditMultiStringItem );
     }
 
     private void OnDeleteStringClicked(object sender, System.EventArgs e)
     {
-      if ( ImportListView.SelectedIndices.Count > 0 )
+      if ( StringListView.SelectedIndices.Count > 0 )
       {
         // Button2 makes "No" the default, so an accidental confirm keeps the string.
         DialogResult result = AppHelper.ShowMessage( "Are you sure you want to delete the selected string?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question,  MessageBoxDefaultButton.Button2 );
         if ( result == DialogResult.Yes )
         {
-          int index = ImportListView.SelectedIndices[0];
-          ListViewItem item = ImportListView.Items[index];
-          this.ImportListView.Items.Remove( item );
+          int index = StringListView.SelectedIndices[0];
+          ListViewItem item = StringListView.Items[index];
+          this.StringListView.Items.Remove( item );
           // After a removal the first remaining string is selected. An emptied list keeps no
           // selection.
-          if ( ImportListView.Items.Count > 0 )
+          if ( StringListView.Items.Count > 0 )
           {
-            ImportListView.Items[0].Selected = true;
-            ImportListView.Items[0].Focused = true;
-            ImportListView.EnsureVisible( 0 );
+            StringListView.Items[0].Selected = true;
+            StringListView.Items[0].Focused = true;
+            StringListView.EnsureVisible( 0 );
           }
           // The edited value is rewritten from the list after every change, so the list order is
           // the value's order.
@@ -386,19 +386,19 @@ namespace SmartReg
     /// </summary>
     private void OnMoveStringUpClicked(object sender, System.EventArgs e)
     {
-      if ( ImportListView.SelectedIndices.Count > 0 )
+      if ( StringListView.SelectedIndices.Count > 0 )
       {
-        int currentIndex = ImportListView.SelectedIndices[0];
+        int currentIndex = StringListView.SelectedIndices[0];
         if ( currentIndex > 0 )
         {
-          ListViewItem movingItem = ImportListView.Items[currentIndex];
-          ImportListView.Items.Remove( movingItem );
+          ListViewItem movingItem = StringListView.Items[currentIndex];
+          StringListView.Items.Remove( movingItem );
           // Its index after removal is still currentIndex, so inserting at currentIndex - 1 swaps
           // it with the string above.
-          ImportListView.Items.Insert( currentIndex - 1, movingItem );
+          StringListView.Items.Insert( currentIndex - 1, movingItem );
           movingItem.Selected = true;
           movingItem.Focused = true;
-          ImportListView.EnsureVisible( movingItem.Index );
+          StringListView.EnsureVisible( movingItem.Index );
           SaveStringValues( CurrentRegistryValue );
         }
       }
@@ -409,17 +409,17 @@ namespace SmartReg
     /// </summary>
     private void OnMoveStringDownClicked(object sender, System.EventArgs e)
     {
-      if ( ImportListView.SelectedIndices.Count > 0 )
+      if ( StringListView.SelectedIndices.Count > 0 )
       {
-        int currentIndex = ImportListView.SelectedIndices[0];
-        if ( currentIndex < ImportListView.Items.Count-1 )
+        int currentIndex = StringListView.SelectedIndices[0];
+        if ( currentIndex < StringListView.Items.Count-1 )
         {
-          ListViewItem movingItem = ImportListView.Items[currentIndex];
-          ImportListView.Items.Remove( movingItem );
-          ImportListView.Items.Insert( currentIndex+1, movingItem );
+          ListViewItem movingItem = StringListView.Items[currentIndex];
+          StringListView.Items.Remove( movingItem );
+          StringListView.Items.Insert( currentIndex+1, movingItem );
           movingItem.Selected = true;
           movingItem.Focused = true;
-          ImportListView.EnsureVisible( movingItem.Index );
+          StringListView.EnsureVisible( movingItem.Index );
           SaveStringValues( CurrentRegistryValue );
         }
       }
@@ -492,28 +492,28 @@ namespace SmartReg
     /// </summary>
     private void OnRemoveFavouriteClicked(object sender, System.EventArgs e)
     {
-      if ( HistoryListView.SelectedIndices.Count > 0 )
+      if ( FavouritesListView.SelectedIndices.Count > 0 )
       {
-        int index = HistoryListView.SelectedIndices[0];
+        int index = FavouritesListView.SelectedIndices[0];
         this.Logger.Favourites.RemoveAt( index );
-        this.HistoryListView.Items.RemoveAt( index );
+        this.FavouritesListView.Items.RemoveAt( index );
         LoadFavourites();
 
-        if ( this.HistoryListView.Items.Count > 0 )
+        if ( this.FavouritesListView.Items.Count > 0 )
         {
           // The selection stays on the same position. When the last row was removed it moves to
           // the new last row. For example, removing row 4 of 5 leaves rows 0 to 3, and row 3 is
           // selected.
-          if ( index < HistoryListView.Items.Count ) 
+          if ( index < FavouritesListView.Items.Count ) 
           {
-            HistoryListView.Items[index].Selected = true;
-            HistoryListView.Items[index].Focused = true;
-            HistoryListView.EnsureVisible( index );
+            FavouritesListView.Items[index].Selected = true;
+            FavouritesListView.Items[index].Focused = true;
+            FavouritesListView.EnsureVisible( index );
           }else
           {
-            HistoryListView.Items[HistoryListView.Items.Count-1].Selected = true;
-            HistoryListView.Items[HistoryListView.Items.Count-1].Focused = true;
-            HistoryListView.EnsureVisible( HistoryListView.Items.Count-1 );
+            FavouritesListView.Items[FavouritesListView.Items.Count-1].Selected = true;
+            FavouritesListView.Items[FavouritesListView.Items.Count-1].Focused = true;
+            FavouritesListView.EnsureVisible( FavouritesListView.Items.Count-1 );
           }
         }
 
@@ -658,12 +658,12 @@ namespace SmartReg
 
     private void OnUndoValueClicked(object sender, System.EventArgs e)
     {
-      if ( EntryList.SelectedIndex > -1 )
+      if ( ChangeHistoryList.SelectedIndex > -1 )
       {
         // The history entry is built before Undo runs so it captures the item in its current
         // state. It is written only if the undo succeeds.
-        UndoOfUndo entry = new UndoOfUndo( DateTime.Now, EntryList.SelectedItem.KeyName, EntryList.SelectedItem );
-        if ( EntryList.SelectedItem.Undo( Reader, true, true ) )
+        UndoOfUndo entry = new UndoOfUndo( DateTime.Now, ChangeHistoryList.SelectedItem.KeyName, ChangeHistoryList.SelectedItem );
+        if ( ChangeHistoryList.SelectedItem.Undo( Reader, true, true ) )
         {
           Cursor.Current = Cursors.WaitCursor;
           CurrentView.Log( entry );
@@ -679,12 +679,12 @@ namespace SmartReg
 
     private void OnRedoValueClicked(object sender, System.EventArgs e)
     {
-      if ( EntryList.SelectedIndex > -1 )
+      if ( ChangeHistoryList.SelectedIndex > -1 )
       {
         // Mirrors the undo path: the entry is captured first and persisted only when Redo
         // succeeds.
-        UndoOfRedo entry = new UndoOfRedo( DateTime.Now, EntryList.SelectedItem.KeyName, EntryList.SelectedItem );
-        if ( EntryList.SelectedItem.Redo( Reader, true, true ) )
+        UndoOfRedo entry = new UndoOfRedo( DateTime.Now, ChangeHistoryList.SelectedItem.KeyName, ChangeHistoryList.SelectedItem );
+        if ( ChangeHistoryList.SelectedItem.Redo( Reader, true, true ) )
         {
           Cursor.Current = Cursors.WaitCursor;
           CurrentView.Log( entry );
@@ -707,24 +707,24 @@ namespace SmartReg
       // Toggles the check state, then reloads the list so the entries follow the new setting.
       CloseAllMenuItem.Checked = !CloseAllMenuItem.Checked;
       ReloadEntries( false );
-      EntryList.Invalidate();
+      ChangeHistoryList.Invalidate();
     }
 
     private void OnSelectFirstClicked(object sender, System.EventArgs e)
     {
-      if ( EntryList.Items.Count > 0 )
+      if ( ChangeHistoryList.Items.Count > 0 )
       {
-        EntryList.SelectedIndex = 0;
-        EntryList.EnsureVisible( 0 );
+        ChangeHistoryList.SelectedIndex = 0;
+        ChangeHistoryList.EnsureVisible( 0 );
       }
     }
 
     private void OnSelectLastClicked(object sender, System.EventArgs e)
     {
-      if ( EntryList.Items.Count > 0 )
+      if ( ChangeHistoryList.Items.Count > 0 )
       {
-        EntryList.SelectedIndex = EntryList.Items.Count - 1;
-        EntryList.EnsureVisible( EntryList.SelectedIndex );
+        ChangeHistoryList.SelectedIndex = ChangeHistoryList.Items.Count - 1;
+        ChangeHistoryList.EnsureVisible( ChangeHistoryList.SelectedIndex );
       }
     }
 
@@ -890,16 +890,16 @@ namespace SmartReg
 
         if ( IsFiltered )
         {
-          if ( HexValueCheck.Checked )
+          if ( DecimalCheckBox.Checked )
             return "Decimal";
-          else if ( LockCheckBox.Checked )
+          else if ( HexCheckBox.Checked )
             return "Hexadecimal";
           else
             return "Binary";
 
         }
         else
-          return EncodingComboBox.Text;
+          return BaseComboBox.Text;
       }
     }
 
@@ -910,9 +910,9 @@ namespace SmartReg
 
         if ( IsFiltered )
         {
-          if ( AlertCheckBox.Checked )
+          if ( ListDecimalCheckBox.Checked )
             return "Decimal";
-          else if ( HexadecimalCheck.Checked )
+          else if ( ListHexCheckBox.Checked )
             return "Hexadecimal";
           else
             return "Binary";
@@ -930,9 +930,9 @@ namespace SmartReg
 
         if ( IsFiltered )
         {
-          if ( MinimizeCheckBox.Checked )
+          if ( SmallTextCheckBox.Checked )
             return "Small";
-          else if ( MediumTextCheck.Checked )
+          else if ( MediumTextCheckBox.Checked )
             return "Medium";
           else
             return "Large";
@@ -950,12 +950,12 @@ namespace SmartReg
     private void CreateNewKey()
     {
 
-      string newKeyName = SearchTextBox.Text.Trim();
+      string newKeyName = NameTextBox.Text.Trim();
       RegistryKey existingKey = CurrentEntry.SubKeys[newKeyName];
-      if ( SearchTextBox.Text.Trim().Length == 0 )
+      if ( NameTextBox.Text.Trim().Length == 0 )
       {
         AppHelper.ShowMessage( "Please enter a name" );
-        SearchTextBox.Focus();
+        NameTextBox.Focus();
         return;
       }
       if ( existingKey != null )
@@ -1021,7 +1021,7 @@ namespace SmartReg
     private void StartSearch()
     {
       // A blank or all-whitespace search text starts nothing and keeps the current screen.
-      if ( FilterTextBox.Text.Trim().Length > 0 )
+      if ( SearchTextBox.Text.Trim().Length > 0 )
       {
         ResultsListView.Items.Clear();
         ShowScreen( ViewMode.SearchResults );
@@ -1063,8 +1063,8 @@ namespace SmartReg
     {
       // Each string is stored at its item's Index, so the array matches the on-screen order
       // whatever order the loop visits.
-      string[] strings = new string[ImportListView.Items.Count];
-      foreach ( ListViewItem item in ImportListView.Items )
+      string[] strings = new string[StringListView.Items.Count];
+      foreach ( ListViewItem item in StringListView.Items )
       {
         strings[item.Index] = item.Text;
       }
@@ -1078,22 +1078,22 @@ namespace SmartReg
     private MainMenu BuildBaseMenu()
     {
       MainMenu menu = new MainMenu();
-      EditMenuItem = new MenuItem();
-      EditMenuItem.Click += new EventHandler( OnBackClicked );
-      FileMenuItem = new MenuItem();
-      FileMenuItem.Click += new EventHandler( OnDoneClicked );
-      menu.MenuItems.Add( FileMenuItem );
-      menu.MenuItems.Add( EditMenuItem );
+      RightMenuItem = new MenuItem();
+      RightMenuItem.Click += new EventHandler( OnBackClicked );
+      LeftMenuItem = new MenuItem();
+      LeftMenuItem.Click += new EventHandler( OnDoneClicked );
+      menu.MenuItems.Add( LeftMenuItem );
+      menu.MenuItems.Add( RightMenuItem );
       return menu;
     }
 
     private MainMenu BuildFullMenu( ref MenuItem favouritesMenu )
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Keys";
-      EditMenuItem.Text = "Menu";
+      LeftMenuItem.Text = "Keys";
+      RightMenuItem.Text = "Menu";
 
-      MenuItem newItem = AddMenuItem( EditMenuItem, "New", null );
+      MenuItem newItem = AddMenuItem( RightMenuItem, "New", null );
       AddMenuItem( newItem, "Key", new EventHandler( OnNewKeyClicked ) );
       AddMenuItem( newItem, "-", null );
       AddMenuItem( newItem, "String", new EventHandler( OnNewStringClicked ) );
@@ -1102,7 +1102,7 @@ namespace SmartReg
       AddMenuItem( newItem, "Multi-String", new EventHandler( OnNewMultiStringClicked ) );
       AddMenuItem( newItem, "Expandable String", new EventHandler( OnNewExpandStringClicked ) );
 
-      MenuItem editItem = AddMenuItem( EditMenuItem, "Edit", null );
+      MenuItem editItem = AddMenuItem( RightMenuItem, "Edit", null );
       ReplaceMenuItem = AddMenuItem( editItem, "Undo", new EventHandler( OnUndoClicked ) );
       SettingsMenuItem = AddMenuItem( editItem, "Redo", new EventHandler( OnRedoClicked ) );
       // Undo and Redo start enabled according to IsSearching and IsEditing.
@@ -1121,37 +1121,37 @@ namespace SmartReg
         OpenMenuItem.Enabled = false;
       AddMenuItem( editItem, "-", null );
       AddMenuItem( editItem, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );
-      AddMenuItem( EditMenuItem, "-", null );
+      AddMenuItem( RightMenuItem, "-", null );
 
-      MenuItem searchItem = AddMenuItem( EditMenuItem, "Search", null );
+      MenuItem searchItem = AddMenuItem( RightMenuItem, "Search", null );
       AddMenuItem( searchItem, "Find", new EventHandler( OnFindClicked ) );
       AddMenuItem( searchItem, "Find Next", new EventHandler( OnFindNextClicked ) );
       AddMenuItem( searchItem, "-", null );
       AddMenuItem( searchItem, "Find All", new EventHandler( OnFindAllClicked ) );
       TemplateMenuItem = AddMenuItem( searchItem, "Previous results", new EventHandler( OnPreviousResultsClicked ) );
 
-      favouritesMenu = AddMenuItem( EditMenuItem, "Favourites", null );
+      favouritesMenu = AddMenuItem( RightMenuItem, "Favourites", null );
       AddMenuItem( favouritesMenu, "Add Selected Value", new EventHandler( OnAddFavouriteClicked ) );
       AddMenuItem( favouritesMenu, "List All", new EventHandler( OnListAllClicked ) );
 
-      MenuItem goToItem = AddMenuItem( EditMenuItem, "Go To", null );
+      MenuItem goToItem = AddMenuItem( RightMenuItem, "Go To", null );
       AddMenuItem( goToItem, "Parent Key", new EventHandler( OnParentKeyClicked ) );
       AddMenuItem( goToItem, "First Sibling", new EventHandler( OnFirstSiblingClicked ) );
       AddMenuItem( goToItem, "Last Sibling", new EventHandler( OnLastSiblingClicked ) );
       AddMenuItem( goToItem, "Root Key", new EventHandler( OnRootKeyClicked ) );
-      AddMenuItem( EditMenuItem, "-", null );
+      AddMenuItem( RightMenuItem, "-", null );
 
-      MenuItem toolsItem = AddMenuItem( EditMenuItem, "Tools", null );
+      MenuItem toolsItem = AddMenuItem( RightMenuItem, "Tools", null );
       AddMenuItem( toolsItem, "Change History", new EventHandler( OnChangeHistoryClicked ) );
       AddMenuItem( toolsItem, "-", null );
       AddMenuItem( toolsItem, "Import", new EventHandler( OnImportClicked ) );
       AddMenuItem( toolsItem, "Export", new EventHandler( OnExportClicked ) );
       AddMenuItem( toolsItem, "Export All", new EventHandler( OnExportAllClicked ) );
 
-      AddMenuItem( EditMenuItem, "Options", new EventHandler( OnOptionsClicked ) );
-      AddMenuItem( EditMenuItem, "About", new EventHandler( OnAboutClicked ) );
-      AddMenuItem( EditMenuItem, "Purchase", new EventHandler( OnPurchaseClicked ) );
-      AddMenuItem( EditMenuItem, "Exit", new EventHandler( OnExitClicked ) );
+      AddMenuItem( RightMenuItem, "Options", new EventHandler( OnOptionsClicked ) );
+      AddMenuItem( RightMenuItem, "About", new EventHandler( OnAboutClicked ) );
+      AddMenuItem( RightMenuItem, "Purchase", new EventHandler( OnPurchaseClicked ) );
+      AddMenuItem( RightMenuItem, "Exit", new EventHandler( OnExitClicked ) );
       return menu;
     }
 
@@ -1187,80 +1187,80 @@ namespace SmartReg
     private MainMenu BuildDoneCancelMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Done";
-      EditMenuItem.Text = "Cancel";
+      LeftMenuItem.Text = "Done";
+      RightMenuItem.Text = "Cancel";
       return menu;
     }
 
     private MainMenu BuildEditDoneMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Done";
-      EditMenuItem.Text = "Cancel";
+      LeftMenuItem.Text = "Done";
+      RightMenuItem.Text = "Cancel";
       return menu;
     }
 
     private MainMenu BuildValueDoneMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Done";
-      EditMenuItem.Text = "Cancel";
+      LeftMenuItem.Text = "Done";
+      RightMenuItem.Text = "Cancel";
       return menu;
     }
 
     private MainMenu BuildNameDoneMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Done";
-      EditMenuItem.Text = "Cancel";
+      LeftMenuItem.Text = "Done";
+      RightMenuItem.Text = "Cancel";
       return menu;
     }
 
     private MainMenu BuildFindMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Find";
-      EditMenuItem.Text = "Cancel";
+      LeftMenuItem.Text = "Find";
+      RightMenuItem.Text = "Cancel";
       return menu;
     }
 
     private MainMenu BuildEditMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Edit";
-      EditMenuItem.Text = "Cancel";
+      LeftMenuItem.Text = "Edit";
+      RightMenuItem.Text = "Cancel";
       return menu;
     }
 
     private MainMenu BuildStringListMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Done";
-      EditMenuItem.Text = "Menu";
-      AddMenuItem( EditMenuItem, "Add String", new EventHandler( OnAddStringClicked ) );
-      AddMenuItem( EditMenuItem, "Edit String", new EventHandler( OnEditStringClicked ) );
-      AddMenuItem( EditMenuItem, "Delete String", new EventHandler( OnDeleteStringClicked ) );
-      AddMenuItem( EditMenuItem, "Move string up", new EventHandler( OnMoveStringUpClicked ) );
-      AddMenuItem( EditMenuItem, "Move string down", new EventHandler( OnMoveStringDownClicked ) );
-      AddMenuItem( EditMenuItem, "-", null );
-      AddMenuItem( EditMenuItem, "Cancel", new EventHandler( OnCancelEditClicked ) );
+      LeftMenuItem.Text = "Done";
+      RightMenuItem.Text = "Menu";
+      AddMenuItem( RightMenuItem, "Add String", new EventHandler( OnAddStringClicked ) );
+      AddMenuItem( RightMenuItem, "Edit String", new EventHandler( OnEditStringClicked ) );
+      AddMenuItem( RightMenuItem, "Delete String", new EventHandler( OnDeleteStringClicked ) );
+      AddMenuItem( RightMenuItem, "Move string up", new EventHandler( OnMoveStringUpClicked ) );
+      AddMenuItem( RightMenuItem, "Move string down", new EventHandler( OnMoveStringDownClicked ) );
+      AddMenuItem( RightMenuItem, "-", null );
+      AddMenuItem( RightMenuItem, "Cancel", new EventHandler( OnCancelEditClicked ) );
       return menu;
     }
 
     private MainMenu BuildStringListGoToMenu()
     {
       MainMenu menu = BuildBaseMenu();
-      FileMenuItem.Text = "Done";
-      EditMenuItem.Text = "Menu";
-      AddMenuItem( EditMenuItem, "Add String", new EventHandler( OnAddStringClicked ) );
-      AddMenuItem( EditMenuItem, "Edit String", new EventHandler( OnEditStringClicked ) );
-      AddMenuItem( EditMenuItem, "Delete String", new EventHandler( OnDeleteStringClicked ) );
-      AddMenuItem( EditMenuItem, "Move string up", new EventHandler( OnMoveStringUpClicked ) );
-      AddMenuItem( EditMenuItem, "Move string down", new EventHandler( OnMoveStringDownClicked ) );
-      AddMenuItem( EditMenuItem, "-", null );
-      AddMenuItem( EditMenuItem, "Go to name", new EventHandler( ( sender, e ) => ExportPathTextBox.Focus() ) );
-      AddMenuItem( EditMenuItem, "-", null );
-      AddMenuItem( EditMenuItem, "Cancel", new EventHandler( OnCancelEditClicked ) );
+      LeftMenuItem.Text = "Done";
+      RightMenuItem.Text = "Menu";
+      AddMenuItem( RightMenuItem, "Add String", new EventHandler( OnAddStringClicked ) );
+      AddMenuItem( RightMenuItem, "Edit String", new EventHandler( OnEditStringClicked ) );
+      AddMenuItem( RightMenuItem, "Delete String", new EventHandler( OnDeleteStringClicked ) );
+      AddMenuItem( RightMenuItem, "Move string up", new EventHandler( OnMoveStringUpClicked ) );
+      AddMenuItem( RightMenuItem, "Move string down", new EventHandler( OnMoveStringDownClicked ) );
+      AddMenuItem( RightMenuItem, "-", null );
+      AddMenuItem( RightMenuItem, "Go to name", new EventHandler( ( sender, e ) => MultiStringNameTextBox.Focus() ) );
+      AddMenuItem( RightMenuItem, "-", null );
+      AddMenuItem( RightMenuItem, "Cancel", new EventHandler( OnCancelEditClicked ) );
       return menu;
     }
   }

@@ -20,202 +20,159 @@ namespace SmartReg
     {
       ResourceManager resources = new ResourceManager(typeof (MainForm));
       this.MainMenuBar = new MainMenu();
-      this.FileMenuItem = new MenuItem();
-      this.EditMenuItem = new MenuItem();
+      this.LeftMenuItem = new MenuItem();
+      this.RightMenuItem = new MenuItem();
       this.EditPanel = new Panel();
-      this.DataTypeLabel = new Label();
-      this.DateLabel = new Label();
-      this.SearchTextBox = new TextBox();
+      this.BaseLabel = new Label();
+      this.NameLabel = new Label();
       this.NameTextBox = new TextBox();
-      this.HexValueCheck = new CheckBox();
-      this.LockCheckBox = new CheckBox();
-      this.BinaryValueCheck = new CheckBox();
-      this.TitleLabel = new Label();
-      this.SubtitleLabel = new Label();
+      this.DataTextBox = new TextBox();
+      this.DecimalCheckBox = new CheckBox();
+      this.HexCheckBox = new CheckBox();
+      this.BinaryCheckBox = new CheckBox();
+      this.TypeCaptionLabel = new Label();
+      this.NameCaptionLabel = new Label();
       this.KeysPanel = new Panel();
-      this.TypeLabel = new Label();
+      this.KeyPathLabel = new Label();
       this.FolderTree = new TreeView();
       this.IconList = new ImageList();
       this.KeyListView = new ListView();
       this.KeyNameColumn = new ColumnHeader();
       this.KeyValueColumn = new ColumnHeader();
-      this.DetailPanel = new Panel();
-      this.AutoRefreshCheckBox = new CheckBox();
-      this.ConfirmDeleteCheckBox = new CheckBox();
-      this.SortComboBox = new ComboBox();
-      this.FilterTextBox = new TextBox();
-      this.ShowHiddenCheckBox = new CheckBox();
-      this.ShowSystemCheckBox = new CheckBox();
-      this.ReadOnlyCheckBox = new CheckBox();
-      this.BackupCheckBox = new CheckBox();
-      this.CompressCheckBox = new CheckBox();
-      this.EncryptCheckBox = new CheckBox();
-      this.ExpandAllCheckBox = new CheckBox();
-      this.ErrorLabel = new Label();
-      this.VersionLabel = new Label();
-      this.AuthorLabel = new Label();
-      this.PathLabel = new Label();
-      this.ButtonPanel = new Panel();
+      this.SearchPanel = new Panel();
+      this.SelectedKeyCheckBox = new CheckBox();
+      this.WholeRegistryCheckBox = new CheckBox();
+      this.SearchScopeComboBox = new ComboBox();
+      this.SearchTextBox = new TextBox();
+      this.SearchKeysCheckBox = new CheckBox();
+      this.SearchValuesCheckBox = new CheckBox();
+      this.SearchDataCheckBox = new CheckBox();
+      this.ContainsTextCheckBox = new CheckBox();
+      this.ExactMatchCheckBox = new CheckBox();
+      this.RegexCheckBox = new CheckBox();
+      this.CaseSensitiveCheckBox = new CheckBox();
+      this.SearchOptionsLabel = new Label();
+      this.SearchInLabel = new Label();
+      this.SearchScopeLabel = new Label();
+      this.SearchForLabel = new Label();
+      this.ResultsPanel = new Panel();
       this.ResultsListView = new ListView();
       this.ResultsNameColumn = new ColumnHeader();
-      this.StatusLabel = new Label();
-      this.GotoPanel = new Panel();
-      this.MultiStringLabel = new Label();
-      this.ExportPathTextBox = new TextBox();
-      this.ImportListView = new ListView();
-      this.ImportNameColumn = new ColumnHeader();
-      this.SizeLabel = new Label();
-      this.CountLabel = new Label();
-      this.ExportPanel = new Panel();
-      this.ImportPathTextBox = new TextBox();
-      this.ProgressLabel = new Label();
-      this.DeletePanel = new Panel();
-      this.HistoryListView = new ListView();
-      this.HistoryDateColumn = new ColumnHeader();
-      this.HeaderPanel = new Panel();
-      this.HistoryEventColumn = new ColumnHeader();
+      this.SearchStatusLabel = new Label();
+      this.MultiStringPanel = new Panel();
+      this.MultiStringNameLabel = new Label();
+      this.MultiStringNameTextBox = new TextBox();
+      this.StringListView = new ListView();
+      this.StringColumn = new ColumnHeader();
+      this.StringValuesLabel = new Label();
+      this.MultiStringNameCaptionLabel = new Label();
+      this.StringItemPanel = new Panel();
+      this.StringItemTextBox = new TextBox();
+      this.StringItemCaptionLabel = new Label();
+      this.FavouritesPanel = new Panel();
+      this.FavouritesListView = new ListView();
+      this.FavouriteColumn = new ColumnHeader();
+      this.HistoryPanel = new Panel();
+      this.FavouriteDescriptionColumn = new ColumnHeader();
       this.DetailsPanel = new Panel();
-      this.ValuePanel = new Panel();
-      this.LogoPictureBox = new PictureBox();
+      this.AboutPanel176 = new Panel();
+      this.AboutPicture176 = new PictureBox();
       this.ValueLabel = new Label();
-      this.KeyLabel = new Label();
-      this.NoteLabel = new Label();
-      this.HintLabel = new Label();
-      this.PreviewCaptionLabel = new Label();
-      this.FooterPanel = new Panel();
-      this.IconPictureBox = new PictureBox();
-      this.FooterLabel = new Label();
+      this.AboutRightsLabel176 = new Label();
+      this.AboutMakerLabel176 = new Label();
+      this.AboutCopyrightLabel176 = new Label();
+      this.AboutVersionLabel176 = new Label();
+      this.AboutPanel240 = new Panel();
+      this.AboutPicture240 = new PictureBox();
+      this.AboutMakerLabel240 = new Label();
       this.FooterCountLabel = new Label();
       this.FooterSizeLabel = new Label();
-      this.FooterTimeLabel = new Label();
-      this.FooterStateLabel = new Label();
-      this.PreviewNoteLabel = new Label();
+      this.AboutRightsLabel240 = new Label();
+      this.AboutCopyrightLabel240 = new Label();
+      this.AboutVersionLabel240 = new Label();
+      this.ExportPanel = new Panel();
+      this.ExportFileTextBox = new TextBox();
+      this.ExportFolderComboBox = new ComboBox();
+      this.ExportLocationComboBox = new ComboBox();
+      this.ExportFileLabel = new Label();
+      this.ExportFolderLabel = new Label();
+      this.ExportLocationLabel = new Label();
       this.ImportPanel = new Panel();
-      this.StatusTextBox = new TextBox();
-      this.RootComboBox = new ComboBox();
-      this.TypeComboBox = new ComboBox();
-      this.RootLabel = new Label();
-      this.RootHintLabel = new Label();
-      this.TypeHintLabel = new Label();
-      this.ExportPanel2 = new Panel();
-      this.ResultCountLabel = new Label();
+      this.ImportFolderLabel = new Label();
       this.RegFileList = new ListView();
-      this.ResultKeyColumn = new ColumnHeader();
-      this.ResultValueColumn = new ColumnHeader();
-      this.EditorPanel = new Panel();
-      this.ToolbarLabel = new Label();
-      this.AddressLabel = new Label();
-      this.AddressTextBox = new TextBox();
+      this.ImportFileColumn = new ColumnHeader();
+      this.ImportLocationColumn = new ColumnHeader();
+      this.BinaryPanel = new Panel();
+      this.BinaryNameCaptionLabel = new Label();
+      this.BinaryNameLabel = new Label();
+      this.BinaryNameTextBox = new TextBox();
       this.GridPanel = new Panel();
       this.GridContainer = new Panel();
-      this.OptionsPanel = new Panel();
-      this.PreviewPictureBox = new PictureBox();
+      this.AboutPanel320 = new Panel();
+      this.AboutPicture320 = new PictureBox();
       this.PreviewSizeLabel = new Label();
-      this.OptionLabel = new Label();
-      this.OptionHintLabel = new Label();
-      this.OptionNoteLabel = new Label();
-      this.PreviewLabel = new Label();
-      this.GridPanel2 = new Panel();
-      this.MinimizeCheckBox = new CheckBox();
-      this.MediumTextCheck = new CheckBox();
-      this.LargeTextCheck = new CheckBox();
-      this.AlertCheckBox = new CheckBox();
-      this.HexadecimalCheck = new CheckBox();
-      this.BinaryCheck = new CheckBox();
+      this.AboutRightsLabel320 = new Label();
+      this.AboutMakerLabel320 = new Label();
+      this.AboutCopyrightLabel320 = new Label();
+      this.AboutVersionLabel320 = new Label();
+      this.OptionsPanel = new Panel();
+      this.SmallTextCheckBox = new CheckBox();
+      this.MediumTextCheckBox = new CheckBox();
+      this.LargeTextCheckBox = new CheckBox();
+      this.ListDecimalCheckBox = new CheckBox();
+      this.ListHexCheckBox = new CheckBox();
+      this.ListBinaryCheckBox = new CheckBox();
       this.BothPanesCheck = new CheckBox();
-      this.GridLinesCheckBox = new CheckBox();
-      this.GridFilterCheckBox = new CheckBox();
-      this.PreviewTimeLabel = new Label();
-      this.PreviewStateLabel = new Label();
-      this.ConfigPanel = new Panel();
-      this.ConfigStatusLabel = new Label();
-      this.ConfigNoteLabel = new Label();
-      this.ConfigValueLabel = new Label();
-      this.ConfigHintLabel = new Label();
-      this.ConfigUnitLabel = new Label();
-      this.ConfigLabel = new Label();
+      this.ShowKeyPathCheckBox = new CheckBox();
+      this.ShowValueHeadingsCheckBox = new CheckBox();
+      this.ListNumericBaseLabel = new Label();
+      this.TextSizeLabel = new Label();
+      this.ChangeDetailsPanel = new Panel();
+      this.ChangeDetailsLabel = new Label();
+      this.ChangeTimeCaptionLabel = new Label();
+      this.ChangeTimestampLabel = new Label();
+      this.AffectedKeyCaptionLabel = new Label();
+      this.ChangeDetailLabel = new Label();
+      this.ChangeKeyLabel = new Label();
       this.textSizeCombo = new ComboBox();
       this.listBaseCombo = new ComboBox();
-      this.EncodingComboBox = new ComboBox();
-      this.ZoomComboBox = new ComboBox();
-      this.MainMenuBar.MenuItems.Add(this.FileMenuItem);
-      this.MainMenuBar.MenuItems.Add(this.EditMenuItem);
-      this.FileMenuItem.Text = "Left";
-      this.FileMenuItem.Click += new EventHandler(this.OnLeftMenuClick);
-      this.EditMenuItem.Text = "Right";
-      this.EditPanel.Controls.Add((Control) this.DataTypeLabel);
-      this.EditPanel.Controls.Add((Control) this.DateLabel);
-      this.EditPanel.Controls.Add((Control) this.SearchTextBox);
+      this.BaseComboBox = new ComboBox();
+      this.SearchModeComboBox = new ComboBox();
+      this.MainMenuBar.MenuItems.Add(this.LeftMenuItem);
+      this.MainMenuBar.MenuItems.Add(this.RightMenuItem);
+      this.LeftMenuItem.Text = "Left";
+      this.LeftMenuItem.Click += new EventHandler(this.OnLeftMenuClick);
+      this.RightMenuItem.Text = "Right";
+      this.EditPanel.Controls.Add((Control) this.BaseLabel);
+      this.EditPanel.Controls.Add((Control) this.NameLabel);
       this.EditPanel.Controls.Add((Control) this.NameTextBox);
-      this.EditPanel.Controls.Add((Control) this.HexValueCheck);
-      this.EditPanel.Controls.Add((Control) this.LockCheckBox);
-      this.EditPanel.Controls.Add((Control) this.BinaryValueCheck);
-      this.EditPanel.Controls.Add((Control) this.EncodingComboBox);
-      this.EditPanel.Controls.Add((Control) this.TitleLabel);
-      this.EditPanel.Controls.Add((Control) this.SubtitleLabel);
+      this.EditPanel.Controls.Add((Control) this.DataTextBox);
+      this.EditPanel.Controls.Add((Control) this.DecimalCheckBox);
+      this.EditPanel.Controls.Add((Control) this.HexCheckBox);
+      this.EditPanel.Controls.Add((Control) this.BinaryCheckBox);
+      this.EditPanel.Controls.Add((Control) this.BaseComboBox);
+      this.EditPanel.Controls.Add((Control) this.TypeCaptionLabel);
+      this.EditPanel.Controls.Add((Control) this.NameCaptionLabel);
       this.EditPanel.Size = new Size(176, 180);
       this.EditPanel.Visible = false;
-      this.DataTypeLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.DataTypeLabel.Location = new Point(8, 120);
-      this.DataTypeLabel.Size = new Size(152, 22);
-      this.DataTypeLabel.Text = "Base:";
-      this.DateLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.DateLabel.Location = new Point(32, 32);
-      this.DateLabel.Size = new Size(168, 24);
-      this.DateLabel.Text = "lblName";
-      this.SearchTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.SearchTextBox.Location = new Point(8, 24);
-      this.SearchTextBox.Size = new Size(160, 24);
-      this.SearchTextBox.Text = "";
-      this.SearchTextBox.KeyDown += (KeyEventHandler) ((sender, e) =>
-      {
-        if (this.BinaryValueCheck.Visible)
-          this.HandleArrowNavigation((Control) this.BinaryValueCheck, (Control) this.NameTextBox, e);
-        else
-          this.HandleArrowNavigation((Control) this.NameTextBox, (Control) this.NameTextBox, e);
-      });
-      this.SearchTextBox.LostFocus += (EventHandler) ((sender, e) =>
-      {
-        if (!this.IsFiltered)
-          return;
-        this.inputPanel.Enabled = false;
-      });
-      this.SearchTextBox.GotFocus += (EventHandler) ((sender, e) =>
-      {
-        if (!this.IsFiltered)
-          return;
-        this.inputPanel.Enabled = true;
-        this.LastSavedTime = DateTime.Now;
-      });
+      this.BaseLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.BaseLabel.Location = new Point(8, 120);
+      this.BaseLabel.Size = new Size(152, 22);
+      this.BaseLabel.Text = "Base:";
+      this.NameLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.NameLabel.Location = new Point(32, 32);
+      this.NameLabel.Size = new Size(168, 24);
+      this.NameLabel.Text = "lblName";
       this.NameTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.NameTextBox.Location = new Point(8, 80);
+      this.NameTextBox.Location = new Point(8, 24);
       this.NameTextBox.Size = new Size(160, 24);
       this.NameTextBox.Text = "";
       this.NameTextBox.KeyDown += (KeyEventHandler) ((sender, e) =>
       {
-        if (!this.IsFiltered)
-          return;
-        Control control1 = (Control) null;
-        Control control2 = (Control) null;
-        if (this.SearchTextBox.Visible)
-        {
-          control1 = (Control) this.SearchTextBox;
-          if (this.HexValueCheck.Visible)
-            control2 = (Control) this.HexValueCheck;
-          else
-            control2 = (Control) this.SearchTextBox;
-        }
-        else if (this.HexValueCheck.Visible)
-        {
-          control1 = (Control) this.BinaryValueCheck;
-          control2 = (Control) this.HexValueCheck;
-        }
+        if (this.BinaryCheckBox.Visible)
+          this.HandleArrowNavigation((Control) this.BinaryCheckBox, (Control) this.DataTextBox, e);
         else
-        {
-          control1 = (Control) this.NameTextBox;
-          control2 = (Control) this.NameTextBox;
-        }
-        this.HandleArrowNavigation(control1, control2, e);
+          this.HandleArrowNavigation((Control) this.DataTextBox, (Control) this.DataTextBox, e);
       });
       this.NameTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
@@ -225,29 +182,72 @@ namespace SmartReg
       });
       this.NameTextBox.GotFocus += (EventHandler) ((sender, e) =>
       {
-        this.NameTextBox.SelectAll();
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = true;
         this.LastSavedTime = DateTime.Now;
       });
-      this.NameTextBox.KeyPress += (KeyPressEventHandler) ((sender, e) =>
+      this.DataTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.DataTextBox.Location = new Point(8, 80);
+      this.DataTextBox.Size = new Size(160, 24);
+      this.DataTextBox.Text = "";
+      this.DataTextBox.KeyDown += (KeyEventHandler) ((sender, e) =>
       {
-        if (this.TitleLabel.Text != "DWord")
+        if (!this.IsFiltered)
+          return;
+        Control control1 = (Control) null;
+        Control control2 = (Control) null;
+        if (this.NameTextBox.Visible)
+        {
+          control1 = (Control) this.NameTextBox;
+          if (this.DecimalCheckBox.Visible)
+            control2 = (Control) this.DecimalCheckBox;
+          else
+            control2 = (Control) this.NameTextBox;
+        }
+        else if (this.DecimalCheckBox.Visible)
+        {
+          control1 = (Control) this.BinaryCheckBox;
+          control2 = (Control) this.DecimalCheckBox;
+        }
+        else
+        {
+          control1 = (Control) this.DataTextBox;
+          control2 = (Control) this.DataTextBox;
+        }
+        this.HandleArrowNavigation(control1, control2, e);
+      });
+      this.DataTextBox.LostFocus += (EventHandler) ((sender, e) =>
+      {
+        if (!this.IsFiltered)
+          return;
+        this.inputPanel.Enabled = false;
+      });
+      this.DataTextBox.GotFocus += (EventHandler) ((sender, e) =>
+      {
+        this.DataTextBox.SelectAll();
+        if (!this.IsFiltered)
+          return;
+        this.inputPanel.Enabled = true;
+        this.LastSavedTime = DateTime.Now;
+      });
+      this.DataTextBox.KeyPress += (KeyPressEventHandler) ((sender, e) =>
+      {
+        if (this.TypeCaptionLabel.Text != "DWord")
           return;
         string allowed = "";
         if (this.IsFiltered)
         {
-          if (this.HexValueCheck.Checked)
+          if (this.DecimalCheckBox.Checked)
             allowed = "0123456789";
-          else if (this.LockCheckBox.Checked)
+          else if (this.HexCheckBox.Checked)
             allowed = "0123456789abcdefABCDEF";
           else
             allowed = "01";
         }
         else
         {
-          switch (this.EncodingComboBox.Text)
+          switch (this.BaseComboBox.Text)
           {
             case "Decimal":
               allowed = "0123456789";
@@ -263,61 +263,61 @@ namespace SmartReg
         if (e.KeyChar >= ' ' && allowed.IndexOf(e.KeyChar) == -1)
           e.Handled = true;
       });
-      this.HexValueCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.HexValueCheck.Location = new Point(8, 144);
-      this.HexValueCheck.Size = new Size(64, 16);
-      this.HexValueCheck.Text = "Decimal";
-      this.HexValueCheck.Click += (EventHandler) ((sender, e) =>
+      this.DecimalCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.DecimalCheckBox.Location = new Point(8, 144);
+      this.DecimalCheckBox.Size = new Size(64, 16);
+      this.DecimalCheckBox.Text = "Decimal";
+      this.DecimalCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.HexValueCheck.Checked = true;
-        this.LockCheckBox.Checked = false;
-        this.BinaryValueCheck.Checked = false;
+        this.DecimalCheckBox.Checked = true;
+        this.HexCheckBox.Checked = false;
+        this.BinaryCheckBox.Checked = false;
         this.ConvertDWordBase();
       });
-      this.LockCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.LockCheckBox.Location = new Point(72, 144);
-      this.LockCheckBox.Size = new Size(44, 16);
-      this.LockCheckBox.Text = "Hex";
-      this.LockCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.HexCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.HexCheckBox.Location = new Point(72, 144);
+      this.HexCheckBox.Size = new Size(44, 16);
+      this.HexCheckBox.Text = "Hex";
+      this.HexCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.HexValueCheck.Checked = false;
-        this.LockCheckBox.Checked = true;
-        this.BinaryValueCheck.Checked = false;
+        this.DecimalCheckBox.Checked = false;
+        this.HexCheckBox.Checked = true;
+        this.BinaryCheckBox.Checked = false;
         this.ConvertDWordBase();
       });
-      this.BinaryValueCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.BinaryValueCheck.Location = new Point(120, 144);
-      this.BinaryValueCheck.Size = new Size(56, 16);
-      this.BinaryValueCheck.Text = "Binary";
-      this.BinaryValueCheck.Click += (EventHandler) ((sender, e) =>
+      this.BinaryCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.BinaryCheckBox.Location = new Point(120, 144);
+      this.BinaryCheckBox.Size = new Size(56, 16);
+      this.BinaryCheckBox.Text = "Binary";
+      this.BinaryCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.HexValueCheck.Checked = false;
-        this.LockCheckBox.Checked = false;
-        this.BinaryValueCheck.Checked = true;
+        this.DecimalCheckBox.Checked = false;
+        this.HexCheckBox.Checked = false;
+        this.BinaryCheckBox.Checked = true;
         this.ConvertDWordBase();
       });
-      this.EncodingComboBox.Items.Add((object) "Decimal");
-      this.EncodingComboBox.Items.Add((object) "Hexadecimal");
-      this.EncodingComboBox.Items.Add((object) "Binary");
-      this.EncodingComboBox.Location = new Point(8, 148);
-      this.EncodingComboBox.Size = new Size(152, 26);
-      this.EncodingComboBox.SelectedValueChanged += (EventHandler) ((sender, e) => this.ConvertDWordBase());
-      this.TitleLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.TitleLabel.Location = new Point(8, 60);
-      this.TitleLabel.Size = new Size(152, 22);
-      this.TitleLabel.Text = "Type:";
-      this.SubtitleLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.SubtitleLabel.Location = new Point(8, 8);
-      this.SubtitleLabel.Size = new Size(160, 22);
-      this.SubtitleLabel.Text = "Name:";
-      this.KeysPanel.Controls.Add((Control) this.TypeLabel);
+      this.BaseComboBox.Items.Add((object) "Decimal");
+      this.BaseComboBox.Items.Add((object) "Hexadecimal");
+      this.BaseComboBox.Items.Add((object) "Binary");
+      this.BaseComboBox.Location = new Point(8, 148);
+      this.BaseComboBox.Size = new Size(152, 26);
+      this.BaseComboBox.SelectedValueChanged += (EventHandler) ((sender, e) => this.ConvertDWordBase());
+      this.TypeCaptionLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.TypeCaptionLabel.Location = new Point(8, 60);
+      this.TypeCaptionLabel.Size = new Size(152, 22);
+      this.TypeCaptionLabel.Text = "Type:";
+      this.NameCaptionLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.NameCaptionLabel.Location = new Point(8, 8);
+      this.NameCaptionLabel.Size = new Size(160, 22);
+      this.NameCaptionLabel.Text = "Name:";
+      this.KeysPanel.Controls.Add((Control) this.KeyPathLabel);
       this.KeysPanel.Controls.Add((Control) this.FolderTree);
       this.KeysPanel.Controls.Add((Control) this.KeyListView);
       this.KeysPanel.Size = new Size(176, 180);
       this.KeysPanel.Visible = false;
-      this.TypeLabel.Font = new Font("Nina", 8f, FontStyle.Regular);
-      this.TypeLabel.Location = new Point(0, 152);
-      this.TypeLabel.Size = new Size(2000, 18);
+      this.KeyPathLabel.Font = new Font("Nina", 8f, FontStyle.Regular);
+      this.KeyPathLabel.Location = new Point(0, 152);
+      this.KeyPathLabel.Size = new Size(2000, 18);
       this.FolderTree.ImageList = this.IconList;
       this.FolderTree.SelectedImageIndex = 1;
       this.FolderTree.Size = new Size(176, 64);
@@ -366,63 +366,63 @@ namespace SmartReg
       this.KeyNameColumn.Width = 81;
       this.KeyValueColumn.Text = "Data";
       this.KeyValueColumn.Width = 81;
-      this.DetailPanel.Controls.Add((Control) this.AutoRefreshCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.ConfirmDeleteCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.SortComboBox);
-      this.DetailPanel.Controls.Add((Control) this.FilterTextBox);
-      this.DetailPanel.Controls.Add((Control) this.ShowHiddenCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.ShowSystemCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.ReadOnlyCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.BackupCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.CompressCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.EncryptCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.ZoomComboBox);
-      this.DetailPanel.Controls.Add((Control) this.ExpandAllCheckBox);
-      this.DetailPanel.Controls.Add((Control) this.ErrorLabel);
-      this.DetailPanel.Controls.Add((Control) this.VersionLabel);
-      this.DetailPanel.Controls.Add((Control) this.AuthorLabel);
-      this.DetailPanel.Controls.Add((Control) this.PathLabel);
-      this.DetailPanel.Size = new Size(176, 180);
-      this.DetailPanel.Visible = false;
-      this.AutoRefreshCheckBox.Checked = true;
-      this.AutoRefreshCheckBox.CheckState = CheckState.Checked;
-      this.AutoRefreshCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.AutoRefreshCheckBox.Location = new Point(54, 0);
-      this.AutoRefreshCheckBox.Size = new Size(112, 20);
-      this.AutoRefreshCheckBox.Text = "Selected Key";
-      this.AutoRefreshCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.SearchPanel.Controls.Add((Control) this.SelectedKeyCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.WholeRegistryCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchScopeComboBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchTextBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchKeysCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchValuesCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchDataCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.ContainsTextCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.ExactMatchCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.RegexCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchModeComboBox);
+      this.SearchPanel.Controls.Add((Control) this.CaseSensitiveCheckBox);
+      this.SearchPanel.Controls.Add((Control) this.SearchOptionsLabel);
+      this.SearchPanel.Controls.Add((Control) this.SearchInLabel);
+      this.SearchPanel.Controls.Add((Control) this.SearchScopeLabel);
+      this.SearchPanel.Controls.Add((Control) this.SearchForLabel);
+      this.SearchPanel.Size = new Size(176, 180);
+      this.SearchPanel.Visible = false;
+      this.SelectedKeyCheckBox.Checked = true;
+      this.SelectedKeyCheckBox.CheckState = CheckState.Checked;
+      this.SelectedKeyCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SelectedKeyCheckBox.Location = new Point(54, 0);
+      this.SelectedKeyCheckBox.Size = new Size(112, 20);
+      this.SelectedKeyCheckBox.Text = "Selected Key";
+      this.SelectedKeyCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.AutoRefreshCheckBox.Checked = true;
-        this.ConfirmDeleteCheckBox.Checked = false;
+        this.SelectedKeyCheckBox.Checked = true;
+        this.WholeRegistryCheckBox.Checked = false;
       });
-      this.ConfirmDeleteCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ConfirmDeleteCheckBox.Location = new Point(54, 21);
-      this.ConfirmDeleteCheckBox.Size = new Size(112, 20);
-      this.ConfirmDeleteCheckBox.Text = "Whole Registry";
-      this.ConfirmDeleteCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.WholeRegistryCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.WholeRegistryCheckBox.Location = new Point(54, 21);
+      this.WholeRegistryCheckBox.Size = new Size(112, 20);
+      this.WholeRegistryCheckBox.Text = "Whole Registry";
+      this.WholeRegistryCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.ConfirmDeleteCheckBox.Checked = true;
-        this.AutoRefreshCheckBox.Checked = false;
+        this.WholeRegistryCheckBox.Checked = true;
+        this.SelectedKeyCheckBox.Checked = false;
       });
-      this.SortComboBox.Items.Add((object) "Selected Key");
-      this.SortComboBox.Items.Add((object) "Whole Registry");
-      this.SortComboBox.SelectedIndex = 0;
-      this.SortComboBox.Location = new Point(34, 0);
-      this.SortComboBox.Size = new Size(128, 26);
-      this.FilterTextBox.BackColor = Color.PowderBlue;
-      this.FilterTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.FilterTextBox.Location = new Point(32, 43);
-      this.FilterTextBox.Size = new Size(138, 24);
-      this.FilterTextBox.Text = "";
-      this.FilterTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation((Control) this.ConfirmDeleteCheckBox, (Control) this.ShowHiddenCheckBox, e));
-      this.FilterTextBox.LostFocus += (EventHandler) ((sender, e) =>
+      this.SearchScopeComboBox.Items.Add((object) "Selected Key");
+      this.SearchScopeComboBox.Items.Add((object) "Whole Registry");
+      this.SearchScopeComboBox.SelectedIndex = 0;
+      this.SearchScopeComboBox.Location = new Point(34, 0);
+      this.SearchScopeComboBox.Size = new Size(128, 26);
+      this.SearchTextBox.BackColor = Color.PowderBlue;
+      this.SearchTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchTextBox.Location = new Point(32, 43);
+      this.SearchTextBox.Size = new Size(138, 24);
+      this.SearchTextBox.Text = "";
+      this.SearchTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation((Control) this.WholeRegistryCheckBox, (Control) this.SearchKeysCheckBox, e));
+      this.SearchTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
 
         this.inputPanel.Enabled = false;
       });
-      this.FilterTextBox.GotFocus += (EventHandler) ((sender, e) =>
+      this.SearchTextBox.GotFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
@@ -430,82 +430,82 @@ namespace SmartReg
         this.inputPanel.Enabled = true;
         this.LastSavedTime = DateTime.Now;
       });
-      this.ShowHiddenCheckBox.Checked = true;
-      this.ShowHiddenCheckBox.CheckState = CheckState.Checked;
-      this.ShowHiddenCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ShowHiddenCheckBox.Location = new Point(24, 73);
-      this.ShowHiddenCheckBox.Size = new Size(48, 20);
-      this.ShowHiddenCheckBox.Text = "Keys";
-      this.ShowSystemCheckBox.Checked = true;
-      this.ShowSystemCheckBox.CheckState = CheckState.Checked;
-      this.ShowSystemCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ShowSystemCheckBox.Location = new Point(72, 73);
-      this.ShowSystemCheckBox.Size = new Size(56, 20);
-      this.ShowSystemCheckBox.Text = "Values";
-      this.ReadOnlyCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ReadOnlyCheckBox.Location = new Point(128, 73);
-      this.ReadOnlyCheckBox.Size = new Size(48, 20);
-      this.ReadOnlyCheckBox.Text = "Data";
-      this.BackupCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.BackupCheckBox.Location = new Point(54, 96);
-      this.BackupCheckBox.Size = new Size(96, 20);
-      this.BackupCheckBox.Text = "Contains text";
-      this.BackupCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.SearchKeysCheckBox.Checked = true;
+      this.SearchKeysCheckBox.CheckState = CheckState.Checked;
+      this.SearchKeysCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchKeysCheckBox.Location = new Point(24, 73);
+      this.SearchKeysCheckBox.Size = new Size(48, 20);
+      this.SearchKeysCheckBox.Text = "Keys";
+      this.SearchValuesCheckBox.Checked = true;
+      this.SearchValuesCheckBox.CheckState = CheckState.Checked;
+      this.SearchValuesCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchValuesCheckBox.Location = new Point(72, 73);
+      this.SearchValuesCheckBox.Size = new Size(56, 20);
+      this.SearchValuesCheckBox.Text = "Values";
+      this.SearchDataCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchDataCheckBox.Location = new Point(128, 73);
+      this.SearchDataCheckBox.Size = new Size(48, 20);
+      this.SearchDataCheckBox.Text = "Data";
+      this.ContainsTextCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.ContainsTextCheckBox.Location = new Point(54, 96);
+      this.ContainsTextCheckBox.Size = new Size(96, 20);
+      this.ContainsTextCheckBox.Text = "Contains text";
+      this.ContainsTextCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.BackupCheckBox.Checked = true;
-        this.CompressCheckBox.Checked = false;
-        this.EncryptCheckBox.Checked = false;
+        this.ContainsTextCheckBox.Checked = true;
+        this.ExactMatchCheckBox.Checked = false;
+        this.RegexCheckBox.Checked = false;
       });
-      this.CompressCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.CompressCheckBox.Location = new Point(54, 117);
-      this.CompressCheckBox.Size = new Size(96, 20);
-      this.CompressCheckBox.Text = "Exact match";
-      this.CompressCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.ExactMatchCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.ExactMatchCheckBox.Location = new Point(54, 117);
+      this.ExactMatchCheckBox.Size = new Size(96, 20);
+      this.ExactMatchCheckBox.Text = "Exact match";
+      this.ExactMatchCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.BackupCheckBox.Checked = false;
-        this.CompressCheckBox.Checked = true;
-        this.EncryptCheckBox.Checked = false;
+        this.ContainsTextCheckBox.Checked = false;
+        this.ExactMatchCheckBox.Checked = true;
+        this.RegexCheckBox.Checked = false;
       });
-      this.EncryptCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.EncryptCheckBox.Location = new Point(54, 138);
-      this.EncryptCheckBox.Size = new Size(128, 20);
-      this.EncryptCheckBox.Text = "Regular expression";
-      this.EncryptCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.RegexCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.RegexCheckBox.Location = new Point(54, 138);
+      this.RegexCheckBox.Size = new Size(128, 20);
+      this.RegexCheckBox.Text = "Regular expression";
+      this.RegexCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.BackupCheckBox.Checked = false;
-        this.CompressCheckBox.Checked = false;
-        this.EncryptCheckBox.Checked = true;
+        this.ContainsTextCheckBox.Checked = false;
+        this.ExactMatchCheckBox.Checked = false;
+        this.RegexCheckBox.Checked = true;
       });
-      this.ZoomComboBox.Items.Add((object) "Contains text");
-      this.ZoomComboBox.Items.Add((object) "Exact match");
-      this.ZoomComboBox.Items.Add((object) "Regular Expression");
-      this.ZoomComboBox.Location = new Point(54, 109);
-      this.ZoomComboBox.Size = new Size(128, 26);
-      this.ExpandAllCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ExpandAllCheckBox.Location = new Point(54, 159);
-      this.ExpandAllCheckBox.Size = new Size(100, 20);
-      this.ExpandAllCheckBox.Text = "Case sensitive";
-      this.ErrorLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.ErrorLabel.Location = new Point(0, 97);
-      this.ErrorLabel.Size = new Size(60, 24);
-      this.ErrorLabel.Text = "Options:";
-      this.VersionLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.VersionLabel.Location = new Point(0, 74);
-      this.VersionLabel.Size = new Size(24, 22);
-      this.VersionLabel.Text = "In:";
-      this.AuthorLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.AuthorLabel.Location = new Point(0, 6);
-      this.AuthorLabel.Size = new Size(56, 22);
-      this.AuthorLabel.Text = "Search:";
-      this.PathLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.PathLabel.Location = new Point(0, 46);
-      this.PathLabel.Size = new Size(32, 24);
-      this.PathLabel.Text = "For:";
-      this.ButtonPanel.Controls.Add((Control) this.ResultsListView);
-      this.ButtonPanel.Controls.Add((Control) this.StatusLabel);
-      this.ButtonPanel.Location = new Point(80, 0);
-      this.ButtonPanel.Size = new Size(176, 180);
-      this.ButtonPanel.Visible = false;
+      this.SearchModeComboBox.Items.Add((object) "Contains text");
+      this.SearchModeComboBox.Items.Add((object) "Exact match");
+      this.SearchModeComboBox.Items.Add((object) "Regular Expression");
+      this.SearchModeComboBox.Location = new Point(54, 109);
+      this.SearchModeComboBox.Size = new Size(128, 26);
+      this.CaseSensitiveCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.CaseSensitiveCheckBox.Location = new Point(54, 159);
+      this.CaseSensitiveCheckBox.Size = new Size(100, 20);
+      this.CaseSensitiveCheckBox.Text = "Case sensitive";
+      this.SearchOptionsLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.SearchOptionsLabel.Location = new Point(0, 97);
+      this.SearchOptionsLabel.Size = new Size(60, 24);
+      this.SearchOptionsLabel.Text = "Options:";
+      this.SearchInLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchInLabel.Location = new Point(0, 74);
+      this.SearchInLabel.Size = new Size(24, 22);
+      this.SearchInLabel.Text = "In:";
+      this.SearchScopeLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchScopeLabel.Location = new Point(0, 6);
+      this.SearchScopeLabel.Size = new Size(56, 22);
+      this.SearchScopeLabel.Text = "Search:";
+      this.SearchForLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.SearchForLabel.Location = new Point(0, 46);
+      this.SearchForLabel.Size = new Size(32, 24);
+      this.SearchForLabel.Text = "For:";
+      this.ResultsPanel.Controls.Add((Control) this.ResultsListView);
+      this.ResultsPanel.Controls.Add((Control) this.SearchStatusLabel);
+      this.ResultsPanel.Location = new Point(80, 0);
+      this.ResultsPanel.Size = new Size(176, 180);
+      this.ResultsPanel.Visible = false;
       this.ResultsListView.Columns.Add(this.ResultsNameColumn);
       this.ResultsListView.FullRowSelect = true;
       this.ResultsListView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
@@ -515,207 +515,207 @@ namespace SmartReg
       this.ResultsListView.ItemActivate += (EventHandler) ((sender, e) => this.OpenSelectedSearchResult());
       this.ResultsNameColumn.Text = "Items Found";
       this.ResultsNameColumn.Width = 166;
-      this.StatusLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.StatusLabel.Location = new Point(0, 160);
-      this.StatusLabel.Size = new Size(2000, 22);
-      this.GotoPanel.Controls.Add((Control) this.MultiStringLabel);
-      this.GotoPanel.Controls.Add((Control) this.ExportPathTextBox);
-      this.GotoPanel.Controls.Add((Control) this.ImportListView);
-      this.GotoPanel.Controls.Add((Control) this.SizeLabel);
-      this.GotoPanel.Controls.Add((Control) this.CountLabel);
-      this.GotoPanel.Size = new Size(176, 180);
-      this.GotoPanel.Visible = false;
-      this.MultiStringLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.MultiStringLabel.Location = new Point(24, 32);
-      this.MultiStringLabel.Size = new Size(152, 22);
-      this.MultiStringLabel.Text = "lblAffectedKey";
-      this.ExportPathTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ExportPathTextBox.Location = new Point(8, 24);
-      this.ExportPathTextBox.Size = new Size(160, 24);
-      this.ExportPathTextBox.Text = "";
-      this.ExportPathTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation((Control) this.ImportListView, (Control) this.ImportListView, e));
-      this.ExportPathTextBox.LostFocus += (EventHandler) ((sender, e) =>
+      this.SearchStatusLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.SearchStatusLabel.Location = new Point(0, 160);
+      this.SearchStatusLabel.Size = new Size(2000, 22);
+      this.MultiStringPanel.Controls.Add((Control) this.MultiStringNameLabel);
+      this.MultiStringPanel.Controls.Add((Control) this.MultiStringNameTextBox);
+      this.MultiStringPanel.Controls.Add((Control) this.StringListView);
+      this.MultiStringPanel.Controls.Add((Control) this.StringValuesLabel);
+      this.MultiStringPanel.Controls.Add((Control) this.MultiStringNameCaptionLabel);
+      this.MultiStringPanel.Size = new Size(176, 180);
+      this.MultiStringPanel.Visible = false;
+      this.MultiStringNameLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.MultiStringNameLabel.Location = new Point(24, 32);
+      this.MultiStringNameLabel.Size = new Size(152, 22);
+      this.MultiStringNameLabel.Text = "lblAffectedKey";
+      this.MultiStringNameTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.MultiStringNameTextBox.Location = new Point(8, 24);
+      this.MultiStringNameTextBox.Size = new Size(160, 24);
+      this.MultiStringNameTextBox.Text = "";
+      this.MultiStringNameTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation((Control) this.StringListView, (Control) this.StringListView, e));
+      this.MultiStringNameTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = false;
       });
-      this.ExportPathTextBox.GotFocus += (EventHandler) ((sender, e) =>
+      this.MultiStringNameTextBox.GotFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = true;
         this.LastSavedTime = DateTime.Now;
       });
-      this.ImportListView.Columns.Add(this.ImportNameColumn);
-      this.ImportListView.FullRowSelect = true;
-      this.ImportListView.HeaderStyle = ColumnHeaderStyle.None;
-      this.ImportListView.Location = new Point(8, 80);
-      this.ImportListView.Size = new Size(160, 96);
-      this.ImportListView.View = View.Details;
-      this.ImportListView.ItemActivate += (EventHandler) ((sender, e) => this.ShowScreen(MainForm.ViewMode.EditMultiStringItem));
-      this.ImportNameColumn.Text = "Value";
-      this.ImportNameColumn.Width = 140;
-      this.SizeLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.SizeLabel.Location = new Point(8, 56);
-      this.SizeLabel.Size = new Size(152, 22);
-      this.SizeLabel.Text = "String Values:";
-      this.CountLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.CountLabel.Location = new Point(8, 0);
-      this.CountLabel.Size = new Size(152, 22);
-      this.CountLabel.Text = "Name:";
-      this.ExportPanel.Controls.Add((Control) this.ImportPathTextBox);
-      this.ExportPanel.Controls.Add((Control) this.ProgressLabel);
-      this.ExportPanel.Size = new Size(176, 180);
-      this.ExportPanel.Visible = false;
-      this.ImportPathTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ImportPathTextBox.Location = new Point(8, 40);
-      this.ImportPathTextBox.Size = new Size(160, 24);
-      this.ImportPathTextBox.Text = "";
-      this.ImportPathTextBox.LostFocus += (EventHandler) ((sender, e) =>
+      this.StringListView.Columns.Add(this.StringColumn);
+      this.StringListView.FullRowSelect = true;
+      this.StringListView.HeaderStyle = ColumnHeaderStyle.None;
+      this.StringListView.Location = new Point(8, 80);
+      this.StringListView.Size = new Size(160, 96);
+      this.StringListView.View = View.Details;
+      this.StringListView.ItemActivate += (EventHandler) ((sender, e) => this.ShowScreen(MainForm.ViewMode.EditMultiStringItem));
+      this.StringColumn.Text = "Value";
+      this.StringColumn.Width = 140;
+      this.StringValuesLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.StringValuesLabel.Location = new Point(8, 56);
+      this.StringValuesLabel.Size = new Size(152, 22);
+      this.StringValuesLabel.Text = "String Values:";
+      this.MultiStringNameCaptionLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.MultiStringNameCaptionLabel.Location = new Point(8, 0);
+      this.MultiStringNameCaptionLabel.Size = new Size(152, 22);
+      this.MultiStringNameCaptionLabel.Text = "Name:";
+      this.StringItemPanel.Controls.Add((Control) this.StringItemTextBox);
+      this.StringItemPanel.Controls.Add((Control) this.StringItemCaptionLabel);
+      this.StringItemPanel.Size = new Size(176, 180);
+      this.StringItemPanel.Visible = false;
+      this.StringItemTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.StringItemTextBox.Location = new Point(8, 40);
+      this.StringItemTextBox.Size = new Size(160, 24);
+      this.StringItemTextBox.Text = "";
+      this.StringItemTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = false;
       });
-      this.ImportPathTextBox.GotFocus += (EventHandler) ((sender, e) =>
+      this.StringItemTextBox.GotFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = true;
       });
-      this.ProgressLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.ProgressLabel.Location = new Point(8, 16);
-      this.ProgressLabel.Size = new Size(152, 22);
-      this.ProgressLabel.Text = "New String Value:";
-      this.DeletePanel.Controls.Add((Control) this.HistoryListView);
-      this.DeletePanel.Location = new Point(50, 0);
-      this.DeletePanel.Size = new Size(176, 180);
-      this.DeletePanel.Visible = false;
-      this.HistoryListView.Columns.Add(this.HistoryDateColumn);
-      this.HistoryListView.FullRowSelect = true;
-      this.HistoryListView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
-      this.HistoryListView.View = View.Details;
-      this.HistoryListView.ItemActivate += (EventHandler) ((sender, e) => this.OpenSelectedFavorite());
-      this.HistoryDateColumn.Text = "Favourites";
-      this.HistoryDateColumn.Width = 170;
-      this.HeaderPanel.Location = new Point(50, 0);
-      this.HeaderPanel.Size = new Size(176, 180);
-      this.HeaderPanel.Visible = false;
-      this.HistoryEventColumn.Text = "Description";
-      this.HistoryEventColumn.Width = 170;
+      this.StringItemCaptionLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.StringItemCaptionLabel.Location = new Point(8, 16);
+      this.StringItemCaptionLabel.Size = new Size(152, 22);
+      this.StringItemCaptionLabel.Text = "New String Value:";
+      this.FavouritesPanel.Controls.Add((Control) this.FavouritesListView);
+      this.FavouritesPanel.Location = new Point(50, 0);
+      this.FavouritesPanel.Size = new Size(176, 180);
+      this.FavouritesPanel.Visible = false;
+      this.FavouritesListView.Columns.Add(this.FavouriteColumn);
+      this.FavouritesListView.FullRowSelect = true;
+      this.FavouritesListView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+      this.FavouritesListView.View = View.Details;
+      this.FavouritesListView.ItemActivate += (EventHandler) ((sender, e) => this.OpenSelectedFavorite());
+      this.FavouriteColumn.Text = "Favourites";
+      this.FavouriteColumn.Width = 170;
+      this.HistoryPanel.Location = new Point(50, 0);
+      this.HistoryPanel.Size = new Size(176, 180);
+      this.HistoryPanel.Visible = false;
+      this.FavouriteDescriptionColumn.Text = "Description";
+      this.FavouriteDescriptionColumn.Width = 170;
       this.DetailsPanel.Location = new Point(0, 80);
       this.DetailsPanel.Size = new Size(168, 88);
-      this.ValuePanel.Controls.Add((Control) this.LogoPictureBox);
-      this.ValuePanel.Controls.Add((Control) this.ValueLabel);
-      this.ValuePanel.Controls.Add((Control) this.KeyLabel);
-      this.ValuePanel.Controls.Add((Control) this.NoteLabel);
-      this.ValuePanel.Controls.Add((Control) this.HintLabel);
-      this.ValuePanel.Controls.Add((Control) this.PreviewCaptionLabel);
-      this.ValuePanel.Location = new Point(272, 32);
-      this.ValuePanel.Size = new Size(176, 180);
-      this.ValuePanel.Visible = false;
-      this.LogoPictureBox.Image = (Image) resources.GetObject("pictureBox1.Image");
-      this.LogoPictureBox.Location = new Point(72, 52);
-      this.LogoPictureBox.Size = new Size(40, 32);
+      this.AboutPanel176.Controls.Add((Control) this.AboutPicture176);
+      this.AboutPanel176.Controls.Add((Control) this.ValueLabel);
+      this.AboutPanel176.Controls.Add((Control) this.AboutRightsLabel176);
+      this.AboutPanel176.Controls.Add((Control) this.AboutMakerLabel176);
+      this.AboutPanel176.Controls.Add((Control) this.AboutCopyrightLabel176);
+      this.AboutPanel176.Controls.Add((Control) this.AboutVersionLabel176);
+      this.AboutPanel176.Location = new Point(272, 32);
+      this.AboutPanel176.Size = new Size(176, 180);
+      this.AboutPanel176.Visible = false;
+      this.AboutPicture176.Image = (Image) resources.GetObject("pictureBox1.Image");
+      this.AboutPicture176.Location = new Point(72, 52);
+      this.AboutPicture176.Size = new Size(40, 32);
       this.ValueLabel.Font = new Font("Nina", 9f, FontStyle.Regular);
       this.ValueLabel.Location = new Point(0, 156);
       this.ValueLabel.Size = new Size(176, 22);
       this.ValueLabel.TextAlign = ContentAlignment.TopCenter;
-      this.KeyLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.KeyLabel.Location = new Point(0, 128);
-      this.KeyLabel.Size = new Size(176, 22);
-      this.KeyLabel.Text = "All Rights Reserved.";
-      this.KeyLabel.TextAlign = ContentAlignment.TopCenter;
-      this.NoteLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.NoteLabel.Location = new Point(0, 111);
-      this.NoteLabel.Size = new Size(176, 22);
-      this.NoteLabel.Text = "Brightfield Labs";
-      this.NoteLabel.TextAlign = ContentAlignment.TopCenter;
-      this.HintLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.HintLabel.Location = new Point(0, 94);
-      this.HintLabel.Size = new Size(176, 22);
-      this.HintLabel.Text = "Copyright (C) 2006";
-      this.HintLabel.TextAlign = ContentAlignment.TopCenter;
-      this.PreviewCaptionLabel.Font = new Font("Nina", 18f, FontStyle.Bold);
-      this.PreviewCaptionLabel.ForeColor = Color.DarkBlue;
-      this.PreviewCaptionLabel.Location = new Point(0, 16);
-      this.PreviewCaptionLabel.Size = new Size(176, 32);
-      this.PreviewCaptionLabel.Text = "SmartReg 2.x";
-      this.PreviewCaptionLabel.TextAlign = ContentAlignment.TopCenter;
-      this.FooterPanel.Controls.Add((Control) this.IconPictureBox);
-      this.FooterPanel.Controls.Add((Control) this.FooterLabel);
-      this.FooterPanel.Controls.Add((Control) this.FooterCountLabel);
-      this.FooterPanel.Controls.Add((Control) this.FooterSizeLabel);
-      this.FooterPanel.Controls.Add((Control) this.FooterTimeLabel);
-      this.FooterPanel.Controls.Add((Control) this.FooterStateLabel);
-      this.FooterPanel.Controls.Add((Control) this.PreviewNoteLabel);
-      this.FooterPanel.Location = new Point(424, 88);
-      this.FooterPanel.Size = new Size(240, 266);
-      this.FooterPanel.Visible = false;
-      this.IconPictureBox.Image = (Image) resources.GetObject("pictureBox2.Image");
-      this.IconPictureBox.Location = new Point(92, 88);
-      this.IconPictureBox.Size = new Size(48, 48);
-      this.IconPictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
-      this.FooterLabel.Font = new Font("Nina", 11.25f, FontStyle.Bold);
-      this.FooterLabel.Location = new Point(0, 172);
-      this.FooterLabel.Size = new Size(240, 22);
-      this.FooterLabel.Text = "Brightfield Labs";
-      this.FooterLabel.TextAlign = ContentAlignment.TopCenter;
+      this.AboutRightsLabel176.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.AboutRightsLabel176.Location = new Point(0, 128);
+      this.AboutRightsLabel176.Size = new Size(176, 22);
+      this.AboutRightsLabel176.Text = "All Rights Reserved.";
+      this.AboutRightsLabel176.TextAlign = ContentAlignment.TopCenter;
+      this.AboutMakerLabel176.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.AboutMakerLabel176.Location = new Point(0, 111);
+      this.AboutMakerLabel176.Size = new Size(176, 22);
+      this.AboutMakerLabel176.Text = "Brightfield Labs";
+      this.AboutMakerLabel176.TextAlign = ContentAlignment.TopCenter;
+      this.AboutCopyrightLabel176.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.AboutCopyrightLabel176.Location = new Point(0, 94);
+      this.AboutCopyrightLabel176.Size = new Size(176, 22);
+      this.AboutCopyrightLabel176.Text = "Copyright (C) 2006";
+      this.AboutCopyrightLabel176.TextAlign = ContentAlignment.TopCenter;
+      this.AboutVersionLabel176.Font = new Font("Nina", 18f, FontStyle.Bold);
+      this.AboutVersionLabel176.ForeColor = Color.DarkBlue;
+      this.AboutVersionLabel176.Location = new Point(0, 16);
+      this.AboutVersionLabel176.Size = new Size(176, 32);
+      this.AboutVersionLabel176.Text = "SmartReg 2.x";
+      this.AboutVersionLabel176.TextAlign = ContentAlignment.TopCenter;
+      this.AboutPanel240.Controls.Add((Control) this.AboutPicture240);
+      this.AboutPanel240.Controls.Add((Control) this.AboutMakerLabel240);
+      this.AboutPanel240.Controls.Add((Control) this.FooterCountLabel);
+      this.AboutPanel240.Controls.Add((Control) this.FooterSizeLabel);
+      this.AboutPanel240.Controls.Add((Control) this.AboutRightsLabel240);
+      this.AboutPanel240.Controls.Add((Control) this.AboutCopyrightLabel240);
+      this.AboutPanel240.Controls.Add((Control) this.AboutVersionLabel240);
+      this.AboutPanel240.Location = new Point(424, 88);
+      this.AboutPanel240.Size = new Size(240, 266);
+      this.AboutPanel240.Visible = false;
+      this.AboutPicture240.Image = (Image) resources.GetObject("pictureBox2.Image");
+      this.AboutPicture240.Location = new Point(92, 88);
+      this.AboutPicture240.Size = new Size(48, 48);
+      this.AboutPicture240.SizeMode = PictureBoxSizeMode.StretchImage;
+      this.AboutMakerLabel240.Font = new Font("Nina", 11.25f, FontStyle.Bold);
+      this.AboutMakerLabel240.Location = new Point(0, 172);
+      this.AboutMakerLabel240.Size = new Size(240, 22);
+      this.AboutMakerLabel240.Text = "Brightfield Labs";
+      this.AboutMakerLabel240.TextAlign = ContentAlignment.TopCenter;
       this.FooterCountLabel.Font = new Font("Nina", 11.25f, FontStyle.Regular);
       this.FooterCountLabel.Size = new Size(240, 22);
       this.FooterSizeLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
       this.FooterSizeLabel.Location = new Point(0, 236);
       this.FooterSizeLabel.Size = new Size(240, 22);
       this.FooterSizeLabel.TextAlign = ContentAlignment.TopCenter;
-      this.FooterTimeLabel.Font = new Font("Nina", 11.25f, FontStyle.Regular);
-      this.FooterTimeLabel.Location = new Point(0, 196);
-      this.FooterTimeLabel.Size = new Size(240, 24);
-      this.FooterTimeLabel.Text = "All Rights Reserved.";
-      this.FooterTimeLabel.TextAlign = ContentAlignment.TopCenter;
-      this.FooterStateLabel.Font = new Font("Nina", 11.25f, FontStyle.Regular);
-      this.FooterStateLabel.Location = new Point(0, 148);
-      this.FooterStateLabel.Size = new Size(240, 24);
-      this.FooterStateLabel.Text = "Copyright (C) 2006";
-      this.FooterStateLabel.TextAlign = ContentAlignment.TopCenter;
-      this.PreviewNoteLabel.Font = new Font("Nina", 20.25f, FontStyle.Bold);
-      this.PreviewNoteLabel.ForeColor = Color.DarkBlue;
-      this.PreviewNoteLabel.Location = new Point(0, 36);
-      this.PreviewNoteLabel.Size = new Size(240, 48);
-      this.PreviewNoteLabel.Text = "SmartReg 2.x";
-      this.PreviewNoteLabel.TextAlign = ContentAlignment.TopCenter;
-      this.ImportPanel.Controls.Add((Control) this.StatusTextBox);
-      this.ImportPanel.Controls.Add((Control) this.RootComboBox);
-      this.ImportPanel.Controls.Add((Control) this.TypeComboBox);
-      this.ImportPanel.Controls.Add((Control) this.RootLabel);
-      this.ImportPanel.Controls.Add((Control) this.RootHintLabel);
-      this.ImportPanel.Controls.Add((Control) this.TypeHintLabel);
-      this.ImportPanel.Location = new Point(16, 160);
-      this.ImportPanel.Size = new Size(176, 180);
-      this.ImportPanel.Visible = false;
-      this.StatusTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.StatusTextBox.Location = new Point(8, 24);
-      this.StatusTextBox.Size = new Size(152, 24);
-      this.StatusTextBox.Text = "";
-      this.StatusTextBox.LostFocus += (EventHandler) ((sender, e) =>
+      this.AboutRightsLabel240.Font = new Font("Nina", 11.25f, FontStyle.Regular);
+      this.AboutRightsLabel240.Location = new Point(0, 196);
+      this.AboutRightsLabel240.Size = new Size(240, 24);
+      this.AboutRightsLabel240.Text = "All Rights Reserved.";
+      this.AboutRightsLabel240.TextAlign = ContentAlignment.TopCenter;
+      this.AboutCopyrightLabel240.Font = new Font("Nina", 11.25f, FontStyle.Regular);
+      this.AboutCopyrightLabel240.Location = new Point(0, 148);
+      this.AboutCopyrightLabel240.Size = new Size(240, 24);
+      this.AboutCopyrightLabel240.Text = "Copyright (C) 2006";
+      this.AboutCopyrightLabel240.TextAlign = ContentAlignment.TopCenter;
+      this.AboutVersionLabel240.Font = new Font("Nina", 20.25f, FontStyle.Bold);
+      this.AboutVersionLabel240.ForeColor = Color.DarkBlue;
+      this.AboutVersionLabel240.Location = new Point(0, 36);
+      this.AboutVersionLabel240.Size = new Size(240, 48);
+      this.AboutVersionLabel240.Text = "SmartReg 2.x";
+      this.AboutVersionLabel240.TextAlign = ContentAlignment.TopCenter;
+      this.ExportPanel.Controls.Add((Control) this.ExportFileTextBox);
+      this.ExportPanel.Controls.Add((Control) this.ExportFolderComboBox);
+      this.ExportPanel.Controls.Add((Control) this.ExportLocationComboBox);
+      this.ExportPanel.Controls.Add((Control) this.ExportFileLabel);
+      this.ExportPanel.Controls.Add((Control) this.ExportFolderLabel);
+      this.ExportPanel.Controls.Add((Control) this.ExportLocationLabel);
+      this.ExportPanel.Location = new Point(16, 160);
+      this.ExportPanel.Size = new Size(176, 180);
+      this.ExportPanel.Visible = false;
+      this.ExportFileTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.ExportFileTextBox.Location = new Point(8, 24);
+      this.ExportFileTextBox.Size = new Size(152, 24);
+      this.ExportFileTextBox.Text = "";
+      this.ExportFileTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = false;
       });
-      this.StatusTextBox.GotFocus += (EventHandler) ((sender, e) =>
+      this.ExportFileTextBox.GotFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = true;
       });
-      this.RootComboBox.Location = new Point(8, 80);
-      this.RootComboBox.Size = new Size(152, 26);
-      this.TypeComboBox.Location = new Point(8, 136);
-      this.TypeComboBox.Size = new Size(152, 26);
-      this.TypeComboBox.SelectedValueChanged += (EventHandler) ((sender, e) =>
+      this.ExportFolderComboBox.Location = new Point(8, 80);
+      this.ExportFolderComboBox.Size = new Size(152, 26);
+      this.ExportLocationComboBox.Location = new Point(8, 136);
+      this.ExportLocationComboBox.Size = new Size(152, 26);
+      this.ExportLocationComboBox.SelectedValueChanged += (EventHandler) ((sender, e) =>
       {
-        string index = this.TypeComboBox.Text;
+        string index = this.ExportLocationComboBox.Text;
 
         if (index == "Main Memory")
         {
@@ -733,28 +733,28 @@ namespace SmartReg
           this.LoadDirectoryList("\\Storage\\My Documents");
         }
       });
-      this.RootLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.RootLabel.Location = new Point(8, 4);
-      this.RootLabel.Size = new Size(152, 22);
-      this.RootLabel.Text = "Name:";
-      this.RootHintLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.RootHintLabel.Location = new Point(8, 60);
-      this.RootHintLabel.Size = new Size(152, 22);
-      this.RootHintLabel.Text = "Folder:";
-      this.TypeHintLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.TypeHintLabel.Location = new Point(8, 116);
-      this.TypeHintLabel.Size = new Size(152, 24);
-      this.TypeHintLabel.Text = "Location:";
-      this.ExportPanel2.Controls.Add((Control) this.ResultCountLabel);
-      this.ExportPanel2.Controls.Add((Control) this.RegFileList);
-      this.ExportPanel2.Location = new Point(224, 160);
-      this.ExportPanel2.Size = new Size(176, 180);
-      this.ExportPanel2.Visible = false;
-      this.ResultCountLabel.Font = new Font("Nina", 8.25f, FontStyle.Regular);
-      this.ResultCountLabel.Location = new Point(0, 152);
-      this.ResultCountLabel.Size = new Size(168, 22);
-      this.RegFileList.Columns.Add(this.ResultKeyColumn);
-      this.RegFileList.Columns.Add(this.ResultValueColumn);
+      this.ExportFileLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.ExportFileLabel.Location = new Point(8, 4);
+      this.ExportFileLabel.Size = new Size(152, 22);
+      this.ExportFileLabel.Text = "Name:";
+      this.ExportFolderLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.ExportFolderLabel.Location = new Point(8, 60);
+      this.ExportFolderLabel.Size = new Size(152, 22);
+      this.ExportFolderLabel.Text = "Folder:";
+      this.ExportLocationLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.ExportLocationLabel.Location = new Point(8, 116);
+      this.ExportLocationLabel.Size = new Size(152, 24);
+      this.ExportLocationLabel.Text = "Location:";
+      this.ImportPanel.Controls.Add((Control) this.ImportFolderLabel);
+      this.ImportPanel.Controls.Add((Control) this.RegFileList);
+      this.ImportPanel.Location = new Point(224, 160);
+      this.ImportPanel.Size = new Size(176, 180);
+      this.ImportPanel.Visible = false;
+      this.ImportFolderLabel.Font = new Font("Nina", 8.25f, FontStyle.Regular);
+      this.ImportFolderLabel.Location = new Point(0, 152);
+      this.ImportFolderLabel.Size = new Size(168, 22);
+      this.RegFileList.Columns.Add(this.ImportFileColumn);
+      this.RegFileList.Columns.Add(this.ImportLocationColumn);
       this.RegFileList.FullRowSelect = true;
       this.RegFileList.Size = new Size(176, 148);
       this.RegFileList.View = View.Details;
@@ -768,38 +768,38 @@ namespace SmartReg
         if (this.RegFileList.SelectedIndices.Count <= 0)
           return;
 
-        this.ResultCountLabel.Text = this.RegFileList.Items[this.RegFileList.SelectedIndices[0]].SubItems[1].Text;
+        this.ImportFolderLabel.Text = this.RegFileList.Items[this.RegFileList.SelectedIndices[0]].SubItems[1].Text;
       });
-      this.ResultKeyColumn.Text = "File Name";
-      this.ResultKeyColumn.Width = 60;
-      this.ResultValueColumn.Text = "Location";
-      this.ResultValueColumn.Width = 60;
-      this.EditorPanel.Controls.Add((Control) this.ToolbarLabel);
-      this.EditorPanel.Controls.Add((Control) this.AddressLabel);
-      this.EditorPanel.Controls.Add((Control) this.AddressTextBox);
-      this.EditorPanel.Controls.Add((Control) this.GridPanel);
-      this.EditorPanel.Location = new Point(448, 24);
-      this.EditorPanel.Size = new Size(176, 180);
-      this.EditorPanel.Visible = false;
-      this.ToolbarLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
-      this.ToolbarLabel.Location = new Point(4, 0);
-      this.ToolbarLabel.Size = new Size(152, 22);
-      this.ToolbarLabel.Text = "Name:";
-      this.AddressLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.AddressLabel.Location = new Point(4, 25);
-      this.AddressLabel.Size = new Size(152, 22);
-      this.AddressLabel.Text = "lblName";
-      this.AddressTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.AddressTextBox.Location = new Point(4, 25);
-      this.AddressTextBox.Size = new Size(152, 24);
-      this.AddressTextBox.Text = "";
-      this.AddressTextBox.LostFocus += (EventHandler) ((sender, e) =>
+      this.ImportFileColumn.Text = "File Name";
+      this.ImportFileColumn.Width = 60;
+      this.ImportLocationColumn.Text = "Location";
+      this.ImportLocationColumn.Width = 60;
+      this.BinaryPanel.Controls.Add((Control) this.BinaryNameCaptionLabel);
+      this.BinaryPanel.Controls.Add((Control) this.BinaryNameLabel);
+      this.BinaryPanel.Controls.Add((Control) this.BinaryNameTextBox);
+      this.BinaryPanel.Controls.Add((Control) this.GridPanel);
+      this.BinaryPanel.Location = new Point(448, 24);
+      this.BinaryPanel.Size = new Size(176, 180);
+      this.BinaryPanel.Visible = false;
+      this.BinaryNameCaptionLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
+      this.BinaryNameCaptionLabel.Location = new Point(4, 0);
+      this.BinaryNameCaptionLabel.Size = new Size(152, 22);
+      this.BinaryNameCaptionLabel.Text = "Name:";
+      this.BinaryNameLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.BinaryNameLabel.Location = new Point(4, 25);
+      this.BinaryNameLabel.Size = new Size(152, 22);
+      this.BinaryNameLabel.Text = "lblName";
+      this.BinaryNameTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.BinaryNameTextBox.Location = new Point(4, 25);
+      this.BinaryNameTextBox.Size = new Size(152, 24);
+      this.BinaryNameTextBox.Text = "";
+      this.BinaryNameTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
         this.inputPanel.Enabled = false;
       });
-      this.AddressTextBox.GotFocus += (EventHandler) ((sender, e) =>
+      this.BinaryNameTextBox.GotFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
           return;
@@ -811,119 +811,119 @@ namespace SmartReg
       this.GridPanel.Size = new Size(156, 156);
       this.GridContainer.Location = new Point(1, 1);
       this.GridContainer.Size = new Size(156, 156);
-      this.OptionsPanel.Controls.Add((Control) this.PreviewPictureBox);
-      this.OptionsPanel.Controls.Add((Control) this.PreviewSizeLabel);
-      this.OptionsPanel.Controls.Add((Control) this.OptionLabel);
-      this.OptionsPanel.Controls.Add((Control) this.OptionHintLabel);
-      this.OptionsPanel.Controls.Add((Control) this.OptionNoteLabel);
-      this.OptionsPanel.Controls.Add((Control) this.PreviewLabel);
-      this.OptionsPanel.Location = new Point(249, 98);
-      this.OptionsPanel.Size = new Size(320, 180);
-      this.OptionsPanel.Visible = false;
-      this.PreviewPictureBox.Image = (Image) resources.GetObject("pictureBox3.Image");
-      this.PreviewPictureBox.Location = new Point(140, 48);
-      this.PreviewPictureBox.Size = new Size(40, 40);
-      this.PreviewPictureBox.SizeMode = PictureBoxSizeMode.StretchImage;
+      this.AboutPanel320.Controls.Add((Control) this.AboutPicture320);
+      this.AboutPanel320.Controls.Add((Control) this.PreviewSizeLabel);
+      this.AboutPanel320.Controls.Add((Control) this.AboutRightsLabel320);
+      this.AboutPanel320.Controls.Add((Control) this.AboutMakerLabel320);
+      this.AboutPanel320.Controls.Add((Control) this.AboutCopyrightLabel320);
+      this.AboutPanel320.Controls.Add((Control) this.AboutVersionLabel320);
+      this.AboutPanel320.Location = new Point(249, 98);
+      this.AboutPanel320.Size = new Size(320, 180);
+      this.AboutPanel320.Visible = false;
+      this.AboutPicture320.Image = (Image) resources.GetObject("pictureBox3.Image");
+      this.AboutPicture320.Location = new Point(140, 48);
+      this.AboutPicture320.Size = new Size(40, 40);
+      this.AboutPicture320.SizeMode = PictureBoxSizeMode.StretchImage;
       this.PreviewSizeLabel.Font = new Font("Nina", 9f, FontStyle.Regular);
       this.PreviewSizeLabel.Location = new Point(0, 156);
       this.PreviewSizeLabel.Size = new Size(320, 22);
       this.PreviewSizeLabel.TextAlign = ContentAlignment.TopCenter;
-      this.OptionLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.OptionLabel.Location = new Point(0, 136);
-      this.OptionLabel.Size = new Size(320, 22);
-      this.OptionLabel.Text = "All Rights Reserved.";
-      this.OptionLabel.TextAlign = ContentAlignment.TopCenter;
-      this.OptionHintLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.OptionHintLabel.Location = new Point(0, 116);
-      this.OptionHintLabel.Size = new Size(320, 22);
-      this.OptionHintLabel.Text = "Brightfield Labs";
-      this.OptionHintLabel.TextAlign = ContentAlignment.TopCenter;
-      this.OptionNoteLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.OptionNoteLabel.Location = new Point(0, 94);
-      this.OptionNoteLabel.Size = new Size(320, 22);
-      this.OptionNoteLabel.Text = "Copyright (C) 2006";
-      this.OptionNoteLabel.TextAlign = ContentAlignment.TopCenter;
-      this.PreviewLabel.Font = new Font("Nina", 18f, FontStyle.Bold);
-      this.PreviewLabel.ForeColor = Color.DarkBlue;
-      this.PreviewLabel.Location = new Point(0, 8);
-      this.PreviewLabel.Size = new Size(320, 40);
-      this.PreviewLabel.Text = "SmartReg 2.x";
-      this.PreviewLabel.TextAlign = ContentAlignment.TopCenter;
-      this.GridPanel2.Controls.Add((Control) this.MinimizeCheckBox);
-      this.GridPanel2.Controls.Add((Control) this.MediumTextCheck);
-      this.GridPanel2.Controls.Add((Control) this.LargeTextCheck);
-      this.GridPanel2.Controls.Add((Control) this.AlertCheckBox);
-      this.GridPanel2.Controls.Add((Control) this.HexadecimalCheck);
-      this.GridPanel2.Controls.Add((Control) this.BinaryCheck);
-      this.GridPanel2.Controls.Add((Control) this.textSizeCombo);
-      this.GridPanel2.Controls.Add((Control) this.listBaseCombo);
-      this.GridPanel2.Controls.Add((Control) this.BothPanesCheck);
-      this.GridPanel2.Controls.Add((Control) this.GridLinesCheckBox);
-      this.GridPanel2.Controls.Add((Control) this.GridFilterCheckBox);
-      this.GridPanel2.Controls.Add((Control) this.PreviewTimeLabel);
-      this.GridPanel2.Controls.Add((Control) this.PreviewStateLabel);
-      this.GridPanel2.Location = new Point(200, 136);
-      this.GridPanel2.Size = new Size(176, 180);
-      this.GridPanel2.Visible = false;
-      this.MinimizeCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.MinimizeCheckBox.Location = new Point(8, 108);
-      this.MinimizeCheckBox.Size = new Size(52, 18);
-      this.MinimizeCheckBox.Text = "Small";
-      this.MinimizeCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.AboutRightsLabel320.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.AboutRightsLabel320.Location = new Point(0, 136);
+      this.AboutRightsLabel320.Size = new Size(320, 22);
+      this.AboutRightsLabel320.Text = "All Rights Reserved.";
+      this.AboutRightsLabel320.TextAlign = ContentAlignment.TopCenter;
+      this.AboutMakerLabel320.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.AboutMakerLabel320.Location = new Point(0, 116);
+      this.AboutMakerLabel320.Size = new Size(320, 22);
+      this.AboutMakerLabel320.Text = "Brightfield Labs";
+      this.AboutMakerLabel320.TextAlign = ContentAlignment.TopCenter;
+      this.AboutCopyrightLabel320.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.AboutCopyrightLabel320.Location = new Point(0, 94);
+      this.AboutCopyrightLabel320.Size = new Size(320, 22);
+      this.AboutCopyrightLabel320.Text = "Copyright (C) 2006";
+      this.AboutCopyrightLabel320.TextAlign = ContentAlignment.TopCenter;
+      this.AboutVersionLabel320.Font = new Font("Nina", 18f, FontStyle.Bold);
+      this.AboutVersionLabel320.ForeColor = Color.DarkBlue;
+      this.AboutVersionLabel320.Location = new Point(0, 8);
+      this.AboutVersionLabel320.Size = new Size(320, 40);
+      this.AboutVersionLabel320.Text = "SmartReg 2.x";
+      this.AboutVersionLabel320.TextAlign = ContentAlignment.TopCenter;
+      this.OptionsPanel.Controls.Add((Control) this.SmallTextCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.MediumTextCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.LargeTextCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.ListDecimalCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.ListHexCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.ListBinaryCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.textSizeCombo);
+      this.OptionsPanel.Controls.Add((Control) this.listBaseCombo);
+      this.OptionsPanel.Controls.Add((Control) this.BothPanesCheck);
+      this.OptionsPanel.Controls.Add((Control) this.ShowKeyPathCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.ShowValueHeadingsCheckBox);
+      this.OptionsPanel.Controls.Add((Control) this.ListNumericBaseLabel);
+      this.OptionsPanel.Controls.Add((Control) this.TextSizeLabel);
+      this.OptionsPanel.Location = new Point(200, 136);
+      this.OptionsPanel.Size = new Size(176, 180);
+      this.OptionsPanel.Visible = false;
+      this.SmallTextCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.SmallTextCheckBox.Location = new Point(8, 108);
+      this.SmallTextCheckBox.Size = new Size(52, 18);
+      this.SmallTextCheckBox.Text = "Small";
+      this.SmallTextCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.MinimizeCheckBox.Checked = true;
-        this.MediumTextCheck.Checked = false;
-        this.LargeTextCheck.Checked = false;
+        this.SmallTextCheckBox.Checked = true;
+        this.MediumTextCheckBox.Checked = false;
+        this.LargeTextCheckBox.Checked = false;
       });
-      this.MediumTextCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.MediumTextCheck.Location = new Point(60, 108);
-      this.MediumTextCheck.Size = new Size(64, 18);
-      this.MediumTextCheck.Text = "Medium";
-      this.MediumTextCheck.Click += (EventHandler) ((sender, e) =>
+      this.MediumTextCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.MediumTextCheckBox.Location = new Point(60, 108);
+      this.MediumTextCheckBox.Size = new Size(64, 18);
+      this.MediumTextCheckBox.Text = "Medium";
+      this.MediumTextCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.MinimizeCheckBox.Checked = false;
-        this.MediumTextCheck.Checked = true;
-        this.LargeTextCheck.Checked = false;
+        this.SmallTextCheckBox.Checked = false;
+        this.MediumTextCheckBox.Checked = true;
+        this.LargeTextCheckBox.Checked = false;
       });
-      this.LargeTextCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.LargeTextCheck.Location = new Point(124, 108);
-      this.LargeTextCheck.Size = new Size(56, 18);
-      this.LargeTextCheck.Text = "Large";
-      this.LargeTextCheck.Click += (EventHandler) ((sender, e) =>
+      this.LargeTextCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.LargeTextCheckBox.Location = new Point(124, 108);
+      this.LargeTextCheckBox.Size = new Size(56, 18);
+      this.LargeTextCheckBox.Text = "Large";
+      this.LargeTextCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.MinimizeCheckBox.Checked = false;
-        this.MediumTextCheck.Checked = false;
-        this.LargeTextCheck.Checked = true;
+        this.SmallTextCheckBox.Checked = false;
+        this.MediumTextCheckBox.Checked = false;
+        this.LargeTextCheckBox.Checked = true;
       });
-      this.AlertCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.AlertCheckBox.Location = new Point(8, 152);
-      this.AlertCheckBox.Size = new Size(64, 16);
-      this.AlertCheckBox.Text = "Decimal";
-      this.AlertCheckBox.Click += (EventHandler) ((sender, e) =>
+      this.ListDecimalCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.ListDecimalCheckBox.Location = new Point(8, 152);
+      this.ListDecimalCheckBox.Size = new Size(64, 16);
+      this.ListDecimalCheckBox.Text = "Decimal";
+      this.ListDecimalCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.AlertCheckBox.Checked = true;
-        this.HexadecimalCheck.Checked = false;
-        this.BinaryCheck.Checked = false;
+        this.ListDecimalCheckBox.Checked = true;
+        this.ListHexCheckBox.Checked = false;
+        this.ListBinaryCheckBox.Checked = false;
       });
-      this.HexadecimalCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.HexadecimalCheck.Location = new Point(72, 152);
-      this.HexadecimalCheck.Size = new Size(44, 16);
-      this.HexadecimalCheck.Text = "Hex";
-      this.HexadecimalCheck.Click += (EventHandler) ((sender, e) =>
+      this.ListHexCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.ListHexCheckBox.Location = new Point(72, 152);
+      this.ListHexCheckBox.Size = new Size(44, 16);
+      this.ListHexCheckBox.Text = "Hex";
+      this.ListHexCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.AlertCheckBox.Checked = false;
-        this.HexadecimalCheck.Checked = true;
-        this.BinaryCheck.Checked = false;
+        this.ListDecimalCheckBox.Checked = false;
+        this.ListHexCheckBox.Checked = true;
+        this.ListBinaryCheckBox.Checked = false;
       });
-      this.BinaryCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.BinaryCheck.Location = new Point(120, 152);
-      this.BinaryCheck.Size = new Size(56, 16);
-      this.BinaryCheck.Text = "Binary";
-      this.BinaryCheck.Click += (EventHandler) ((sender, e) =>
+      this.ListBinaryCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.ListBinaryCheckBox.Location = new Point(120, 152);
+      this.ListBinaryCheckBox.Size = new Size(56, 16);
+      this.ListBinaryCheckBox.Text = "Binary";
+      this.ListBinaryCheckBox.Click += (EventHandler) ((sender, e) =>
       {
-        this.AlertCheckBox.Checked = false;
-        this.HexadecimalCheck.Checked = false;
-        this.BinaryCheck.Checked = true;
+        this.ListDecimalCheckBox.Checked = false;
+        this.ListHexCheckBox.Checked = false;
+        this.ListBinaryCheckBox.Checked = true;
       });
       this.textSizeCombo.Items.Add((object) "Small");
       this.textSizeCombo.Items.Add((object) "Medium");
@@ -939,72 +939,72 @@ namespace SmartReg
       this.BothPanesCheck.Location = new Point(12, 12);
       this.BothPanesCheck.Size = new Size(156, 20);
       this.BothPanesCheck.Text = "Show both keys && values";
-      this.GridLinesCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.GridLinesCheckBox.Location = new Point(12, 36);
-      this.GridLinesCheckBox.Size = new Size(156, 20);
-      this.GridLinesCheckBox.Text = "Show key path";
-      this.GridFilterCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
-      this.GridFilterCheckBox.Location = new Point(12, 60);
-      this.GridFilterCheckBox.Size = new Size(156, 20);
-      this.GridFilterCheckBox.Text = "Show value headings";
-      this.PreviewTimeLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.PreviewTimeLabel.Location = new Point(12, 132);
-      this.PreviewTimeLabel.Size = new Size(132, 20);
-      this.PreviewTimeLabel.Text = "List numeric base:";
-      this.PreviewStateLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.PreviewStateLabel.Location = new Point(12, 88);
-      this.PreviewStateLabel.Size = new Size(124, 20);
-      this.PreviewStateLabel.Text = "List text size:";
-      this.ConfigPanel.Controls.Add((Control) this.ConfigStatusLabel);
-      this.ConfigPanel.Controls.Add((Control) this.ConfigNoteLabel);
-      this.ConfigPanel.Controls.Add((Control) this.ConfigValueLabel);
-      this.ConfigPanel.Controls.Add((Control) this.ConfigHintLabel);
-      this.ConfigPanel.Controls.Add((Control) this.ConfigUnitLabel);
-      this.ConfigPanel.Controls.Add((Control) this.ConfigLabel);
-      this.ConfigPanel.Location = new Point(352, 16);
-      this.ConfigPanel.Size = new Size(176, 180);
-      this.ConfigStatusLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.ConfigStatusLabel.Location = new Point(8, 108);
-      this.ConfigStatusLabel.Size = new Size(152, 22);
-      this.ConfigStatusLabel.Text = "Change Details:";
-      this.ConfigNoteLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.ConfigNoteLabel.Location = new Point(8, 4);
-      this.ConfigNoteLabel.Size = new Size(152, 22);
-      this.ConfigNoteLabel.Text = "Time of change:";
-      this.ConfigValueLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ConfigValueLabel.Location = new Point(8, 24);
-      this.ConfigValueLabel.Size = new Size(152, 22);
-      this.ConfigValueLabel.Text = "lblChangeTimestamp";
-      this.ConfigHintLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
-      this.ConfigHintLabel.Location = new Point(8, 47);
-      this.ConfigHintLabel.Size = new Size(152, 22);
-      this.ConfigHintLabel.Text = "Affected key:";
-      this.ConfigUnitLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ConfigUnitLabel.Location = new Point(8, 128);
-      this.ConfigUnitLabel.Size = new Size(152, 64);
-      this.ConfigUnitLabel.Text = "lblChangeDetail";
-      this.ConfigLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
-      this.ConfigLabel.Location = new Point(8, 67);
-      this.ConfigLabel.Size = new Size(152, 40);
-      this.ConfigLabel.Text = "lblChangeKey";
+      this.ShowKeyPathCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.ShowKeyPathCheckBox.Location = new Point(12, 36);
+      this.ShowKeyPathCheckBox.Size = new Size(156, 20);
+      this.ShowKeyPathCheckBox.Text = "Show key path";
+      this.ShowValueHeadingsCheckBox.Font = new Font("Nina", 9.75f, FontStyle.Regular);
+      this.ShowValueHeadingsCheckBox.Location = new Point(12, 60);
+      this.ShowValueHeadingsCheckBox.Size = new Size(156, 20);
+      this.ShowValueHeadingsCheckBox.Text = "Show value headings";
+      this.ListNumericBaseLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.ListNumericBaseLabel.Location = new Point(12, 132);
+      this.ListNumericBaseLabel.Size = new Size(132, 20);
+      this.ListNumericBaseLabel.Text = "List numeric base:";
+      this.TextSizeLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.TextSizeLabel.Location = new Point(12, 88);
+      this.TextSizeLabel.Size = new Size(124, 20);
+      this.TextSizeLabel.Text = "List text size:";
+      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeDetailsLabel);
+      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeTimeCaptionLabel);
+      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeTimestampLabel);
+      this.ChangeDetailsPanel.Controls.Add((Control) this.AffectedKeyCaptionLabel);
+      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeDetailLabel);
+      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeKeyLabel);
+      this.ChangeDetailsPanel.Location = new Point(352, 16);
+      this.ChangeDetailsPanel.Size = new Size(176, 180);
+      this.ChangeDetailsLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.ChangeDetailsLabel.Location = new Point(8, 108);
+      this.ChangeDetailsLabel.Size = new Size(152, 22);
+      this.ChangeDetailsLabel.Text = "Change Details:";
+      this.ChangeTimeCaptionLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.ChangeTimeCaptionLabel.Location = new Point(8, 4);
+      this.ChangeTimeCaptionLabel.Size = new Size(152, 22);
+      this.ChangeTimeCaptionLabel.Text = "Time of change:";
+      this.ChangeTimestampLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.ChangeTimestampLabel.Location = new Point(8, 24);
+      this.ChangeTimestampLabel.Size = new Size(152, 22);
+      this.ChangeTimestampLabel.Text = "lblChangeTimestamp";
+      this.AffectedKeyCaptionLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
+      this.AffectedKeyCaptionLabel.Location = new Point(8, 47);
+      this.AffectedKeyCaptionLabel.Size = new Size(152, 22);
+      this.AffectedKeyCaptionLabel.Text = "Affected key:";
+      this.ChangeDetailLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.ChangeDetailLabel.Location = new Point(8, 128);
+      this.ChangeDetailLabel.Size = new Size(152, 64);
+      this.ChangeDetailLabel.Text = "lblChangeDetail";
+      this.ChangeKeyLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
+      this.ChangeKeyLabel.Location = new Point(8, 67);
+      this.ChangeKeyLabel.Size = new Size(152, 40);
+      this.ChangeKeyLabel.Text = "lblChangeKey";
       this.ClientSize = new Size(674, 353);
-      this.Controls.Add((Control) this.ConfigPanel);
+      this.Controls.Add((Control) this.ChangeDetailsPanel);
       this.Controls.Add((Control) this.EditPanel);
-      this.Controls.Add((Control) this.GridPanel2);
-      this.Controls.Add((Control) this.ButtonPanel);
-      this.Controls.Add((Control) this.FooterPanel);
       this.Controls.Add((Control) this.OptionsPanel);
-      this.Controls.Add((Control) this.ValuePanel);
-      this.Controls.Add((Control) this.EditorPanel);
-      this.Controls.Add((Control) this.ExportPanel2);
+      this.Controls.Add((Control) this.ResultsPanel);
+      this.Controls.Add((Control) this.AboutPanel240);
+      this.Controls.Add((Control) this.AboutPanel320);
+      this.Controls.Add((Control) this.AboutPanel176);
+      this.Controls.Add((Control) this.BinaryPanel);
       this.Controls.Add((Control) this.ImportPanel);
-      this.Controls.Add((Control) this.GotoPanel);
-      this.Controls.Add((Control) this.KeysPanel);
       this.Controls.Add((Control) this.ExportPanel);
-      this.Controls.Add((Control) this.DeletePanel);
-      this.Controls.Add((Control) this.HeaderPanel);
+      this.Controls.Add((Control) this.MultiStringPanel);
+      this.Controls.Add((Control) this.KeysPanel);
+      this.Controls.Add((Control) this.StringItemPanel);
+      this.Controls.Add((Control) this.FavouritesPanel);
+      this.Controls.Add((Control) this.HistoryPanel);
       this.Controls.Add((Control) this.DetailsPanel);
-      this.Controls.Add((Control) this.DetailPanel);
+      this.Controls.Add((Control) this.SearchPanel);
       this.Font = new Font("Nina", 9f, FontStyle.Regular);
       this.Icon = (Icon) resources.GetObject("$this.Icon");
       this.Menu = this.MainMenuBar;

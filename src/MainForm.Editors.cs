@@ -31,8 +31,8 @@ namespace SmartReg
 				ResultScrollBar = null;
 			}
 
-			AddressLabel.Width = EditorPanel.Width - 16;
-			AddressTextBox.Width = EditorPanel.Width - 16;
+			BinaryNameLabel.Width = BinaryPanel.Width - 16;
+			BinaryNameTextBox.Width = BinaryPanel.Width - 16;
 
 			// Pick the characters per line and other sizes for the screen
 
@@ -90,7 +90,7 @@ namespace SmartReg
 				ColumnCount = 4;
 			}
 
-			GridPanel.Top = AddressTextBox.Top + AddressTextBox.Height + 3;
+			GridPanel.Top = BinaryNameTextBox.Top + BinaryNameTextBox.Height + 3;
 			// The grid is exactly cy rows tall. At QVGA portrait that is 20 * 6 = 120 pixels.
 			GridPanel.Height = boxHeight * cy;
 			GridContainer.Height = GridPanel.Height - 2;
@@ -582,11 +582,11 @@ namespace SmartReg
 			// Figure out our type
 			if (IsFiltered)
 			{
-				if (BackupCheckBox.Checked)
+				if (ContainsTextCheckBox.Checked)
 				{
 					return(SmartReg.RegistryKey.SearchMode.Substring);
 				}
-				else if (CompressCheckBox.Checked)
+				else if (ExactMatchCheckBox.Checked)
 				{
 					return(SmartReg.RegistryKey.SearchMode.Exact);
 				}
@@ -596,7 +596,7 @@ namespace SmartReg
 			{
 				// Casts the combo index straight to the enum, so the order of the combo items must
 				// match the order of SearchMode.
-				return((SmartReg.RegistryKey.SearchMode)ZoomComboBox.SelectedIndex);
+				return((SmartReg.RegistryKey.SearchMode)SearchModeComboBox.SelectedIndex);
 			}
 		}
 
@@ -627,9 +627,9 @@ namespace SmartReg
 				foreach (SmartReg.RegistryKey rv in Entries)
 				{
 					// Search for the string
-					rv.Search(FilterTextBox.Text, ShowHiddenCheckBox.Checked,
-						ShowSystemCheckBox.Checked, ReadOnlyCheckBox.Checked,
-						GetSearchMode(), ExpandAllCheckBox.Checked);
+					rv.Search(SearchTextBox.Text, SearchKeysCheckBox.Checked,
+						SearchValuesCheckBox.Checked, SearchDataCheckBox.Checked,
+						GetSearchMode(), CaseSensitiveCheckBox.Checked);
 					if (SmartReg.RegistryKey.IsSearchStopped)
 					{
 						// The cancel was pressed
@@ -667,7 +667,7 @@ namespace SmartReg
 		// Keep the status text and the menus in sync
 		private void UpdateSearchMenuText(object sender, System.EventArgs e)
 		{
-			StatusLabel.Text = LastQuery;
+			SearchStatusLabel.Text = LastQuery;
 			if (LastQuery.StartsWith("Search ") &&
 				((MainMenu)this.Menu).MenuItems[1].Text == "Cancel")
 			{
@@ -735,35 +735,35 @@ namespace SmartReg
 
 		private void OpenSelectedFavorite()
 		{
-			if (HistoryListView.SelectedIndices.Count > 0)
+			if (FavouritesListView.SelectedIndices.Count > 0)
 			{
 				// The selected row index is used directly as an index into Favorites, so the list
 				// must stay in the same order as Favorites.
-				ShowChildKey(Logger.Favourites[HistoryListView.SelectedIndices[0]]);
+				ShowChildKey(Logger.Favourites[FavouritesListView.SelectedIndices[0]]);
 			}
 		}
 
 		private void OnFirstOptionChecked(object sender, System.EventArgs e)
 		{
 			// These two handlers keep the pair of checkboxes mutually exclusive.
-			AutoRefreshCheckBox.Checked = true;
-			ConfirmDeleteCheckBox.Checked = false;
+			SelectedKeyCheckBox.Checked = true;
+			WholeRegistryCheckBox.Checked = false;
 		}
 
 		private void OnSecondOptionChecked(object sender, System.EventArgs e)
 		{
-			ConfirmDeleteCheckBox.Checked = true;
-			AutoRefreshCheckBox.Checked = false;
+			WholeRegistryCheckBox.Checked = true;
+			SelectedKeyCheckBox.Checked = false;
 		}
 
 		// Add a new entry to the list, select it and scroll it into view
 		private void AddNewListEntry()
 		{
-			ListViewItem newKeyItem = new ListViewItem(ImportPathTextBox.Text);
-			ImportListView.Items.Add(newKeyItem);
+			ListViewItem newKeyItem = new ListViewItem(StringItemTextBox.Text);
+			StringListView.Items.Add(newKeyItem);
 			newKeyItem.Selected = true;
 			newKeyItem.Focused = true;
-			ImportListView.EnsureVisible(newKeyItem.Index);
+			StringListView.EnsureVisible(newKeyItem.Index);
 
 			SaveStringValues(CurrentRegistryValue);
 
@@ -772,7 +772,7 @@ namespace SmartReg
 
 		private void OnSearchBoxEntered(object sender, System.EventArgs e)
 		{
-			((TextBoxBase)NameTextBox).SelectAll();
+			((TextBoxBase)DataTextBox).SelectAll();
 			if (IsFiltered)
 			{
 				inputPanel.Enabled = true;
@@ -901,8 +901,8 @@ namespace SmartReg
 
 			try
 			{
-				RegistryValuePair directoryItem = (RegistryValuePair)RootComboBox.SelectedItem;
-				string exportFile = StatusTextBox.Text.Trim();
+				RegistryValuePair directoryItem = (RegistryValuePair)ExportFolderComboBox.SelectedItem;
+				string exportFile = ExportFileTextBox.Text.Trim();
 
 				if (exportFile.Length == 0)
 				{
@@ -1018,7 +1018,7 @@ namespace SmartReg
 
 		private void OnRootLocationChanged(object sender, System.EventArgs e)
 		{
-			switch (TypeComboBox.Text)
+			switch (ExportLocationComboBox.Text)
 			{
 				case "Main Memory":
 					LoadDirectoryList(@"\My Documents");
@@ -1038,17 +1038,17 @@ namespace SmartReg
 		{
 			DirectoryInfo myDirectory = new DirectoryInfo(baseDirectoryName);
 
-			RootComboBox.Items.Clear();
+			ExportFolderComboBox.Items.Clear();
 
 			// The first entry is the base folder itself and is selected by default. Its direct
 			// subfolders follow.
-			RootComboBox.Items.Add(new RegistryValuePair("None", baseDirectoryName));
-			RootComboBox.SelectedIndex = 0;
+			ExportFolderComboBox.Items.Add(new RegistryValuePair("None", baseDirectoryName));
+			ExportFolderComboBox.SelectedIndex = 0;
 
 			// A missing folder, such as a storage card that is not inserted, has no subfolders.
 			foreach (DirectoryInfo folder in myDirectory.Exists ? myDirectory.GetDirectories("*") : new DirectoryInfo[0])
 			{
-				RootComboBox.Items.Add(new RegistryValuePair(folder.Name, folder.FullName));
+				ExportFolderComboBox.Items.Add(new RegistryValuePair(folder.Name, folder.FullName));
 			}
 		}
 
@@ -1062,7 +1062,7 @@ namespace SmartReg
 		{
 			if (RegFileList.SelectedIndices.Count > 0)
 			{
-				ResultCountLabel.Text = RegFileList.Items[RegFileList.SelectedIndices[0]].SubItems[1].Text;
+				ImportFolderLabel.Text = RegFileList.Items[RegFileList.SelectedIndices[0]].SubItems[1].Text;
 			}
 		}
 
@@ -1087,7 +1087,7 @@ namespace SmartReg
 
 			// If the old base isn't what is just selected, do the conversion
 			if (baseString != SelectedBaseString &&
-				NameTextBox.Text != "")
+				DataTextBox.Text != "")
 			{
 				try
 				{
@@ -1095,10 +1095,10 @@ namespace SmartReg
 					// fails, the text is left unchanged.
 					RegistryValue tempValue = new RegistryValue(
 						ValueType.DWord,
-						baseString, NameTextBox.Text);
+						baseString, DataTextBox.Text);
 
 					tempValue.NumericBase = SelectedBaseString;
-					NameTextBox.Text = tempValue.StringValue;
+					DataTextBox.Text = tempValue.StringValue;
 				}
 				catch
 				{
@@ -1108,22 +1108,22 @@ namespace SmartReg
 					// Now update the edit box
 					if (IsFiltered)
 					{
-						if (LockCheckBox.Checked)
+						if (HexCheckBox.Checked)
 						{
-							SetInputMode(NameTextBox, InputMode.Text);
+							SetInputMode(DataTextBox, InputMode.Text);
 						}
 						else
 						{
-							SetInputMode(NameTextBox, InputMode.Numeric);
+							SetInputMode(DataTextBox, InputMode.Numeric);
 						}
 					}
-					else if (EncodingComboBox.Text == "Hexadecimal")
+					else if (BaseComboBox.Text == "Hexadecimal")
 					{
-						SetInputMode(NameTextBox, InputMode.Text);
+						SetInputMode(DataTextBox, InputMode.Text);
 					}
 					else
 					{
-						SetInputMode(NameTextBox, InputMode.Numeric);
+						SetInputMode(DataTextBox, InputMode.Numeric);
 					}
 				}
 			}
@@ -1132,18 +1132,18 @@ namespace SmartReg
 		// Only allow the appropriate keystrokes
 		private void FilterDWordKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			if (TitleLabel.Text == "DWord")
+			if (TypeCaptionLabel.Text == "DWord")
 			{
 				string acceptableCharacters = "";
 
 				// Figure out where its from...
 				if (IsFiltered)
 				{
-					if (HexValueCheck.Checked)
+					if (DecimalCheckBox.Checked)
 					{
 						acceptableCharacters = "0123456789";
 					}
-					else if (LockCheckBox.Checked)
+					else if (HexCheckBox.Checked)
 					{
 						acceptableCharacters = "0123456789abcdefABCDEF";
 					}
@@ -1154,7 +1154,7 @@ namespace SmartReg
 				}
 				else
 				{
-					switch (EncodingComboBox.Text)
+					switch (BaseComboBox.Text)
 					{
 						case "Decimal":
 							acceptableCharacters =

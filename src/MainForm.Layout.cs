@@ -35,34 +35,34 @@ namespace SmartReg
             // are trimmed by 5 pixels below.
             if (IsFiltered) screenHeight -= 26;
 
-            // LogPanel is about to be repointed at a different panel, so the old one must be
+            // AboutPanel is about to be repointed at a different panel, so the old one must be
             // hidden before the reference changes or it would stay on screen.
-            if (ActiveMode == ViewMode.About) LogPanel.Hide();
+            if (ActiveMode == ViewMode.About) AboutPanel.Hide();
             // Exactly 240 and 320 pixel widths pick dedicated panels; any other width falls
-            // through to ValuePanel. The version text goes into the label that belongs to the
+            // through to AboutPanel176. The version text goes into the label that belongs to the
             // chosen panel.
             if (Screen.PrimaryScreen.Bounds.Width == 240)
             {
-                LogPanel = FooterPanel;
-                PreviewNoteLabel.Text = "SmartReg " + AppHelper.GetVersionText();
+                AboutPanel = AboutPanel240;
+                AboutVersionLabel240.Text = "SmartReg " + AppHelper.GetVersionText();
             }
             else if (Screen.PrimaryScreen.Bounds.Width == 320)
             {
-                LogPanel = OptionsPanel;
-                PreviewLabel.Text = "SmartReg " + AppHelper.GetVersionText();
+                AboutPanel = AboutPanel320;
+                AboutVersionLabel320.Text = "SmartReg " + AppHelper.GetVersionText();
             }
             else
             {
-                LogPanel = ValuePanel;
-                PreviewCaptionLabel.Text = "SmartReg " + AppHelper.GetVersionText(); 
+                AboutPanel = AboutPanel176;
+                AboutVersionLabel176.Text = "SmartReg " + AppHelper.GetVersionText(); 
             }
 
             // This width is overwritten by the working-area width set further down.
-            LogPanel.Width = Screen.PrimaryScreen.Bounds.Width;
+            AboutPanel.Width = Screen.PrimaryScreen.Bounds.Width;
             if (ActiveMode == ViewMode.About)
             {
-                LogPanel.Visible = true;
-                LogPanel.BringToFront();
+                AboutPanel.Visible = true;
+                AboutPanel.BringToFront();
             }
             // The two key columns split the form width minus 10 pixels of padding. With a form
             // width of 240 that gives (240 - 10) / 2 = 115 each, or 110 when filtered.
@@ -74,148 +74,148 @@ namespace SmartReg
                 KeyListView.Columns[1].Width -= 5;
             }
 
-            ImportListView.Font = ImportPathTextBox.Font;
-            HistoryListView.Columns[0].Width = Width - 10;
-            if (IsFiltered) HistoryListView.Columns[0].Width -= 5;
+            StringListView.Font = StringItemTextBox.Font;
+            FavouritesListView.Columns[0].Width = Width - 10;
+            if (IsFiltered) FavouritesListView.Columns[0].Width -= 5;
             RegFileList.Columns[0].Width = Width - 10;
             if (IsFiltered) RegFileList.Columns[0].Width -= 5;
             // A zero-width second column stays in the list but takes up no space on screen.
             RegFileList.Columns[1].Width = 0;
 
-            ExportPanel.Left = 0;
+            StringItemPanel.Left = 0;
             EditPanel.Left = 0;
-            GotoPanel.Left = 0;
-            DetailPanel.Left = 0;
+            MultiStringPanel.Left = 0;
+            SearchPanel.Left = 0;
             KeysPanel.Left = 0;
-            ButtonPanel.Left = 0;
-            DeletePanel.Left = 0;
-            HeaderPanel.Left = 0;
-            LogPanel.Left = 0;
-            LogPanel.Top = 0;
+            ResultsPanel.Left = 0;
+            FavouritesPanel.Left = 0;
+            HistoryPanel.Left = 0;
+            AboutPanel.Left = 0;
+            AboutPanel.Top = 0;
+            ExportPanel.Left = 0;
+            ExportPanel.Top = 0;
             ImportPanel.Left = 0;
             ImportPanel.Top = 0;
-            ExportPanel2.Left = 0;
-            ExportPanel2.Top = 0;
-            EditorPanel.Left = 0;
-            EditorPanel.Top = 0;
-            GridPanel2.Left = 0;
-            GridPanel2.Top = 0;
-            ConfigPanel.Top = 0;
-            ConfigPanel.Left = 0;
+            BinaryPanel.Left = 0;
+            BinaryPanel.Top = 0;
+            OptionsPanel.Left = 0;
+            OptionsPanel.Top = 0;
+            ChangeDetailsPanel.Top = 0;
+            ChangeDetailsPanel.Left = 0;
 
-            ExportPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            StringItemPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
             EditPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            GotoPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            DetailPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            MultiStringPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            SearchPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
             KeysPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            ButtonPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            DeletePanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            HeaderPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            ConfigPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            LogPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            ResultsPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            FavouritesPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            HistoryPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            ChangeDetailsPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            AboutPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            ExportPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
             ImportPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            ExportPanel2.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            EditorPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
-            // GridPanel starts at GridContainer.Left inside EditorPanel, so its width is whatever
-            // is left after that offset. EditorPanel.Width must be assigned before this line.
-            GridPanel.Width = EditorPanel.Width - GridContainer.Left;
-            GridPanel2.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            BinaryPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
+            // GridPanel starts at GridContainer.Left inside BinaryPanel, so its width is whatever
+            // is left after that offset. BinaryPanel.Width must be assigned before this line.
+            GridPanel.Width = BinaryPanel.Width - GridContainer.Left;
+            OptionsPanel.Width = Screen.PrimaryScreen.WorkingArea.Width;
 
-            ExportPanel.Height = screenHeight;
+            StringItemPanel.Height = screenHeight;
             EditPanel.Height = screenHeight;
-            GotoPanel.Height = screenHeight;
-            DetailPanel.Height = screenHeight;
+            MultiStringPanel.Height = screenHeight;
+            SearchPanel.Height = screenHeight;
             KeysPanel.Height = screenHeight;
-            ButtonPanel.Height = screenHeight;
-            DeletePanel.Height = screenHeight;
-            HeaderPanel.Height = screenHeight;
-            ConfigPanel.Height = screenHeight;
-            LogPanel.Height = screenHeight;
+            ResultsPanel.Height = screenHeight;
+            FavouritesPanel.Height = screenHeight;
+            HistoryPanel.Height = screenHeight;
+            ChangeDetailsPanel.Height = screenHeight;
+            AboutPanel.Height = screenHeight;
+            ExportPanel.Height = screenHeight;
             ImportPanel.Height = screenHeight;
-            ExportPanel2.Height = screenHeight;
-            EditorPanel.Height = screenHeight;
-            GridPanel2.Height = screenHeight;
+            BinaryPanel.Height = screenHeight;
+            OptionsPanel.Height = screenHeight;
 
-            HistoryListView.Width = DeletePanel.Width;
-            HistoryListView.Height = DeletePanel.Height;
+            FavouritesListView.Width = FavouritesPanel.Width;
+            FavouritesListView.Height = FavouritesPanel.Height;
 
-            ResultsListView.Width = ButtonPanel.Width;
-            // LayoutPanes runs after ButtonPanel and ResultsListView are sized and before the
+            ResultsListView.Width = ResultsPanel.Width;
+            // LayoutPanes runs after ResultsPanel and ResultsListView are sized and before the
             // status label is placed, so the layout below builds on whatever it sets.
             LayoutPanes();
 
-            // Width/Height (and top) for the status label at bottom of ButtonPanel:
-            StatusLabel.Width = ButtonPanel.Width;
-            // The status label sits flush with the bottom of ButtonPanel, and the results list
+            // Width/Height (and top) for the status label at bottom of ResultsPanel:
+            SearchStatusLabel.Width = ResultsPanel.Width;
+            // The status label sits flush with the bottom of ResultsPanel, and the results list
             // fills the space from its own top down to the label. Both depend on
-            // ButtonPanel.Height, which is set above.
-            StatusLabel.Top = ButtonPanel.Height - StatusLabel.Height;
-            ResultsListView.Height = StatusLabel.Top - ResultsListView.Top;
+            // ResultsPanel.Height, which is set above.
+            SearchStatusLabel.Top = ResultsPanel.Height - SearchStatusLabel.Height;
+            ResultsListView.Height = SearchStatusLabel.Top - ResultsListView.Top;
             ResultsListView.Columns[0].Width = ResultsListView.Width - 10;
             if (IsFiltered) ResultsListView.Columns[0].Width -= 5;
 
             // Width/top for EditPanel items:
-            SearchTextBox.Top = SubtitleLabel.Top + SubtitleLabel.Height + 4;
-            SearchTextBox.Width = EditPanel.Width - 16;
-
-            DateLabel.Width = EditPanel.Width - 16;
-
-            TitleLabel.Top = SearchTextBox.Top + SearchTextBox.Height + 4;
-
-            NameTextBox.Top = TitleLabel.Top + TitleLabel.Height + 4;
+            NameTextBox.Top = NameCaptionLabel.Top + NameCaptionLabel.Height + 4;
             NameTextBox.Width = EditPanel.Width - 16;
 
-            EncodingComboBox.Width = EditPanel.Width - 16;
+            NameLabel.Width = EditPanel.Width - 16;
 
-            ExportPathTextBox.Top = CountLabel.Top + CountLabel.Height + 4;
-            ExportPathTextBox.Width = EditPanel.Width - 16;
+            TypeCaptionLabel.Top = NameTextBox.Top + NameTextBox.Height + 4;
 
-            SizeLabel.Top = ExportPathTextBox.Top + ExportPathTextBox.Height + 4;
+            DataTextBox.Top = TypeCaptionLabel.Top + TypeCaptionLabel.Height + 4;
+            DataTextBox.Width = EditPanel.Width - 16;
 
-            MultiStringLabel.Width = EditPanel.Width - 16;
+            BaseComboBox.Width = EditPanel.Width - 16;
 
-            ImportListView.Top = SizeLabel.Top + SizeLabel.Height + 4;
-            ImportListView.Width = GotoPanel.Width - 16;
-            // The list fills the rest of EditPanel below SizeLabel and leaves an 8 pixel bottom
+            MultiStringNameTextBox.Top = MultiStringNameCaptionLabel.Top + MultiStringNameCaptionLabel.Height + 4;
+            MultiStringNameTextBox.Width = EditPanel.Width - 16;
+
+            StringValuesLabel.Top = MultiStringNameTextBox.Top + MultiStringNameTextBox.Height + 4;
+
+            MultiStringNameLabel.Width = EditPanel.Width - 16;
+
+            StringListView.Top = StringValuesLabel.Top + StringValuesLabel.Height + 4;
+            StringListView.Width = MultiStringPanel.Width - 16;
+            // The list fills the rest of EditPanel below StringValuesLabel and leaves an 8 pixel bottom
             // margin. The controls above it are stacked in order, each 4 pixels below the previous
             // one, so this must come last.
-            ImportListView.Height = EditPanel.Height - ImportListView.Top - 8;
-            ImportListView.Columns[0].Width = ImportListView.Width - 10;
+            StringListView.Height = EditPanel.Height - StringListView.Top - 8;
+            StringListView.Columns[0].Width = StringListView.Width - 10;
 
-            ImportPathTextBox.Width = ExportPanel.Width - 16;
+            StringItemTextBox.Width = StringItemPanel.Width - 16;
             // The height is taken from RedoCount as it stands.
-            ImportPathTextBox.Height = RedoCount;
+            StringItemTextBox.Height = RedoCount;
 
-            StatusTextBox.Width = ImportPanel.Width - 16;
-            RootComboBox.Width = StatusTextBox.Width;
-            TypeComboBox.Width = StatusTextBox.Width;
+            ExportFileTextBox.Width = ExportPanel.Width - 16;
+            ExportFolderComboBox.Width = ExportFileTextBox.Width;
+            ExportLocationComboBox.Width = ExportFileTextBox.Width;
 
-            // ExportPanel2
-            RegFileList.Width = ExportPanel2.Width;
-            RegFileList.Height = ExportPanel2.Height - ResultCountLabel.Height;
-            ResultCountLabel.Top = ExportPanel2.Height - ResultCountLabel.Height;
+            // ImportPanel
+            RegFileList.Width = ImportPanel.Width;
+            RegFileList.Height = ImportPanel.Height - ImportFolderLabel.Height;
+            ImportFolderLabel.Top = ImportPanel.Height - ImportFolderLabel.Height;
 
             // Each label is given the exact position of a text box, so the two share one spot. The
             // text boxes have to be positioned first.
-            DateLabel.Left = SearchTextBox.Left;
-            DateLabel.Top = SearchTextBox.Top;
-            MultiStringLabel.Left = ExportPathTextBox.Left;
-            MultiStringLabel.Top = ExportPathTextBox.Top;
-            AddressLabel.Left = AddressTextBox.Left;
-            AddressLabel.Top = AddressTextBox.Top;
+            NameLabel.Left = NameTextBox.Left;
+            NameLabel.Top = NameTextBox.Top;
+            MultiStringNameLabel.Left = MultiStringNameTextBox.Left;
+            MultiStringNameLabel.Top = MultiStringNameTextBox.Top;
+            BinaryNameLabel.Left = BinaryNameTextBox.Left;
+            BinaryNameLabel.Top = BinaryNameTextBox.Top;
             // Items that fill panels to end of panel:
-            BothPanesCheck.Width = GridPanel2.Width - 16;
-            GridLinesCheckBox.Width = GridPanel2.Width - 16;
-            GridFilterCheckBox.Width = GridPanel2.Width - 16;
-            listBaseCombo.Width = GridPanel2.Width - 16;
-            textSizeCombo.Width = GridPanel2.Width - 16;
+            BothPanesCheck.Width = OptionsPanel.Width - 16;
+            ShowKeyPathCheckBox.Width = OptionsPanel.Width - 16;
+            ShowValueHeadingsCheckBox.Width = OptionsPanel.Width - 16;
+            listBaseCombo.Width = OptionsPanel.Width - 16;
+            textSizeCombo.Width = OptionsPanel.Width - 16;
 
             // There are three branches for the options grid. Wide panels reuse the NameMap
             // settings together with a combo font cached in KeyMap. Tall but narrow panels build
             // their own fonts and offsets once and cache them in KeyMap. Otherwise NameMap
             // settings are restored if any exist. The width test is checked first, so a panel that
             // is both wide and tall takes the wide branch.
-            if (GridPanel2.Width > 250)
+            if (OptionsPanel.Width > 250)
             {
                 // Font size for 320 pixel width:
                 Font comboFont = null;
@@ -231,35 +231,35 @@ namespace SmartReg
                 // The wide branch expects NameMap to already hold the fonts and positions. A
                 // missing key gives null, and the cast to int then throws.
                 Font labelFont = (Font)NameMap["labelFont"];
-                PreviewTimeLabel.Font = labelFont;
-                PreviewStateLabel.Font = labelFont;
+                ListNumericBaseLabel.Font = labelFont;
+                TextSizeLabel.Font = labelFont;
                 Font checkboxFont = (Font)NameMap["checkboxFont"];
                 BothPanesCheck.Font = checkboxFont;
-                GridLinesCheckBox.Font = checkboxFont;
-                GridFilterCheckBox.Font = checkboxFont;
-                GridLinesCheckBox.Top = (int)NameMap["chkShowKeyPath.Top"];
-                GridFilterCheckBox.Top = (int)NameMap["chkShowValueHeadings.Top"];
-                PreviewStateLabel.Top = (int)NameMap["lblTextSize.Top"];
+                ShowKeyPathCheckBox.Font = checkboxFont;
+                ShowValueHeadingsCheckBox.Font = checkboxFont;
+                ShowKeyPathCheckBox.Top = (int)NameMap["chkShowKeyPath.Top"];
+                ShowValueHeadingsCheckBox.Top = (int)NameMap["chkShowValueHeadings.Top"];
+                TextSizeLabel.Top = (int)NameMap["lblTextSize.Top"];
                 textSizeCombo.Top = (int)NameMap["cboTextSize.Top"];
                 
-                MinimizeCheckBox.Top = (int)NameMap["chkSmall.Top"];
-                MediumTextCheck.Top = (int)NameMap["chkMedium.Top"];
-                LargeTextCheck.Top = (int)NameMap["chkLarge.Top"];
-                MinimizeCheckBox.Left = (int)NameMap["chkSmall.Left"];
-                MediumTextCheck.Left = (int)NameMap["chkMedium.Left"];
-                LargeTextCheck.Left = (int)NameMap["chkLarge.Left"];
+                SmallTextCheckBox.Top = (int)NameMap["chkSmall.Top"];
+                MediumTextCheckBox.Top = (int)NameMap["chkMedium.Top"];
+                LargeTextCheckBox.Top = (int)NameMap["chkLarge.Top"];
+                SmallTextCheckBox.Left = (int)NameMap["chkSmall.Left"];
+                MediumTextCheckBox.Left = (int)NameMap["chkMedium.Left"];
+                LargeTextCheckBox.Left = (int)NameMap["chkLarge.Left"];
 
-                PreviewTimeLabel.Top = (int)NameMap["lblListNumericBase.Top"];
+                ListNumericBaseLabel.Top = (int)NameMap["lblListNumericBase.Top"];
                 listBaseCombo.Top = (int)NameMap["cboListNumericBase.Top"];
-                AlertCheckBox.Top = (int)NameMap["chkDecimal2.Top"];
-                HexadecimalCheck.Top = (int)NameMap["chkHex2.Top"];
-                BinaryCheck.Top = (int)NameMap["chkBinary2.Top"];
+                ListDecimalCheckBox.Top = (int)NameMap["chkDecimal2.Top"];
+                ListHexCheckBox.Top = (int)NameMap["chkHex2.Top"];
+                ListBinaryCheckBox.Top = (int)NameMap["chkBinary2.Top"];
 
-                AlertCheckBox.Left = (int)NameMap["chkDecimal2.Left"];
-                HexadecimalCheck.Left = (int)NameMap["chkHex2.Left"];
-                BinaryCheck.Left = (int)NameMap["chkBinary2.Left"];
+                ListDecimalCheckBox.Left = (int)NameMap["chkDecimal2.Left"];
+                ListHexCheckBox.Left = (int)NameMap["chkHex2.Left"];
+                ListBinaryCheckBox.Left = (int)NameMap["chkBinary2.Left"];
             }
-            else if (GridPanel2.Height > 250)
+            else if (OptionsPanel.Height > 250)
             {
                 Font comboFont = null;
                 Font labelFont = null;
@@ -276,7 +276,7 @@ namespace SmartReg
                 {
                     comboFont = new Font(listBaseCombo.Font.Name, listBaseCombo.Font.Size - 1, listBaseCombo.Font.Style);
                     KeyMap.Add("comboFont", comboFont);
-                    labelFont = new Font(PreviewStateLabel.Font.Name, PreviewStateLabel.Font.Size + 1, PreviewStateLabel.Font.Style);
+                    labelFont = new Font(TextSizeLabel.Font.Name, TextSizeLabel.Font.Size + 1, TextSizeLabel.Font.Style);
                     KeyMap.Add("labelFont", labelFont);
                     checkboxFont = new Font(BothPanesCheck.Font.Name, BothPanesCheck.Font.Size + 1, BothPanesCheck.Font.Style);
                     KeyMap.Add("checkboxFont", checkboxFont);
@@ -284,89 +284,89 @@ namespace SmartReg
 
                 listBaseCombo.Font = comboFont;
                 textSizeCombo.Font = comboFont;
-                PreviewTimeLabel.Font = labelFont;
-                PreviewStateLabel.Font = labelFont;
+                ListNumericBaseLabel.Font = labelFont;
+                TextSizeLabel.Font = labelFont;
                 BothPanesCheck.Font = checkboxFont;
-                GridLinesCheckBox.Font = checkboxFont;
-                GridFilterCheckBox.Font = checkboxFont;
+                ShowKeyPathCheckBox.Font = checkboxFont;
+                ShowValueHeadingsCheckBox.Font = checkboxFont;
 
                 // The offsets below are relative to the current positions. They are applied only
                 // once, and the results are cached, so calling this again restores the same
                 // positions and does not push the controls further down.
                 if (KeyMap.Contains("chkShowKeyPath.Top"))
                 {
-                    GridLinesCheckBox.Top = (int)KeyMap["chkShowKeyPath.Top"];
-                    GridFilterCheckBox.Top = (int)KeyMap["chkShowValueHeadings.Top"];
-                    PreviewStateLabel.Top = (int)KeyMap["lblTextSize.Top"];
+                    ShowKeyPathCheckBox.Top = (int)KeyMap["chkShowKeyPath.Top"];
+                    ShowValueHeadingsCheckBox.Top = (int)KeyMap["chkShowValueHeadings.Top"];
+                    TextSizeLabel.Top = (int)KeyMap["lblTextSize.Top"];
                     textSizeCombo.Top = (int)KeyMap["cboTextSize.Top"];
-                    MinimizeCheckBox.Top = (int)KeyMap["chkSmall.Top"];
-                    MediumTextCheck.Top = (int)KeyMap["chkMedium.Top"];
-                    LargeTextCheck.Top = (int)KeyMap["chkLarge.Top"];
-                    MinimizeCheckBox.Left = (int)KeyMap["chkSmall.Left"];
-                    MediumTextCheck.Left = (int)KeyMap["chkMedium.Left"];
-                    LargeTextCheck.Left = (int)KeyMap["chkLarge.Left"];
-                    PreviewTimeLabel.Top = (int)KeyMap["lblListNumericBase.Top"];
+                    SmallTextCheckBox.Top = (int)KeyMap["chkSmall.Top"];
+                    MediumTextCheckBox.Top = (int)KeyMap["chkMedium.Top"];
+                    LargeTextCheckBox.Top = (int)KeyMap["chkLarge.Top"];
+                    SmallTextCheckBox.Left = (int)KeyMap["chkSmall.Left"];
+                    MediumTextCheckBox.Left = (int)KeyMap["chkMedium.Left"];
+                    LargeTextCheckBox.Left = (int)KeyMap["chkLarge.Left"];
+                    ListNumericBaseLabel.Top = (int)KeyMap["lblListNumericBase.Top"];
                     listBaseCombo.Top = (int)KeyMap["cboListNumericBase.Top"];
-                    AlertCheckBox.Top = (int)KeyMap["chkDecimal2.Top"];
-                    HexadecimalCheck.Top = (int)KeyMap["chkHex2.Top"];
-                    BinaryCheck.Top = (int)KeyMap["chkBinary2.Top"];
+                    ListDecimalCheckBox.Top = (int)KeyMap["chkDecimal2.Top"];
+                    ListHexCheckBox.Top = (int)KeyMap["chkHex2.Top"];
+                    ListBinaryCheckBox.Top = (int)KeyMap["chkBinary2.Top"];
 
-                    AlertCheckBox.Left = (int)KeyMap["chkDecimal2.Left"];
-                    HexadecimalCheck.Left = (int)KeyMap["chkHex2.Left"];
-                    BinaryCheck.Left = (int)KeyMap["chkBinary2.Left"];
+                    ListDecimalCheckBox.Left = (int)KeyMap["chkDecimal2.Left"];
+                    ListHexCheckBox.Left = (int)KeyMap["chkHex2.Left"];
+                    ListBinaryCheckBox.Left = (int)KeyMap["chkBinary2.Left"];
                 }
                 else
                 {
-                    GridLinesCheckBox.Top += 10;
-                    GridFilterCheckBox.Top += 20;
-                    PreviewStateLabel.Top += 30;
+                    ShowKeyPathCheckBox.Top += 10;
+                    ShowValueHeadingsCheckBox.Top += 20;
+                    TextSizeLabel.Top += 30;
                     textSizeCombo.Top += 40;
-                    MinimizeCheckBox.Top += 40;
-                    MediumTextCheck.Top += 40;
-                    LargeTextCheck.Top += 40;
+                    SmallTextCheckBox.Top += 40;
+                    MediumTextCheckBox.Top += 40;
+                    LargeTextCheckBox.Top += 40;
 
-                    // The Left shift uses MinimizeCheckBox.Left before it changes, so
-                    // MinimizeCheckBox is moved last. The three choices line up under the label
+                    // The Left shift uses SmallTextCheckBox.Left before it changes, so
+                    // SmallTextCheckBox is moved last. The three choices line up under the label
                     // and are spread out by 15 pixels each.
-                    MediumTextCheck.Left += 15 + (PreviewStateLabel.Left - MinimizeCheckBox.Left);
-                    LargeTextCheck.Left += 30 + (PreviewStateLabel.Left - MinimizeCheckBox.Left);
-                    MinimizeCheckBox.Left = PreviewStateLabel.Left;
+                    MediumTextCheckBox.Left += 15 + (TextSizeLabel.Left - SmallTextCheckBox.Left);
+                    LargeTextCheckBox.Left += 30 + (TextSizeLabel.Left - SmallTextCheckBox.Left);
+                    SmallTextCheckBox.Left = TextSizeLabel.Left;
 
-                    PreviewTimeLabel.Top += 50;
+                    ListNumericBaseLabel.Top += 50;
                     listBaseCombo.Top += 60;
-                    AlertCheckBox.Top += 60;
-                    HexadecimalCheck.Top += 60;
-                    BinaryCheck.Top += 60;
+                    ListDecimalCheckBox.Top += 60;
+                    ListHexCheckBox.Top += 60;
+                    ListBinaryCheckBox.Top += 60;
 
-                    // The same order applies here: AlertCheckBox.Left is read for both shifts
+                    // The same order applies here: ListDecimalCheckBox.Left is read for both shifts
                     // before it is reassigned.
-                    HexadecimalCheck.Left += 15 + (PreviewTimeLabel.Left - AlertCheckBox.Left);
-                    BinaryCheck.Left += 30 + (PreviewTimeLabel.Left - AlertCheckBox.Left);
-                    AlertCheckBox.Left = PreviewTimeLabel.Left;
+                    ListHexCheckBox.Left += 15 + (ListNumericBaseLabel.Left - ListDecimalCheckBox.Left);
+                    ListBinaryCheckBox.Left += 30 + (ListNumericBaseLabel.Left - ListDecimalCheckBox.Left);
+                    ListDecimalCheckBox.Left = ListNumericBaseLabel.Left;
 
                     // KeyMap.Add throws on a duplicate key. The Contains check on
                     // chkShowKeyPath.Top keeps this block from running a second time.
-                    KeyMap.Add("chkShowKeyPath.Top", GridLinesCheckBox.Top);
-                    KeyMap.Add("chkShowValueHeadings.Top", GridFilterCheckBox.Top);
-                    KeyMap.Add("lblTextSize.Top", PreviewStateLabel.Top);
+                    KeyMap.Add("chkShowKeyPath.Top", ShowKeyPathCheckBox.Top);
+                    KeyMap.Add("chkShowValueHeadings.Top", ShowValueHeadingsCheckBox.Top);
+                    KeyMap.Add("lblTextSize.Top", TextSizeLabel.Top);
                     KeyMap.Add("cboTextSize.Top", textSizeCombo.Top);
-                    KeyMap.Add("chkSmall.Top", MinimizeCheckBox.Top);
-                    KeyMap.Add("chkMedium.Top", MediumTextCheck.Top);
-                    KeyMap.Add("chkLarge.Top", LargeTextCheck.Top);
+                    KeyMap.Add("chkSmall.Top", SmallTextCheckBox.Top);
+                    KeyMap.Add("chkMedium.Top", MediumTextCheckBox.Top);
+                    KeyMap.Add("chkLarge.Top", LargeTextCheckBox.Top);
 
-                    KeyMap.Add("chkSmall.Left", MinimizeCheckBox.Left);
-                    KeyMap.Add("chkMedium.Left", MediumTextCheck.Left);
-                    KeyMap.Add("chkLarge.Left", LargeTextCheck.Left);
+                    KeyMap.Add("chkSmall.Left", SmallTextCheckBox.Left);
+                    KeyMap.Add("chkMedium.Left", MediumTextCheckBox.Left);
+                    KeyMap.Add("chkLarge.Left", LargeTextCheckBox.Left);
 
-                    KeyMap.Add("lblListNumericBase.Top", PreviewTimeLabel.Top);
+                    KeyMap.Add("lblListNumericBase.Top", ListNumericBaseLabel.Top);
                     KeyMap.Add("cboListNumericBase.Top", listBaseCombo.Top);
-                    KeyMap.Add("chkDecimal2.Top", AlertCheckBox.Top);
-                    KeyMap.Add("chkHex2.Top", HexadecimalCheck.Top);
-                    KeyMap.Add("chkBinary2.Top", BinaryCheck.Top);
+                    KeyMap.Add("chkDecimal2.Top", ListDecimalCheckBox.Top);
+                    KeyMap.Add("chkHex2.Top", ListHexCheckBox.Top);
+                    KeyMap.Add("chkBinary2.Top", ListBinaryCheckBox.Top);
 
-                    KeyMap.Add("chkDecimal2.Left", AlertCheckBox.Left);
-                    KeyMap.Add("chkHex2.Left", HexadecimalCheck.Left);
-                    KeyMap.Add("chkBinary2.Left", BinaryCheck.Left);
+                    KeyMap.Add("chkDecimal2.Left", ListDecimalCheckBox.Left);
+                    KeyMap.Add("chkHex2.Left", ListHexCheckBox.Left);
+                    KeyMap.Add("chkBinary2.Left", ListBinaryCheckBox.Left);
 
                 }
             }
@@ -376,35 +376,35 @@ namespace SmartReg
                 listBaseCombo.Font = comboFont;
                 textSizeCombo.Font = comboFont;
                 Font labelFont = (Font)NameMap["labelFont"];
-                PreviewTimeLabel.Font = labelFont;
-                PreviewStateLabel.Font = labelFont;
+                ListNumericBaseLabel.Font = labelFont;
+                TextSizeLabel.Font = labelFont;
                 Font checkboxFont = (Font)NameMap["checkboxFont"];
                 BothPanesCheck.Font = checkboxFont;
-                GridLinesCheckBox.Font = checkboxFont;
-                GridFilterCheckBox.Font = checkboxFont;
-                GridLinesCheckBox.Top = (int)NameMap["chkShowKeyPath.Top"];
-                GridFilterCheckBox.Top = (int)NameMap["chkShowValueHeadings.Top"];
-                PreviewStateLabel.Top = (int)NameMap["lblTextSize.Top"];
+                ShowKeyPathCheckBox.Font = checkboxFont;
+                ShowValueHeadingsCheckBox.Font = checkboxFont;
+                ShowKeyPathCheckBox.Top = (int)NameMap["chkShowKeyPath.Top"];
+                ShowValueHeadingsCheckBox.Top = (int)NameMap["chkShowValueHeadings.Top"];
+                TextSizeLabel.Top = (int)NameMap["lblTextSize.Top"];
                 textSizeCombo.Top = (int)NameMap["cboTextSize.Top"];
-                MinimizeCheckBox.Top = (int)NameMap["chkSmall.Top"];
-                MediumTextCheck.Top = (int)NameMap["chkMedium.Top"];
-                LargeTextCheck.Top = (int)NameMap["chkLarge.Top"];
-                MinimizeCheckBox.Left = (int)NameMap["chkSmall.Left"];
-                MediumTextCheck.Left = (int)NameMap["chkMedium.Left"];
-                LargeTextCheck.Left = (int)NameMap["chkLarge.Left"];
-                PreviewTimeLabel.Top = (int)NameMap["lblListNumericBase.Top"];
+                SmallTextCheckBox.Top = (int)NameMap["chkSmall.Top"];
+                MediumTextCheckBox.Top = (int)NameMap["chkMedium.Top"];
+                LargeTextCheckBox.Top = (int)NameMap["chkLarge.Top"];
+                SmallTextCheckBox.Left = (int)NameMap["chkSmall.Left"];
+                MediumTextCheckBox.Left = (int)NameMap["chkMedium.Left"];
+                LargeTextCheckBox.Left = (int)NameMap["chkLarge.Left"];
+                ListNumericBaseLabel.Top = (int)NameMap["lblListNumericBase.Top"];
                 listBaseCombo.Top = (int)NameMap["cboListNumericBase.Top"];
-                AlertCheckBox.Top = (int)NameMap["chkDecimal2.Top"];
-                HexadecimalCheck.Top = (int)NameMap["chkHex2.Top"];
-                BinaryCheck.Top = (int)NameMap["chkBinary2.Top"];
+                ListDecimalCheckBox.Top = (int)NameMap["chkDecimal2.Top"];
+                ListHexCheckBox.Top = (int)NameMap["chkHex2.Top"];
+                ListBinaryCheckBox.Top = (int)NameMap["chkBinary2.Top"];
 
-                AlertCheckBox.Left = (int)NameMap["chkDecimal2.Left"];
-                HexadecimalCheck.Left = (int)NameMap["chkHex2.Left"];
-                BinaryCheck.Left = (int)NameMap["chkBinary2.Left"];
+                ListDecimalCheckBox.Left = (int)NameMap["chkDecimal2.Left"];
+                ListHexCheckBox.Left = (int)NameMap["chkHex2.Left"];
+                ListBinaryCheckBox.Left = (int)NameMap["chkBinary2.Left"];
 
             }
-            // DetailPanel Width*Height
-            if (DetailPanel.Width > 250)
+            // SearchPanel Width*Height
+            if (SearchPanel.Width > 250)
             {
                 // Font size for 320 pixel width:
                 Font managerFont = null;
@@ -417,53 +417,53 @@ namespace SmartReg
                     managerFont = new Font(this.Font.Name, this.Font.Size - 1, this.Font.Style);
                     ValueMap.Add("Font", managerFont);
                 }
-                foreach (Control lbl in DetailPanel.Controls)
+                foreach (Control lbl in SearchPanel.Controls)
                     lbl.Font = managerFont;
             }
             else
             {
                 // On narrow screens the font is restored only when TypeMap holds one. If it does
-                // not, DetailPanel keeps whatever font it has.
+                // not, SearchPanel keeps whatever font it has.
                 if (TypeMap.Contains("Font"))
                 {
                     Font managerFont = (Font)TypeMap["Font"];
-                    foreach (Control lbl in DetailPanel.Controls)
+                    foreach (Control lbl in SearchPanel.Controls)
                         lbl.Font = managerFont;
                 }
             }
             // The checkboxes are spaced by 15 pixels once, and the result is cached in ValueMap.
-            // HexValueCheck is not moved, but its position is stored so it can be restored along
+            // DecimalCheckBox is not moved, but its position is stored so it can be restored along
             // with the other two.
-            if (DetailPanel.Height > 250)
+            if (SearchPanel.Height > 250)
             {
                 if (ValueMap.Contains("chkDecimal.Left"))
                 {
-                    HexValueCheck.Left = (int)ValueMap["chkDecimal.Left"];
-                    HexValueCheck.Width = (int)ValueMap["chkDecimal.Width"];
+                    DecimalCheckBox.Left = (int)ValueMap["chkDecimal.Left"];
+                    DecimalCheckBox.Width = (int)ValueMap["chkDecimal.Width"];
 
-                    LockCheckBox.Left = (int)ValueMap["chkHex.Left"];
-                    LockCheckBox.Width = (int)ValueMap["chkHex.Width"];
+                    HexCheckBox.Left = (int)ValueMap["chkHex.Left"];
+                    HexCheckBox.Width = (int)ValueMap["chkHex.Width"];
 
-                    BinaryValueCheck.Left = (int)ValueMap["chkBinary.Left"];
-                    BinaryValueCheck.Width = (int)ValueMap["chkBinary.Width"];
+                    BinaryCheckBox.Left = (int)ValueMap["chkBinary.Left"];
+                    BinaryCheckBox.Width = (int)ValueMap["chkBinary.Width"];
 
                 }
                 else
                 {
-                    LockCheckBox.Left += 15;
-                    LockCheckBox.Width += 15;
+                    HexCheckBox.Left += 15;
+                    HexCheckBox.Width += 15;
 
-                    BinaryValueCheck.Left += 30;
-                    BinaryValueCheck.Width += 15;
+                    BinaryCheckBox.Left += 30;
+                    BinaryCheckBox.Width += 15;
 
-                    ValueMap.Add("chkDecimal.Left", HexValueCheck.Left);
-                    ValueMap.Add("chkDecimal.Width", HexValueCheck.Width);
+                    ValueMap.Add("chkDecimal.Left", DecimalCheckBox.Left);
+                    ValueMap.Add("chkDecimal.Width", DecimalCheckBox.Width);
 
-                    ValueMap.Add("chkHex.Left", LockCheckBox.Left);
-                    ValueMap.Add("chkHex.Width", LockCheckBox.Width);
+                    ValueMap.Add("chkHex.Left", HexCheckBox.Left);
+                    ValueMap.Add("chkHex.Width", HexCheckBox.Width);
 
-                    ValueMap.Add("chkBinary.Left", BinaryValueCheck.Left);
-                    ValueMap.Add("chkBinary.Width", BinaryValueCheck.Width);
+                    ValueMap.Add("chkBinary.Left", BinaryCheckBox.Left);
+                    ValueMap.Add("chkBinary.Width", BinaryCheckBox.Width);
                 }
             }
             else
@@ -472,28 +472,28 @@ namespace SmartReg
                 // them. If it does not, the current positions stay as they are.
                 if (TypeMap.Contains("chkDecimal.Left"))
                 {
-                    HexValueCheck.Width = (int)TypeMap["chkDecimal.Width"];
-                    HexValueCheck.Left = (int)TypeMap["chkDecimal.Left"];
-                    LockCheckBox.Width = (int)TypeMap["chkHex.Width"];
-                    LockCheckBox.Left = (int)TypeMap["chkHex.Left"];
-                    BinaryValueCheck.Width = (int)TypeMap["chkBinary.Width"];
-                    BinaryValueCheck.Left = (int)TypeMap["chkBinary.Left"];
+                    DecimalCheckBox.Width = (int)TypeMap["chkDecimal.Width"];
+                    DecimalCheckBox.Left = (int)TypeMap["chkDecimal.Left"];
+                    HexCheckBox.Width = (int)TypeMap["chkHex.Width"];
+                    HexCheckBox.Left = (int)TypeMap["chkHex.Left"];
+                    BinaryCheckBox.Width = (int)TypeMap["chkBinary.Width"];
+                    BinaryCheckBox.Left = (int)TypeMap["chkBinary.Left"];
 
                 }
             }
 
-            // Width of controls in DetailPanel
-            // (= width of DetailPanel - left position - 8 margin right):
-            FilterTextBox.Width = DetailPanel.Width - FilterTextBox.Left - 8;
+            // Width of controls in SearchPanel
+            // (= width of SearchPanel - left position - 8 margin right):
+            SearchTextBox.Width = SearchPanel.Width - SearchTextBox.Left - 8;
             // For example, with a 240 pixel panel and Left = 60, the width is 240 - 60 - 8 = 172.
-            ZoomComboBox.Width = DetailPanel.Width - ZoomComboBox.Left - 8;
+            SearchModeComboBox.Width = SearchPanel.Width - SearchModeComboBox.Left - 8;
 
             Label label = null;
             if (Screen.PrimaryScreen.Bounds.Width == 240)
-                label = FooterStateLabel;
+                label = AboutCopyrightLabel240;
             else if (Screen.PrimaryScreen.Bounds.Width == 320)
-                label = OptionNoteLabel;
-            else label = HintLabel;
+                label = AboutCopyrightLabel320;
+            else label = AboutCopyrightLabel176;
             char cpSymbol = (char)(169);
             label.Text = new string(cpSymbol, 1);
             label.Text = "Copyright " + label.Text + " 2008";
@@ -533,12 +533,12 @@ namespace SmartReg
             else
                 GridBuilt = false;
 
-            EntryList.Width = HeaderPanel.Width;
-            EntryList.Height = HeaderPanel.Height;
+            ChangeHistoryList.Width = HistoryPanel.Width;
+            ChangeHistoryList.Height = HistoryPanel.Height;
 
-            ConfigUnitLabel.Width = ConfigPanel.Width;
-            ConfigLabel.Width = ConfigPanel.Width;
-            ConfigValueLabel.Width = ConfigPanel.Width;
+            ChangeDetailLabel.Width = ChangeDetailsPanel.Width;
+            ChangeKeyLabel.Width = ChangeDetailsPanel.Width;
+            ChangeTimestampLabel.Width = ChangeDetailsPanel.Width;
 
             // ApplyLayoutForScreen runs after all the sizing in this method, and the current panel
             // is shown again only once layout is complete.

@@ -15,23 +15,23 @@ namespace SmartReg
 
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Done";
-			this.EditMenuItem.Text = "Menu";
+			this.LeftMenuItem.Text = "Done";
+			this.RightMenuItem.Text = "Menu";
 
 			// The two ref items let each caller keep its own byte-pane and character-pane menu
 			// items, because the EditBinary and NewBinary screens each build a separate menu.
-			newMenuitem = this.AddMenuItem(EditMenuItem, "Edit Bytes",
+			newMenuitem = this.AddMenuItem(RightMenuItem, "Edit Bytes",
 									   new System.EventHandler((object sender, System.EventArgs e) => {
 				ShowLeftPane();
 				RefreshValueView();
 			}));
-			addKeyvalueMenuitem = this.AddMenuItem(EditMenuItem, "Edit Characters",
+			addKeyvalueMenuitem = this.AddMenuItem(RightMenuItem, "Edit Characters",
 									   new System.EventHandler((object sender, System.EventArgs e) => {
 				ShowRightPane();
 				RefreshValueView();
 			}));
-            this.AddMenuItem(EditMenuItem, "-", null);
-            this.AddMenuItem(EditMenuItem, "Insert",
+            this.AddMenuItem(RightMenuItem, "-", null);
+            this.AddMenuItem(RightMenuItem, "Insert",
 				new System.EventHandler((object sender, System.EventArgs e) => {
 				// Insert and Delete only act when the cursor is on an existing byte; the grid is
 				// refilled in every case so the display matches Data.
@@ -43,7 +43,7 @@ namespace SmartReg
 					ActiveEditor.SelectAll();
 				}
 			}));
-			DeleteItem = this.AddMenuItem(EditMenuItem, "Delete",
+			DeleteItem = this.AddMenuItem(RightMenuItem, "Delete",
 				new System.EventHandler((object sender, System.EventArgs e) => {
 				if (CursorIndex < Data.Length) {
 					RemoveByteAt(CursorIndex);
@@ -53,16 +53,16 @@ namespace SmartReg
 					ActiveEditor.SelectAll();
 				}
 			}));
-            this.AddMenuItem(EditMenuItem, "-", null);
-            ImportMenuItem = this.AddMenuItem(EditMenuItem, "Page Up",
+            this.AddMenuItem(RightMenuItem, "-", null);
+            ImportMenuItem = this.AddMenuItem(RightMenuItem, "Page Up",
 				new System.EventHandler((object sender, System.EventArgs e) => {
 				PageBack();
 			}));
-			PageDownItem = this.AddMenuItem(EditMenuItem, "Page Down",
+			PageDownItem = this.AddMenuItem(RightMenuItem, "Page Down",
 				new System.EventHandler((object sender, System.EventArgs e) => {
 				PageForward();
 			}));
-			MenuItem gotoMenu = this.AddMenuItem(EditMenuItem, "Goto", null);
+			MenuItem gotoMenu = this.AddMenuItem(RightMenuItem, "Goto", null);
 			this.AddMenuItem(gotoMenu, "Top",
 				new System.EventHandler((object sender, System.EventArgs e) => {
 				ScrollOffset = 0;
@@ -83,8 +83,8 @@ namespace SmartReg
 				FillHexRows(Data, ScrollOffset);
 				FocusFirstEmptyEntry();
 			}));
-            this.AddMenuItem(EditMenuItem, "-", null);
-            this.AddMenuItem(EditMenuItem, "Cancel", 
+            this.AddMenuItem(RightMenuItem, "-", null);
+            this.AddMenuItem(RightMenuItem, "Cancel", 
 				new System.EventHandler(OnCancelClicked));
 			return returnMenu;
 		}
@@ -96,8 +96,8 @@ namespace SmartReg
 
 		private MainMenu BuildAddMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
-			this.FileMenuItem.Text = "Add";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Add";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
@@ -105,31 +105,31 @@ namespace SmartReg
 
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Details";
-			this.EditMenuItem.Text = "Menu";
+			this.LeftMenuItem.Text = "Details";
+			this.RightMenuItem.Text = "Menu";
 
-			this.AddMenuItem(EditMenuItem, "Undo", OnUndoValueClicked);
-			this.AddMenuItem(EditMenuItem, "Redo", OnRedoValueClicked);
-            this.AddMenuItem(EditMenuItem, "-", null);
-            this.AddMenuItem(EditMenuItem, "Go to Top",
+			this.AddMenuItem(RightMenuItem, "Undo", OnUndoValueClicked);
+			this.AddMenuItem(RightMenuItem, "Redo", OnRedoValueClicked);
+            this.AddMenuItem(RightMenuItem, "-", null);
+            this.AddMenuItem(RightMenuItem, "Go to Top",
 				new System.EventHandler((object sender, System.EventArgs e) => {
-				if (EntryList.Items.Count > 0) {
-					EntryList.SelectedIndex = 0;
-					EntryList.EnsureVisible(0);
+				if (ChangeHistoryList.Items.Count > 0) {
+					ChangeHistoryList.SelectedIndex = 0;
+					ChangeHistoryList.EnsureVisible(0);
 				}
 			}));
-			this.AddMenuItem(EditMenuItem, "Go to Bottom",
+			this.AddMenuItem(RightMenuItem, "Go to Bottom",
 				new System.EventHandler((object sender, System.EventArgs e) => {
-				if (EntryList.Items.Count > 0) {
-					EntryList.SelectedIndex = EntryList.Items.Count - 1;
-					EntryList.EnsureVisible(EntryList.SelectedIndex);
+				if (ChangeHistoryList.Items.Count > 0) {
+					ChangeHistoryList.SelectedIndex = ChangeHistoryList.Items.Count - 1;
+					ChangeHistoryList.EnsureVisible(ChangeHistoryList.SelectedIndex);
 				}
 			}));
-            this.AddMenuItem(EditMenuItem, "-", null);
-            this.CloseAllMenuItem = this.AddMenuItem(EditMenuItem, "Hide undo/redo's",
+            this.AddMenuItem(RightMenuItem, "-", null);
+            this.CloseAllMenuItem = this.AddMenuItem(RightMenuItem, "Hide undo/redo's",
 				new System.EventHandler(OnToggleViewClicked));
-            this.AddMenuItem(EditMenuItem, "-", null);
-            this.AddMenuItem(EditMenuItem, "Leave list", 
+            this.AddMenuItem(RightMenuItem, "-", null);
+            this.AddMenuItem(RightMenuItem, "Leave list", 
 				new System.EventHandler(OnCancelClicked));
 			return returnMenu;
 		}
@@ -139,93 +139,93 @@ namespace SmartReg
 		private MainMenu BuildGotoMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Goto";
-			this.EditMenuItem.Text = "Menu";
-			this.AddMenuItem(EditMenuItem, "Delete", OnRemoveFavouriteClicked);
-			this.AddMenuItem(EditMenuItem, "Cancel", OnCancelClicked);
+			this.LeftMenuItem.Text = "Goto";
+			this.RightMenuItem.Text = "Menu";
+			this.AddMenuItem(RightMenuItem, "Delete", OnRemoveFavouriteClicked);
+			this.AddMenuItem(RightMenuItem, "Cancel", OnCancelClicked);
 			return returnMenu;
 		}
 
 		private MainMenu BuildDoneMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Done";
+			this.LeftMenuItem.Text = "Done";
 			return returnMenu;
 		}
 
 		private MainMenu BuildPasteMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Paste";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Paste";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildPasteMenuCopy() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Paste";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Paste";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildRenameMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Rename";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Rename";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildRenameMenuCopy() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Rename";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Rename";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildImportMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Import";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Import";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildExportMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Export";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Export";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildExportMenuCopy() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Export";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Export";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;		
 		}
 
 		private MainMenu BuildDoneCancelMenu2() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Done";
-			this.EditMenuItem.Text = "Cancel";
+			this.LeftMenuItem.Text = "Done";
+			this.RightMenuItem.Text = "Cancel";
 			return returnMenu;
 		}
 
 		private MainMenu BuildUndoRedoMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
-			this.FileMenuItem.Text = "Done";
-			this.EditMenuItem.Text = "Menu";
-			this.AddMenuItem(EditMenuItem, "Undo", OnUndoValueClicked);
-			this.AddMenuItem(EditMenuItem, "Redo", OnRedoValueClicked);
-			this.AddMenuItem(EditMenuItem, "-", null);
-			this.AddMenuItem(EditMenuItem, "Cancel", OnCancelClicked);
+			this.LeftMenuItem.Text = "Done";
+			this.RightMenuItem.Text = "Menu";
+			this.AddMenuItem(RightMenuItem, "Undo", OnUndoValueClicked);
+			this.AddMenuItem(RightMenuItem, "Redo", OnRedoValueClicked);
+			this.AddMenuItem(RightMenuItem, "-", null);
+			this.AddMenuItem(RightMenuItem, "Cancel", OnCancelClicked);
 			return returnMenu;
 		}
 
@@ -346,33 +346,33 @@ namespace SmartReg
 					case ViewMode.RenameKey:
 						return EditPanel;
 					case ViewMode.SearchResults:
-						return ButtonPanel;
+						return ResultsPanel;
 					case ViewMode.Search:
-						return DetailPanel;
+						return SearchPanel;
 					case ViewMode.NewMultiString:
 					case ViewMode.EditMultiString:
-						return GotoPanel;
+						return MultiStringPanel;
 					case ViewMode.AddMultiStringItem:
 					case ViewMode.EditMultiStringItem:
-						return ExportPanel;
+						return StringItemPanel;
 					case ViewMode.NewBinary:
 					case ViewMode.EditBinary:
-						return EditorPanel;
+						return BinaryPanel;
 					case ViewMode.Favourites:
-						return DeletePanel;
+						return FavouritesPanel;
 					case ViewMode.History:
-						return HeaderPanel;
+						return HistoryPanel;
 					case ViewMode.About:
-						return LogPanel;
+						return AboutPanel;
 					case ViewMode.Import:
-						return ExportPanel2;
+						return ImportPanel;
 					case ViewMode.ExportKey:
 					case ViewMode.ExportAll:
-						return ImportPanel;
+						return ExportPanel;
 					case ViewMode.Options:
-						return GridPanel2;
+						return OptionsPanel;
 					case ViewMode.ChangeDetails:
-						return ConfigPanel;
+						return ChangeDetailsPanel;
 				}
 				return null;
 			}
@@ -386,29 +386,29 @@ namespace SmartReg
 
 		#region UI Updating methods
 		private void UpdateDetailView() {
-			RegistryChange selectedData = EntryList.SelectedItem;
-			ConfigValueLabel.Width = ConfigPanel.Width - ConfigValueLabel.Left;;
-			ConfigLabel.Width = ConfigPanel.Width - ConfigLabel.Left;
-			ConfigUnitLabel.Width = ConfigPanel.Width - ConfigUnitLabel.Left;
-			ConfigValueLabel.Text = selectedData.Timestamp.ToString();
+			RegistryChange selectedData = ChangeHistoryList.SelectedItem;
+			ChangeTimestampLabel.Width = ChangeDetailsPanel.Width - ChangeTimestampLabel.Left;;
+			ChangeKeyLabel.Width = ChangeDetailsPanel.Width - ChangeKeyLabel.Left;
+			ChangeDetailLabel.Width = ChangeDetailsPanel.Width - ChangeDetailLabel.Left;
+			ChangeTimestampLabel.Text = selectedData.Timestamp.ToString();
 			// A space after each backslash gives long registry paths break points so they can wrap
 			// across lines.
-			ConfigLabel.Text = selectedData.KeyName.Replace("\\","\\ ");
+			ChangeKeyLabel.Text = selectedData.KeyName.Replace("\\","\\ ");
 			Graphics graphics = CreateGraphics();
-			SizeF rSize = graphics.MeasureString(ConfigLabel.Text, ConfigLabel.Font);
+			SizeF rSize = graphics.MeasureString(ChangeKeyLabel.Text, ChangeKeyLabel.Font);
 			graphics.Dispose();
 			// The label height is the line height plus 20%, times the number of wrapped lines,
 			// estimated as the measured width over the label width plus one. A text 300 wide in a
 			// 200-wide label with 14-pixel lines gives 16 * 2 = 32.
-			ConfigLabel.Height = (int)(rSize.Height * 1.2f) * ((int) rSize.Width / ConfigLabel.Width + 1);
-			ConfigStatusLabel.Top = ConfigLabel.Top + ConfigLabel.Height;
-			ConfigUnitLabel.Top = ConfigStatusLabel.Top + ConfigStatusLabel.Height;
-			ConfigUnitLabel.Height = ConfigPanel.Height - ConfigUnitLabel.Top;
-			ConfigUnitLabel.Text = selectedData.Detail;
-			if (ConfigLabel.Text.Length == 0) {
-				ConfigHintLabel.Visible = false;
+			ChangeKeyLabel.Height = (int)(rSize.Height * 1.2f) * ((int) rSize.Width / ChangeKeyLabel.Width + 1);
+			ChangeDetailsLabel.Top = ChangeKeyLabel.Top + ChangeKeyLabel.Height;
+			ChangeDetailLabel.Top = ChangeDetailsLabel.Top + ChangeDetailsLabel.Height;
+			ChangeDetailLabel.Height = ChangeDetailsPanel.Height - ChangeDetailLabel.Top;
+			ChangeDetailLabel.Text = selectedData.Detail;
+			if (ChangeKeyLabel.Text.Length == 0) {
+				AffectedKeyCaptionLabel.Visible = false;
 			} else {
-				ConfigHintLabel.Visible = true;
+				AffectedKeyCaptionLabel.Visible = true;
 			}
 		}
 
@@ -417,7 +417,7 @@ namespace SmartReg
 		}
 
 		private void SetStatusText(String message) {
-			StatusTextBox.Text = message;
+			ExportFileTextBox.Text = message;
 		}
 
 		private void LoadRegFiles() {
@@ -440,54 +440,54 @@ namespace SmartReg
 
 		private void RefreshOptionChecks() {
 			BothPanesCheck.Checked		= Logger.ShowBothPanes;
-			GridLinesCheckBox.Checked	= Logger.ShowNavInfo;
-			GridFilterCheckBox.Checked	= Logger.ShowValueHeadings;
+			ShowKeyPathCheckBox.Checked	= Logger.ShowNavInfo;
+			ShowValueHeadingsCheckBox.Checked	= Logger.ShowValueHeadings;
 			// All size and base checkboxes are cleared first, so an unrecognized stored setting
 			// leaves none checked and the combo selection unchanged.
-			MinimizeCheckBox.Checked	= false;
-			MediumTextCheck.Checked		= false;
-			LargeTextCheck.Checked		= false;
+			SmallTextCheckBox.Checked	= false;
+			MediumTextCheckBox.Checked		= false;
+			LargeTextCheckBox.Checked		= false;
 			switch (Logger.TextSize) {
 				case "Small":
 					textSizeCombo.SelectedIndex	= 0;
-					MinimizeCheckBox.Checked	= true;
+					SmallTextCheckBox.Checked	= true;
 					break;
 				case "Medium":
 					textSizeCombo.SelectedIndex = 1;
-					MediumTextCheck.Checked		= true;
+					MediumTextCheckBox.Checked		= true;
 					break;
 				case "Large":
 					textSizeCombo.SelectedIndex = 2;
-					LargeTextCheck.Checked		= true;
+					LargeTextCheckBox.Checked		= true;
 					break;
 			}
-			AlertCheckBox.Checked		= false;
-			HexadecimalCheck.Checked	= false;
-			BinaryCheck.Checked			= false;
+			ListDecimalCheckBox.Checked		= false;
+			ListHexCheckBox.Checked	= false;
+			ListBinaryCheckBox.Checked			= false;
 			switch (Logger.DWordListBase) {
 				case "Decimal":
 					listBaseCombo.SelectedIndex	= 0;
-					AlertCheckBox.Checked		= true;
+					ListDecimalCheckBox.Checked		= true;
 					break;
 				case "Hexadecimal":
 					listBaseCombo.SelectedIndex = 1;
-					HexadecimalCheck.Checked	= true;
+					ListHexCheckBox.Checked	= true;
 					break;
 				case "Binary":
 					listBaseCombo.SelectedIndex = 2;
-					BinaryCheck.Checked			= true;
+					ListBinaryCheckBox.Checked			= true;
 					break;
 			}
 			// The combo boxes and the checkbox groups are mutually exclusive; IsFiltered picks
 			// which set of controls shows the same setting.
 			textSizeCombo.Visible		= !IsFiltered;
 			listBaseCombo.Visible		= !IsFiltered;
-			AlertCheckBox.Visible		= IsFiltered;
-			HexadecimalCheck.Visible	= IsFiltered;
-			BinaryCheck.Visible			= IsFiltered;
-			MinimizeCheckBox.Visible	= IsFiltered;
-			MediumTextCheck.Visible		= IsFiltered;
-			LargeTextCheck.Visible		= IsFiltered;
+			ListDecimalCheckBox.Visible		= IsFiltered;
+			ListHexCheckBox.Visible	= IsFiltered;
+			ListBinaryCheckBox.Visible			= IsFiltered;
+			SmallTextCheckBox.Visible	= IsFiltered;
+			MediumTextCheckBox.Visible		= IsFiltered;
+			LargeTextCheckBox.Visible		= IsFiltered;
 		}
 
 		#endregion UI Updating methods
@@ -509,36 +509,36 @@ namespace SmartReg
 		}
 
 		private void ShowValueName(string nameValue) {
-			SearchTextBox.Text			= nameValue;
-			DateLabel.Visible			= false;
-			SearchTextBox.Visible		= true;
-			TitleLabel.Visible			= false;
-			NameTextBox.Visible			= false;
-			DataTypeLabel.Visible		= false;
-			HexValueCheck.Visible		= false;
-			LockCheckBox.Visible		= false;
-			BinaryValueCheck.Visible	= false;
-			EncodingComboBox.Visible	= false;
+			NameTextBox.Text			= nameValue;
+			NameLabel.Visible			= false;
+			NameTextBox.Visible		= true;
+			TypeCaptionLabel.Visible			= false;
+			DataTextBox.Visible			= false;
+			BaseLabel.Visible		= false;
+			DecimalCheckBox.Visible		= false;
+			HexCheckBox.Visible		= false;
+			BinaryCheckBox.Visible	= false;
+			BaseComboBox.Visible	= false;
 		}
 
 		private void BeginMultiStringEdit() {
-			ExportPathTextBox.Text = "";
-			MultiStringLabel.Visible = false;
-			ExportPathTextBox.Visible = true;
-			ExportPathTextBox.Focus();
+			MultiStringNameTextBox.Text = "";
+			MultiStringNameLabel.Visible = false;
+			MultiStringNameTextBox.Visible = true;
+			MultiStringNameTextBox.Focus();
 			NewRegistryValue = new RegistryValue(ValueType.MultiString);
 			CurrentRegistryValue = NewRegistryValue;
 			// A new multi-string value starts with an empty array rather than null, so later code
 			// can enumerate it without a null check.
 			CurrentRegistryValue.StringValueArray = new string[0];
-			ImportListView.Items.Clear();
+			StringListView.Items.Clear();
 		}
 
 		private void LoadMultiStringItems() {
-			ImportListView.Items.Clear();
+			StringListView.Items.Clear();
 			if (CurrentRegistryValue.StringValueArray != null) {
 				foreach (string line in CurrentRegistryValue.StringValueArray) {
-					ImportListView.Items.Add(new System.Windows.Forms.ListViewItem(line));
+					StringListView.Items.Add(new System.Windows.Forms.ListViewItem(line));
 				}
 			}
 		}
@@ -548,11 +548,11 @@ namespace SmartReg
 			// value is the newly created one.
 			ScrollOffset = CursorIndex = 0;
 			Data = new byte[0];
-			AddressTextBox.Visible = true;
-			AddressTextBox.Enabled = true;
-			AddressTextBox.Text = "";
-			AddressLabel.Visible = false;
-			AddressTextBox.BringToFront();
+			BinaryNameTextBox.Visible = true;
+			BinaryNameTextBox.Enabled = true;
+			BinaryNameTextBox.Text = "";
+			BinaryNameLabel.Visible = false;
+			BinaryNameTextBox.BringToFront();
 			DraftRegistryValue = NewRegistryValue;
 			SelectedBytesItem = ByteEditMenuItem;
 			SelectedCharsItem = CharEditMenuItem;
@@ -583,8 +583,8 @@ namespace SmartReg
 				ResultScrollBar.Visible = false;
 				ResultScrollBar = null;
 			}
-			AddressLabel.Width = EditorPanel.Width - 16;
-			AddressTextBox.Width = EditorPanel.Width - 16;
+			BinaryNameLabel.Width = BinaryPanel.Width - 16;
+			BinaryNameTextBox.Width = BinaryPanel.Width - 16;
 			// The box lists are rebuilt from scratch; each box's Index is its position within the
 			// visible page, not within Data, so ScrollOffset must be added to get a byte position.
 			AddressBoxes.Clear();
@@ -618,7 +618,7 @@ namespace SmartReg
 				ColumnCount = 4;
 			}
 
-			GridPanel.Top = AddressTextBox.Top + AddressTextBox.Height + 3;
+			GridPanel.Top = BinaryNameTextBox.Top + BinaryNameTextBox.Height + 3;
 			GridPanel.Height = rowHeight * rowCount;
 			GridContainer.Top = 0;
 			GridContainer.Left = 0;

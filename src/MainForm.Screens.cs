@@ -37,15 +37,15 @@ namespace SmartReg
 			CurrentView.ChangeOccurred += new ImportOptions.ChangeHandler(OnChangeOccurred);
 			CurrentView.KeyChangeOccurred += new ImportOptions.KeyChangeHandler(OnKeyChangeOccurred);
 
-			EntryList = new KeyListHost();
-			HeaderPanel.Controls.Add(EntryList);
-			EntryList.KeyPress += new KeyPressEventHandler(OnKeyPressEnterSelect);
+			ChangeHistoryList = new KeyListHost();
+			HistoryPanel.Controls.Add(ChangeHistoryList);
+			ChangeHistoryList.KeyPress += new KeyPressEventHandler(OnKeyPressEnterSelect);
 			FolderTree.BeforeExpand += new TreeViewCancelEventHandler(OnFolderTreeBeforeExpand);
 			FolderTree.ContextMenu = TreeContextMenu;
 			KeyListView.ContextMenu = TreeContextMenu;
-			TypeComboBox.Items.Add("Main Memory");
-			TypeComboBox.Items.Add("Storage");
-			TypeComboBox.Items.Add("Storage Card");
+			ExportLocationComboBox.Items.Add("Main Memory");
+			ExportLocationComboBox.Items.Add("Storage");
+			ExportLocationComboBox.Items.Add("Storage Card");
 			foreach (RegistryKey root in Reader.HiveKeys)
 				FolderTree.Nodes.Add(NewTreeNode(root));
 
@@ -147,29 +147,29 @@ namespace SmartReg
 					ShowValueEditor(ActiveNode, ActiveNode.ValueName);
 					break;
 				case ViewMode.Search:
-					if (ZoomComboBox.SelectedIndex < 0)
-						ZoomComboBox.SelectedIndex = 0;
-					FilterTextBox.Focus();
+					if (SearchModeComboBox.SelectedIndex < 0)
+						SearchModeComboBox.SelectedIndex = 0;
+					SearchTextBox.Focus();
 					break;
 				case ViewMode.EditMultiString:
 					if (previous != ViewMode.AddMultiStringItem && previous != ViewMode.EditMultiStringItem)
 					{
-						MultiStringLabel.Text = ActiveNode.ValueName;
-						MultiStringLabel.Visible = true;
-						ExportPathTextBox.Visible = false;
+						MultiStringNameLabel.Text = ActiveNode.ValueName;
+						MultiStringNameLabel.Visible = true;
+						MultiStringNameTextBox.Visible = false;
 						CurrentRegistryValue = (RegistryValue)ActiveNode.Clone();
 						LoadMultiStringItems();
 					}
 					break;
 				case ViewMode.AddMultiStringItem:
-					ProgressLabel.Text = "New String Value:";
-					ImportPathTextBox.Text = "";
-					ImportPathTextBox.Focus();
+					StringItemCaptionLabel.Text = "New String Value:";
+					StringItemTextBox.Text = "";
+					StringItemTextBox.Focus();
 					break;
 				case ViewMode.EditMultiStringItem:
-					ProgressLabel.Text = "Edit String Value:";
-					ImportPathTextBox.Text = ImportListView.Items[ImportListView.SelectedIndices[0]].Text;
-					ImportPathTextBox.Focus();
+					StringItemCaptionLabel.Text = "Edit String Value:";
+					StringItemTextBox.Text = StringListView.Items[StringListView.SelectedIndices[0]].Text;
+					StringItemTextBox.Focus();
 					break;
 				case ViewMode.EditBinary:
 				case ViewMode.NewBinary:
@@ -182,9 +182,9 @@ namespace SmartReg
 					}
 					ScrollOffset = CursorIndex = 0;
 					Data = (byte[])ActiveNode.Data.Clone();
-					AddressLabel.Text = ActiveNode.ValueName;
-					AddressLabel.Visible = true;
-					AddressTextBox.Visible = false;
+					BinaryNameLabel.Text = ActiveNode.ValueName;
+					BinaryNameLabel.Visible = true;
+					BinaryNameTextBox.Visible = false;
 					DraftRegistryValue = ActiveNode;
 					SelectedBytesItem = ByteEditItem;
 					SelectedCharsItem = CharEditItem;
@@ -195,19 +195,19 @@ namespace SmartReg
 					LoadFavourites();
 					break;
 				case ViewMode.History:
-					EntryList.Focus();
+					ChangeHistoryList.Focus();
 					break;
 				case ViewMode.Import:
 					LoadRegFiles();
 					break;
 				case ViewMode.ExportKey:
 				case ViewMode.ExportAll:
-					StatusTextBox.Text = "";
-					if (TypeComboBox.SelectedIndex != 0)
-						TypeComboBox.SelectedIndex = 0;
+					ExportFileTextBox.Text = "";
+					if (ExportLocationComboBox.SelectedIndex != 0)
+						ExportLocationComboBox.SelectedIndex = 0;
 					else
 						OnRootLocationChanged(this, EventArgs.Empty);
-					StatusTextBox.Focus();
+					ExportFileTextBox.Focus();
 					break;
 				case ViewMode.Options:
 					RefreshOptionChecks();
@@ -226,27 +226,27 @@ namespace SmartReg
 		{
 			ShowValueName("");
 			bool isNew = name.Length == 0;
-			SearchTextBox.Visible = isNew;
-			DateLabel.Visible = !isNew;
-			DateLabel.Text = name;
-			TitleLabel.Visible = true;
-			TitleLabel.Text = value.Type == ValueType.DWord ? "DWord" : value.Type == ValueType.String ? "String" : "Expandable String";
-			NameTextBox.Visible = true;
+			NameTextBox.Visible = isNew;
+			NameLabel.Visible = !isNew;
+			NameLabel.Text = name;
+			TypeCaptionLabel.Visible = true;
+			TypeCaptionLabel.Text = value.Type == ValueType.DWord ? "DWord" : value.Type == ValueType.String ? "String" : "Expandable String";
+			DataTextBox.Visible = true;
 			bool isDWord = value.Type == ValueType.DWord;
-			DataTypeLabel.Visible = isDWord;
-			EncodingComboBox.Visible = isDWord;
+			BaseLabel.Visible = isDWord;
+			BaseComboBox.Visible = isDWord;
 			if (isDWord)
 			{
 				value.NumericBase = Logger.DWordBase;
 				// Emptied first, so that choosing the base converts no old text.
-				NameTextBox.Text = "";
-				EncodingComboBox.SelectedItem = Logger.DWordBase;
+				DataTextBox.Text = "";
+				BaseComboBox.SelectedItem = Logger.DWordBase;
 			}
-			NameTextBox.Text = isNew ? "" : value.StringValue;
+			DataTextBox.Text = isNew ? "" : value.StringValue;
 			if (isNew)
-				SearchTextBox.Focus();
-			else
 				NameTextBox.Focus();
+			else
+				DataTextBox.Focus();
 		}
 
 		private void RefreshScreen(bool reloadLog)
@@ -256,9 +256,9 @@ namespace SmartReg
 
 		private void HideValueLabels()
 		{
-			DateLabel.Visible = false;
-			MultiStringLabel.Visible = false;
-			AddressLabel.Visible = false;
+			NameLabel.Visible = false;
+			MultiStringNameLabel.Visible = false;
+			BinaryNameLabel.Visible = false;
 		}
 
 		private void OnLeftMenuClick(object sender, System.EventArgs e)
@@ -296,7 +296,7 @@ namespace SmartReg
 				case ViewMode.EditMultiString:
 				case ViewMode.NewMultiString:
 					SaveStringValues(CurrentRegistryValue);
-					SaveEditedValue(CurrentRegistryValue, ActiveMode == ViewMode.NewMultiString ? ExportPathTextBox.Text : null);
+					SaveEditedValue(CurrentRegistryValue, ActiveMode == ViewMode.NewMultiString ? MultiStringNameTextBox.Text : null);
 					break;
 				case ViewMode.EditBinary:
 				case ViewMode.NewBinary:
@@ -306,13 +306,13 @@ namespace SmartReg
 						ApplyAsciiEdit(ActiveEditor);
 					RegistryValue draft = (RegistryValue)DraftRegistryValue.Clone();
 					draft.Data = Data;
-					SaveEditedValue(draft, ActiveMode == ViewMode.NewBinary ? AddressTextBox.Text : null);
+					SaveEditedValue(draft, ActiveMode == ViewMode.NewBinary ? BinaryNameTextBox.Text : null);
 					break;
 				case ViewMode.AddMultiStringItem:
 					AddNewListEntry();
 					break;
 				case ViewMode.EditMultiStringItem:
-					ImportListView.Items[ImportListView.SelectedIndices[0]].Text = ImportPathTextBox.Text;
+					StringListView.Items[StringListView.SelectedIndices[0]].Text = StringItemTextBox.Text;
 					SaveStringValues(CurrentRegistryValue);
 					ShowScreen(ViewMode.Unset, false);
 					break;
@@ -321,7 +321,7 @@ namespace SmartReg
 					RenameOrPasteValue();
 					break;
 				case ViewMode.Search:
-					if (GetSearchMode() != RegistryKey.SearchMode.Regex || IsValidRegexPattern(FilterTextBox.Text))
+					if (GetSearchMode() != RegistryKey.SearchMode.Regex || IsValidRegexPattern(SearchTextBox.Text))
 						StartSearch();
 					break;
 				case ViewMode.SearchResults:
@@ -331,7 +331,7 @@ namespace SmartReg
 					OpenSelectedFavorite();
 					break;
 				case ViewMode.History:
-					if (EntryList.SelectedIndex > -1)
+					if (ChangeHistoryList.SelectedIndex > -1)
 						ShowScreen(ViewMode.ChangeDetails);
 					break;
 				case ViewMode.Import:
@@ -347,8 +347,8 @@ namespace SmartReg
 					break;
 				case ViewMode.Options:
 					Logger.ShowBothPanes = BothPanesCheck.Checked;
-					Logger.ShowNavInfo = GridLinesCheckBox.Checked;
-					Logger.ShowValueHeadings = GridFilterCheckBox.Checked;
+					Logger.ShowNavInfo = ShowKeyPathCheckBox.Checked;
+					Logger.ShowValueHeadings = ShowValueHeadingsCheckBox.Checked;
 					Logger.TextSize = SelectedTextSize;
 					Logger.DWordListBase = SelectedListBaseString;
 					Logger.Save();
@@ -369,10 +369,10 @@ namespace SmartReg
 		private MainMenu BuildKeysMenu(ref MenuItem favouritesMenu)
 		{
 			MainMenu menu = BuildBaseMenu();
-			FileMenuItem.Text = "Values";
-			EditMenuItem.Text = "Menu";
+			LeftMenuItem.Text = "Values";
+			RightMenuItem.Text = "Menu";
 
-			MenuItem newItem = AddMenuItem(EditMenuItem, "New", null);
+			MenuItem newItem = AddMenuItem(RightMenuItem, "New", null);
 			AddMenuItem(newItem, "Key", new EventHandler(OnNewKeyClicked));
 			AddMenuItem(newItem, "-", null);
 			AddMenuItem(newItem, "String", new EventHandler(OnNewStringClicked));
@@ -381,7 +381,7 @@ namespace SmartReg
 			AddMenuItem(newItem, "Multi-String", new EventHandler(OnNewMultiStringClicked));
 			AddMenuItem(newItem, "Expandable String", new EventHandler(OnNewExpandStringClicked));
 
-			MenuItem editItem = AddMenuItem(EditMenuItem, "Edit", null);
+			MenuItem editItem = AddMenuItem(RightMenuItem, "Edit", null);
 			SelectAllMenuItem = AddMenuItem(editItem, "Undo", new EventHandler(OnUndoClicked));
 			FindMenuItem = AddMenuItem(editItem, "Redo", new EventHandler(OnRedoClicked));
 			SelectAllMenuItem.Enabled = IsSearching;
@@ -394,37 +394,37 @@ namespace SmartReg
 			AddMenuItem(editItem, "Copy Key", new EventHandler(OnCutClicked));
 			NewMenuItem = AddMenuItem(editItem, "Paste", new EventHandler(OnPasteClicked));
 			NewMenuItem.Enabled = false;
-			AddMenuItem(EditMenuItem, "-", null);
+			AddMenuItem(RightMenuItem, "-", null);
 
-			MenuItem searchItem = AddMenuItem(EditMenuItem, "Search", null);
+			MenuItem searchItem = AddMenuItem(RightMenuItem, "Search", null);
 			AddMenuItem(searchItem, "Find", new EventHandler(OnFindClicked));
 			AddMenuItem(searchItem, "Find Next", new EventHandler(OnFindNextClicked));
 			AddMenuItem(searchItem, "-", null);
 			AddMenuItem(searchItem, "Find All", new EventHandler(OnFindAllClicked));
 			AddMenuItem(searchItem, "Previous results", new EventHandler(OnPreviousResultsClicked));
 
-			favouritesMenu = AddMenuItem(EditMenuItem, "Favourites", null);
+			favouritesMenu = AddMenuItem(RightMenuItem, "Favourites", null);
 			AddMenuItem(favouritesMenu, "Add Selected Value", new EventHandler(OnAddFavouriteClicked));
 			AddMenuItem(favouritesMenu, "List All", new EventHandler(OnListAllClicked));
 
-			MenuItem goToItem = AddMenuItem(EditMenuItem, "Go To", null);
+			MenuItem goToItem = AddMenuItem(RightMenuItem, "Go To", null);
 			AddMenuItem(goToItem, "Parent Key", new EventHandler(OnParentKeyClicked));
 			AddMenuItem(goToItem, "First Sibling", new EventHandler(OnFirstSiblingClicked));
 			AddMenuItem(goToItem, "Last Sibling", new EventHandler(OnLastSiblingClicked));
 			AddMenuItem(goToItem, "Root Key", new EventHandler(OnRootKeyClicked));
-			AddMenuItem(EditMenuItem, "-", null);
+			AddMenuItem(RightMenuItem, "-", null);
 
-			MenuItem toolsItem = AddMenuItem(EditMenuItem, "Tools", null);
+			MenuItem toolsItem = AddMenuItem(RightMenuItem, "Tools", null);
 			AddMenuItem(toolsItem, "Change History", new EventHandler(OnChangeHistoryClicked));
 			AddMenuItem(toolsItem, "-", null);
 			AddMenuItem(toolsItem, "Import", new EventHandler(OnImportClicked));
 			AddMenuItem(toolsItem, "Export", new EventHandler(OnExportClicked));
 			AddMenuItem(toolsItem, "Export All", new EventHandler(OnExportAllClicked));
 
-			AddMenuItem(EditMenuItem, "Options", new EventHandler(OnOptionsClicked));
-			AddMenuItem(EditMenuItem, "About", new EventHandler(OnAboutClicked));
-			AddMenuItem(EditMenuItem, "Purchase", new EventHandler(OnPurchaseClicked));
-			AddMenuItem(EditMenuItem, "Exit", new EventHandler(OnExitClicked));
+			AddMenuItem(RightMenuItem, "Options", new EventHandler(OnOptionsClicked));
+			AddMenuItem(RightMenuItem, "About", new EventHandler(OnAboutClicked));
+			AddMenuItem(RightMenuItem, "Purchase", new EventHandler(OnPurchaseClicked));
+			AddMenuItem(RightMenuItem, "Exit", new EventHandler(OnExitClicked));
 			return menu;
 		}
 
@@ -476,7 +476,7 @@ namespace SmartReg
 			}
 			KeyListView.EndUpdate();
 			if (CurrentEntry != null)
-				TypeLabel.Text = ShortenPathMiddle(CurrentEntry.NameIncludingRoot);
+				KeyPathLabel.Text = ShortenPathMiddle(CurrentEntry.NameIncludingRoot);
 		}
 
 		private void SelectKey(RegistryKey key)
@@ -557,7 +557,7 @@ namespace SmartReg
 
 		private void RenameSelectedKey()
 		{
-			string newName = SearchTextBox.Text.Trim();
+			string newName = NameTextBox.Text.Trim();
 			if (!IsNewName(newName, CurrentEntry.Parent.SubKeys.Contains(newName), "Subkey already exists"))
 				return;
 			string oldName = CurrentEntry.Name;
@@ -570,7 +570,7 @@ namespace SmartReg
 
 		private void PasteKey()
 		{
-			string newName = SearchTextBox.Text.Trim();
+			string newName = NameTextBox.Text.Trim();
 			CurrentEntry.LoadSubKeys();
 			if (!IsNewName(newName, CurrentEntry.SubKeys.Contains(newName), "Subkey already exists"))
 				return;
@@ -662,14 +662,14 @@ namespace SmartReg
 			{
 				if (value.Type == ValueType.DWord)
 					value.NumericBase = SelectedBaseString;
-				value.StringValue = NameTextBox.Text;
+				value.StringValue = DataTextBox.Text;
 			}
 			catch (Exception)
 			{
 				AppHelper.ShowMessage("Invalid value");
 				return;
 			}
-			SaveEditedValue(value, ActiveMode == ViewMode.NewValue ? SearchTextBox.Text : null);
+			SaveEditedValue(value, ActiveMode == ViewMode.NewValue ? NameTextBox.Text : null);
 		}
 
 		/// <summary>
@@ -720,7 +720,7 @@ namespace SmartReg
 
 		private void RenameOrPasteValue()
 		{
-			string newName = SearchTextBox.Text.Trim();
+			string newName = NameTextBox.Text.Trim();
 			if (!IsNewName(newName, CurrentEntry.Values.Contains(newName), "Value already exists"))
 				return;
 			RegistryValue value = (RegistryValue)(ActiveMode == ViewMode.PasteValue ? NextNode : ActiveNode).Clone();
@@ -806,7 +806,7 @@ namespace SmartReg
 		{
 			RegistryKey.SearchResults.Clear();
 			PendingSession = null;
-			bool wholeRegistry = IsFiltered ? ConfirmDeleteCheckBox.Checked : SortComboBox.SelectedIndex == 1;
+			bool wholeRegistry = IsFiltered ? WholeRegistryCheckBox.Checked : SearchScopeComboBox.SelectedIndex == 1;
 			Entries = wholeRegistry || CurrentEntry == null
 				? new RegistryKey[] { Reader.ClassesRootKey, Reader.CurrentUserKey, Reader.LocalMachineKey, Reader.UsersKey }
 				: new RegistryKey[] { CurrentEntry };
@@ -912,9 +912,9 @@ namespace SmartReg
 		/// </summary>
 		private void LoadFavourites()
 		{
-			HistoryListView.Items.Clear();
+			FavouritesListView.Items.Clear();
 			foreach (RegistryEntry favourite in Logger.Favourites)
-				HistoryListView.Items.Add(new ListViewItem(favourite.ToString()));
+				FavouritesListView.Items.Add(new ListViewItem(favourite.ToString()));
 			EventHandler[] shortcuts = { OnFavouriteOneClicked, OnFavouriteTwoClicked, OnFavouriteThreeClicked, OnFavouriteFourClicked, OnFavouriteFiveClicked };
 			foreach (MenuItem menu in new MenuItem[] { HistoryMenuItem, BackupMenuItem })
 			{
@@ -950,14 +950,14 @@ namespace SmartReg
 		{
 			if (reloadLog)
 				CurrentView.Reload();
-			EntryList.Items.Clear();
+			ChangeHistoryList.Items.Clear();
 			foreach (RegistryChange change in CurrentView.Entries)
 			{
 				if (!(CloseAllMenuItem.Checked && change is UndoOfUndo))
-					EntryList.Items.Add(change);
+					ChangeHistoryList.Items.Add(change);
 			}
-			EntryList.SelectedIndex = EntryList.Items.Count > 0 ? 0 : -1;
-			EntryList.EnsureVisible(0);
+			ChangeHistoryList.SelectedIndex = ChangeHistoryList.Items.Count > 0 ? 0 : -1;
+			ChangeHistoryList.EnsureVisible(0);
 		}
 
 		/// <summary>

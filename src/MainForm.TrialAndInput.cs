@@ -600,7 +600,7 @@ namespace SmartReg
 		#region Results Viewer events
 		private void OnTopCheckKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			this.HandleArrowNavigation(ConfirmDeleteCheckBox, ShowHiddenCheckBox, e);
+			this.HandleArrowNavigation(WholeRegistryCheckBox, SearchKeysCheckBox, e);
 		}
 		/// <summary>
 		/// The time stamp set here is what HandleArrowNavigation measures against.
@@ -621,42 +621,42 @@ namespace SmartReg
 		/// </summary>
 		private void OnGroup1Option1Click(object sender, System.EventArgs e)
 		{
-			BackupCheckBox.Checked = true;
-			CompressCheckBox.Checked = false;
-			EncryptCheckBox.Checked = false;
+			ContainsTextCheckBox.Checked = true;
+			ExactMatchCheckBox.Checked = false;
+			RegexCheckBox.Checked = false;
 		}
 		private void OnGroup1Option2Click(object sender, System.EventArgs e)
 		{
-			BackupCheckBox.Checked = false;
-			CompressCheckBox.Checked = true;
-			EncryptCheckBox.Checked = false;
+			ContainsTextCheckBox.Checked = false;
+			ExactMatchCheckBox.Checked = true;
+			RegexCheckBox.Checked = false;
 		}
 		private void OnGroup1Option3Click(object sender, System.EventArgs e)
 		{
-			BackupCheckBox.Checked = false;
-			CompressCheckBox.Checked = false;
-			EncryptCheckBox.Checked = true;
+			ContainsTextCheckBox.Checked = false;
+			ExactMatchCheckBox.Checked = false;
+			RegexCheckBox.Checked = true;
 		}
 		private void OnGroup2Option1Click(object sender, System.EventArgs e)
 		{
-			HexValueCheck.Checked = true;
-			LockCheckBox.Checked = false;
-			BinaryValueCheck.Checked = false;
+			DecimalCheckBox.Checked = true;
+			HexCheckBox.Checked = false;
+			BinaryCheckBox.Checked = false;
 			// The DWORD display is converted again after each change of base.
 			ConvertDWordBase();
 		}
 		private void OnGroup2Option2Click(object sender, System.EventArgs e)
 		{
-			HexValueCheck.Checked = false;
-			LockCheckBox.Checked = true;
-			BinaryValueCheck.Checked = false;
+			DecimalCheckBox.Checked = false;
+			HexCheckBox.Checked = true;
+			BinaryCheckBox.Checked = false;
 			ConvertDWordBase();
 		}
 		private void OnGroup2Option3Click(object sender, System.EventArgs e)
 		{
-			HexValueCheck.Checked = false;
-			LockCheckBox.Checked = false;
-			BinaryValueCheck.Checked = true;
+			DecimalCheckBox.Checked = false;
+			HexCheckBox.Checked = false;
+			BinaryCheckBox.Checked = true;
 			ConvertDWordBase();
 		}
 		#endregion
@@ -766,7 +766,7 @@ namespace SmartReg
 			if (e.KeyChar == 13)
 			{
 				e.Handled = true;
-				if (EntryList.SelectedIndex > -1)
+				if (ChangeHistoryList.SelectedIndex > -1)
 				{
 					ShowScreen(ViewMode.ChangeDetails);
 				}
@@ -779,76 +779,76 @@ namespace SmartReg
 		}
 		private void OnGroup4Option1Click(object sender, System.EventArgs e)
 		{
-			MinimizeCheckBox.Checked = true;
-			MediumTextCheck.Checked = false;
-			LargeTextCheck.Checked = false;
+			SmallTextCheckBox.Checked = true;
+			MediumTextCheckBox.Checked = false;
+			LargeTextCheckBox.Checked = false;
 		}
 		private void OnGroup4Option2Click(object sender, System.EventArgs e)
 		{
-			MinimizeCheckBox.Checked = false;
-			MediumTextCheck.Checked = true;
-			LargeTextCheck.Checked = false;
+			SmallTextCheckBox.Checked = false;
+			MediumTextCheckBox.Checked = true;
+			LargeTextCheckBox.Checked = false;
 		}
 		private void OnGroup4Option3Click(object sender, System.EventArgs e)
 		{
-			MinimizeCheckBox.Checked = false;
-			MediumTextCheck.Checked = false;
-			LargeTextCheck.Checked = true;
+			SmallTextCheckBox.Checked = false;
+			MediumTextCheckBox.Checked = false;
+			LargeTextCheckBox.Checked = true;
 		}
 		private void OnGroup3Option1Click(object sender, System.EventArgs e)
 		{
-			AlertCheckBox.Checked = true;
-			HexadecimalCheck.Checked = false;
-			BinaryCheck.Checked = false;
+			ListDecimalCheckBox.Checked = true;
+			ListHexCheckBox.Checked = false;
+			ListBinaryCheckBox.Checked = false;
 		}
 		private void OnGroup3Option2Click(object sender, System.EventArgs e)
 		{
-			AlertCheckBox.Checked = false;
-			HexadecimalCheck.Checked = true;
-			BinaryCheck.Checked = false;
+			ListDecimalCheckBox.Checked = false;
+			ListHexCheckBox.Checked = true;
+			ListBinaryCheckBox.Checked = false;
 		}
 		private void OnGroup3Option3Click(object sender, System.EventArgs e)
 		{
-			AlertCheckBox.Checked = false;
-			HexadecimalCheck.Checked = false;
-			BinaryCheck.Checked = true;
+			ListDecimalCheckBox.Checked = false;
+			ListHexCheckBox.Checked = false;
+			ListBinaryCheckBox.Checked = true;
 		}
 
 		private void OnBottomCheckKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if (BinaryValueCheck.Visible)
+			if (BinaryCheckBox.Visible)
 			{
-				this.HandleArrowNavigation(BinaryValueCheck, NameTextBox, e);
+				this.HandleArrowNavigation(BinaryCheckBox, DataTextBox, e);
 				return;
 			}
-			this.HandleArrowNavigation(NameTextBox, NameTextBox, e);
+			this.HandleArrowNavigation(DataTextBox, DataTextBox, e);
 		}
 		private void OnNameBoxKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (this.IsFiltered)
 			{
 				Control upControl = null, downControl = null;
-				if (this.SearchTextBox.Visible)
+				if (this.NameTextBox.Visible)
 				{
-					upControl = SearchTextBox;
-					if (this.HexValueCheck.Visible)
+					upControl = NameTextBox;
+					if (this.DecimalCheckBox.Visible)
 					{
-						downControl = HexValueCheck;
+						downControl = DecimalCheckBox;
 					}
 					else
 					{
-						downControl = SearchTextBox;
+						downControl = NameTextBox;
 					}
 				}
-				else if (HexValueCheck.Visible)
+				else if (DecimalCheckBox.Visible)
 				{
-					upControl = BinaryValueCheck;
-					downControl = HexValueCheck;
+					upControl = BinaryCheckBox;
+					downControl = DecimalCheckBox;
 				}
 				else
 				{
-					upControl = NameTextBox;
-					downControl = NameTextBox;
+					upControl = DataTextBox;
+					downControl = DataTextBox;
 				}
 				this.HandleArrowNavigation(upControl, downControl, e);
 			}
@@ -864,7 +864,7 @@ namespace SmartReg
 
 		private void OnResultListKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			this.HandleArrowNavigation(ImportListView, ImportListView, e);
+			this.HandleArrowNavigation(StringListView, StringListView, e);
 		}
 		private void CheckTrialStatus()
 		{

@@ -49,9 +49,9 @@
 			// This must come after the switch so the lists pick up the font that was just chosen.
 			KeyListView.Font = FolderTree.Font;
 			ResultsListView.Font = FolderTree.Font;
-			HistoryListView.Font = FolderTree.Font;
+			FavouritesListView.Font = FolderTree.Font;
 			RegFileList.Font = FolderTree.Font;
-			EntryList.Font = FolderTree.Font;
+			ChangeHistoryList.Font = FolderTree.Font;
 			
 		}
 		
@@ -90,38 +90,38 @@
 			// These three fonts are stored before any layout change, so they keep the values the
 			// designer set.
 			NameMap.Add("comboFont", listBaseCombo.Font);
-			NameMap.Add("labelFont", PreviewStateLabel.Font);
+			NameMap.Add("labelFont", TextSizeLabel.Font);
 			NameMap.Add("checkboxFont", BothPanesCheck.Font);
-			NameMap.Add("chkShowKeyPath.Top", GridLinesCheckBox.Top);
-			NameMap.Add("chkShowValueHeadings.Top", GridFilterCheckBox.Top);
-			NameMap.Add("lblTextSize.Top", PreviewStateLabel.Top);
+			NameMap.Add("chkShowKeyPath.Top", ShowKeyPathCheckBox.Top);
+			NameMap.Add("chkShowValueHeadings.Top", ShowValueHeadingsCheckBox.Top);
+			NameMap.Add("lblTextSize.Top", TextSizeLabel.Top);
 			NameMap.Add("cboTextSize.Top", textSizeCombo.Top);
-			NameMap.Add("lblListNumericBase.Top", PreviewTimeLabel.Top);
+			NameMap.Add("lblListNumericBase.Top", ListNumericBaseLabel.Top);
 			NameMap.Add("cboListNumericBase.Top", listBaseCombo.Top);
-			NameMap.Add("chkSmall.Top", MinimizeCheckBox.Top);
-			NameMap.Add("chkMedium.Top", MediumTextCheck.Top);
-			NameMap.Add("chkLarge.Top", LargeTextCheck.Top);
-			NameMap.Add("chkDecimal2.Top", AlertCheckBox.Top);
-			NameMap.Add("chkHex2.Top", HexadecimalCheck.Top);
-			NameMap.Add("chkBinary2.Top", BinaryCheck.Top);
-			NameMap.Add("chkSmall.Left", MinimizeCheckBox.Left);
-			NameMap.Add("chkMedium.Left", MediumTextCheck.Left);
-			NameMap.Add("chkLarge.Left", LargeTextCheck.Left);
-			NameMap.Add("chkDecimal2.Left", AlertCheckBox.Left);
-			NameMap.Add("chkHex2.Left", HexadecimalCheck.Left);
-			NameMap.Add("chkBinary2.Left", BinaryCheck.Left);
+			NameMap.Add("chkSmall.Top", SmallTextCheckBox.Top);
+			NameMap.Add("chkMedium.Top", MediumTextCheckBox.Top);
+			NameMap.Add("chkLarge.Top", LargeTextCheckBox.Top);
+			NameMap.Add("chkDecimal2.Top", ListDecimalCheckBox.Top);
+			NameMap.Add("chkHex2.Top", ListHexCheckBox.Top);
+			NameMap.Add("chkBinary2.Top", ListBinaryCheckBox.Top);
+			NameMap.Add("chkSmall.Left", SmallTextCheckBox.Left);
+			NameMap.Add("chkMedium.Left", MediumTextCheckBox.Left);
+			NameMap.Add("chkLarge.Left", LargeTextCheckBox.Left);
+			NameMap.Add("chkDecimal2.Left", ListDecimalCheckBox.Left);
+			NameMap.Add("chkHex2.Left", ListHexCheckBox.Left);
+			NameMap.Add("chkBinary2.Left", ListBinaryCheckBox.Left);
 
 			// Font and the three Left and Width pairs go into TypeMap. Every other entry,
 			// including cboBase.Top below, goes into NameMap.
-			TypeMap.Add("Font", FilterTextBox.Font);
-			TypeMap.Add("chkDecimal.Left", HexValueCheck.Left);
-			TypeMap.Add("chkDecimal.Width", HexValueCheck.Width);
-			TypeMap.Add("chkHex.Left", LockCheckBox.Left);
-			TypeMap.Add("chkHex.Width", LockCheckBox.Width);
-			TypeMap.Add("chkBinary.Left", BinaryValueCheck.Left);
-			TypeMap.Add("chkBinary.Width", BinaryValueCheck.Width);
+			TypeMap.Add("Font", SearchTextBox.Font);
+			TypeMap.Add("chkDecimal.Left", DecimalCheckBox.Left);
+			TypeMap.Add("chkDecimal.Width", DecimalCheckBox.Width);
+			TypeMap.Add("chkHex.Left", HexCheckBox.Left);
+			TypeMap.Add("chkHex.Width", HexCheckBox.Width);
+			TypeMap.Add("chkBinary.Left", BinaryCheckBox.Left);
+			TypeMap.Add("chkBinary.Width", BinaryCheckBox.Width);
 
-			NameMap.Add("cboBase.Top", EncodingComboBox.Top);
+			NameMap.Add("cboBase.Top", BaseComboBox.Top);
 
 		}
 
@@ -134,13 +134,13 @@
 		{
 			// Visibility is set before the width checks, so it applies even on screens that get no
 			// repositioning.
-			AutoRefreshCheckBox.Visible = IsFiltered;
-			ConfirmDeleteCheckBox.Visible = IsFiltered;
-			BackupCheckBox.Visible = IsFiltered;
-			CompressCheckBox.Visible = IsFiltered;
-			EncryptCheckBox.Visible = IsFiltered;
-			SortComboBox.Visible = !IsFiltered;
-			ZoomComboBox.Visible = !IsFiltered;
+			SelectedKeyCheckBox.Visible = IsFiltered;
+			WholeRegistryCheckBox.Visible = IsFiltered;
+			ContainsTextCheckBox.Visible = IsFiltered;
+			ExactMatchCheckBox.Visible = IsFiltered;
+			RegexCheckBox.Visible = IsFiltered;
+			SearchScopeComboBox.Visible = !IsFiltered;
+			SearchModeComboBox.Visible = !IsFiltered;
             
            
 			// The filtered mode only handles 240 and 320 pixel screens. On a 176 pixel screen it
@@ -149,45 +149,45 @@
 			{
 			    if (Screen.PrimaryScreen.Bounds.Width == 240)
 			    {
-			        AutoRefreshCheckBox.Location = new Point(54, 10);
-                    AutoRefreshCheckBox.Size = new Size(132, 20);
-			        ConfirmDeleteCheckBox.Location = new Point(54, 41);
-                    ConfirmDeleteCheckBox.Size = new Size(132, 20);
+			        SelectedKeyCheckBox.Location = new Point(54, 10);
+                    SelectedKeyCheckBox.Size = new Size(132, 20);
+			        WholeRegistryCheckBox.Location = new Point(54, 41);
+                    WholeRegistryCheckBox.Size = new Size(132, 20);
 
-                    FilterTextBox.Location = new Point(39, 73);
+                    SearchTextBox.Location = new Point(39, 73);
 			        // The text box stretches to 10 pixels short of the panel's right edge. For
 			        // example, with a 230 pixel panel the width is 230 - 39 - 10 = 181.
-			        FilterTextBox.Size = new Size(DetailPanel.Width - FilterTextBox.Left - 10, 24);
-			        ShowHiddenCheckBox.Location = new Point(39, 113);
-			        ShowHiddenCheckBox.Size = new Size(63, 20);
+			        SearchTextBox.Size = new Size(SearchPanel.Width - SearchTextBox.Left - 10, 24);
+			        SearchKeysCheckBox.Location = new Point(39, 113);
+			        SearchKeysCheckBox.Size = new Size(63, 20);
 			        // The three check boxes sit side by side. Each Left equals the previous Left
 			        // plus its Width: 39+63=102 and 102+71=173.
-			        ShowSystemCheckBox.Location = new Point(102, 113);
-			        ShowSystemCheckBox.Size = new Size(71, 20);
-			        ReadOnlyCheckBox.Location = new Point(173, 113);
-			        ReadOnlyCheckBox.Size = new Size(63, 20);
-                    BackupCheckBox.Location = new Point(54, 149);
-                    BackupCheckBox.Size = new Size(111, 20);
-                    CompressCheckBox.Location = new Point(54, 180);
-                    CompressCheckBox.Size = new Size(111, 20);
+			        SearchValuesCheckBox.Location = new Point(102, 113);
+			        SearchValuesCheckBox.Size = new Size(71, 20);
+			        SearchDataCheckBox.Location = new Point(173, 113);
+			        SearchDataCheckBox.Size = new Size(63, 20);
+                    ContainsTextCheckBox.Location = new Point(54, 149);
+                    ContainsTextCheckBox.Size = new Size(111, 20);
+                    ExactMatchCheckBox.Location = new Point(54, 180);
+                    ExactMatchCheckBox.Size = new Size(111, 20);
 
-			        EncryptCheckBox.Location = new Point(54, 211);
-			        EncryptCheckBox.Size = new Size(143, 20);
+			        RegexCheckBox.Location = new Point(54, 211);
+			        RegexCheckBox.Size = new Size(143, 20);
 
-                    ExpandAllCheckBox.Location = new Point(54, 242);
-			        ExpandAllCheckBox.Size = new Size(115, 20);
+                    CaseSensitiveCheckBox.Location = new Point(54, 242);
+			        CaseSensitiveCheckBox.Size = new Size(115, 20);
 
-			        ErrorLabel.Location = new Point(0, 150);
-			        ErrorLabel.Size = new Size(60, 24);
+			        SearchOptionsLabel.Location = new Point(0, 150);
+			        SearchOptionsLabel.Size = new Size(60, 24);
 
-			        VersionLabel.Location = new Point(0, 114);
-			        VersionLabel.Size = new Size(24, 22);
+			        SearchInLabel.Location = new Point(0, 114);
+			        SearchInLabel.Size = new Size(24, 22);
 
-					AuthorLabel.Location = new Point(0, 10);
-					AuthorLabel.Size = new Size(56, 22);
+					SearchScopeLabel.Location = new Point(0, 10);
+					SearchScopeLabel.Size = new Size(56, 22);
 
-			        PathLabel.Location = new Point(0, 76);
-                    PathLabel.Size = new Size(32, 24);
+			        SearchForLabel.Location = new Point(0, 76);
+                    SearchForLabel.Size = new Size(32, 24);
 			        
 			        return;
 			    }
@@ -195,41 +195,41 @@
                 // The 320 layout packs rows about 21 pixels apart, against 31 in the 240 layout.
                 if (Screen.PrimaryScreen.Bounds.Width == 320)
                 {
-                    AutoRefreshCheckBox.Location = new Point(54, 0);
-                    AutoRefreshCheckBox.Size = new Size(112, 20);
-                    ConfirmDeleteCheckBox.Location = new Point(54, 21);
-                    ConfirmDeleteCheckBox.Size = new Size(112, 20);
+                    SelectedKeyCheckBox.Location = new Point(54, 0);
+                    SelectedKeyCheckBox.Size = new Size(112, 20);
+                    WholeRegistryCheckBox.Location = new Point(54, 21);
+                    WholeRegistryCheckBox.Size = new Size(112, 20);
 
-                    FilterTextBox.Location = new Point(32, 43);
-                    FilterTextBox.Size = new Size(DetailPanel.Width - FilterTextBox.Left - 10, 24);
-                    ShowHiddenCheckBox.Location = new Point(24, 73);
-                    ShowHiddenCheckBox.Size = new Size(48, 20);
+                    SearchTextBox.Location = new Point(32, 43);
+                    SearchTextBox.Size = new Size(SearchPanel.Width - SearchTextBox.Left - 10, 24);
+                    SearchKeysCheckBox.Location = new Point(24, 73);
+                    SearchKeysCheckBox.Size = new Size(48, 20);
                     // The same side-by-side rule applies here: 24+48=72 and 72+56=128.
-                    ShowSystemCheckBox.Location = new Point(72, 73);
-                    ShowSystemCheckBox.Size = new Size(56, 20);
-                    ReadOnlyCheckBox.Location = new Point(128, 73);
-                    ReadOnlyCheckBox.Size = new Size(48, 20);
-                    BackupCheckBox.Location = new Point(54, 96);
-                    BackupCheckBox.Size = new Size(96, 20);
-                    CompressCheckBox.Location = new Point(54, 117);
-                    CompressCheckBox.Size = new Size(96, 20);
+                    SearchValuesCheckBox.Location = new Point(72, 73);
+                    SearchValuesCheckBox.Size = new Size(56, 20);
+                    SearchDataCheckBox.Location = new Point(128, 73);
+                    SearchDataCheckBox.Size = new Size(48, 20);
+                    ContainsTextCheckBox.Location = new Point(54, 96);
+                    ContainsTextCheckBox.Size = new Size(96, 20);
+                    ExactMatchCheckBox.Location = new Point(54, 117);
+                    ExactMatchCheckBox.Size = new Size(96, 20);
 
-                    EncryptCheckBox.Location = new Point(54, 138);
-                    EncryptCheckBox.Size = new Size(128, 20);
+                    RegexCheckBox.Location = new Point(54, 138);
+                    RegexCheckBox.Size = new Size(128, 20);
 
-                    ExpandAllCheckBox.Location = new Point(54, 159);
-                    ExpandAllCheckBox.Size = new Size(100, 20);
+                    CaseSensitiveCheckBox.Location = new Point(54, 159);
+                    CaseSensitiveCheckBox.Size = new Size(100, 20);
 
-                    ErrorLabel.Location = new Point(0, 97);
-                    ErrorLabel.Size = new Size(60, 24);
+                    SearchOptionsLabel.Location = new Point(0, 97);
+                    SearchOptionsLabel.Size = new Size(60, 24);
 
-                    VersionLabel.Location = new Point(0, 74);
-                    VersionLabel.Size = new Size(24, 22);
+                    SearchInLabel.Location = new Point(0, 74);
+                    SearchInLabel.Size = new Size(24, 22);
 
-                    AuthorLabel.Size = new Size(56, 22);
+                    SearchScopeLabel.Size = new Size(56, 22);
 
-                    PathLabel.Location = new Point(0, 46);
-                    PathLabel.Size = new Size(32, 24);
+                    SearchForLabel.Location = new Point(0, 46);
+                    SearchForLabel.Size = new Size(32, 24);
 
                     return;
 
@@ -247,77 +247,77 @@
                 // size themselves from the panel width.
                 if (Screen.PrimaryScreen.Bounds.Width == 176)
                 {
-                    AuthorLabel.Location = new Point(0, 5);
-                    AuthorLabel.Size = new Size(56, 22);
+                    SearchScopeLabel.Location = new Point(0, 5);
+                    SearchScopeLabel.Size = new Size(56, 22);
 
-                    SortComboBox.Location = new Point(46, 0);
-                    SortComboBox.Size = new Size(DetailPanel.Width - SortComboBox.Left - 5, 26);
+                    SearchScopeComboBox.Location = new Point(46, 0);
+                    SearchScopeComboBox.Size = new Size(SearchPanel.Width - SearchScopeComboBox.Left - 5, 26);
 
-                    PathLabel.Location = new Point(0, 30);
-                    PathLabel.Size = new Size(32, 24);
+                    SearchForLabel.Location = new Point(0, 30);
+                    SearchForLabel.Size = new Size(32, 24);
 
-                    FilterTextBox.Location = new Point(32, 30);
-                    FilterTextBox.Size = new Size(138, 24);
+                    SearchTextBox.Location = new Point(32, 30);
+                    SearchTextBox.Size = new Size(138, 24);
 
-                    VersionLabel.Location = new Point(0, 60);
-                    VersionLabel.Size = new Size(24, 22);
+                    SearchInLabel.Location = new Point(0, 60);
+                    SearchInLabel.Size = new Size(24, 22);
 
-                    ShowHiddenCheckBox.Location = new Point(32, 60);
-                    ShowHiddenCheckBox.Size = new Size(48, 20);
-                    ShowSystemCheckBox.Location = new Point(32, 85);
-                    ShowSystemCheckBox.Size = new Size(56, 20);
-                    ReadOnlyCheckBox.Location = new Point(32, 110);
-                    ReadOnlyCheckBox.Size = new Size(48, 20);
+                    SearchKeysCheckBox.Location = new Point(32, 60);
+                    SearchKeysCheckBox.Size = new Size(48, 20);
+                    SearchValuesCheckBox.Location = new Point(32, 85);
+                    SearchValuesCheckBox.Size = new Size(56, 20);
+                    SearchDataCheckBox.Location = new Point(32, 110);
+                    SearchDataCheckBox.Size = new Size(48, 20);
 
-                    ErrorLabel.Location = new Point(0, 135);
-                    ErrorLabel.Size = new Size(60, 24);
+                    SearchOptionsLabel.Location = new Point(0, 135);
+                    SearchOptionsLabel.Size = new Size(60, 24);
 
-                    ZoomComboBox.Location = new Point(48, 130);
+                    SearchModeComboBox.Location = new Point(48, 130);
                     // The combo box ends 4 pixels short of the panel edge. For example, with a 170
                     // pixel panel the width is 170 - 48 - 4 = 118.
-                    ZoomComboBox.Size = new Size(DetailPanel.Width - ZoomComboBox.Left - 4, 26);
+                    SearchModeComboBox.Size = new Size(SearchPanel.Width - SearchModeComboBox.Left - 4, 26);
 
-                    ExpandAllCheckBox.Location = new Point(48, 160);
-                    ExpandAllCheckBox.Size = new Size(100, 20);
+                    CaseSensitiveCheckBox.Location = new Point(48, 160);
+                    CaseSensitiveCheckBox.Size = new Size(100, 20);
                     return;
                 }
                 // At 240 pixels, the text box and check boxes take their widths from
-                // DetailPanel.Width, so they follow any change to the panel size made before this
+                // SearchPanel.Width, so they follow any change to the panel size made before this
                 // call.
                 if (Screen.PrimaryScreen.Bounds.Width == 240)
                 {
-                    AuthorLabel.Location = new Point(0, 5);
-                    AuthorLabel.Size = new Size(56, 22);
+                    SearchScopeLabel.Location = new Point(0, 5);
+                    SearchScopeLabel.Size = new Size(56, 22);
 
-                    SortComboBox.Location = new Point(60, 4);
-                    SortComboBox.Size = new Size(DetailPanel.Width - SortComboBox.Left - 5, 26);
+                    SearchScopeComboBox.Location = new Point(60, 4);
+                    SearchScopeComboBox.Size = new Size(SearchPanel.Width - SearchScopeComboBox.Left - 5, 26);
 
-                    PathLabel.Location = new Point(0, 40);
-                    PathLabel.Size = new Size(32, 24);
+                    SearchForLabel.Location = new Point(0, 40);
+                    SearchForLabel.Size = new Size(32, 24);
 
-                    FilterTextBox.Location = new Point(40, 40);
-                    FilterTextBox.Size = new Size(DetailPanel.Width - FilterTextBox.Left - 5, 24);
+                    SearchTextBox.Location = new Point(40, 40);
+                    SearchTextBox.Size = new Size(SearchPanel.Width - SearchTextBox.Left - 5, 24);
 
-                    VersionLabel.Location = new Point(0, 80);
-                    VersionLabel.Size = new Size(24, 22);
+                    SearchInLabel.Location = new Point(0, 80);
+                    SearchInLabel.Size = new Size(24, 22);
 
-                    ShowHiddenCheckBox.Location = new Point(40, 80);
+                    SearchKeysCheckBox.Location = new Point(40, 80);
                     // The check boxes are stacked 35 pixels apart at 80, 115 and 150, not placed
                     // side by side.
-                    ShowHiddenCheckBox.Size = new Size(DetailPanel.Width - ShowHiddenCheckBox.Left - 10, 20);
-                    ShowSystemCheckBox.Location = new Point(40, 115);
-                    ShowSystemCheckBox.Size = new Size(DetailPanel.Width - ShowSystemCheckBox.Left - 10, 20);
-                    ReadOnlyCheckBox.Location = new Point(40, 150);
-                    ReadOnlyCheckBox.Size = new Size(DetailPanel.Width - ReadOnlyCheckBox.Left - 10, 20);
+                    SearchKeysCheckBox.Size = new Size(SearchPanel.Width - SearchKeysCheckBox.Left - 10, 20);
+                    SearchValuesCheckBox.Location = new Point(40, 115);
+                    SearchValuesCheckBox.Size = new Size(SearchPanel.Width - SearchValuesCheckBox.Left - 10, 20);
+                    SearchDataCheckBox.Location = new Point(40, 150);
+                    SearchDataCheckBox.Size = new Size(SearchPanel.Width - SearchDataCheckBox.Left - 10, 20);
 
-                    ErrorLabel.Location = new Point(0, 182);
-                    ErrorLabel.Size = new Size(70, 24);
+                    SearchOptionsLabel.Location = new Point(0, 182);
+                    SearchOptionsLabel.Size = new Size(70, 24);
 
-                    ZoomComboBox.Location = new Point(70, 180);
-                    ZoomComboBox.Size = new Size(DetailPanel.Width - ZoomComboBox.Left - 4, 26);
+                    SearchModeComboBox.Location = new Point(70, 180);
+                    SearchModeComboBox.Size = new Size(SearchPanel.Width - SearchModeComboBox.Left - 4, 26);
 
-                    ExpandAllCheckBox.Location = new Point(70, 215);
-                    ExpandAllCheckBox.Size = new Size(DetailPanel.Width - ExpandAllCheckBox.Left - 10, 20);
+                    CaseSensitiveCheckBox.Location = new Point(70, 215);
+                    CaseSensitiveCheckBox.Size = new Size(SearchPanel.Width - CaseSensitiveCheckBox.Left - 10, 20);
 
                     return;
                     
@@ -326,36 +326,36 @@
                 // The 320 unfiltered positions match the 176 unfiltered layout exactly.
                 if (Screen.PrimaryScreen.Bounds.Width == 320)
                 {
-                    AuthorLabel.Location = new Point(0, 5);
-                    AuthorLabel.Size = new Size(56, 22);
+                    SearchScopeLabel.Location = new Point(0, 5);
+                    SearchScopeLabel.Size = new Size(56, 22);
 
-                    SortComboBox.Location = new Point(46, 0);
-                    SortComboBox.Size = new Size(DetailPanel.Width - SortComboBox.Left - 5, 26);
+                    SearchScopeComboBox.Location = new Point(46, 0);
+                    SearchScopeComboBox.Size = new Size(SearchPanel.Width - SearchScopeComboBox.Left - 5, 26);
 
-                    PathLabel.Location = new Point(0, 30);
-                    PathLabel.Size = new Size(32, 24);
+                    SearchForLabel.Location = new Point(0, 30);
+                    SearchForLabel.Size = new Size(32, 24);
 
-                    FilterTextBox.Location = new Point(32, 30);
-                    FilterTextBox.Size = new Size(138, 24);
+                    SearchTextBox.Location = new Point(32, 30);
+                    SearchTextBox.Size = new Size(138, 24);
 
-                    VersionLabel.Location = new Point(0, 60);
-                    VersionLabel.Size = new Size(24, 22);
+                    SearchInLabel.Location = new Point(0, 60);
+                    SearchInLabel.Size = new Size(24, 22);
 
-                    ShowHiddenCheckBox.Location = new Point(32, 60);
-                    ShowHiddenCheckBox.Size = new Size(48, 20);
-                    ShowSystemCheckBox.Location = new Point(32, 85);
-                    ShowSystemCheckBox.Size = new Size(56, 20);
-                    ReadOnlyCheckBox.Location = new Point(32, 110);
-                    ReadOnlyCheckBox.Size = new Size(48, 20);
+                    SearchKeysCheckBox.Location = new Point(32, 60);
+                    SearchKeysCheckBox.Size = new Size(48, 20);
+                    SearchValuesCheckBox.Location = new Point(32, 85);
+                    SearchValuesCheckBox.Size = new Size(56, 20);
+                    SearchDataCheckBox.Location = new Point(32, 110);
+                    SearchDataCheckBox.Size = new Size(48, 20);
 
-                    ErrorLabel.Location = new Point(0, 135);
-                    ErrorLabel.Size = new Size(60, 24);
+                    SearchOptionsLabel.Location = new Point(0, 135);
+                    SearchOptionsLabel.Size = new Size(60, 24);
 
-                    ZoomComboBox.Location = new Point(48, 130);
-                    ZoomComboBox.Size = new Size(DetailPanel.Width - ZoomComboBox.Left - 4, 26);
+                    SearchModeComboBox.Location = new Point(48, 130);
+                    SearchModeComboBox.Size = new Size(SearchPanel.Width - SearchModeComboBox.Left - 4, 26);
 
-                    ExpandAllCheckBox.Location = new Point(48, 160);
-                    ExpandAllCheckBox.Size = new Size(100, 20);
+                    CaseSensitiveCheckBox.Location = new Point(48, 160);
+                    CaseSensitiveCheckBox.Size = new Size(100, 20);
                     return;
                 }
             }

@@ -33,7 +33,7 @@ namespace SmartReg.Tests
 			Start();
 			Click("OnListAllClicked");
 			Assert.Equal("Favourites", ActiveMode);
-			ListView list = List("HistoryListView");
+			ListView list = List("FavouritesListView");
 			Assert.Equal(new[] { "HKLM\\Software\\Alpha\\Inner", "HKLM\\Software\\Zed" }, new[] { list.Items[0].Text, list.Items[1].Text });
 			list.Items[1].Selected = true;
 			Done();
@@ -47,13 +47,13 @@ namespace SmartReg.Tests
 			Add("Software\\Zed");
 			Add("Software\\Alpha\\Inner");
 			Click("OnListAllClicked");
-			List("HistoryListView").Items[0].Selected = true;
+			List("FavouritesListView").Items[0].Selected = true;
 			Click("OnRemoveFavouriteClicked");
 			AppSettings saved = new AppSettings();
 			saved.Load();
 			Assert.Single(saved.Favourites);
 			Assert.Equal("HKLM\\Software\\Zed", saved.Favourites[0].ToString());
-			Assert.Equal("HKLM\\Software\\Zed", List("HistoryListView").Items[0].Text);
+			Assert.Equal("HKLM\\Software\\Zed", List("FavouritesListView").Items[0].Text);
 		}
 
 		[Fact]
@@ -62,7 +62,7 @@ namespace SmartReg.Tests
 			Add("Software\\Zed");
 			Add("Software\\Alpha\\Inner");
 			Click("OnListAllClicked");
-			List("HistoryListView").Items[0].Selected = true;
+			List("FavouritesListView").Items[0].Selected = true;
 			Click("OnRemoveFavouriteClicked");
 			MenuItem favourites = Get<MenuItem>("HistoryMenuItem");
 			Assert.Equal(4, favourites.MenuItems.Count);

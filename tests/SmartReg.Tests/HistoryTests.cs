@@ -18,15 +18,15 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software");
 			Click("OnNewKeyClicked");
-			Box("SearchTextBox").Text = name;
+			Box("NameTextBox").Text = name;
 			Done();
 		}
 
-		private KeyListHost EntryList
+		private KeyListHost ChangeHistoryList
 		{
 			get
 			{
-				return Get<KeyListHost>("EntryList");
+				return Get<KeyListHost>("ChangeHistoryList");
 			}
 		}
 
@@ -35,16 +35,16 @@ namespace SmartReg.Tests
 		{
 			Click("OnChangeHistoryClicked");
 			Assert.Equal("History", ActiveMode);
-			Assert.Empty(EntryList.Items);
+			Assert.Empty(ChangeHistoryList.Items);
 			NewKey("First");
 			NewKey("Second");
 			Click("OnChangeHistoryClicked");
-			Assert.Equal("HKLM\\Software\\Second", EntryList.SelectedItem.KeyName);
-			EntryList.SelectedIndex = 1;
+			Assert.Equal("HKLM\\Software\\Second", ChangeHistoryList.SelectedItem.KeyName);
+			ChangeHistoryList.SelectedIndex = 1;
 			Done();
 			Assert.Equal("ChangeDetails", ActiveMode);
-			Assert.Equal("HKLM\\ Software\\ First", Get<Label>("ConfigLabel").Text);
-			Assert.Equal("New key created", Get<Label>("ConfigUnitLabel").Text);
+			Assert.Equal("HKLM\\ Software\\ First", Get<Label>("ChangeKeyLabel").Text);
+			Assert.Equal("New key created", Get<Label>("ChangeDetailLabel").Text);
 			Done();
 			Assert.Equal("History", ActiveMode);
 		}
@@ -54,8 +54,8 @@ namespace SmartReg.Tests
 		{
 			NewKey("First");
 			Click("OnChangeHistoryClicked");
-			EntryList.Height = 10;
-			System.Threading.Thread paint = new System.Threading.Thread(() => EntryList.DrawToBitmap(new System.Drawing.Bitmap(240, 10), new System.Drawing.Rectangle(0, 0, 240, 10)));
+			ChangeHistoryList.Height = 10;
+			System.Threading.Thread paint = new System.Threading.Thread(() => ChangeHistoryList.DrawToBitmap(new System.Drawing.Bitmap(240, 10), new System.Drawing.Rectangle(0, 0, 240, 10)));
 			paint.IsBackground = true;
 			paint.Start();
 			Assert.True(paint.Join(5000));
@@ -67,22 +67,22 @@ namespace SmartReg.Tests
 			NewKey("First");
 			NewKey("Second");
 			Click("OnChangeHistoryClicked");
-			EntryList.SelectedIndex = 1;
+			ChangeHistoryList.SelectedIndex = 1;
 			Click("OnUndoValueClicked");
 			Assert.StartsWith("This will undo the following operation: New key created.", Messages[0]);
 			Assert.False(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
 			Assert.Equal("Keys", ActiveMode);
 
 			Click("OnChangeHistoryClicked");
-			Assert.IsType<UndoOfUndo>(EntryList.SelectedItem);
-			EntryList.SelectedIndex = 2;
+			Assert.IsType<UndoOfUndo>(ChangeHistoryList.SelectedItem);
+			ChangeHistoryList.SelectedIndex = 2;
 			Click("OnRedoValueClicked");
 			Assert.True(new RegistryKey(RegistryHive.HKLM, "First", "Software\\First").Exists);
 
 			Click("OnChangeHistoryClicked");
-			Assert.Equal(4, EntryList.Items.Count);
+			Assert.Equal(4, ChangeHistoryList.Items.Count);
 			Click("OnToggleViewClicked");
-			Assert.Equal(2, EntryList.Items.Count);
+			Assert.Equal(2, ChangeHistoryList.Items.Count);
 		}
 
 		[Fact]
@@ -114,7 +114,7 @@ namespace SmartReg.Tests
 			NewKey("First");
 			NewKey("Second");
 			Click("OnChangeHistoryClicked");
-			EntryList.SelectedIndex = 0;
+			ChangeHistoryList.SelectedIndex = 0;
 			Click("OnUndoValueClicked");
 			Click("OnUndoClicked");
 			Assert.StartsWith("This will undo the following operation: New key created.", Messages[1]);
@@ -141,11 +141,11 @@ namespace SmartReg.Tests
 			Form.Dispose();
 			Start();
 			Click("OnChangeHistoryClicked");
-			Assert.Equal(2, EntryList.Items.Count);
-			Assert.IsType<KeyDeletedChange>(EntryList.SelectedItem);
-			Assert.Equal("HKLM\\Software\\Kept", EntryList.SelectedItem.KeyName);
-			Assert.True((now - EntryList.SelectedItem.Timestamp).TotalSeconds < 5);
-			Assert.IsType<KeyCreatedChange>(EntryList.Items[0]);
+			Assert.Equal(2, ChangeHistoryList.Items.Count);
+			Assert.IsType<KeyDeletedChange>(ChangeHistoryList.SelectedItem);
+			Assert.Equal("HKLM\\Software\\Kept", ChangeHistoryList.SelectedItem.KeyName);
+			Assert.True((now - ChangeHistoryList.SelectedItem.Timestamp).TotalSeconds < 5);
+			Assert.IsType<KeyCreatedChange>(ChangeHistoryList.Items[0]);
 		}
 	}
 }

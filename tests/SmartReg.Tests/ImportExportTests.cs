@@ -39,9 +39,9 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software\\Tree");
 			Click(handler);
-			Assert.Equal("Main Memory", Get<ComboBox>("TypeComboBox").Text);
-			Assert.Equal("None", Get<ComboBox>("RootComboBox").Text);
-			Box("StatusTextBox").Text = fileName;
+			Assert.Equal("Main Memory", Get<ComboBox>("ExportLocationComboBox").Text);
+			Assert.Equal("None", Get<ComboBox>("ExportFolderComboBox").Text);
+			Box("ExportFileTextBox").Text = fileName;
 			Done();
 		}
 
@@ -94,7 +94,7 @@ namespace SmartReg.Tests
 				item.Selected = item.Text == "quote";
 			Click("OnEditValueClicked");
 			Assert.Equal("EditValue", ActiveMode);
-			Assert.Equal("say \"hi\" \\ there", Box("NameTextBox").Text);
+			Assert.Equal("say \"hi\" \\ there", Box("DataTextBox").Text);
 		}
 
 		[Fact]
@@ -125,10 +125,10 @@ namespace SmartReg.Tests
 			Directory.Delete(Path.Combine(Folder, "\\Storage Card"));
 			SelectKey(RegistryHive.HKLM, "Software\\Tree");
 			Click("OnExportClicked");
-			Get<ComboBox>("TypeComboBox").SelectedIndex = 2;
-			Assert.Equal("Storage Card", Get<ComboBox>("TypeComboBox").Text);
-			Assert.Single(Get<ComboBox>("RootComboBox").Items);
-			Assert.Equal("None", Get<ComboBox>("RootComboBox").Text);
+			Get<ComboBox>("ExportLocationComboBox").SelectedIndex = 2;
+			Assert.Equal("Storage Card", Get<ComboBox>("ExportLocationComboBox").Text);
+			Assert.Single(Get<ComboBox>("ExportFolderComboBox").Items);
+			Assert.Equal("None", Get<ComboBox>("ExportFolderComboBox").Text);
 		}
 
 		[Fact]

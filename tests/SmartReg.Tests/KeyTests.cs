@@ -30,7 +30,7 @@ namespace SmartReg.Tests
 			SelectKey(RegistryHive.HKLM, "Software");
 			Click("OnNewKeyClicked");
 			Assert.Equal("NewKey", ActiveMode);
-			Box("SearchTextBox").Text = "Fresh";
+			Box("NameTextBox").Text = "Fresh";
 			Done();
 			Assert.True(new RegistryKey(RegistryHive.HKLM, "Fresh", "Software\\Fresh").Exists);
 			Assert.Equal("HKLM\\Software\\Fresh", CurrentEntry.NameIncludingRoot);
@@ -43,9 +43,9 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software");
 			Click("OnNewKeyClicked");
-			Box("SearchTextBox").Text = " ";
+			Box("NameTextBox").Text = " ";
 			Done();
-			Box("SearchTextBox").Text = "target";
+			Box("NameTextBox").Text = "target";
 			Done();
 			Assert.Equal(new[] { "Please enter a name", "Subkey already exists" }, Messages.ToArray());
 			Assert.Equal("NewKey", ActiveMode);
@@ -56,8 +56,8 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software\\A");
 			Click("OnRenameKeyClicked");
-			Assert.Equal("A", Box("SearchTextBox").Text);
-			Box("SearchTextBox").Text = "Renamed";
+			Assert.Equal("A", Box("NameTextBox").Text);
+			Box("NameTextBox").Text = "Renamed";
 			Done();
 			AssertTreeA("Software\\Renamed");
 			Assert.False(new RegistryKey(RegistryHive.HKLM, "A", "Software\\A").Exists);
@@ -86,7 +86,7 @@ namespace SmartReg.Tests
 			SelectKey(RegistryHive.HKLM, "Software\\Target");
 			Click("OnPasteClicked");
 			Assert.Equal("PasteKey", ActiveMode);
-			Assert.Equal("A", Box("SearchTextBox").Text);
+			Assert.Equal("A", Box("NameTextBox").Text);
 			Done();
 			AssertTreeA("Software\\Target\\A");
 			AssertTreeA("Software\\A");

@@ -30,14 +30,14 @@ namespace SmartReg.Tests
 			Assert.Equal("count", list.Items[0].Text);
 			Assert.Equal("1A", list.Items[0].SubItems[1].Text);
 			Assert.Equal("text", list.Items[1].SubItems[1].Text);
-			Assert.Equal("HKLM\\Software\\A", Get<Label>("TypeLabel").Text);
+			Assert.Equal("HKLM\\Software\\A", Get<Label>("KeyPathLabel").Text);
 		}
 
 		[Fact]
 		public void KeyPathAndSearchStatusLieInsideTheClientAreaOnScreen()
 		{
 			Rectangle client = Rectangle.Intersect(Form.RectangleToScreen(Form.ClientRectangle), Screen.PrimaryScreen.WorkingArea);
-			foreach (string name in new[] { "TypeLabel", "StatusLabel" })
+			foreach (string name in new[] { "KeyPathLabel", "SearchStatusLabel" })
 			{
 				Label label = Get<Label>(name);
 				Rectangle shown = label.Parent.RectangleToScreen(label.Bounds);
@@ -114,8 +114,8 @@ namespace SmartReg.Tests
 		{
 			Click("OnAboutClicked");
 			Assert.Equal("About", ActiveMode);
-			Assert.True(Get<Panel>("FooterPanel").Visible);
-			Assert.Equal("SmartReg " + AppHelper.GetVersionText(), Get<Label>("PreviewNoteLabel").Text);
+			Assert.True(Get<Panel>("AboutPanel240").Visible);
+			Assert.Equal("SmartReg " + AppHelper.GetVersionText(), Get<Label>("AboutVersionLabel240").Text);
 			Assert.Equal("Trial Version (14 days remaining)", Get<Label>("FooterSizeLabel").Text);
 			Done();
 			Assert.Equal("Keys", ActiveMode);

@@ -23,16 +23,16 @@ namespace SmartReg.Tests
 		{
 			Click(handler);
 			Assert.Equal("Search", ActiveMode);
-			Box("FilterTextBox").Text = text;
-			Get<ComboBox>("ZoomComboBox").SelectedIndex = mode;
-			Get<ComboBox>("SortComboBox").SelectedIndex = wholeRegistry ? 1 : 0;
-			Get<CheckBox>("ShowHiddenCheckBox").Checked = keys;
-			Get<CheckBox>("ShowSystemCheckBox").Checked = values;
-			Get<CheckBox>("ReadOnlyCheckBox").Checked = data;
-			Get<CheckBox>("ExpandAllCheckBox").Checked = caseSensitive;
+			Box("SearchTextBox").Text = text;
+			Get<ComboBox>("SearchModeComboBox").SelectedIndex = mode;
+			Get<ComboBox>("SearchScopeComboBox").SelectedIndex = wholeRegistry ? 1 : 0;
+			Get<CheckBox>("SearchKeysCheckBox").Checked = keys;
+			Get<CheckBox>("SearchValuesCheckBox").Checked = values;
+			Get<CheckBox>("SearchDataCheckBox").Checked = data;
+			Get<CheckBox>("CaseSensitiveCheckBox").Checked = caseSensitive;
 			Done();
 			DateTime end = DateTime.Now.AddSeconds(20);
-			while (!Get<Label>("StatusLabel").Text.StartsWith("Search ") && DateTime.Now < end)
+			while (!Get<Label>("SearchStatusLabel").Text.StartsWith("Search ") && DateTime.Now < end)
 				Application.DoEvents();
 			Application.DoEvents();
 			ListView results = List("ResultsListView");
@@ -48,7 +48,7 @@ namespace SmartReg.Tests
 			string[] found = Search("OnFindAllClicked", "needle", 0, true, true, true, false, false);
 			Assert.Equal(new[] { "HKLM\\Software\\Needle", "HKLM\\Software\\Needle\\Deep : deep", "HKLM\\Software\\Other : needle", "HKLM\\Software\\Other : path" }, found);
 			Assert.Equal("SearchResults", ActiveMode);
-			Assert.StartsWith("Search complete.", Get<Label>("StatusLabel").Text);
+			Assert.StartsWith("Search complete.", Get<Label>("SearchStatusLabel").Text);
 			List("ResultsListView").Items[2].Selected = true;
 			Done();
 			Assert.Equal("Values", ActiveMode);
@@ -72,11 +72,11 @@ namespace SmartReg.Tests
 		public void InvalidExpressionAndBlankTextStartNothing()
 		{
 			Click("OnFindAllClicked");
-			Box("FilterTextBox").Text = "(";
-			Get<ComboBox>("ZoomComboBox").SelectedIndex = 2;
+			Box("SearchTextBox").Text = "(";
+			Get<ComboBox>("SearchModeComboBox").SelectedIndex = 2;
 			Done();
 			Assert.StartsWith("Invalid regular expression", Messages[0]);
-			Box("FilterTextBox").Text = "  ";
+			Box("SearchTextBox").Text = "  ";
 			Done();
 			Assert.Equal("Search", ActiveMode);
 		}

@@ -25,16 +25,16 @@ namespace SmartReg.Tests
 		{
 			Click("OnNewStringClicked");
 			Assert.Equal("NewValue", ActiveMode);
-			Box("SearchTextBox").Text = "greeting";
-			Box("NameTextBox").Text = "hi there";
+			Box("NameTextBox").Text = "greeting";
+			Box("DataTextBox").Text = "hi there";
 			Done();
 			Assert.Equal("hi there", Stored("greeting").StringValue);
 			Assert.Equal("Values", ActiveMode);
 			Assert.IsType<ValueDataReplacedChange>(Get<ImportOptions>("CurrentView").NewestChange);
 
 			Click("OnNewExpandStringClicked");
-			Box("SearchTextBox").Text = "path";
-			Box("NameTextBox").Text = "%windir%";
+			Box("NameTextBox").Text = "path";
+			Box("DataTextBox").Text = "%windir%";
 			Done();
 			Assert.Equal(ValueType.ExpandString, Stored("path").Type);
 		}
@@ -43,14 +43,14 @@ namespace SmartReg.Tests
 		public void NewDWordIsTypedInTheChosenBaseAndConvertedWhenTheBaseChanges()
 		{
 			Click("OnNewDWordClicked");
-			ComboBox bases = Get<ComboBox>("EncodingComboBox");
+			ComboBox bases = Get<ComboBox>("BaseComboBox");
 			Assert.Equal("Hexadecimal", bases.Text);
-			Box("SearchTextBox").Text = "number";
-			Box("NameTextBox").Text = "1A";
+			Box("NameTextBox").Text = "number";
+			Box("DataTextBox").Text = "1A";
 			bases.SelectedItem = "Decimal";
-			Assert.Equal("26", Box("NameTextBox").Text);
+			Assert.Equal("26", Box("DataTextBox").Text);
 			bases.SelectedItem = "Binary";
-			Assert.Equal("11010", Box("NameTextBox").Text);
+			Assert.Equal("11010", Box("DataTextBox").Text);
 			Done();
 			Assert.Equal(26u, BitConverter.ToUInt32(Stored("number").Data, 0));
 			Assert.IsType<ValueDataChange>(Get<ImportOptions>("CurrentView").NewestChange);
@@ -61,7 +61,7 @@ namespace SmartReg.Tests
 		{
 			Click("OnNewStringClicked");
 			Done();
-			Box("SearchTextBox").Text = "S";
+			Box("NameTextBox").Text = "S";
 			Done();
 			Assert.Equal(new[] { "Please enter a name", "Value already exists" }, Messages.ToArray());
 			Assert.Equal("hello", Stored("s").StringValue);
@@ -69,7 +69,7 @@ namespace SmartReg.Tests
 
 		private void SelectString(int index)
 		{
-			foreach (ListViewItem item in List("ImportListView").Items)
+			foreach (ListViewItem item in List("StringListView").Items)
 				item.Selected = item.Index == index;
 		}
 
@@ -87,11 +87,11 @@ namespace SmartReg.Tests
 		{
 			Click("OnNewMultiStringClicked");
 			Assert.Equal("NewMultiString", ActiveMode);
-			Box("ExportPathTextBox").Text = "list";
+			Box("MultiStringNameTextBox").Text = "list";
 			foreach (string text in new[] { "one", "two", "three" })
 			{
 				Click("OnAddStringClicked");
-				Box("ImportPathTextBox").Text = text;
+				Box("StringItemTextBox").Text = text;
 				Done();
 			}
 			Assert.Equal("NewMultiString", ActiveMode);
@@ -99,8 +99,8 @@ namespace SmartReg.Tests
 			Click("OnMoveStringUpClicked");
 			SelectString(0);
 			Click("OnEditStringClicked");
-			Assert.Equal("one", Box("ImportPathTextBox").Text);
-			Box("ImportPathTextBox").Text = "first";
+			Assert.Equal("one", Box("StringItemTextBox").Text);
+			Box("StringItemTextBox").Text = "first";
 			Done();
 			SelectString(2);
 			Click("OnDeleteStringClicked");
@@ -112,9 +112,9 @@ namespace SmartReg.Tests
 		public void EditMultiStringWritesOnDone()
 		{
 			Click("OnNewMultiStringClicked");
-			Box("ExportPathTextBox").Text = "list";
+			Box("MultiStringNameTextBox").Text = "list";
 			Click("OnAddStringClicked");
-			Box("ImportPathTextBox").Text = "a";
+			Box("StringItemTextBox").Text = "a";
 			Done();
 			Done();
 			SelectValue("list");
@@ -123,7 +123,7 @@ namespace SmartReg.Tests
 			SelectString(0);
 			Click("OnMoveStringDownClicked");
 			Click("OnAddStringClicked");
-			Box("ImportPathTextBox").Text = "b";
+			Box("StringItemTextBox").Text = "b";
 			Done();
 			Done();
 			Assert.Equal(new[] { "a", "b" }, Stored("list").StringValueArray);
@@ -135,7 +135,7 @@ namespace SmartReg.Tests
 		{
 			Click("OnNewBinaryClicked");
 			Assert.Equal("NewBinary", ActiveMode);
-			Box("AddressTextBox").Text = "bytes";
+			Box("BinaryNameTextBox").Text = "bytes";
 			Set("Data", new byte[] { 0xAB, 0xCD });
 			Done();
 			Assert.Equal(new byte[] { 0xAB, 0xCD }, Stored("bytes").Data);
@@ -180,9 +180,9 @@ namespace SmartReg.Tests
 			SelectValue("s");
 			Click("OnEditValueClicked");
 			Assert.Equal("EditValue", ActiveMode);
-			Assert.Equal("s", Get<Label>("DateLabel").Text);
-			Assert.Equal("hello", Box("NameTextBox").Text);
-			Box("NameTextBox").Text = "changed";
+			Assert.Equal("s", Get<Label>("NameLabel").Text);
+			Assert.Equal("hello", Box("DataTextBox").Text);
+			Box("DataTextBox").Text = "changed";
 			Done();
 			Assert.Equal("changed", Stored("s").StringValue);
 			Assert.IsType<ValueDeletedChange>(Get<ImportOptions>("CurrentView").NewestChange);
@@ -191,8 +191,8 @@ namespace SmartReg.Tests
 
 			SelectValue("d");
 			Click("OnEditValueClicked");
-			Assert.Equal("1A", Box("NameTextBox").Text);
-			Box("NameTextBox").Text = "FF";
+			Assert.Equal("1A", Box("DataTextBox").Text);
+			Box("DataTextBox").Text = "FF";
 			Done();
 			Assert.Equal(255u, BitConverter.ToUInt32(Stored("d").Data, 0));
 			Assert.IsType<ValueCreatedChange>(Get<ImportOptions>("CurrentView").NewestChange);
@@ -203,8 +203,8 @@ namespace SmartReg.Tests
 		{
 			SelectValue("s");
 			Click("OnRenameValueClicked");
-			Assert.Equal("s", Box("SearchTextBox").Text);
-			Box("SearchTextBox").Text = "t";
+			Assert.Equal("s", Box("NameTextBox").Text);
+			Box("NameTextBox").Text = "t";
 			Done();
 			Assert.Null(Stored("s"));
 			Assert.Equal("hello", Stored("t").StringValue);
@@ -226,7 +226,7 @@ namespace SmartReg.Tests
 			Assert.Equal("PasteValue", ActiveMode);
 			Done();
 			Assert.Equal("Value already exists", Messages[0]);
-			Box("SearchTextBox").Text = "copy";
+			Box("NameTextBox").Text = "copy";
 			Done();
 			Assert.Equal(26u, BitConverter.ToUInt32(Stored("copy").Data, 0));
 
