@@ -31,12 +31,12 @@ namespace SmartReg
 
       // When ShowBothPanes is off, the tree and the list take the same full-height area. The list
       // is placed at the tree's top rather than below it.
-      bool bothTree = Logger.ShowBothPanes;
+      bool bothTree = Settings.ShowBothPanes;
       
       FolderTree.Width = this.KeysPanel.Width;
       this.KeyListView.Width = this.KeysPanel.Width;
         
-      if ( Logger.ShowNavInfo )
+      if ( Settings.ShowNavInfo )
       {
         if ( bothTree )
         {
@@ -74,7 +74,7 @@ namespace SmartReg
 
       // Column headings are always shown in single-pane mode. In two-pane mode they follow the
       // ShowValueHeadings option.
-      if ( Logger.ShowValueHeadings || !bothTree )
+      if ( Settings.ShowValueHeadings || !bothTree )
         this.KeyListView.HeaderStyle = ColumnHeaderStyle.Nonclickable;
       else
         this.KeyListView.HeaderStyle = ColumnHeaderStyle.None;
@@ -125,7 +125,7 @@ namespace SmartReg
       if ( temp == ViewMode.SearchResults )
       {
         if ( this.IsLoading )
-          CurrentEntry.StopSearch();
+          CurrentKey.StopSearch();
         else
           ShowScreen( ViewMode.Keys );
       }
@@ -134,28 +134,28 @@ namespace SmartReg
     }
 
     /// <summary>
-    /// Find and Find All open the same screen. IsConnected records which one was chosen: false for
+    /// Find and Find All open the same screen. IsFindAll records which one was chosen: false for
     /// a single match, true for all matches.
     /// </summary>
     private void OnFindClicked(object sender, System.EventArgs e)
     {
-      IsConnected = false;
+      IsFindAll = false;
       ShowScreen( ViewMode.Search );
     }
 
     private void OnFindNextClicked(object sender, System.EventArgs e)
     {
-      // Find Next does nothing until a search has left a pending session to continue from.
-      if ( PendingSession != null )
+      // Find Next does nothing until a search has left a result to continue from.
+      if ( LastSearchResult != null )
       {
-        IsConnected = false;
-        ContinueSearch( PendingSession );
+        IsFindAll = false;
+        ContinueSearch( LastSearchResult );
       }
     }
 
     private void OnFindAllClicked(object sender, System.EventArgs e)
     {
-      IsConnected = true;
+      IsFindAll = true;
       ShowScreen( ViewMode.Search );
     }
 
@@ -166,13 +166,13 @@ namespace SmartReg
 
     private void OnRenameValueClicked(object sender, System.EventArgs e)
     {
-      if ( ActiveNode != null )
+      if ( SelectedValue != null )
         ShowScreen( ViewMode.RenameValue );
     }
 
     private void OnModifyBinaryClicked(object sender, System.EventArgs e)
     {
-      if ( ActiveNode != null )
+      if ( SelectedValue != null )
         ShowScreen( ViewMode.EditBinary );
     }
 
@@ -192,11 +192,11 @@ namespace SmartReg
     /// </summary>
     private void ConfirmDeleteKey()
     {
-      string message = string.Format( "Are you sure you want to delete the key {0} ?", CurrentEntry.Name );
+      string message = string.Format( "Are you sure you want to delete the key {0} ?", CurrentKey.Name );
       DialogResult result = AppHelper.ShowMessage( message, "SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
       if ( result == DialogResult.Yes )
       {
-        RegistryKey parentKey = CurrentEntry.Parent;
+        RegistryKey parentKey = CurrentKey.Parent;
         // A key with no parent is a root key, so it cannot be deleted through a parent. The method
         // returns silently.
         if ( parentKey == null )
@@ -205,16 +205,16 @@ namespace SmartReg
         {
           // The name, values and subkey snapshot are captured before the delete, because the
           // registry data is gone afterwards and the history entry needs it to restore the key.
-          string keyName = CurrentEntry.NameIncludingRoot;
-          ChangeList values = BuildValueList( CurrentEntry );
-          ChangeList subKeys = BuildKeySnapshot( CurrentEntry );
+          string keyName = CurrentKey.NameIncludingRoot;
+          ChangeList values = BuildValueList( CurrentKey );
+          ChangeList subKeys = BuildKeySnapshot( CurrentKey );
           parentKey.Open();
-          parentKey.DeleteSubKey( CurrentEntry.Name );
+          parentKey.DeleteSubKey( CurrentKey.Name );
           parentKey.Flush();
           parentKey.Close();
           // The cached SubKeys list and the parent's info are updated by hand so the in-memory
           // model matches the registry without reloading it.
-          parentKey.SubKeys.Remove( CurrentEntry );
+          parentKey.SubKeys.Remove( CurrentKey );
           parentKey.QueryInfo();
           TreeNode deletedNode = FolderTree.SelectedNode;
           // Selection moves to the parent before the deleted node is removed, so the tree never
@@ -242,7 +242,7 @@ namespace SmartReg
     /// </summary>
     private ChangeList BuildKeySnapshot( RegistryKey key )
     {
-      ChangeList list = new ChangeList( Reader );
+      ChangeList list = new ChangeList( Registry );
       // A cached subkey list shorter or longer than the key's reported count is reloaded, so the
       // snapshot is complete.
       if ( key.SubKeyCount != key.SubKeys.Count )
@@ -261,7 +261,7 @@ namespace SmartReg
     /// </summary>
     private ChangeList BuildKeyValueSnapshot( RegistryKey key )
     {
-      ChangeList list = new ChangeList( Reader );
+      ChangeList list = new ChangeList( Registry );
       if ( key.SubKeyCount != key.SubKeys.Count )
         key.LoadSubKeys();
 
@@ -362,7 +362,7 @@ namespace SmartReg
     {
       if ( KeyListView.SelectedIndices.Count > 0 )
       {
-        ValueType vType = this.ActiveNode.Type;
+        ValueType vType = this.SelectedValue.Type;
         if ( vType == ValueType.Binary )
         {
           this.ShowScreen( ViewMode.EditBinary );
@@ -427,9 +427,9 @@ namespace SmartReg
 
     private void OnParentKeyClicked(object sender, System.EventArgs e)
     {
-      if ( CurrentEntry.Parent != null )
+      if ( CurrentKey.Parent != null )
       {
-        SelectKey( CurrentEntry.Parent );
+        SelectKey( CurrentKey.Parent );
         if ( this.ActiveMode != ViewMode.Keys )
           ShowScreen( ViewMode.Keys );
       }
@@ -440,9 +440,9 @@ namespace SmartReg
     /// </summary>
     private void OnFirstSiblingClicked(object sender, System.EventArgs e)
     {
-      if ( CurrentEntry.Parent != null )
+      if ( CurrentKey.Parent != null )
       {
-        SelectKey( CurrentEntry.Parent.SubKeys[0] );
+        SelectKey( CurrentKey.Parent.SubKeys[0] );
         if ( this.ActiveMode != ViewMode.Keys )
           ShowScreen( ViewMode.Keys );
       }
@@ -450,9 +450,9 @@ namespace SmartReg
 
     private void OnLastSiblingClicked(object sender, System.EventArgs e)
     {
-      if ( CurrentEntry.Parent != null )
+      if ( CurrentKey.Parent != null )
       {
-        SelectKey( CurrentEntry.Parent.SubKeys[CurrentEntry.Parent.SubKeys.Count - 1] );
+        SelectKey( CurrentKey.Parent.SubKeys[CurrentKey.Parent.SubKeys.Count - 1] );
         if ( this.ActiveMode != ViewMode.Keys )
           ShowScreen( ViewMode.Keys );
       }
@@ -463,7 +463,7 @@ namespace SmartReg
     /// </summary>
     private void OnRootKeyClicked(object sender, System.EventArgs e)
     {
-      RegistryKey root = CurrentEntry;
+      RegistryKey root = CurrentKey;
       while ( root.Parent != null )
       {
         root = root.Parent;
@@ -479,15 +479,15 @@ namespace SmartReg
     /// </summary>
     private void OnAddFavouriteClicked(object sender, System.EventArgs e)
     {
-      Logger.Favourites.Add( new RegistryEntry( CurrentEntry ) );
-      Logger.Favourites.Sort();
-      Logger.Save();
+      Settings.Favourites.Add( new RegistryEntry( CurrentKey ) );
+      Settings.Favourites.Sort();
+      Settings.Save();
       LoadFavourites();
-      AppHelper.ShowMessage( string.Format( "{0} added to favourites", CurrentEntry.NameIncludingRoot ) );
+      AppHelper.ShowMessage( string.Format( "{0} added to favourites", CurrentKey.NameIncludingRoot ) );
     }
 
     /// <summary>
-    /// The list rows and Logger.Favourites are kept index-aligned, so the same index is removed
+    /// The list rows and Settings.Favourites are kept index-aligned, so the same index is removed
     /// from both.
     /// </summary>
     private void OnRemoveFavouriteClicked(object sender, System.EventArgs e)
@@ -495,7 +495,7 @@ namespace SmartReg
       if ( FavouritesListView.SelectedIndices.Count > 0 )
       {
         int index = FavouritesListView.SelectedIndices[0];
-        this.Logger.Favourites.RemoveAt( index );
+        this.Settings.Favourites.RemoveAt( index );
         this.FavouritesListView.Items.RemoveAt( index );
         LoadFavourites();
 
@@ -517,7 +517,7 @@ namespace SmartReg
           }
         }
 
-        Logger.Save();
+        Settings.Save();
       }
     }
 
@@ -537,15 +537,15 @@ namespace SmartReg
     }
 
     /// <summary>
-    /// Copying a value clears any copied key (SelectedEntry), so a later Paste handles the value.
+    /// Copying a value clears any copied key (CopiedKey), so a later Paste handles the value.
     /// </summary>
     private void OnCopyValueClicked(object sender, System.EventArgs e)
     {
-      if ( ActiveNode != null )
+      if ( SelectedValue != null )
       {
         // A clone is stored, so later edits to the shown value do not change what gets pasted.
-        NextNode = (RegistryValue) ActiveNode.Clone();
-        SelectedEntry = null;
+        CopiedValue = (RegistryValue) SelectedValue.Clone();
+        CopiedKey = null;
         NewMenuItem.Enabled = true;
         OpenMenuItem.Enabled = true;
         if ( UndoMenuItem != null )
@@ -561,12 +561,12 @@ namespace SmartReg
     /// </summary>
     private void OnPasteClicked(object sender, System.EventArgs e)
     {
-      if ( NextNode != null )
+      if ( CopiedValue != null )
       {
         ShowScreen( ViewMode.PasteValue );
         return;
       }
-      if ( SelectedEntry != null && ActiveMode == ViewMode.Keys )
+      if ( CopiedKey != null && ActiveMode == ViewMode.Keys )
         ShowScreen( ViewMode.PasteKey );
     }
 
@@ -582,9 +582,9 @@ namespace SmartReg
     private void CutValue()
     {
       Cursor.Current = Cursors.WaitCursor;
-      CurrentEntry.LoadAll();
-      SelectedEntry = (RegistryKey) CurrentEntry.Clone();
-      NextNode = null;
+      CurrentKey.LoadAll();
+      CopiedKey = (RegistryKey) CurrentKey.Clone();
+      CopiedValue = null;
       NewMenuItem.Enabled = true;
       if ( UndoMenuItem != null )
         UndoMenuItem.Enabled = true;
@@ -607,27 +607,27 @@ namespace SmartReg
     /// </summary>
     private void ConfirmDeleteSubkey()
     {
-      string message = string.Format( "This will cause the subkey {0} to be deleted. Are you sure you want to continue?", CurrentEntry.Name );
+      string message = string.Format( "This will cause the subkey {0} to be deleted. Are you sure you want to continue?", CurrentKey.Name );
       DialogResult result = AppHelper.ShowMessage( message, "SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
       // A root key has no parent to delete it through, so it is left as it is.
-      if ( result == DialogResult.Yes && CurrentEntry.Parent != null )
+      if ( result == DialogResult.Yes && CurrentKey.Parent != null )
       {
         Cursor.Current = Cursors.WaitCursor;
         try
         {
-          string keyName = CurrentEntry.NameIncludingRoot;
-          ChangeList values = BuildValueList( CurrentEntry );
-          ChangeList subKeys = BuildKeySnapshot( CurrentEntry );
-          CurrentEntry.LoadAll();
+          string keyName = CurrentKey.NameIncludingRoot;
+          ChangeList values = BuildValueList( CurrentKey );
+          ChangeList subKeys = BuildKeySnapshot( CurrentKey );
+          CurrentKey.LoadAll();
           // The clone must be taken before DeleteSubKey, while the data still exists.
-          SelectedEntry = (RegistryKey) CurrentEntry.Clone();
-          NextNode = null;
-          CurrentEntry.Parent.Open();
-          CurrentEntry.Parent.DeleteSubKey( CurrentEntry.Name );
-          CurrentEntry.Parent.Flush();
-          CurrentEntry.Parent.Close();
-          CurrentEntry.Parent.SubKeys.Remove( CurrentEntry );
-          CurrentEntry.Parent.QueryInfo();
+          CopiedKey = (RegistryKey) CurrentKey.Clone();
+          CopiedValue = null;
+          CurrentKey.Parent.Open();
+          CurrentKey.Parent.DeleteSubKey( CurrentKey.Name );
+          CurrentKey.Parent.Flush();
+          CurrentKey.Parent.Close();
+          CurrentKey.Parent.SubKeys.Remove( CurrentKey );
+          CurrentKey.Parent.QueryInfo();
           TreeNode deletedNode = FolderTree.SelectedNode;
           FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
           deletedNode.Remove();
@@ -639,7 +639,7 @@ namespace SmartReg
         }
         catch ( KeyDeleteException )
         {
-          CurrentEntry.Parent.Close();
+          CurrentKey.Parent.Close();
           AppHelper.ShowMessage( "Delete key failed" );
         }
         Cursor.Current = Cursors.Default;
@@ -648,12 +648,12 @@ namespace SmartReg
 
     private void OnUndoClicked(object sender, System.EventArgs e)
     {
-      CurrentView.Editor.Undo();
+      Tracker.Editor.Undo();
     }
 
     private void OnRedoClicked(object sender, System.EventArgs e)
     {
-      CurrentView.Editor.Redo();
+      Tracker.Editor.Redo();
     }
 
     private void OnUndoValueClicked(object sender, System.EventArgs e)
@@ -663,10 +663,10 @@ namespace SmartReg
         // The history entry is built before Undo runs so it captures the item in its current
         // state. It is written only if the undo succeeds.
         UndoOfUndo entry = new UndoOfUndo( DateTime.Now, ChangeHistoryList.SelectedItem.KeyName, ChangeHistoryList.SelectedItem );
-        if ( ChangeHistoryList.SelectedItem.Undo( Reader, true, true ) )
+        if ( ChangeHistoryList.SelectedItem.Undo( Registry, true, true ) )
         {
           Cursor.Current = Cursors.WaitCursor;
-          CurrentView.Log( entry );
+          Tracker.Log( entry );
           Cursor.Current = Cursors.Default;
           // From the details screen, the details view is popped off the stack before returning to
           // the main screen.
@@ -684,10 +684,10 @@ namespace SmartReg
         // Mirrors the undo path: the entry is captured first and persisted only when Redo
         // succeeds.
         UndoOfRedo entry = new UndoOfRedo( DateTime.Now, ChangeHistoryList.SelectedItem.KeyName, ChangeHistoryList.SelectedItem );
-        if ( ChangeHistoryList.SelectedItem.Redo( Reader, true, true ) )
+        if ( ChangeHistoryList.SelectedItem.Redo( Registry, true, true ) )
         {
           Cursor.Current = Cursors.WaitCursor;
-          CurrentView.Log( entry );
+          Tracker.Log( entry );
           Cursor.Current = Cursors.Default;
           if ( ActiveMode == ViewMode.ChangeDetails )
             UndoStack.Pop();
@@ -786,27 +786,27 @@ namespace SmartReg
     /// </summary>
     private void OnFavouriteOneClicked(object sender, System.EventArgs e)
     {
-      GoToFavourite( Logger.Favourites[0] );
+      GoToFavourite( Settings.Favourites[0] );
     }
 
     private void OnFavouriteTwoClicked(object sender, System.EventArgs e)
     {
-      GoToFavourite( Logger.Favourites[1] );
+      GoToFavourite( Settings.Favourites[1] );
     }
 
     private void OnFavouriteThreeClicked(object sender, System.EventArgs e)
     {
-      GoToFavourite( Logger.Favourites[2] );
+      GoToFavourite( Settings.Favourites[2] );
     }
 
     private void OnFavouriteFourClicked(object sender, System.EventArgs e)
     {
-      GoToFavourite( Logger.Favourites[3] );
+      GoToFavourite( Settings.Favourites[3] );
     }
 
     private void OnFavouriteFiveClicked(object sender, System.EventArgs e)
     {
-      GoToFavourite( Logger.Favourites[4] );
+      GoToFavourite( Settings.Favourites[4] );
     }
 
     /// <summary>
@@ -951,7 +951,7 @@ namespace SmartReg
     {
 
       string newKeyName = NameTextBox.Text.Trim();
-      RegistryKey existingKey = CurrentEntry.SubKeys[newKeyName];
+      RegistryKey existingKey = CurrentKey.SubKeys[newKeyName];
       if ( NameTextBox.Text.Trim().Length == 0 )
       {
         AppHelper.ShowMessage( "Please enter a name" );
@@ -965,15 +965,15 @@ namespace SmartReg
       }
       try
       {
-        CurrentEntry.Open();
-        CurrentEntry.CreateKey( newKeyName );
-        CurrentEntry.Flush();
-        CurrentEntry.Close();
-        CurrentEntry.LoadSubKeys();
+        CurrentKey.Open();
+        CurrentKey.CreateKey( newKeyName );
+        CurrentKey.Flush();
+        CurrentKey.Close();
+        CurrentKey.LoadSubKeys();
         FolderTree.Focus();
         // A key that just got its first subkey has no placeholder child, so one is added to let
         // Expand show the new child.
-        if ( FolderTree.SelectedNode.Nodes.Count == 0 && CurrentEntry.SubKeyCount > 0 )
+        if ( FolderTree.SelectedNode.Nodes.Count == 0 && CurrentKey.SubKeyCount > 0 )
           FolderTree.SelectedNode.Nodes.Add( "dummy" );
 
         // Collapsing and expanding again rebuilds the children so the new key appears and can be
@@ -989,13 +989,13 @@ namespace SmartReg
             break;
           }
         }
-        // The entry records CurrentEntry's path at this point, after the new node was selected.
-        AddHistoryEntry( new KeyCreatedChange( DateTime.Now, CurrentEntry.NameIncludingRoot ) );
+        // The entry records CurrentKey's path at this point, after the new node was selected.
+        AddHistoryEntry( new KeyCreatedChange( DateTime.Now, CurrentKey.NameIncludingRoot ) );
         ShowScreen( ViewMode.Keys );
       }
       catch ( RegistryException )
       {
-        CurrentEntry.Close();
+        CurrentKey.Close();
         AppHelper.ShowMessage( "Error creating new key." );
       }
       
@@ -1035,7 +1035,7 @@ namespace SmartReg
       {
         // The pending session is cleared before ContinueSearch(null), so Find Next cannot resume
         // the cancelled search.
-        PendingSession = null;
+        LastSearchResult = null;
         ContinueSearch( null );
       }
       catch ( Exception ex )
@@ -1046,7 +1046,7 @@ namespace SmartReg
 
     private void OnEditValueClicked(object sender, System.EventArgs e)
     {
-      ValueType vType = this.ActiveNode.Type;
+      ValueType vType = this.SelectedValue.Type;
       if ( vType == ValueType.Binary )
       {
         this.ShowScreen( ViewMode.EditBinary );
@@ -1117,7 +1117,7 @@ namespace SmartReg
       OpenMenuItem = AddMenuItem( editItem, "Paste", new EventHandler( OnPasteClicked ) );
       // Paste starts disabled until a value has been copied. The tree context menu applies the
       // same rule to its Paste item.
-      if ( NextNode == null )
+      if ( CopiedValue == null )
         OpenMenuItem.Enabled = false;
       AddMenuItem( editItem, "-", null );
       AddMenuItem( editItem, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );
@@ -1178,7 +1178,7 @@ namespace SmartReg
       AddMenuItem( TreeContextMenu, "Cut Value", new EventHandler( OnCutValueClicked ) );
       AddMenuItem( TreeContextMenu, "Copy Value", new EventHandler( OnCopyValueClicked ) );
       RedoMenuItem = AddMenuItem( TreeContextMenu, "Paste", new EventHandler( OnPasteClicked ) );
-      if ( NextNode == null )
+      if ( CopiedValue == null )
         RedoMenuItem.Enabled = false;
       AddMenuItem( TreeContextMenu, "-", null );
       AddMenuItem( TreeContextMenu, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );

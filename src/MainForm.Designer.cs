@@ -338,7 +338,7 @@ namespace SmartReg
       this.KeyListView.View = View.Details;
       this.KeyListView.ItemActivate += (EventHandler) ((sender, e) =>
       {
-        ValueType valueType = this.ActiveNode.Type;
+        ValueType valueType = this.SelectedValue.Type;
 
         if (valueType == ValueType.Binary)
         {
@@ -360,7 +360,7 @@ namespace SmartReg
 
         int index = this.KeyListView.SelectedIndices[0];
         ListViewItem listViewItem = this.KeyListView.Items[index];
-        this.ActiveNode = this.CurrentEntry.Values[listViewItem.Text];
+        this.SelectedValue = this.CurrentKey.Values[listViewItem.Text];
       });
       this.KeyNameColumn.Text = "Name";
       this.KeyNameColumn.Width = 81;

@@ -558,7 +558,7 @@ namespace SmartReg
 				int index = KeyListView.SelectedIndices[0];
 				ListViewItem item = KeyListView.Items[index];
 
-				ActiveNode = CurrentEntry.Values[item.Text];
+				SelectedValue = CurrentKey.Values[item.Text];
 			}
 		}
 
@@ -603,9 +603,9 @@ namespace SmartReg
 		private void SaveLastKeyViewed(object o)
 		{
 			// Save the current key so that we can reselect it after the list updates
-			if (CurrentEntry != null && CurrentEntry.NameIncludingRoot != StatusText)
+			if (CurrentKey != null && CurrentKey.NameIncludingRoot != StatusText)
 			{
-				Logger.LastKeyViewed = StatusText = CurrentEntry.NameIncludingRoot;
+				Settings.LastKeyViewed = StatusText = CurrentKey.NameIncludingRoot;
 			}
 		}
 
@@ -624,7 +624,7 @@ namespace SmartReg
 
 			try
 			{
-				foreach (SmartReg.RegistryKey rv in Entries)
+				foreach (SmartReg.RegistryKey rv in SearchRoots)
 				{
 					// Search for the string
 					rv.Search(SearchTextBox.Text, SearchKeysCheckBox.Checked,
@@ -739,7 +739,7 @@ namespace SmartReg
 			{
 				// The selected row index is used directly as an index into Favorites, so the list
 				// must stay in the same order as Favorites.
-				ShowChildKey(Logger.Favourites[FavouritesListView.SelectedIndices[0]]);
+				ShowChildKey(Settings.Favourites[FavouritesListView.SelectedIndices[0]]);
 			}
 		}
 
@@ -927,11 +927,11 @@ namespace SmartReg
 
 						if (exportAll)
 						{
-							Reader.Export(fullFilePath);
+							Registry.Export(fullFilePath);
 						}
 						else
 						{
-							CurrentEntry.Export(fullFilePath);
+							CurrentKey.Export(fullFilePath);
 						}
 
 						Cursor.Current = Cursors.Default;
@@ -973,12 +973,12 @@ namespace SmartReg
 
 					// Import fills these lists with the keys it adds and the keys it changes. They
 					// are stored with the file name so the import is kept in the history.
-					ChangeList newEntriesRoot = new ChangeList(Reader);
-					ChangeList changedEntriesRoot = new ChangeList(Reader);
+					ChangeList newEntriesRoot = new ChangeList(Registry);
+					ChangeList changedEntriesRoot = new ChangeList(Registry);
 
 					// Load fileName into the registry
-					Reader.ImportRegistryFile(fileName,
-								   CurrentView,
+					Registry.ImportRegistryFile(fileName,
+								   Tracker,
 								   ref newEntriesRoot,
 								   ref changedEntriesRoot);
 
@@ -992,9 +992,9 @@ namespace SmartReg
 
 					FolderTree.CollapseAll();
 
-					if (CurrentEntry != null)
+					if (CurrentKey != null)
 					{
-						OpenKeySearch(CurrentEntry);
+						OpenKeySearch(CurrentKey);
 
 						// Reselect the current node to cause it to rebuild
 						// since a value change might have affected this.
@@ -1078,12 +1078,12 @@ namespace SmartReg
 
 		private void ConvertDWordBase()
 		{
-			// The old base has to be read before Logger.DWordBase is overwritten, because it is
+			// The old base has to be read before Settings.DWordBase is overwritten, because it is
 			// needed to parse the text already in the box.
-			string baseString = Logger.DWordBase;
+			string baseString = Settings.DWordBase;
 
 			// First update our view of the world
-			Logger.DWordBase = SelectedBaseString;
+			Settings.DWordBase = SelectedBaseString;
 
 			// If the old base isn't what is just selected, do the conversion
 			if (baseString != SelectedBaseString &&

@@ -439,15 +439,15 @@ namespace SmartReg
 		}
 
 		private void RefreshOptionChecks() {
-			BothPanesCheck.Checked		= Logger.ShowBothPanes;
-			ShowKeyPathCheckBox.Checked	= Logger.ShowNavInfo;
-			ShowValueHeadingsCheckBox.Checked	= Logger.ShowValueHeadings;
+			BothPanesCheck.Checked		= Settings.ShowBothPanes;
+			ShowKeyPathCheckBox.Checked	= Settings.ShowNavInfo;
+			ShowValueHeadingsCheckBox.Checked	= Settings.ShowValueHeadings;
 			// All size and base checkboxes are cleared first, so an unrecognized stored setting
 			// leaves none checked and the combo selection unchanged.
 			SmallTextCheckBox.Checked	= false;
 			MediumTextCheckBox.Checked		= false;
 			LargeTextCheckBox.Checked		= false;
-			switch (Logger.TextSize) {
+			switch (Settings.TextSize) {
 				case "Small":
 					textSizeCombo.SelectedIndex	= 0;
 					SmallTextCheckBox.Checked	= true;
@@ -464,7 +464,7 @@ namespace SmartReg
 			ListDecimalCheckBox.Checked		= false;
 			ListHexCheckBox.Checked	= false;
 			ListBinaryCheckBox.Checked			= false;
-			switch (Logger.DWordListBase) {
+			switch (Settings.DWordListBase) {
 				case "Decimal":
 					listBaseCombo.SelectedIndex	= 0;
 					ListDecimalCheckBox.Checked		= true;

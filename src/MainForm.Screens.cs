@@ -26,18 +26,18 @@ namespace SmartReg
 			splash.Show(ValueLabel.Text);
 			Application.DoEvents();
 
-			Logger.Load();
-			string lastKeyViewed = Logger.LastKeyViewed;
-			Reader = new RegistryHelper(
+			Settings.Load();
+			string lastKeyViewed = Settings.LastKeyViewed;
+			Registry = new RegistryHelper(
 				new RegistryKey(RegistryHive.HKCR, "HKEY_CLASSES_ROOT", ""),
 				new RegistryKey(RegistryHive.HKCU, "HKEY_CURRENT_USER", ""),
 				new RegistryKey(RegistryHive.HKLM, "HKEY_LOCAL_MACHINE", ""),
 				new RegistryKey(RegistryHive.HKU, "HKEY_USERS", ""));
-			CurrentView = new ImportOptions(Reader);
-			CurrentView.ChangeOccurred += new ImportOptions.ChangeHandler(OnChangeOccurred);
-			CurrentView.KeyChangeOccurred += new ImportOptions.KeyChangeHandler(OnKeyChangeOccurred);
+			Tracker = new ChangeTracker(Registry);
+			Tracker.ChangeOccurred += new ChangeTracker.ChangeHandler(OnChangeOccurred);
+			Tracker.KeyChangeOccurred += new ChangeTracker.KeyChangeHandler(OnKeyChangeOccurred);
 
-			ChangeHistoryList = new KeyListHost();
+			ChangeHistoryList = new ChangeHistoryListBox();
 			HistoryPanel.Controls.Add(ChangeHistoryList);
 			ChangeHistoryList.KeyPress += new KeyPressEventHandler(OnKeyPressEnterSelect);
 			FolderTree.BeforeExpand += new TreeViewCancelEventHandler(OnFolderTreeBeforeExpand);
@@ -46,17 +46,17 @@ namespace SmartReg
 			ExportLocationComboBox.Items.Add("Main Memory");
 			ExportLocationComboBox.Items.Add("Storage");
 			ExportLocationComboBox.Items.Add("Storage Card");
-			foreach (RegistryKey root in Reader.HiveKeys)
+			foreach (RegistryKey root in Registry.HiveKeys)
 				FolderTree.Nodes.Add(NewTreeNode(root));
 
 			SaveLayoutState();
 			RegisterScreenMenus();
 			BuildContextMenu();
 			// The log of earlier runs is read now, so Edit > Undo/Redo are set from the start.
-			CurrentView.Reload();
+			Tracker.Reload();
 			OnChangeOccurred(null, null);
 			LoadFavourites();
-			ApplyFontSize(Logger.TextSize);
+			ApplyFontSize(Settings.TextSize);
 			ApplyScreenLayout();
 			ShowScreen(ViewMode.Keys);
 			splash.Close();
@@ -128,23 +128,23 @@ namespace SmartReg
 					ShowValueName("");
 					break;
 				case ViewMode.RenameKey:
-					ShowValueName(CurrentEntry.Name);
+					ShowValueName(CurrentKey.Name);
 					break;
 				case ViewMode.PasteKey:
-					ShowValueName(SelectedEntry.Name);
+					ShowValueName(CopiedKey.Name);
 					break;
 				case ViewMode.RenameValue:
-					ShowValueName(ActiveNode.ValueName);
+					ShowValueName(SelectedValue.ValueName);
 					break;
 				case ViewMode.PasteValue:
-					ShowValueName(NextNode.ValueName);
+					ShowValueName(CopiedValue.ValueName);
 					break;
 				case ViewMode.NewValue:
 					ShowValueEditor(NewRegistryValue, "");
 					break;
 				case ViewMode.EditValue:
-					CurrentRegistryValue = ActiveNode;
-					ShowValueEditor(ActiveNode, ActiveNode.ValueName);
+					CurrentRegistryValue = SelectedValue;
+					ShowValueEditor(SelectedValue, SelectedValue.ValueName);
 					break;
 				case ViewMode.Search:
 					if (SearchModeComboBox.SelectedIndex < 0)
@@ -154,10 +154,10 @@ namespace SmartReg
 				case ViewMode.EditMultiString:
 					if (previous != ViewMode.AddMultiStringItem && previous != ViewMode.EditMultiStringItem)
 					{
-						MultiStringNameLabel.Text = ActiveNode.ValueName;
+						MultiStringNameLabel.Text = SelectedValue.ValueName;
 						MultiStringNameLabel.Visible = true;
 						MultiStringNameTextBox.Visible = false;
-						CurrentRegistryValue = (RegistryValue)ActiveNode.Clone();
+						CurrentRegistryValue = (RegistryValue)SelectedValue.Clone();
 						LoadMultiStringItems();
 					}
 					break;
@@ -181,11 +181,11 @@ namespace SmartReg
 						break;
 					}
 					ScrollOffset = CursorIndex = 0;
-					Data = (byte[])ActiveNode.Data.Clone();
-					BinaryNameLabel.Text = ActiveNode.ValueName;
+					Data = (byte[])SelectedValue.Data.Clone();
+					BinaryNameLabel.Text = SelectedValue.ValueName;
 					BinaryNameLabel.Visible = true;
 					BinaryNameTextBox.Visible = false;
-					DraftRegistryValue = ActiveNode;
+					DraftRegistryValue = SelectedValue;
 					SelectedBytesItem = ByteEditItem;
 					SelectedCharsItem = CharEditItem;
 					ShowLeftPane();
@@ -237,10 +237,10 @@ namespace SmartReg
 			BaseComboBox.Visible = isDWord;
 			if (isDWord)
 			{
-				value.NumericBase = Logger.DWordBase;
+				value.NumericBase = Settings.DWordBase;
 				// Emptied first, so that choosing the base converts no old text.
 				DataTextBox.Text = "";
-				BaseComboBox.SelectedItem = Logger.DWordBase;
+				BaseComboBox.SelectedItem = Settings.DWordBase;
 			}
 			DataTextBox.Text = isNew ? "" : value.StringValue;
 			if (isNew)
@@ -346,19 +346,19 @@ namespace SmartReg
 						ShowScreen(ViewMode.Unset);
 					break;
 				case ViewMode.Options:
-					Logger.ShowBothPanes = BothPanesCheck.Checked;
-					Logger.ShowNavInfo = ShowKeyPathCheckBox.Checked;
-					Logger.ShowValueHeadings = ShowValueHeadingsCheckBox.Checked;
-					Logger.TextSize = SelectedTextSize;
-					Logger.DWordListBase = SelectedListBaseString;
-					Logger.Save();
+					Settings.ShowBothPanes = BothPanesCheck.Checked;
+					Settings.ShowNavInfo = ShowKeyPathCheckBox.Checked;
+					Settings.ShowValueHeadings = ShowValueHeadingsCheckBox.Checked;
+					Settings.TextSize = SelectedTextSize;
+					Settings.DWordListBase = SelectedListBaseString;
+					Settings.Save();
 					// The list is refilled once its panel shows again; a hidden ListView given a
 					// new font draws no heading row under Mono.
 					ShowScreen(ViewMode.Unset);
-					ApplyFontSize(Logger.TextSize);
+					ApplyFontSize(Settings.TextSize);
 					LayoutPanes();
-					if (CurrentEntry != null)
-						ShowValues(CurrentEntry.Values);
+					if (CurrentKey != null)
+						ShowValues(CurrentKey.Values);
 					break;
 				default:
 					ShowScreen(ViewMode.Unset);
@@ -430,7 +430,7 @@ namespace SmartReg
 
 		private void OnRenameKeyClicked(object sender, System.EventArgs e)
 		{
-			if (CurrentEntry != null && CurrentEntry.Parent != null)
+			if (CurrentKey != null && CurrentKey.Parent != null)
 				ShowScreen(ViewMode.RenameKey);
 		}
 		#endregion
@@ -445,12 +445,12 @@ namespace SmartReg
 
 		private void OnFolderTreeAfterSelect(object sender, TreeViewEventArgs e)
 		{
-			CurrentEntry = (RegistryKey)e.Node.Tag;
-			ActiveNode = null;
-			CurrentEntry.Load();
-			ShowValues(CurrentEntry.Values);
+			CurrentKey = (RegistryKey)e.Node.Tag;
+			SelectedValue = null;
+			CurrentKey.Load();
+			ShowValues(CurrentKey.Values);
 			SaveLastKeyViewed(null);
-			Logger.Save();
+			Settings.Save();
 		}
 
 		/// <summary>
@@ -463,7 +463,7 @@ namespace SmartReg
 			KeyListView.Items.Clear();
 			foreach (RegistryValue value in values)
 			{
-				value.NumericBase = Logger.DWordListBase;
+				value.NumericBase = Settings.DWordListBase;
 				ListViewItem item = new ListViewItem(value.ValueName);
 				item.SubItems.Add(value.StringValue.Replace("\0", " "));
 				item.ImageIndex = value.Type == ValueType.String || value.Type == ValueType.ExpandString || value.Type == ValueType.MultiString ? 2 : 3;
@@ -471,12 +471,12 @@ namespace SmartReg
 				if (string.Compare(value.ValueName, selectName, true) == 0)
 				{
 					item.Selected = item.Focused = true;
-					ActiveNode = value;
+					SelectedValue = value;
 				}
 			}
 			KeyListView.EndUpdate();
-			if (CurrentEntry != null)
-				KeyPathLabel.Text = ShortenPathMiddle(CurrentEntry.NameIncludingRoot);
+			if (CurrentKey != null)
+				KeyPathLabel.Text = ShortenPathMiddle(CurrentKey.NameIncludingRoot);
 		}
 
 		private void SelectKey(RegistryKey key)
@@ -522,7 +522,7 @@ namespace SmartReg
 		/// </summary>
 		private void RefreshTree()
 		{
-			RegistryKey current = CurrentEntry;
+			RegistryKey current = CurrentKey;
 			foreach (TreeNode root in FolderTree.Nodes)
 			{
 				root.Collapse();
@@ -533,10 +533,10 @@ namespace SmartReg
 			}
 			if (current != null)
 				OpenKeySearch(current);
-			if (CurrentEntry != null)
+			if (CurrentKey != null)
 			{
-				CurrentEntry.LoadValues();
-				ShowValues(CurrentEntry.Values);
+				CurrentKey.LoadValues();
+				ShowValues(CurrentKey.Values);
 			}
 		}
 
@@ -558,10 +558,10 @@ namespace SmartReg
 		private void RenameSelectedKey()
 		{
 			string newName = NameTextBox.Text.Trim();
-			if (!IsNewName(newName, CurrentEntry.Parent.SubKeys.Contains(newName), "Subkey already exists"))
+			if (!IsNewName(newName, CurrentKey.Parent.SubKeys.Contains(newName), "Subkey already exists"))
 				return;
-			string oldName = CurrentEntry.Name;
-			RegistryKey renamed = RegistryChange.RenameKey(CurrentEntry, newName);
+			string oldName = CurrentKey.Name;
+			RegistryKey renamed = RegistryChange.RenameKey(CurrentKey, newName);
 			FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
 			RefreshSelectedNode(newName);
 			AddHistoryEntry(new KeyRenamedChange(DateTime.Now, renamed.NameIncludingRoot, oldName));
@@ -571,19 +571,19 @@ namespace SmartReg
 		private void PasteKey()
 		{
 			string newName = NameTextBox.Text.Trim();
-			CurrentEntry.LoadSubKeys();
-			if (!IsNewName(newName, CurrentEntry.SubKeys.Contains(newName), "Subkey already exists"))
+			CurrentKey.LoadSubKeys();
+			if (!IsNewName(newName, CurrentKey.SubKeys.Contains(newName), "Subkey already exists"))
 				return;
 			Cursor.Current = Cursors.WaitCursor;
-			RegistryKey copy = (RegistryKey)SelectedEntry.Clone();
+			RegistryKey copy = (RegistryKey)CopiedKey.Clone();
 			copy.Name = newName;
-			copy.Parent = CurrentEntry;
-			CurrentEntry.Open();
+			copy.Parent = CurrentKey;
+			CurrentKey.Open();
 			copy.SaveTree();
-			CurrentEntry.Flush();
-			CurrentEntry.Close();
+			CurrentKey.Flush();
+			CurrentKey.Close();
 			RefreshSelectedNode(newName);
-			AddHistoryEntry(new KeyPastedChange(DateTime.Now, CurrentEntry.NameIncludingRoot, BuildValueList(CurrentEntry), BuildKeySnapshot(CurrentEntry)));
+			AddHistoryEntry(new KeyPastedChange(DateTime.Now, CurrentKey.NameIncludingRoot, BuildValueList(CurrentKey), BuildKeySnapshot(CurrentKey)));
 			Cursor.Current = Cursors.Default;
 			ShowScreen(ViewMode.Keys);
 		}
@@ -619,7 +619,7 @@ namespace SmartReg
 		/// </summary>
 		private RegistryChange CreationChange(RegistryValue value)
 		{
-			string key = CurrentEntry.NameIncludingRoot;
+			string key = CurrentKey.NameIncludingRoot;
 			switch (value.Type)
 			{
 				case ValueType.DWord:
@@ -639,7 +639,7 @@ namespace SmartReg
 		/// </summary>
 		private RegistryChange UpdateChange(RegistryValue value, byte[] oldData)
 		{
-			string key = CurrentEntry.NameIncludingRoot;
+			string key = CurrentKey.NameIncludingRoot;
 			switch (value.Type)
 			{
 				case ValueType.DWord:
@@ -657,7 +657,7 @@ namespace SmartReg
 
 		private void SaveTextValue()
 		{
-			RegistryValue value = ActiveMode == ViewMode.NewValue ? (RegistryValue)NewRegistryValue.Clone() : (RegistryValue)ActiveNode.Clone();
+			RegistryValue value = ActiveMode == ViewMode.NewValue ? (RegistryValue)NewRegistryValue.Clone() : (RegistryValue)SelectedValue.Clone();
 			try
 			{
 				if (value.Type == ValueType.DWord)
@@ -682,59 +682,59 @@ namespace SmartReg
 			if (newName != null)
 			{
 				newName = newName.Trim();
-				if (!IsNewName(newName, CurrentEntry.Values.Contains(newName), "Value already exists"))
+				if (!IsNewName(newName, CurrentKey.Values.Contains(newName), "Value already exists"))
 					return;
 				value.ValueName = newName;
 				change = CreationChange(value);
 			}
-			else if (SameBytes(ActiveNode.Data, value.Data))
+			else if (SameBytes(SelectedValue.Data, value.Data))
 			{
 				ShowScreen(ViewMode.Values);
 				return;
 			}
 			else
-				change = UpdateChange(value, ActiveNode.Data);
+				change = UpdateChange(value, SelectedValue.Data);
 			WriteValue(value);
 			AddHistoryEntry(change);
-			ShowValues(CurrentEntry.Values, value.ValueName);
+			ShowValues(CurrentKey.Values, value.ValueName);
 			ShowScreen(ViewMode.Values);
 		}
 
 		private void WriteValue(RegistryValue value)
 		{
-			CurrentEntry.Open();
-			CurrentEntry.SaveValue(value);
-			CurrentEntry.Flush();
-			CurrentEntry.Close();
-			CurrentEntry.LoadValues();
+			CurrentKey.Open();
+			CurrentKey.SaveValue(value);
+			CurrentKey.Flush();
+			CurrentKey.Close();
+			CurrentKey.LoadValues();
 		}
 
 		private void DeleteValue(RegistryValue value)
 		{
-			CurrentEntry.Open();
-			CurrentEntry.DeleteValue(RawName(value));
-			CurrentEntry.Flush();
-			CurrentEntry.Close();
-			CurrentEntry.LoadValues();
+			CurrentKey.Open();
+			CurrentKey.DeleteValue(RawName(value));
+			CurrentKey.Flush();
+			CurrentKey.Close();
+			CurrentKey.LoadValues();
 		}
 
 		private void RenameOrPasteValue()
 		{
 			string newName = NameTextBox.Text.Trim();
-			if (!IsNewName(newName, CurrentEntry.Values.Contains(newName), "Value already exists"))
+			if (!IsNewName(newName, CurrentKey.Values.Contains(newName), "Value already exists"))
 				return;
-			RegistryValue value = (RegistryValue)(ActiveMode == ViewMode.PasteValue ? NextNode : ActiveNode).Clone();
+			RegistryValue value = (RegistryValue)(ActiveMode == ViewMode.PasteValue ? CopiedValue : SelectedValue).Clone();
 			value.ValueName = newName;
 			value.IsDefault = false;
 			if (ActiveMode == ViewMode.PasteValue)
 				AddHistoryEntry(CreationChange(value));
 			else
 			{
-				DeleteValue(ActiveNode);
-				AddHistoryEntry(new ValueNamesChange(DateTime.Now, CurrentEntry.NameIncludingRoot, RawName(ActiveNode), newName));
+				DeleteValue(SelectedValue);
+				AddHistoryEntry(new ValueNamesChange(DateTime.Now, CurrentKey.NameIncludingRoot, RawName(SelectedValue), newName));
 			}
 			WriteValue(value);
-			ShowValues(CurrentEntry.Values, newName);
+			ShowValues(CurrentKey.Values, newName);
 			ShowScreen(ViewMode.Values);
 		}
 
@@ -743,22 +743,22 @@ namespace SmartReg
 		/// </summary>
 		private void DeleteActiveValue()
 		{
-			AddHistoryEntry(new ValueChange(DateTime.Now, CurrentEntry.NameIncludingRoot, RawName(ActiveNode), ActiveNode.Type, ActiveNode.Data));
-			DeleteValue(ActiveNode);
-			ActiveNode = null;
-			ShowValues(CurrentEntry.Values);
+			AddHistoryEntry(new ValueChange(DateTime.Now, CurrentKey.NameIncludingRoot, RawName(SelectedValue), SelectedValue.Type, SelectedValue.Data));
+			DeleteValue(SelectedValue);
+			SelectedValue = null;
+			ShowValues(CurrentKey.Values);
 		}
 
 		private void OnDeleteValueClicked(object sender, System.EventArgs e)
 		{
-			if (ActiveNode != null && AppHelper.ShowMessage(string.Format("Are you sure you want to delete the value {0} ?", ActiveNode.ValueName),
+			if (SelectedValue != null && AppHelper.ShowMessage(string.Format("Are you sure you want to delete the value {0} ?", SelectedValue.ValueName),
 				"SmartReg", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 				DeleteActiveValue();
 		}
 
 		private void OnCutValueClicked(object sender, System.EventArgs e)
 		{
-			if (ActiveNode != null)
+			if (SelectedValue != null)
 			{
 				OnCopyValueClicked(sender, e);
 				DeleteActiveValue();
@@ -767,7 +767,7 @@ namespace SmartReg
 
 		private ChangeList BuildValueList(RegistryKey key)
 		{
-			ChangeList list = new ChangeList(Reader);
+			ChangeList list = new ChangeList(Registry);
 			key.LoadValues();
 			foreach (RegistryValue value in key.Values)
 				list.Add(new ValueChange(DateTime.Now, key.NameIncludingRoot, RawName(value), value.Type, value.Data));
@@ -776,7 +776,7 @@ namespace SmartReg
 
 		private ChangeList BuildValueNodeList(RegistryKey key)
 		{
-			ChangeList list = new ChangeList(Reader);
+			ChangeList list = new ChangeList(Registry);
 			key.LoadValues();
 			foreach (RegistryValue value in key.Values)
 				list.Add(new ValueDataChange(DateTime.Now, key.NameIncludingRoot, RawName(value), value.Type, value.Data));
@@ -805,12 +805,12 @@ namespace SmartReg
 		private void Find()
 		{
 			RegistryKey.SearchResults.Clear();
-			PendingSession = null;
+			LastSearchResult = null;
 			bool wholeRegistry = IsFiltered ? WholeRegistryCheckBox.Checked : SearchScopeComboBox.SelectedIndex == 1;
-			Entries = wholeRegistry || CurrentEntry == null
-				? new RegistryKey[] { Reader.ClassesRootKey, Reader.CurrentUserKey, Reader.LocalMachineKey, Reader.UsersKey }
-				: new RegistryKey[] { CurrentEntry };
-			foreach (RegistryKey root in Entries)
+			SearchRoots = wholeRegistry || CurrentKey == null
+				? new RegistryKey[] { Registry.ClassesRootKey, Registry.CurrentUserKey, Registry.LocalMachineKey, Registry.UsersKey }
+				: new RegistryKey[] { CurrentKey };
+			foreach (RegistryKey root in SearchRoots)
 			{
 				root.ResultFound = new RegistryKey.ResultEventHandler(OnResultFound);
 				root.SearchStatusChanged = new RegistryKey.SearchStatusHandler(OnSearchStatusChanged);
@@ -848,10 +848,10 @@ namespace SmartReg
 			{
 				LastQuery = string.Format("{0} {1} found.", e.Message, RegistryKey.SearchResults.Count);
 				UpdateSearchMenuText(this, EventArgs.Empty);
-				if (!IsConnected && !RegistryKey.IsSearchStopped)
+				if (!IsFindAll && !RegistryKey.IsSearchStopped)
 				{
 					if (RegistryKey.SearchResults.Count > 0)
-						OpenSearchResult(PendingSession = RegistryKey.SearchResults[0]);
+						OpenSearchResult(LastSearchResult = RegistryKey.SearchResults[0]);
 					else
 						AppHelper.ShowMessage("No matches found.");
 				}
@@ -870,14 +870,14 @@ namespace SmartReg
 			}
 			int next = ((System.Collections.IList)RegistryKey.SearchResults).IndexOf(session) + 1;
 			if (next > 0 && next < RegistryKey.SearchResults.Count)
-				OpenSearchResult(PendingSession = RegistryKey.SearchResults[next]);
+				OpenSearchResult(LastSearchResult = RegistryKey.SearchResults[next]);
 			else
 				AppHelper.ShowMessage("No more matches.");
 		}
 
 		private void DoEntireSearch()
 		{
-			IsConnected = true;
+			IsFindAll = true;
 			StartSearch();
 		}
 
@@ -894,7 +894,7 @@ namespace SmartReg
 				ShowScreen(ViewMode.Keys);
 			else
 			{
-				ShowValues(CurrentEntry.Values, entry.Value.ValueName);
+				ShowValues(CurrentKey.Values, entry.Value.ValueName);
 				ShowScreen(ViewMode.Values);
 			}
 		}
@@ -913,17 +913,17 @@ namespace SmartReg
 		private void LoadFavourites()
 		{
 			FavouritesListView.Items.Clear();
-			foreach (RegistryEntry favourite in Logger.Favourites)
+			foreach (RegistryEntry favourite in Settings.Favourites)
 				FavouritesListView.Items.Add(new ListViewItem(favourite.ToString()));
 			EventHandler[] shortcuts = { OnFavouriteOneClicked, OnFavouriteTwoClicked, OnFavouriteThreeClicked, OnFavouriteFourClicked, OnFavouriteFiveClicked };
 			foreach (MenuItem menu in new MenuItem[] { HistoryMenuItem, BackupMenuItem })
 			{
 				while (menu.MenuItems.Count > 2)
 					menu.MenuItems.RemoveAt(2);
-				if (Logger.Favourites.Count > 0)
+				if (Settings.Favourites.Count > 0)
 					AddMenuItem(menu, "-", null);
-				for (int i = 0; i < Logger.Favourites.Count && i < shortcuts.Length; i++)
-					AddMenuItem(menu, (i + 1) + " " + ShortenPathMiddle(Logger.Favourites[i].ToString()), shortcuts[i]);
+				for (int i = 0; i < Settings.Favourites.Count && i < shortcuts.Length; i++)
+					AddMenuItem(menu, (i + 1) + " " + ShortenPathMiddle(Settings.Favourites[i].ToString()), shortcuts[i]);
 			}
 		}
 		#endregion
@@ -934,7 +934,7 @@ namespace SmartReg
 		/// </summary>
 		private void AddHistoryEntry(RegistryChange change)
 		{
-			CurrentView.Add(change);
+			Tracker.Add(change);
 		}
 
 		private void AddImportFileToCache(ChangeSet importedFile)
@@ -949,9 +949,9 @@ namespace SmartReg
 		private void ReloadEntries(bool reloadLog)
 		{
 			if (reloadLog)
-				CurrentView.Reload();
+				Tracker.Reload();
 			ChangeHistoryList.Items.Clear();
-			foreach (RegistryChange change in CurrentView.Entries)
+			foreach (RegistryChange change in Tracker.Entries)
 			{
 				if (!(CloseAllMenuItem.Checked && change is UndoOfUndo))
 					ChangeHistoryList.Items.Add(change);
@@ -965,11 +965,11 @@ namespace SmartReg
 		/// </summary>
 		private void OnChangeOccurred(object change, ValueEventArgs changedKey)
 		{
-			if (CurrentView.NewestChange != null)
+			if (Tracker.NewestChange != null)
 				EnableSearchControls(this, EventArgs.Empty);
 			else
 				DisableSearchControls(this, EventArgs.Empty);
-			if (CurrentView.CanRedo)
+			if (Tracker.CanRedo)
 				EnableExportControls(this, EventArgs.Empty);
 			else
 				DisableExportControls(this, EventArgs.Empty);

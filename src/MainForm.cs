@@ -38,7 +38,7 @@ namespace SmartReg
 
         private MainMenu MainMenuBar;
         private InputPanel inputPanel;
-        private RegistryHelper Reader;
+        private RegistryHelper Registry;
         private TextBox NameTextBox;
         private TextBox DataTextBox;
         private Panel EditPanel;
@@ -155,7 +155,7 @@ namespace SmartReg
         private Label ChangeTimestampLabel;
         private Label ChangeDetailLabel;
         private Label ChangeDetailsLabel;
-        private KeyListHost ChangeHistoryList;
+        private ChangeHistoryListBox ChangeHistoryList;
         private ComboBox textSizeCombo;
         private ComboBox listBaseCombo;
         private ComboBox BaseComboBox;
@@ -214,16 +214,16 @@ namespace SmartReg
         /// Every selection and session field starts as null. Code that reads them before a key or
         /// entry has been chosen has to allow for that.
         /// </summary>
-        private RegistryKey CurrentEntry = null;
-        private RegistryValue ActiveNode = null;
+        private RegistryKey CurrentKey = null;
+        private RegistryValue SelectedValue = null;
         private RegistryValue NewRegistryValue = null;
         private RegistryValue CurrentRegistryValue = null;
         private SearchResult CurrentSession = null;
         private string LastQuery = "";
         private bool IsLoading = false;
         private RegistryValue DraftRegistryValue = null;
-        private RegistryValue NextNode = null;
-        private RegistryKey SelectedEntry = null;
+        private RegistryValue CopiedValue = null;
+        private RegistryKey CopiedKey = null;
         private MenuItem NewMenuItem = null;
         private MenuItem OpenMenuItem = null;
         private MenuItem SaveMenuItem = null;
@@ -249,8 +249,8 @@ namespace SmartReg
         /// opened form has nothing to save.
         /// </summary>
         private bool IsDirty = false;
-        private SearchResult PendingSession = null;
-        private bool IsConnected = false;
+        private SearchResult LastSearchResult = null;
+        private bool IsFindAll = false;
         private RegistryKey DefaultEntry = null;
         private MenuItem ImportMenuItem = null;
         private MenuItem PageDownItem = null;
@@ -264,14 +264,14 @@ namespace SmartReg
         private MenuItem StatusMenuItem = null;
         private MenuItem HistoryMenuItem = null;
         private MenuItem BackupMenuItem = null;
-        private ImportOptions CurrentView = null;
+        private ChangeTracker Tracker = null;
         private bool IsSearching = false;
         private bool IsEditing = false;
         private bool GridBuilt = false;
         private bool IsFiltered = false;
         private MenuItem CloseAllMenuItem = null;
-        private AppSettings Logger = new AppSettings();
-        private RegistryKey[] Entries = null;
+        private AppSettings Settings = new AppSettings();
+        private RegistryKey[] SearchRoots = null;
         private Hashtable ItemCache = new Hashtable();
         private int SelectedIndex = 0;
         private MenuItem RecentMenuItem = null;

@@ -63,7 +63,7 @@ namespace SmartReg
 			return (key);
 		}
 		// read an entire file into one of our encapsulated keys
-		internal void ImportRegistryFile (string filePath, ImportOptions options, ref ChangeList newKeys, ref ChangeList valueChanges)
+		internal void ImportRegistryFile (string filePath, ChangeTracker tracker, ref ChangeList newKeys, ref ChangeList valueChanges)
 		{
 			using (StreamReader theFile = new StreamReader (filePath))
 			{

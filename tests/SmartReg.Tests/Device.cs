@@ -140,17 +140,17 @@ namespace SmartReg.Tests
 			Application.DoEvents();
 		}
 
-		protected RegistryKey CurrentEntry
+		protected RegistryKey CurrentKey
 		{
 			get
 			{
-				return Get<RegistryKey>("CurrentEntry");
+				return Get<RegistryKey>("CurrentKey");
 			}
 		}
 
 		protected void SelectValue(string name)
 		{
-			Call("ShowValues", CurrentEntry.Values, name);
+			Call("ShowValues", CurrentKey.Values, name);
 		}
 
 		protected TextBox Box(string name)

@@ -38,7 +38,7 @@ namespace SmartReg.Tests
 			list.Items[1].Selected = true;
 			Done();
 			Assert.Equal("Keys", ActiveMode);
-			Assert.Equal("HKLM\\Software\\Zed", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Zed", CurrentKey.NameIncludingRoot);
 		}
 
 		[Fact]
@@ -68,7 +68,7 @@ namespace SmartReg.Tests
 			Assert.Equal(4, favourites.MenuItems.Count);
 			Assert.Equal("1 HKLM\\Software\\Zed", favourites.MenuItems[3].Text);
 			favourites.MenuItems[3].PerformClick();
-			Assert.Equal("HKLM\\Software\\Zed", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Zed", CurrentKey.NameIncludingRoot);
 		}
 
 		[Fact]
@@ -80,9 +80,9 @@ namespace SmartReg.Tests
 			Assert.Equal(5, favourites.MenuItems.Count);
 			SelectKey(RegistryHive.HKLM, "Software");
 			favourites.MenuItems[4].PerformClick();
-			Assert.Equal("HKLM\\Software\\Zed", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Zed", CurrentKey.NameIncludingRoot);
 			Click("OnFavouriteOneClicked");
-			Assert.Equal("HKLM\\Software\\Alpha\\Inner", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Alpha\\Inner", CurrentKey.NameIncludingRoot);
 		}
 
 		[Fact]
@@ -92,7 +92,7 @@ namespace SmartReg.Tests
 			SelectKey(RegistryHive.HKLM, "Software\\Alpha\\Inner");
 			Click("OnDeleteKeyClicked");
 			Click("OnFavouriteOneClicked");
-			Assert.Equal("HKLM\\Software\\Alpha", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Alpha", CurrentKey.NameIncludingRoot);
 			Assert.Contains("no longer exists", Messages[Messages.Count - 1]);
 		}
 	}

@@ -22,11 +22,11 @@ namespace SmartReg.Tests
 			Done();
 		}
 
-		private KeyListHost ChangeHistoryList
+		private ChangeHistoryListBox ChangeHistoryList
 		{
 			get
 			{
-				return Get<KeyListHost>("ChangeHistoryList");
+				return Get<ChangeHistoryListBox>("ChangeHistoryList");
 			}
 		}
 

@@ -80,7 +80,7 @@ namespace SmartReg.Tests
 			Import("tree.reg");
 			Assert.Equal("Import completed successfully.", Messages[Messages.Count - 1]);
 			Assert.Equal(before, Dump("Software\\Tree"));
-			Assert.IsType<ChangeSet>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ChangeSet>(Get<ChangeTracker>("Tracker").NewestChange);
 			Click("OnUndoClicked");
 			Assert.False(new RegistryKey(RegistryHive.HKLM, "Tree", "Software\\Tree").Exists);
 		}
@@ -143,7 +143,7 @@ namespace SmartReg.Tests
 			Assert.Equal(10u, BitConverter.ToUInt32(tree.Values["number"].Data, 0));
 			Assert.Equal(new byte[] { 1, 2, 3, 4 }, tree.Values["bin"].Data);
 			Assert.Equal("y", Key(RegistryHive.HKCR, "Lost").Values["x"].StringValue);
-			ChangeSet import = (ChangeSet)Get<ImportOptions>("CurrentView").NewestChange;
+			ChangeSet import = (ChangeSet)Get<ChangeTracker>("Tracker").NewestChange;
 			Assert.Single(import.NewKeys);
 			Assert.Equal(4, import.ValueChanges.Count);
 		}

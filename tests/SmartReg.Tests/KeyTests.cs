@@ -33,9 +33,9 @@ namespace SmartReg.Tests
 			Box("NameTextBox").Text = "Fresh";
 			Done();
 			Assert.True(new RegistryKey(RegistryHive.HKLM, "Fresh", "Software\\Fresh").Exists);
-			Assert.Equal("HKLM\\Software\\Fresh", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Fresh", CurrentKey.NameIncludingRoot);
 			Assert.Equal("Keys", ActiveMode);
-			Assert.IsType<KeyCreatedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<KeyCreatedChange>(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]
@@ -61,8 +61,8 @@ namespace SmartReg.Tests
 			Done();
 			AssertTreeA("Software\\Renamed");
 			Assert.False(new RegistryKey(RegistryHive.HKLM, "A", "Software\\A").Exists);
-			Assert.Equal("HKLM\\Software\\Renamed", CurrentEntry.NameIncludingRoot);
-			Assert.IsType<KeyRenamedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.Equal("HKLM\\Software\\Renamed", CurrentKey.NameIncludingRoot);
+			Assert.IsType<KeyRenamedChange>(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]
@@ -71,7 +71,7 @@ namespace SmartReg.Tests
 			SelectKey(RegistryHive.HKLM, "Software\\A");
 			Click("OnDeleteKeyClicked");
 			Assert.False(new RegistryKey(RegistryHive.HKLM, "A", "Software\\A").Exists);
-			Assert.Equal("HKLM\\Software", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software", CurrentKey.NameIncludingRoot);
 			Click("OnUndoClicked");
 			AssertTreeA("Software\\A");
 			Click("OnRedoClicked");
@@ -90,7 +90,7 @@ namespace SmartReg.Tests
 			Done();
 			AssertTreeA("Software\\Target\\A");
 			AssertTreeA("Software\\A");
-			Assert.Equal("HKLM\\Software\\Target\\A", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Target\\A", CurrentKey.NameIncludingRoot);
 			Click("OnUndoClicked");
 			Assert.False(new RegistryKey(RegistryHive.HKLM, "A", "Software\\Target\\A").Exists);
 		}
@@ -112,10 +112,10 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software\\A");
 			Click("OnRootKeyClicked");
-			Assert.Equal("HKLM\\", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\", CurrentKey.NameIncludingRoot);
 			Click("OnDeleteSubkeyClicked");
 			AssertTreeA("Software\\A");
-			Assert.Null(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.Null(Get<ChangeTracker>("Tracker").NewestChange);
 
 			SelectKey(RegistryHive.HKLM, "Software\\Target");
 			RegistryKey software = new RegistryKey(RegistryHive.HKLM, "Software", "Software");
@@ -124,7 +124,7 @@ namespace SmartReg.Tests
 			software.Close();
 			Click("OnDeleteSubkeyClicked");
 			Assert.Equal("Delete key failed", Messages[Messages.Count - 1]);
-			Assert.Null(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.Null(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]

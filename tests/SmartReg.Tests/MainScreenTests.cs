@@ -61,13 +61,13 @@ namespace SmartReg.Tests
 		{
 			SelectKey(RegistryHive.HKLM, "Software\\A\\B2");
 			Click("OnFirstSiblingClicked");
-			Assert.Equal("B1", CurrentEntry.Name);
+			Assert.Equal("B1", CurrentKey.Name);
 			Click("OnLastSiblingClicked");
-			Assert.Equal("B3", CurrentEntry.Name);
+			Assert.Equal("B3", CurrentKey.Name);
 			Click("OnParentKeyClicked");
-			Assert.Equal("HKLM\\Software\\A", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\A", CurrentKey.NameIncludingRoot);
 			Click("OnRootKeyClicked");
-			Assert.Equal("HKLM\\", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\", CurrentKey.NameIncludingRoot);
 		}
 
 		[Fact]
@@ -94,7 +94,7 @@ namespace SmartReg.Tests
 
 			Form.Dispose();
 			Start();
-			Assert.Equal("HKLM\\Software\\A", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\A", CurrentKey.NameIncludingRoot);
 			Assert.Equal("26", List("KeyListView").Items[0].SubItems[1].Text);
 		}
 

@@ -52,7 +52,7 @@ namespace SmartReg.Tests
 			List("ResultsListView").Items[2].Selected = true;
 			Done();
 			Assert.Equal("Values", ActiveMode);
-			Assert.Equal("HKLM\\Software\\Other", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Other", CurrentKey.NameIncludingRoot);
 			Assert.Equal("needle", List("KeyListView").SelectedItems[0].Text);
 
 			Click("OnPreviousResultsClicked");
@@ -86,7 +86,7 @@ namespace SmartReg.Tests
 		{
 			Search("OnFindClicked", "needle", 0, false, true, false, false, false);
 			Assert.Equal("Values", ActiveMode);
-			Assert.Equal("HKLM\\Software\\Other", CurrentEntry.NameIncludingRoot);
+			Assert.Equal("HKLM\\Software\\Other", CurrentKey.NameIncludingRoot);
 			Assert.Equal("needle", List("KeyListView").SelectedItems[0].Text);
 			Click("OnFindNextClicked");
 			Assert.Contains("No more matches", Messages[0]);

@@ -30,7 +30,7 @@ namespace SmartReg.Tests
 			Done();
 			Assert.Equal("hi there", Stored("greeting").StringValue);
 			Assert.Equal("Values", ActiveMode);
-			Assert.IsType<ValueDataReplacedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueDataReplacedChange>(Get<ChangeTracker>("Tracker").NewestChange);
 
 			Click("OnNewExpandStringClicked");
 			Box("NameTextBox").Text = "path";
@@ -53,7 +53,7 @@ namespace SmartReg.Tests
 			Assert.Equal("11010", Box("DataTextBox").Text);
 			Done();
 			Assert.Equal(26u, BitConverter.ToUInt32(Stored("number").Data, 0));
-			Assert.IsType<ValueDataChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueDataChange>(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]
@@ -127,7 +127,7 @@ namespace SmartReg.Tests
 			Done();
 			Done();
 			Assert.Equal(new[] { "a", "b" }, Stored("list").StringValueArray);
-			Assert.IsType<ValueRewriteChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueRewriteChange>(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]
@@ -149,7 +149,7 @@ namespace SmartReg.Tests
 			MenuClick("Delete");
 			Done();
 			Assert.Equal(new byte[] { 0, 1, 2 }, Stored("b").Data);
-			Assert.IsType<ValueRenamedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueRenamedChange>(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]
@@ -185,7 +185,7 @@ namespace SmartReg.Tests
 			Box("DataTextBox").Text = "changed";
 			Done();
 			Assert.Equal("changed", Stored("s").StringValue);
-			Assert.IsType<ValueDeletedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueDeletedChange>(Get<ChangeTracker>("Tracker").NewestChange);
 			Click("OnUndoClicked");
 			Assert.Equal("hello", Stored("s").StringValue);
 
@@ -195,7 +195,7 @@ namespace SmartReg.Tests
 			Box("DataTextBox").Text = "FF";
 			Done();
 			Assert.Equal(255u, BitConverter.ToUInt32(Stored("d").Data, 0));
-			Assert.IsType<ValueCreatedChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueCreatedChange>(Get<ChangeTracker>("Tracker").NewestChange);
 		}
 
 		[Fact]
@@ -208,7 +208,7 @@ namespace SmartReg.Tests
 			Done();
 			Assert.Null(Stored("s"));
 			Assert.Equal("hello", Stored("t").StringValue);
-			Assert.IsType<ValueNamesChange>(Get<ImportOptions>("CurrentView").NewestChange);
+			Assert.IsType<ValueNamesChange>(Get<ChangeTracker>("Tracker").NewestChange);
 
 			SelectValue("t");
 			Click("OnDeleteValueClicked");

@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 namespace SmartReg
 {
-	public class ImportOptions
+	public class ChangeTracker
 	{
 		public delegate void ChangeHandler(
 			object change, 
@@ -31,10 +31,10 @@ namespace SmartReg
 		public readonly ChangeList Entries = null;
 
 		/// <summary>
-		/// Constructs a new ImportOptions object.
+		/// Constructs a new ChangeTracker object.
 		/// </summary>
 		/// <param name="rootKey">The root key to track changes for.</param>
-		public ImportOptions(RegistryHelper rootKey)
+		public ChangeTracker(RegistryHelper rootKey)
 		{
 			Database = rootKey;
 			Entries = new ChangeList (rootKey);
@@ -146,7 +146,7 @@ namespace SmartReg
 		/// <summary>
 		/// The tracker's own undo and redo of the newest change.
 		/// </summary>
-		public ImportOptions Editor
+		public ChangeTracker Editor
 		{
 			get
 			{

@@ -8,12 +8,12 @@ namespace SmartReg
 	/// List box that draws each change as two lines, timestamp above description, with the newest
 	/// change at the top.
 	/// </summary>
-	internal class KeyListHost : KeyListBox
+	internal class ChangeHistoryListBox : KeyListBox
 	{
 		const int EmptyFontSize = 11;
 		const int TextMargin = 5;
 
-		public KeyListHost()
+		public ChangeHistoryListBox()
 		{
 		}
 
