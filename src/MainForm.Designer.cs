@@ -143,16 +143,16 @@ namespace SmartReg
       this.LeftMenuItem.Text = "Left";
       this.LeftMenuItem.Click += new EventHandler(this.OnLeftMenuClick);
       this.RightMenuItem.Text = "Right";
-      this.EditPanel.Controls.Add((Control) this.BaseLabel);
-      this.EditPanel.Controls.Add((Control) this.NameLabel);
-      this.EditPanel.Controls.Add((Control) this.NameTextBox);
-      this.EditPanel.Controls.Add((Control) this.DataTextBox);
-      this.EditPanel.Controls.Add((Control) this.DecimalCheckBox);
-      this.EditPanel.Controls.Add((Control) this.HexCheckBox);
-      this.EditPanel.Controls.Add((Control) this.BinaryCheckBox);
-      this.EditPanel.Controls.Add((Control) this.BaseComboBox);
-      this.EditPanel.Controls.Add((Control) this.TypeCaptionLabel);
-      this.EditPanel.Controls.Add((Control) this.NameCaptionLabel);
+      this.EditPanel.Controls.Add(this.BaseLabel);
+      this.EditPanel.Controls.Add(this.NameLabel);
+      this.EditPanel.Controls.Add(this.NameTextBox);
+      this.EditPanel.Controls.Add(this.DataTextBox);
+      this.EditPanel.Controls.Add(this.DecimalCheckBox);
+      this.EditPanel.Controls.Add(this.HexCheckBox);
+      this.EditPanel.Controls.Add(this.BinaryCheckBox);
+      this.EditPanel.Controls.Add(this.BaseComboBox);
+      this.EditPanel.Controls.Add(this.TypeCaptionLabel);
+      this.EditPanel.Controls.Add(this.NameCaptionLabel);
       this.EditPanel.Size = new Size(176, 180);
       this.EditPanel.Visible = false;
       this.BaseLabel.Font = new Font("Nina", 10f, FontStyle.Bold);
@@ -170,9 +170,9 @@ namespace SmartReg
       this.NameTextBox.KeyDown += (KeyEventHandler) ((sender, e) =>
       {
         if (this.BinaryCheckBox.Visible)
-          this.HandleArrowNavigation((Control) this.BinaryCheckBox, (Control) this.DataTextBox, e);
+          this.HandleArrowNavigation(this.BinaryCheckBox, this.DataTextBox, e);
         else
-          this.HandleArrowNavigation((Control) this.DataTextBox, (Control) this.DataTextBox, e);
+          this.HandleArrowNavigation(this.DataTextBox, this.DataTextBox, e);
       });
       this.NameTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
@@ -195,25 +195,25 @@ namespace SmartReg
       {
         if (!this.IsFiltered)
           return;
-        Control control1 = (Control) null;
-        Control control2 = (Control) null;
+        Control control1 = null;
+        Control control2 = null;
         if (this.NameTextBox.Visible)
         {
-          control1 = (Control) this.NameTextBox;
+          control1 = this.NameTextBox;
           if (this.DecimalCheckBox.Visible)
-            control2 = (Control) this.DecimalCheckBox;
+            control2 = this.DecimalCheckBox;
           else
-            control2 = (Control) this.NameTextBox;
+            control2 = this.NameTextBox;
         }
         else if (this.DecimalCheckBox.Visible)
         {
-          control1 = (Control) this.BinaryCheckBox;
-          control2 = (Control) this.DecimalCheckBox;
+          control1 = this.BinaryCheckBox;
+          control2 = this.DecimalCheckBox;
         }
         else
         {
-          control1 = (Control) this.DataTextBox;
-          control2 = (Control) this.DataTextBox;
+          control1 = this.DataTextBox;
+          control2 = this.DataTextBox;
         }
         this.HandleArrowNavigation(control1, control2, e);
       });
@@ -296,9 +296,9 @@ namespace SmartReg
         this.BinaryCheckBox.Checked = true;
         this.ConvertDWordBase();
       });
-      this.BaseComboBox.Items.Add((object) "Decimal");
-      this.BaseComboBox.Items.Add((object) "Hexadecimal");
-      this.BaseComboBox.Items.Add((object) "Binary");
+      this.BaseComboBox.Items.Add("Decimal");
+      this.BaseComboBox.Items.Add("Hexadecimal");
+      this.BaseComboBox.Items.Add("Binary");
       this.BaseComboBox.Location = new Point(8, 148);
       this.BaseComboBox.Size = new Size(152, 26);
       this.BaseComboBox.SelectedValueChanged += (EventHandler) ((sender, e) => this.ConvertDWordBase());
@@ -310,9 +310,9 @@ namespace SmartReg
       this.NameCaptionLabel.Location = new Point(8, 8);
       this.NameCaptionLabel.Size = new Size(160, 22);
       this.NameCaptionLabel.Text = "Name:";
-      this.KeysPanel.Controls.Add((Control) this.KeyPathLabel);
-      this.KeysPanel.Controls.Add((Control) this.FolderTree);
-      this.KeysPanel.Controls.Add((Control) this.KeyListView);
+      this.KeysPanel.Controls.Add(this.KeyPathLabel);
+      this.KeysPanel.Controls.Add(this.FolderTree);
+      this.KeysPanel.Controls.Add(this.KeyListView);
       this.KeysPanel.Size = new Size(176, 180);
       this.KeysPanel.Visible = false;
       this.KeyPathLabel.Font = new Font("Nina", 8f, FontStyle.Regular);
@@ -366,22 +366,22 @@ namespace SmartReg
       this.KeyNameColumn.Width = 81;
       this.KeyValueColumn.Text = "Data";
       this.KeyValueColumn.Width = 81;
-      this.SearchPanel.Controls.Add((Control) this.SelectedKeyCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.WholeRegistryCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchScopeComboBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchTextBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchKeysCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchValuesCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchDataCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.ContainsTextCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.ExactMatchCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.RegexCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchModeComboBox);
-      this.SearchPanel.Controls.Add((Control) this.CaseSensitiveCheckBox);
-      this.SearchPanel.Controls.Add((Control) this.SearchOptionsLabel);
-      this.SearchPanel.Controls.Add((Control) this.SearchInLabel);
-      this.SearchPanel.Controls.Add((Control) this.SearchScopeLabel);
-      this.SearchPanel.Controls.Add((Control) this.SearchForLabel);
+      this.SearchPanel.Controls.Add(this.SelectedKeyCheckBox);
+      this.SearchPanel.Controls.Add(this.WholeRegistryCheckBox);
+      this.SearchPanel.Controls.Add(this.SearchScopeComboBox);
+      this.SearchPanel.Controls.Add(this.SearchTextBox);
+      this.SearchPanel.Controls.Add(this.SearchKeysCheckBox);
+      this.SearchPanel.Controls.Add(this.SearchValuesCheckBox);
+      this.SearchPanel.Controls.Add(this.SearchDataCheckBox);
+      this.SearchPanel.Controls.Add(this.ContainsTextCheckBox);
+      this.SearchPanel.Controls.Add(this.ExactMatchCheckBox);
+      this.SearchPanel.Controls.Add(this.RegexCheckBox);
+      this.SearchPanel.Controls.Add(this.SearchModeComboBox);
+      this.SearchPanel.Controls.Add(this.CaseSensitiveCheckBox);
+      this.SearchPanel.Controls.Add(this.SearchOptionsLabel);
+      this.SearchPanel.Controls.Add(this.SearchInLabel);
+      this.SearchPanel.Controls.Add(this.SearchScopeLabel);
+      this.SearchPanel.Controls.Add(this.SearchForLabel);
       this.SearchPanel.Size = new Size(176, 180);
       this.SearchPanel.Visible = false;
       this.SelectedKeyCheckBox.Checked = true;
@@ -404,8 +404,8 @@ namespace SmartReg
         this.WholeRegistryCheckBox.Checked = true;
         this.SelectedKeyCheckBox.Checked = false;
       });
-      this.SearchScopeComboBox.Items.Add((object) "Selected Key");
-      this.SearchScopeComboBox.Items.Add((object) "Whole Registry");
+      this.SearchScopeComboBox.Items.Add("Selected Key");
+      this.SearchScopeComboBox.Items.Add("Whole Registry");
       this.SearchScopeComboBox.SelectedIndex = 0;
       this.SearchScopeComboBox.Location = new Point(34, 0);
       this.SearchScopeComboBox.Size = new Size(128, 26);
@@ -414,7 +414,7 @@ namespace SmartReg
       this.SearchTextBox.Location = new Point(32, 43);
       this.SearchTextBox.Size = new Size(138, 24);
       this.SearchTextBox.Text = "";
-      this.SearchTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation((Control) this.WholeRegistryCheckBox, (Control) this.SearchKeysCheckBox, e));
+      this.SearchTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation(this.WholeRegistryCheckBox, this.SearchKeysCheckBox, e));
       this.SearchTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
@@ -476,9 +476,9 @@ namespace SmartReg
         this.ExactMatchCheckBox.Checked = false;
         this.RegexCheckBox.Checked = true;
       });
-      this.SearchModeComboBox.Items.Add((object) "Contains text");
-      this.SearchModeComboBox.Items.Add((object) "Exact match");
-      this.SearchModeComboBox.Items.Add((object) "Regular Expression");
+      this.SearchModeComboBox.Items.Add("Contains text");
+      this.SearchModeComboBox.Items.Add("Exact match");
+      this.SearchModeComboBox.Items.Add("Regular Expression");
       this.SearchModeComboBox.Location = new Point(54, 109);
       this.SearchModeComboBox.Size = new Size(128, 26);
       this.CaseSensitiveCheckBox.Font = new Font("Nina", 10f, FontStyle.Regular);
@@ -501,8 +501,8 @@ namespace SmartReg
       this.SearchForLabel.Location = new Point(0, 46);
       this.SearchForLabel.Size = new Size(32, 24);
       this.SearchForLabel.Text = "For:";
-      this.ResultsPanel.Controls.Add((Control) this.ResultsListView);
-      this.ResultsPanel.Controls.Add((Control) this.SearchStatusLabel);
+      this.ResultsPanel.Controls.Add(this.ResultsListView);
+      this.ResultsPanel.Controls.Add(this.SearchStatusLabel);
       this.ResultsPanel.Location = new Point(80, 0);
       this.ResultsPanel.Size = new Size(176, 180);
       this.ResultsPanel.Visible = false;
@@ -518,11 +518,11 @@ namespace SmartReg
       this.SearchStatusLabel.Font = new Font("Nina", 9.75f, FontStyle.Regular);
       this.SearchStatusLabel.Location = new Point(0, 160);
       this.SearchStatusLabel.Size = new Size(2000, 22);
-      this.MultiStringPanel.Controls.Add((Control) this.MultiStringNameLabel);
-      this.MultiStringPanel.Controls.Add((Control) this.MultiStringNameTextBox);
-      this.MultiStringPanel.Controls.Add((Control) this.StringListView);
-      this.MultiStringPanel.Controls.Add((Control) this.StringValuesLabel);
-      this.MultiStringPanel.Controls.Add((Control) this.MultiStringNameCaptionLabel);
+      this.MultiStringPanel.Controls.Add(this.MultiStringNameLabel);
+      this.MultiStringPanel.Controls.Add(this.MultiStringNameTextBox);
+      this.MultiStringPanel.Controls.Add(this.StringListView);
+      this.MultiStringPanel.Controls.Add(this.StringValuesLabel);
+      this.MultiStringPanel.Controls.Add(this.MultiStringNameCaptionLabel);
       this.MultiStringPanel.Size = new Size(176, 180);
       this.MultiStringPanel.Visible = false;
       this.MultiStringNameLabel.Font = new Font("Nina", 10f, FontStyle.Regular);
@@ -533,7 +533,7 @@ namespace SmartReg
       this.MultiStringNameTextBox.Location = new Point(8, 24);
       this.MultiStringNameTextBox.Size = new Size(160, 24);
       this.MultiStringNameTextBox.Text = "";
-      this.MultiStringNameTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation((Control) this.StringListView, (Control) this.StringListView, e));
+      this.MultiStringNameTextBox.KeyDown += (KeyEventHandler) ((sender, e) => this.HandleArrowNavigation(this.StringListView, this.StringListView, e));
       this.MultiStringNameTextBox.LostFocus += (EventHandler) ((sender, e) =>
       {
         if (!this.IsFiltered)
@@ -564,8 +564,8 @@ namespace SmartReg
       this.MultiStringNameCaptionLabel.Location = new Point(8, 0);
       this.MultiStringNameCaptionLabel.Size = new Size(152, 22);
       this.MultiStringNameCaptionLabel.Text = "Name:";
-      this.StringItemPanel.Controls.Add((Control) this.StringItemTextBox);
-      this.StringItemPanel.Controls.Add((Control) this.StringItemCaptionLabel);
+      this.StringItemPanel.Controls.Add(this.StringItemTextBox);
+      this.StringItemPanel.Controls.Add(this.StringItemCaptionLabel);
       this.StringItemPanel.Size = new Size(176, 180);
       this.StringItemPanel.Visible = false;
       this.StringItemTextBox.Font = new Font("Nina", 10f, FontStyle.Regular);
@@ -588,7 +588,7 @@ namespace SmartReg
       this.StringItemCaptionLabel.Location = new Point(8, 16);
       this.StringItemCaptionLabel.Size = new Size(152, 22);
       this.StringItemCaptionLabel.Text = "New String Value:";
-      this.FavouritesPanel.Controls.Add((Control) this.FavouritesListView);
+      this.FavouritesPanel.Controls.Add(this.FavouritesListView);
       this.FavouritesPanel.Location = new Point(50, 0);
       this.FavouritesPanel.Size = new Size(176, 180);
       this.FavouritesPanel.Visible = false;
@@ -606,12 +606,12 @@ namespace SmartReg
       this.FavouriteDescriptionColumn.Width = 170;
       this.DetailsPanel.Location = new Point(0, 80);
       this.DetailsPanel.Size = new Size(168, 88);
-      this.AboutPanel176.Controls.Add((Control) this.AboutPicture176);
-      this.AboutPanel176.Controls.Add((Control) this.ValueLabel);
-      this.AboutPanel176.Controls.Add((Control) this.AboutRightsLabel176);
-      this.AboutPanel176.Controls.Add((Control) this.AboutMakerLabel176);
-      this.AboutPanel176.Controls.Add((Control) this.AboutCopyrightLabel176);
-      this.AboutPanel176.Controls.Add((Control) this.AboutVersionLabel176);
+      this.AboutPanel176.Controls.Add(this.AboutPicture176);
+      this.AboutPanel176.Controls.Add(this.ValueLabel);
+      this.AboutPanel176.Controls.Add(this.AboutRightsLabel176);
+      this.AboutPanel176.Controls.Add(this.AboutMakerLabel176);
+      this.AboutPanel176.Controls.Add(this.AboutCopyrightLabel176);
+      this.AboutPanel176.Controls.Add(this.AboutVersionLabel176);
       this.AboutPanel176.Location = new Point(272, 32);
       this.AboutPanel176.Size = new Size(176, 180);
       this.AboutPanel176.Visible = false;
@@ -643,13 +643,13 @@ namespace SmartReg
       this.AboutVersionLabel176.Size = new Size(176, 32);
       this.AboutVersionLabel176.Text = "SmartReg 2.x";
       this.AboutVersionLabel176.TextAlign = ContentAlignment.TopCenter;
-      this.AboutPanel240.Controls.Add((Control) this.AboutPicture240);
-      this.AboutPanel240.Controls.Add((Control) this.AboutMakerLabel240);
-      this.AboutPanel240.Controls.Add((Control) this.FooterCountLabel);
-      this.AboutPanel240.Controls.Add((Control) this.FooterSizeLabel);
-      this.AboutPanel240.Controls.Add((Control) this.AboutRightsLabel240);
-      this.AboutPanel240.Controls.Add((Control) this.AboutCopyrightLabel240);
-      this.AboutPanel240.Controls.Add((Control) this.AboutVersionLabel240);
+      this.AboutPanel240.Controls.Add(this.AboutPicture240);
+      this.AboutPanel240.Controls.Add(this.AboutMakerLabel240);
+      this.AboutPanel240.Controls.Add(this.FooterCountLabel);
+      this.AboutPanel240.Controls.Add(this.FooterSizeLabel);
+      this.AboutPanel240.Controls.Add(this.AboutRightsLabel240);
+      this.AboutPanel240.Controls.Add(this.AboutCopyrightLabel240);
+      this.AboutPanel240.Controls.Add(this.AboutVersionLabel240);
       this.AboutPanel240.Location = new Point(424, 88);
       this.AboutPanel240.Size = new Size(240, 266);
       this.AboutPanel240.Visible = false;
@@ -684,12 +684,12 @@ namespace SmartReg
       this.AboutVersionLabel240.Size = new Size(240, 48);
       this.AboutVersionLabel240.Text = "SmartReg 2.x";
       this.AboutVersionLabel240.TextAlign = ContentAlignment.TopCenter;
-      this.ExportPanel.Controls.Add((Control) this.ExportFileTextBox);
-      this.ExportPanel.Controls.Add((Control) this.ExportFolderComboBox);
-      this.ExportPanel.Controls.Add((Control) this.ExportLocationComboBox);
-      this.ExportPanel.Controls.Add((Control) this.ExportFileLabel);
-      this.ExportPanel.Controls.Add((Control) this.ExportFolderLabel);
-      this.ExportPanel.Controls.Add((Control) this.ExportLocationLabel);
+      this.ExportPanel.Controls.Add(this.ExportFileTextBox);
+      this.ExportPanel.Controls.Add(this.ExportFolderComboBox);
+      this.ExportPanel.Controls.Add(this.ExportLocationComboBox);
+      this.ExportPanel.Controls.Add(this.ExportFileLabel);
+      this.ExportPanel.Controls.Add(this.ExportFolderLabel);
+      this.ExportPanel.Controls.Add(this.ExportLocationLabel);
       this.ExportPanel.Location = new Point(16, 160);
       this.ExportPanel.Size = new Size(176, 180);
       this.ExportPanel.Visible = false;
@@ -745,8 +745,8 @@ namespace SmartReg
       this.ExportLocationLabel.Location = new Point(8, 116);
       this.ExportLocationLabel.Size = new Size(152, 24);
       this.ExportLocationLabel.Text = "Location:";
-      this.ImportPanel.Controls.Add((Control) this.ImportFolderLabel);
-      this.ImportPanel.Controls.Add((Control) this.RegFileList);
+      this.ImportPanel.Controls.Add(this.ImportFolderLabel);
+      this.ImportPanel.Controls.Add(this.RegFileList);
       this.ImportPanel.Location = new Point(224, 160);
       this.ImportPanel.Size = new Size(176, 180);
       this.ImportPanel.Visible = false;
@@ -774,10 +774,10 @@ namespace SmartReg
       this.ImportFileColumn.Width = 60;
       this.ImportLocationColumn.Text = "Location";
       this.ImportLocationColumn.Width = 60;
-      this.BinaryPanel.Controls.Add((Control) this.BinaryNameCaptionLabel);
-      this.BinaryPanel.Controls.Add((Control) this.BinaryNameLabel);
-      this.BinaryPanel.Controls.Add((Control) this.BinaryNameTextBox);
-      this.BinaryPanel.Controls.Add((Control) this.GridPanel);
+      this.BinaryPanel.Controls.Add(this.BinaryNameCaptionLabel);
+      this.BinaryPanel.Controls.Add(this.BinaryNameLabel);
+      this.BinaryPanel.Controls.Add(this.BinaryNameTextBox);
+      this.BinaryPanel.Controls.Add(this.GridPanel);
       this.BinaryPanel.Location = new Point(448, 24);
       this.BinaryPanel.Size = new Size(176, 180);
       this.BinaryPanel.Visible = false;
@@ -806,17 +806,17 @@ namespace SmartReg
         this.inputPanel.Enabled = true;
       });
       this.GridPanel.BackColor = Color.Black;
-      this.GridPanel.Controls.Add((Control) this.GridContainer);
+      this.GridPanel.Controls.Add(this.GridContainer);
       this.GridPanel.Location = new Point(4, 20);
       this.GridPanel.Size = new Size(156, 156);
       this.GridContainer.Location = new Point(1, 1);
       this.GridContainer.Size = new Size(156, 156);
-      this.AboutPanel320.Controls.Add((Control) this.AboutPicture320);
-      this.AboutPanel320.Controls.Add((Control) this.PreviewSizeLabel);
-      this.AboutPanel320.Controls.Add((Control) this.AboutRightsLabel320);
-      this.AboutPanel320.Controls.Add((Control) this.AboutMakerLabel320);
-      this.AboutPanel320.Controls.Add((Control) this.AboutCopyrightLabel320);
-      this.AboutPanel320.Controls.Add((Control) this.AboutVersionLabel320);
+      this.AboutPanel320.Controls.Add(this.AboutPicture320);
+      this.AboutPanel320.Controls.Add(this.PreviewSizeLabel);
+      this.AboutPanel320.Controls.Add(this.AboutRightsLabel320);
+      this.AboutPanel320.Controls.Add(this.AboutMakerLabel320);
+      this.AboutPanel320.Controls.Add(this.AboutCopyrightLabel320);
+      this.AboutPanel320.Controls.Add(this.AboutVersionLabel320);
       this.AboutPanel320.Location = new Point(249, 98);
       this.AboutPanel320.Size = new Size(320, 180);
       this.AboutPanel320.Visible = false;
@@ -849,19 +849,19 @@ namespace SmartReg
       this.AboutVersionLabel320.Size = new Size(320, 40);
       this.AboutVersionLabel320.Text = "SmartReg 2.x";
       this.AboutVersionLabel320.TextAlign = ContentAlignment.TopCenter;
-      this.OptionsPanel.Controls.Add((Control) this.SmallTextCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.MediumTextCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.LargeTextCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.ListDecimalCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.ListHexCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.ListBinaryCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.textSizeCombo);
-      this.OptionsPanel.Controls.Add((Control) this.listBaseCombo);
-      this.OptionsPanel.Controls.Add((Control) this.BothPanesCheck);
-      this.OptionsPanel.Controls.Add((Control) this.ShowKeyPathCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.ShowValueHeadingsCheckBox);
-      this.OptionsPanel.Controls.Add((Control) this.ListNumericBaseLabel);
-      this.OptionsPanel.Controls.Add((Control) this.TextSizeLabel);
+      this.OptionsPanel.Controls.Add(this.SmallTextCheckBox);
+      this.OptionsPanel.Controls.Add(this.MediumTextCheckBox);
+      this.OptionsPanel.Controls.Add(this.LargeTextCheckBox);
+      this.OptionsPanel.Controls.Add(this.ListDecimalCheckBox);
+      this.OptionsPanel.Controls.Add(this.ListHexCheckBox);
+      this.OptionsPanel.Controls.Add(this.ListBinaryCheckBox);
+      this.OptionsPanel.Controls.Add(this.textSizeCombo);
+      this.OptionsPanel.Controls.Add(this.listBaseCombo);
+      this.OptionsPanel.Controls.Add(this.BothPanesCheck);
+      this.OptionsPanel.Controls.Add(this.ShowKeyPathCheckBox);
+      this.OptionsPanel.Controls.Add(this.ShowValueHeadingsCheckBox);
+      this.OptionsPanel.Controls.Add(this.ListNumericBaseLabel);
+      this.OptionsPanel.Controls.Add(this.TextSizeLabel);
       this.OptionsPanel.Location = new Point(200, 136);
       this.OptionsPanel.Size = new Size(176, 180);
       this.OptionsPanel.Visible = false;
@@ -925,14 +925,14 @@ namespace SmartReg
         this.ListHexCheckBox.Checked = false;
         this.ListBinaryCheckBox.Checked = true;
       });
-      this.textSizeCombo.Items.Add((object) "Small");
-      this.textSizeCombo.Items.Add((object) "Medium");
-      this.textSizeCombo.Items.Add((object) "Large");
+      this.textSizeCombo.Items.Add("Small");
+      this.textSizeCombo.Items.Add("Medium");
+      this.textSizeCombo.Items.Add("Large");
       this.textSizeCombo.Location = new Point(12, 104);
       this.textSizeCombo.Size = new Size(152, 26);
-      this.listBaseCombo.Items.Add((object) "Decimal");
-      this.listBaseCombo.Items.Add((object) "Hexadecimal");
-      this.listBaseCombo.Items.Add((object) "Binary");
+      this.listBaseCombo.Items.Add("Decimal");
+      this.listBaseCombo.Items.Add("Hexadecimal");
+      this.listBaseCombo.Items.Add("Binary");
       this.listBaseCombo.Location = new Point(12, 148);
       this.listBaseCombo.Size = new Size(152, 26);
       this.BothPanesCheck.Font = new Font("Nina", 9.75f, FontStyle.Regular);
@@ -955,12 +955,12 @@ namespace SmartReg
       this.TextSizeLabel.Location = new Point(12, 88);
       this.TextSizeLabel.Size = new Size(124, 20);
       this.TextSizeLabel.Text = "List text size:";
-      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeDetailsLabel);
-      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeTimeCaptionLabel);
-      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeTimestampLabel);
-      this.ChangeDetailsPanel.Controls.Add((Control) this.AffectedKeyCaptionLabel);
-      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeDetailLabel);
-      this.ChangeDetailsPanel.Controls.Add((Control) this.ChangeKeyLabel);
+      this.ChangeDetailsPanel.Controls.Add(this.ChangeDetailsLabel);
+      this.ChangeDetailsPanel.Controls.Add(this.ChangeTimeCaptionLabel);
+      this.ChangeDetailsPanel.Controls.Add(this.ChangeTimestampLabel);
+      this.ChangeDetailsPanel.Controls.Add(this.AffectedKeyCaptionLabel);
+      this.ChangeDetailsPanel.Controls.Add(this.ChangeDetailLabel);
+      this.ChangeDetailsPanel.Controls.Add(this.ChangeKeyLabel);
       this.ChangeDetailsPanel.Location = new Point(352, 16);
       this.ChangeDetailsPanel.Size = new Size(176, 180);
       this.ChangeDetailsLabel.Font = new Font("Nina", 9.75f, FontStyle.Bold);
@@ -988,23 +988,23 @@ namespace SmartReg
       this.ChangeKeyLabel.Size = new Size(152, 40);
       this.ChangeKeyLabel.Text = "lblChangeKey";
       this.ClientSize = new Size(674, 353);
-      this.Controls.Add((Control) this.ChangeDetailsPanel);
-      this.Controls.Add((Control) this.EditPanel);
-      this.Controls.Add((Control) this.OptionsPanel);
-      this.Controls.Add((Control) this.ResultsPanel);
-      this.Controls.Add((Control) this.AboutPanel240);
-      this.Controls.Add((Control) this.AboutPanel320);
-      this.Controls.Add((Control) this.AboutPanel176);
-      this.Controls.Add((Control) this.BinaryPanel);
-      this.Controls.Add((Control) this.ImportPanel);
-      this.Controls.Add((Control) this.ExportPanel);
-      this.Controls.Add((Control) this.MultiStringPanel);
-      this.Controls.Add((Control) this.KeysPanel);
-      this.Controls.Add((Control) this.StringItemPanel);
-      this.Controls.Add((Control) this.FavouritesPanel);
-      this.Controls.Add((Control) this.HistoryPanel);
-      this.Controls.Add((Control) this.DetailsPanel);
-      this.Controls.Add((Control) this.SearchPanel);
+      this.Controls.Add(this.ChangeDetailsPanel);
+      this.Controls.Add(this.EditPanel);
+      this.Controls.Add(this.OptionsPanel);
+      this.Controls.Add(this.ResultsPanel);
+      this.Controls.Add(this.AboutPanel240);
+      this.Controls.Add(this.AboutPanel320);
+      this.Controls.Add(this.AboutPanel176);
+      this.Controls.Add(this.BinaryPanel);
+      this.Controls.Add(this.ImportPanel);
+      this.Controls.Add(this.ExportPanel);
+      this.Controls.Add(this.MultiStringPanel);
+      this.Controls.Add(this.KeysPanel);
+      this.Controls.Add(this.StringItemPanel);
+      this.Controls.Add(this.FavouritesPanel);
+      this.Controls.Add(this.HistoryPanel);
+      this.Controls.Add(this.DetailsPanel);
+      this.Controls.Add(this.SearchPanel);
       this.Font = new Font("Nina", 9f, FontStyle.Regular);
       this.Icon = (Icon) resources.GetObject("$this.Icon");
       this.Menu = this.MainMenuBar;
