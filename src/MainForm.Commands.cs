@@ -546,12 +546,12 @@ namespace SmartReg
         // A clone is stored, so later edits to the shown value do not change what gets pasted.
         CopiedValue = (RegistryValue) SelectedValue.Clone();
         CopiedKey = null;
-        NewMenuItem.Enabled = true;
-        OpenMenuItem.Enabled = true;
+        KeysPasteMenuItem.Enabled = true;
+        ValuesPasteMenuItem.Enabled = true;
         if ( UndoMenuItem != null )
           UndoMenuItem.Enabled = true;
-        if ( RedoMenuItem != null )
-          RedoMenuItem.Enabled = true;
+        if ( TreePasteMenuItem != null )
+          TreePasteMenuItem.Enabled = true;
       }
     }
 
@@ -585,7 +585,7 @@ namespace SmartReg
       CurrentKey.LoadAll();
       CopiedKey = (RegistryKey) CurrentKey.Clone();
       CopiedValue = null;
-      NewMenuItem.Enabled = true;
+      KeysPasteMenuItem.Enabled = true;
       if ( UndoMenuItem != null )
         UndoMenuItem.Enabled = true;
       Cursor.Current = Cursors.Default;
@@ -632,7 +632,7 @@ namespace SmartReg
           FolderTree.SelectedNode = FolderTree.SelectedNode.Parent;
           deletedNode.Remove();
           FolderTree.Refresh();
-          NewMenuItem.Enabled = true;
+          KeysPasteMenuItem.Enabled = true;
           if ( UndoMenuItem != null )
             UndoMenuItem.Enabled = true;
           AddHistoryEntry( new KeyDeletedChange( DateTime.Now, keyName, values, subKeys ) );
@@ -705,7 +705,7 @@ namespace SmartReg
     private void OnToggleViewClicked(object sender, System.EventArgs e)
     {
       // Toggles the check state, then reloads the list so the entries follow the new setting.
-      CloseAllMenuItem.Checked = !CloseAllMenuItem.Checked;
+      HideUndoRedoMenuItem.Checked = !HideUndoRedoMenuItem.Checked;
       ReloadEntries( false );
       ChangeHistoryList.Invalidate();
     }
@@ -1103,22 +1103,22 @@ namespace SmartReg
       AddMenuItem( newItem, "Expandable String", new EventHandler( OnNewExpandStringClicked ) );
 
       MenuItem editItem = AddMenuItem( RightMenuItem, "Edit", null );
-      ReplaceMenuItem = AddMenuItem( editItem, "Undo", new EventHandler( OnUndoClicked ) );
-      SettingsMenuItem = AddMenuItem( editItem, "Redo", new EventHandler( OnRedoClicked ) );
-      // Undo and Redo start enabled according to IsSearching and IsEditing.
-      ReplaceMenuItem.Enabled = IsSearching;
-      SettingsMenuItem.Enabled = IsEditing;
+      ValuesUndoMenuItem = AddMenuItem( editItem, "Undo", new EventHandler( OnUndoClicked ) );
+      ValuesRedoMenuItem = AddMenuItem( editItem, "Redo", new EventHandler( OnRedoClicked ) );
+      // Undo and Redo start enabled according to UndoEnabled and RedoEnabled.
+      ValuesUndoMenuItem.Enabled = UndoEnabled;
+      ValuesRedoMenuItem.Enabled = RedoEnabled;
       AddMenuItem( editItem, "-", null );
       AddMenuItem( editItem, "Delete Value", new EventHandler( OnDeleteValueClicked ) );
       AddMenuItem( editItem, "Rename Value", new EventHandler( OnRenameValueClicked ) );
       AddMenuItem( editItem, "-", null );
       AddMenuItem( editItem, "Cut Value", new EventHandler( OnCutValueClicked ) );
       AddMenuItem( editItem, "Copy Value", new EventHandler( OnCopyValueClicked ) );
-      OpenMenuItem = AddMenuItem( editItem, "Paste", new EventHandler( OnPasteClicked ) );
+      ValuesPasteMenuItem = AddMenuItem( editItem, "Paste", new EventHandler( OnPasteClicked ) );
       // Paste starts disabled until a value has been copied. The tree context menu applies the
       // same rule to its Paste item.
       if ( CopiedValue == null )
-        OpenMenuItem.Enabled = false;
+        ValuesPasteMenuItem.Enabled = false;
       AddMenuItem( editItem, "-", null );
       AddMenuItem( editItem, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );
       AddMenuItem( RightMenuItem, "-", null );
@@ -1128,7 +1128,7 @@ namespace SmartReg
       AddMenuItem( searchItem, "Find Next", new EventHandler( OnFindNextClicked ) );
       AddMenuItem( searchItem, "-", null );
       AddMenuItem( searchItem, "Find All", new EventHandler( OnFindAllClicked ) );
-      TemplateMenuItem = AddMenuItem( searchItem, "Previous results", new EventHandler( OnPreviousResultsClicked ) );
+      PreviousResultsMenuItem = AddMenuItem( searchItem, "Previous results", new EventHandler( OnPreviousResultsClicked ) );
 
       favouritesMenu = AddMenuItem( RightMenuItem, "Favourites", null );
       AddMenuItem( favouritesMenu, "Add Selected Value", new EventHandler( OnAddFavouriteClicked ) );
@@ -1166,10 +1166,10 @@ namespace SmartReg
       AddMenuItem( newItem, "Multi-String", new EventHandler( OnNewMultiStringClicked ) );
       AddMenuItem( newItem, "Expandable String", new EventHandler( OnNewExpandStringClicked ) );
       AddMenuItem( TreeContextMenu, "-", null );
-      RefreshMenuItem = AddMenuItem( TreeContextMenu, "Undo", new EventHandler( OnUndoClicked ) );
-      ExportMenuItem = AddMenuItem( TreeContextMenu, "Redo", new EventHandler( OnRedoClicked ) );
-      RefreshMenuItem.Enabled = IsSearching;
-      ExportMenuItem.Enabled = IsEditing;
+      TreeUndoMenuItem = AddMenuItem( TreeContextMenu, "Undo", new EventHandler( OnUndoClicked ) );
+      TreeRedoMenuItem = AddMenuItem( TreeContextMenu, "Redo", new EventHandler( OnRedoClicked ) );
+      TreeUndoMenuItem.Enabled = UndoEnabled;
+      TreeRedoMenuItem.Enabled = RedoEnabled;
       AddMenuItem( TreeContextMenu, "-", null );
       AddMenuItem( TreeContextMenu, "Edit Value", new EventHandler( OnEditListValueClicked ) );
       AddMenuItem( TreeContextMenu, "Delete Value", new EventHandler( OnDeleteValueClicked ) );
@@ -1177,9 +1177,9 @@ namespace SmartReg
       AddMenuItem( TreeContextMenu, "-", null );
       AddMenuItem( TreeContextMenu, "Cut Value", new EventHandler( OnCutValueClicked ) );
       AddMenuItem( TreeContextMenu, "Copy Value", new EventHandler( OnCopyValueClicked ) );
-      RedoMenuItem = AddMenuItem( TreeContextMenu, "Paste", new EventHandler( OnPasteClicked ) );
+      TreePasteMenuItem = AddMenuItem( TreeContextMenu, "Paste", new EventHandler( OnPasteClicked ) );
       if ( CopiedValue == null )
-        RedoMenuItem.Enabled = false;
+        TreePasteMenuItem.Enabled = false;
       AddMenuItem( TreeContextMenu, "-", null );
       AddMenuItem( TreeContextMenu, "Modify Binary Data", new EventHandler( OnModifyBinaryClicked ) );
     }

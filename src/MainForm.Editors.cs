@@ -801,87 +801,87 @@ namespace SmartReg
 			}
 		}
 
-		private void EnableSearchControls(object sender, System.EventArgs e)
+		private void EnableUndoItems(object sender, System.EventArgs e)
 		{
-			IsSearching = true;
-			if (SelectAllMenuItem != null)
+			UndoEnabled = true;
+			if (KeysUndoMenuItem != null)
 			{
-				SelectAllMenuItem.Enabled = true;
+				KeysUndoMenuItem.Enabled = true;
 			}
-			if (ReplaceMenuItem != null)
+			if (ValuesUndoMenuItem != null)
 			{
-				ReplaceMenuItem.Enabled = true;
+				ValuesUndoMenuItem.Enabled = true;
 			}
 			if (HelpMenuItem != null)
 			{
 				HelpMenuItem.Enabled = true;
 			}
-			if (RefreshMenuItem != null)
+			if (TreeUndoMenuItem != null)
 			{
-				RefreshMenuItem.Enabled = true;
+				TreeUndoMenuItem.Enabled = true;
 			}
 		}
 
-		private void DisableSearchControls(object sender, System.EventArgs e)
+		private void DisableUndoItems(object sender, System.EventArgs e)
 		{
-			IsSearching = false;
-			if (SelectAllMenuItem != null)
+			UndoEnabled = false;
+			if (KeysUndoMenuItem != null)
 			{
-				SelectAllMenuItem.Enabled = false;
+				KeysUndoMenuItem.Enabled = false;
 			}
-			if (ReplaceMenuItem != null)
+			if (ValuesUndoMenuItem != null)
 			{
-				ReplaceMenuItem.Enabled = false;
+				ValuesUndoMenuItem.Enabled = false;
 			}
 			if (HelpMenuItem != null)
 			{
 				HelpMenuItem.Enabled = false;
 			}
-			if (RefreshMenuItem != null)
+			if (TreeUndoMenuItem != null)
 			{
-				RefreshMenuItem.Enabled = false;
+				TreeUndoMenuItem.Enabled = false;
 			}
 		}
 
-		private void EnableExportControls(object sender, System.EventArgs e)
+		private void EnableRedoItems(object sender, System.EventArgs e)
 		{
-			IsEditing = true;
-			if (FindMenuItem != null)
+			RedoEnabled = true;
+			if (KeysRedoMenuItem != null)
 			{
-				FindMenuItem.Enabled = true;
+				KeysRedoMenuItem.Enabled = true;
 			}
-			if (SettingsMenuItem != null)
+			if (ValuesRedoMenuItem != null)
 			{
-				SettingsMenuItem.Enabled = true;
+				ValuesRedoMenuItem.Enabled = true;
 			}
 			if (AboutMenuItem != null)
 			{
 				AboutMenuItem.Enabled = true;
 			}
-			if (ExportMenuItem != null)
+			if (TreeRedoMenuItem != null)
 			{
-				ExportMenuItem.Enabled = true;
+				TreeRedoMenuItem.Enabled = true;
 			}
 		}
 
-		private void DisableExportControls(object sender, System.EventArgs e)
+		private void DisableRedoItems(object sender, System.EventArgs e)
 		{
-			IsEditing = false;
-			if (FindMenuItem != null)
+			RedoEnabled = false;
+			if (KeysRedoMenuItem != null)
 			{
-				FindMenuItem.Enabled = false;
+				KeysRedoMenuItem.Enabled = false;
 			}
-			if (SettingsMenuItem != null)
+			if (ValuesRedoMenuItem != null)
 			{
-				SettingsMenuItem.Enabled = false;
+				ValuesRedoMenuItem.Enabled = false;
 			}
 			if (AboutMenuItem != null)
 			{
 				AboutMenuItem.Enabled = false;
 			}
-			if (ExportMenuItem != null)
+			if (TreeRedoMenuItem != null)
 			{
-				ExportMenuItem.Enabled = false;
+				TreeRedoMenuItem.Enabled = false;
 			}
 		}
 

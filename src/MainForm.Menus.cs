@@ -54,7 +54,7 @@ namespace SmartReg
 				}
 			}));
             this.AddMenuItem(RightMenuItem, "-", null);
-            ImportMenuItem = this.AddMenuItem(RightMenuItem, "Page Up",
+            PageUpItem = this.AddMenuItem(RightMenuItem, "Page Up",
 				new System.EventHandler((object sender, System.EventArgs e) => {
 				PageBack();
 			}));
@@ -126,7 +126,7 @@ namespace SmartReg
 				}
 			}));
             this.AddMenuItem(RightMenuItem, "-", null);
-            this.CloseAllMenuItem = this.AddMenuItem(RightMenuItem, "Hide undo/redo's",
+            this.HideUndoRedoMenuItem = this.AddMenuItem(RightMenuItem, "Hide undo/redo's",
 				new System.EventHandler(OnToggleViewClicked));
             this.AddMenuItem(RightMenuItem, "-", null);
             this.AddMenuItem(RightMenuItem, "Leave list", 
@@ -235,9 +235,9 @@ namespace SmartReg
 		/// </summary>
 		private void RegisterScreenMenus() {
 			this.ItemCache.Add	(ViewMode.Keys,
-							 this.BuildKeysMenu(ref HistoryMenuItem));
+							 this.BuildKeysMenu(ref KeysFavouritesMenuItem));
 			this.ItemCache.Add	(ViewMode.Values,
-							 this.BuildFullMenu(ref BackupMenuItem));
+							 this.BuildFullMenu(ref ValuesFavouritesMenuItem));
 			this.ItemCache.Add	(ViewMode.NewKey,
 							 this.BuildDoneCancelMenu());
 			this.ItemCache.Add	(ViewMode.EditValue,

@@ -382,18 +382,18 @@ namespace SmartReg
 			AddMenuItem(newItem, "Expandable String", new EventHandler(OnNewExpandStringClicked));
 
 			MenuItem editItem = AddMenuItem(RightMenuItem, "Edit", null);
-			SelectAllMenuItem = AddMenuItem(editItem, "Undo", new EventHandler(OnUndoClicked));
-			FindMenuItem = AddMenuItem(editItem, "Redo", new EventHandler(OnRedoClicked));
-			SelectAllMenuItem.Enabled = IsSearching;
-			FindMenuItem.Enabled = IsEditing;
+			KeysUndoMenuItem = AddMenuItem(editItem, "Undo", new EventHandler(OnUndoClicked));
+			KeysRedoMenuItem = AddMenuItem(editItem, "Redo", new EventHandler(OnRedoClicked));
+			KeysUndoMenuItem.Enabled = UndoEnabled;
+			KeysRedoMenuItem.Enabled = RedoEnabled;
 			AddMenuItem(editItem, "-", null);
 			AddMenuItem(editItem, "Delete Key", new EventHandler(OnDeleteKeyClicked));
 			AddMenuItem(editItem, "Rename Key", new EventHandler(OnRenameKeyClicked));
 			AddMenuItem(editItem, "-", null);
 			AddMenuItem(editItem, "Cut Key", new EventHandler(OnDeleteSubkeyClicked));
 			AddMenuItem(editItem, "Copy Key", new EventHandler(OnCutClicked));
-			NewMenuItem = AddMenuItem(editItem, "Paste", new EventHandler(OnPasteClicked));
-			NewMenuItem.Enabled = false;
+			KeysPasteMenuItem = AddMenuItem(editItem, "Paste", new EventHandler(OnPasteClicked));
+			KeysPasteMenuItem.Enabled = false;
 			AddMenuItem(RightMenuItem, "-", null);
 
 			MenuItem searchItem = AddMenuItem(RightMenuItem, "Search", null);
@@ -916,7 +916,7 @@ namespace SmartReg
 			foreach (RegistryEntry favourite in Settings.Favourites)
 				FavouritesListView.Items.Add(new ListViewItem(favourite.ToString()));
 			EventHandler[] shortcuts = { OnFavouriteOneClicked, OnFavouriteTwoClicked, OnFavouriteThreeClicked, OnFavouriteFourClicked, OnFavouriteFiveClicked };
-			foreach (MenuItem menu in new MenuItem[] { HistoryMenuItem, BackupMenuItem })
+			foreach (MenuItem menu in new MenuItem[] { KeysFavouritesMenuItem, ValuesFavouritesMenuItem })
 			{
 				while (menu.MenuItems.Count > 2)
 					menu.MenuItems.RemoveAt(2);
@@ -953,7 +953,7 @@ namespace SmartReg
 			ChangeHistoryList.Items.Clear();
 			foreach (RegistryChange change in Tracker.Entries)
 			{
-				if (!(CloseAllMenuItem.Checked && change is UndoOfUndo))
+				if (!(HideUndoRedoMenuItem.Checked && change is UndoOfUndo))
 					ChangeHistoryList.Items.Add(change);
 			}
 			ChangeHistoryList.SelectedIndex = ChangeHistoryList.Items.Count > 0 ? 0 : -1;
@@ -966,13 +966,13 @@ namespace SmartReg
 		private void OnChangeOccurred(object change, ValueEventArgs changedKey)
 		{
 			if (Tracker.NewestChange != null)
-				EnableSearchControls(this, EventArgs.Empty);
+				EnableUndoItems(this, EventArgs.Empty);
 			else
-				DisableSearchControls(this, EventArgs.Empty);
+				DisableUndoItems(this, EventArgs.Empty);
 			if (Tracker.CanRedo)
-				EnableExportControls(this, EventArgs.Empty);
+				EnableRedoItems(this, EventArgs.Empty);
 			else
-				DisableExportControls(this, EventArgs.Empty);
+				DisableRedoItems(this, EventArgs.Empty);
 		}
 
 		private void OnKeyChangeOccurred(object change, ValueEventArgs changedKey)

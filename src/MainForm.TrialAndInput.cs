@@ -597,8 +597,8 @@ namespace SmartReg
 		}
 		#endregion
 
-		#region Results Viewer events
-		private void OnTopCheckKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		#region Search screen events
+		private void OnSearchTextKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			this.HandleArrowNavigation(WholeRegistryCheckBox, SearchKeysCheckBox, e);
 		}
@@ -615,29 +615,29 @@ namespace SmartReg
 		}
 		#endregion
 
-		#region ByteView Menu Listeners
+		#region Option check boxes
 		/// <summary>
 		/// The three checks in each group behave as one radio set, with only one checked at a time.
 		/// </summary>
-		private void OnGroup1Option1Click(object sender, System.EventArgs e)
+		private void OnContainsTextClick(object sender, System.EventArgs e)
 		{
 			ContainsTextCheckBox.Checked = true;
 			ExactMatchCheckBox.Checked = false;
 			RegexCheckBox.Checked = false;
 		}
-		private void OnGroup1Option2Click(object sender, System.EventArgs e)
+		private void OnExactMatchClick(object sender, System.EventArgs e)
 		{
 			ContainsTextCheckBox.Checked = false;
 			ExactMatchCheckBox.Checked = true;
 			RegexCheckBox.Checked = false;
 		}
-		private void OnGroup1Option3Click(object sender, System.EventArgs e)
+		private void OnRegexClick(object sender, System.EventArgs e)
 		{
 			ContainsTextCheckBox.Checked = false;
 			ExactMatchCheckBox.Checked = false;
 			RegexCheckBox.Checked = true;
 		}
-		private void OnGroup2Option1Click(object sender, System.EventArgs e)
+		private void OnDecimalClick(object sender, System.EventArgs e)
 		{
 			DecimalCheckBox.Checked = true;
 			HexCheckBox.Checked = false;
@@ -645,14 +645,14 @@ namespace SmartReg
 			// The DWORD display is converted again after each change of base.
 			ConvertDWordBase();
 		}
-		private void OnGroup2Option2Click(object sender, System.EventArgs e)
+		private void OnHexClick(object sender, System.EventArgs e)
 		{
 			DecimalCheckBox.Checked = false;
 			HexCheckBox.Checked = true;
 			BinaryCheckBox.Checked = false;
 			ConvertDWordBase();
 		}
-		private void OnGroup2Option3Click(object sender, System.EventArgs e)
+		private void OnBinaryClick(object sender, System.EventArgs e)
 		{
 			DecimalCheckBox.Checked = false;
 			HexCheckBox.Checked = false;
@@ -777,44 +777,44 @@ namespace SmartReg
 		{
 			ConvertDWordBase();
 		}
-		private void OnGroup4Option1Click(object sender, System.EventArgs e)
+		private void OnSmallTextClick(object sender, System.EventArgs e)
 		{
 			SmallTextCheckBox.Checked = true;
 			MediumTextCheckBox.Checked = false;
 			LargeTextCheckBox.Checked = false;
 		}
-		private void OnGroup4Option2Click(object sender, System.EventArgs e)
+		private void OnMediumTextClick(object sender, System.EventArgs e)
 		{
 			SmallTextCheckBox.Checked = false;
 			MediumTextCheckBox.Checked = true;
 			LargeTextCheckBox.Checked = false;
 		}
-		private void OnGroup4Option3Click(object sender, System.EventArgs e)
+		private void OnLargeTextClick(object sender, System.EventArgs e)
 		{
 			SmallTextCheckBox.Checked = false;
 			MediumTextCheckBox.Checked = false;
 			LargeTextCheckBox.Checked = true;
 		}
-		private void OnGroup3Option1Click(object sender, System.EventArgs e)
+		private void OnListDecimalClick(object sender, System.EventArgs e)
 		{
 			ListDecimalCheckBox.Checked = true;
 			ListHexCheckBox.Checked = false;
 			ListBinaryCheckBox.Checked = false;
 		}
-		private void OnGroup3Option2Click(object sender, System.EventArgs e)
+		private void OnListHexClick(object sender, System.EventArgs e)
 		{
 			ListDecimalCheckBox.Checked = false;
 			ListHexCheckBox.Checked = true;
 			ListBinaryCheckBox.Checked = false;
 		}
-		private void OnGroup3Option3Click(object sender, System.EventArgs e)
+		private void OnListBinaryClick(object sender, System.EventArgs e)
 		{
 			ListDecimalCheckBox.Checked = false;
 			ListHexCheckBox.Checked = false;
 			ListBinaryCheckBox.Checked = true;
 		}
 
-		private void OnBottomCheckKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void OnNameTextKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (BinaryCheckBox.Visible)
 			{

@@ -64,7 +64,7 @@ namespace SmartReg.Tests
 			Click("OnListAllClicked");
 			List("FavouritesListView").Items[0].Selected = true;
 			Click("OnRemoveFavouriteClicked");
-			MenuItem favourites = Get<MenuItem>("HistoryMenuItem");
+			MenuItem favourites = Get<MenuItem>("KeysFavouritesMenuItem");
 			Assert.Equal(4, favourites.MenuItems.Count);
 			Assert.Equal("1 HKLM\\Software\\Zed", favourites.MenuItems[3].Text);
 			favourites.MenuItems[3].PerformClick();
@@ -76,7 +76,7 @@ namespace SmartReg.Tests
 		{
 			Add("Software\\Zed");
 			Add("Software\\Alpha\\Inner");
-			MenuItem favourites = Get<MenuItem>("HistoryMenuItem");
+			MenuItem favourites = Get<MenuItem>("KeysFavouritesMenuItem");
 			Assert.Equal(5, favourites.MenuItems.Count);
 			SelectKey(RegistryHive.HKLM, "Software");
 			favourites.MenuItems[4].PerformClick();

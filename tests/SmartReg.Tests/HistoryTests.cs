@@ -88,7 +88,7 @@ namespace SmartReg.Tests
 		[Fact]
 		public void EditUndoAndRedoFollowTheNewestChangeAndEnableTheirItems()
 		{
-			MenuItem undo = Get<MenuItem>("SelectAllMenuItem"), redo = Get<MenuItem>("FindMenuItem");
+			MenuItem undo = Get<MenuItem>("KeysUndoMenuItem"), redo = Get<MenuItem>("KeysRedoMenuItem");
 			Assert.False(undo.Enabled);
 			NewKey("First");
 			NewKey("Second");
@@ -122,7 +122,7 @@ namespace SmartReg.Tests
 
 			Form.Dispose();
 			Start();
-			MenuItem undo = Get<MenuItem>("SelectAllMenuItem"), redo = Get<MenuItem>("FindMenuItem");
+			MenuItem undo = Get<MenuItem>("KeysUndoMenuItem"), redo = Get<MenuItem>("KeysRedoMenuItem");
 			Assert.False(undo.Enabled);
 			Assert.True(redo.Enabled);
 			Click("OnRedoClicked");
