@@ -11,7 +11,7 @@ namespace SmartReg
 	public partial class MainForm : System.Windows.Forms.Form
 	{
 		// Rebuild the editor windows
-		private void BuildHexGrid2()
+		private void BuildTouchHexGrid()
 		{
 			// Rebuilds the address, hex and character cells from scratch for the current screen
 			// size. Each cell's Index is its position in the visible grid, so the byte it shows is

@@ -153,7 +153,7 @@ namespace SmartReg
 			return returnMenu;
 		}
 
-		private MainMenu BuildPasteMenu() {
+		private MainMenu BuildPasteKeyMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Paste";
@@ -161,7 +161,7 @@ namespace SmartReg
 			return returnMenu;		
 		}
 
-		private MainMenu BuildPasteMenuCopy() {
+		private MainMenu BuildPasteValueMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Paste";
@@ -169,7 +169,7 @@ namespace SmartReg
 			return returnMenu;		
 		}
 
-		private MainMenu BuildRenameMenu() {
+		private MainMenu BuildRenameKeyMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Rename";
@@ -177,7 +177,7 @@ namespace SmartReg
 			return returnMenu;		
 		}
 
-		private MainMenu BuildRenameMenuCopy() {
+		private MainMenu BuildRenameValueMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Rename";
@@ -193,7 +193,7 @@ namespace SmartReg
 			return returnMenu;		
 		}
 
-		private MainMenu BuildExportMenu() {
+		private MainMenu BuildExportKeyMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Export";
@@ -201,7 +201,7 @@ namespace SmartReg
 			return returnMenu;		
 		}
 
-		private MainMenu BuildExportMenuCopy() {
+		private MainMenu BuildExportAllMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Export";
@@ -209,7 +209,7 @@ namespace SmartReg
 			return returnMenu;		
 		}
 
-		private MainMenu BuildDoneCancelMenu2() {
+		private MainMenu BuildOptionsMenu() {
 			MainMenu returnMenu = BuildBaseMenu();
 			// set default 
 			this.LeftMenuItem.Text = "Done";
@@ -265,21 +265,21 @@ namespace SmartReg
 			this.ItemCache.Add	(ViewMode.About,
 							 this.BuildDoneMenu());
 			this.ItemCache.Add	(ViewMode.PasteKey,
-							 this.BuildPasteMenu());
+							 this.BuildPasteKeyMenu());
 			this.ItemCache.Add	(ViewMode.PasteValue,
-							 this.BuildPasteMenuCopy());
+							 this.BuildPasteValueMenu());
 			this.ItemCache.Add	(ViewMode.RenameKey,
-							 this.BuildRenameMenu());
+							 this.BuildRenameKeyMenu());
 			this.ItemCache.Add	(ViewMode.RenameValue,
-							 this.BuildRenameMenuCopy());
+							 this.BuildRenameValueMenu());
 			this.ItemCache.Add	(ViewMode.Import,
 							 this.BuildImportMenu());
 			this.ItemCache.Add	(ViewMode.ExportKey,
-							 this.BuildExportMenu());
+							 this.BuildExportKeyMenu());
 			this.ItemCache.Add	(ViewMode.ExportAll,
-							 this.BuildExportMenuCopy());
+							 this.BuildExportAllMenu());
 			this.ItemCache.Add	(ViewMode.Options,
-							 this.BuildDoneCancelMenu2());
+							 this.BuildOptionsMenu());
 			this.ItemCache.Add	(ViewMode.EditMultiStringItem,
 							 this.BuildEditDoneMenu());
 			this.ItemCache.Add	(ViewMode.ChangeDetails,
@@ -565,7 +565,7 @@ namespace SmartReg
 		/// </summary>
 		private void BuildHexGrid() {
 			if (IsFiltered) {
-				BuildHexGrid2();
+				BuildTouchHexGrid();
 				return;
 			}
 			int rowTop = 0;
